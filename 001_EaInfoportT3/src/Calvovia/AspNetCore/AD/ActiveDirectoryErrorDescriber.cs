@@ -1,0 +1,16 @@
+using Calvovia.Extensions.Identity.Core;
+using Microsoft.AspNetCore.Identity;
+
+namespace Calvovia.AspNetCore.AD;
+
+public class ActiveDirectoryErrorDescriber
+{
+    /// <summary>
+    /// Virtual so a subclass can replace the description or localise it while keeping the code
+    /// equal to the method name.
+    /// </summary>
+    public virtual IdentityError ConcurrencyFailure()
+    {
+        return new IdentityError { Code = nameof (ConcurrencyFailure), Description = Resources.ConcurrencyFailure };
+    }
+}

@@ -1,0 +1,21 @@
+using System.Linq;
+
+namespace Calvovia.AspNetCore.ActiveDirectory
+{
+    /// <summary>
+    ///     Defines IQueryable properties for accessing active directories and their groups.
+    /// </summary>
+    public interface IQueryableActiveDirectoryStore
+        : IActiveDirectoryStore
+    {
+        /// <summary>
+        ///     Gets an IQueryable collection of active directories.
+        /// </summary>
+        IQueryable<ActiveDirectory> ActiveDirectories { get; }
+
+        /// <summary>
+        ///     Gets an IQueryable collection of Groups.
+        /// </summary>
+        IQueryable<ActiveDirectoryGroup> ActiveDirectoryGroups { get; }
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace Calvovia.AspNetCore.ActiveDirectory
+{
+    /// <summary>
+    /// One row per link; the pair of Ids forms the key passed to FindAsync.
+    /// </summary>
+    [Serializable]
+    [Table("IdentityDirectoryGroups")]
+    public class IdentityDirectoryGroup
+    {
+        public int ActiveDirectoryGroupId { get; set; }
+        public string ApplicationGroupId { get; set; }
+
+        /// <summary>
+        /// Set nowhere in the store; new links keep false.
+        /// </summary>
+        public bool Recursive { get; set; }
+    }
+}

@@ -1,0 +1,21 @@
+using EaInfoportT3.Models.Paging;
+using Calvovia.AspNetCore.Identity;
+using Calvovia.AspNetCore.Publication;
+
+namespace Calvovia.AspNetCore.PublicationViewModels
+{
+    /// <summary>
+    /// Umožňuje vyhledávat všechny uživatele, nebo jeden konkrétní
+    /// </summary>
+    public class PublicationSectionUserViewModel
+    {
+        // Pokud je uživatel v rámči sekce
+        public SectionClaimFlag InPermission { get; set; }
+        // Strankovani obsahuje všechny uživatele nad sekci včetně full informací nad uživateli v rámci práv.
+        public PagedResult<ApplicationUser> Users { get; set; }
+        // Jmeno a identifikátor sekce
+        public PublicationSectionViewModel SectionViewModel { get; set; } = new ();
+        // Back link by se měl většinou náčíst z URL, pro případ vygenerování možnosti se na něj můžeme odkázat.
+        public string ReturnBackLink { get; set; } = "";
+    }
+}

@@ -1,0 +1,35 @@
+namespace Calvovia.AspNetCore.Search
+{
+	using System;
+	using System.Collections.Generic;
+
+	using EaInfoportT3.Extensions;
+
+	/// <summary>
+	/// Shapes one search-result row as a string-keyed dictionary.
+	/// </summary>
+	public class SearchRow
+	{
+		public static Dictionary<string, object> Create( Type EaObjectType, string Name, string Type, string Stereotype, string Notes,
+			string Guid, string Author, DateTime? Created, DateTime? Modified, string Version )
+		{
+			// Keys are fixed literal names consumers look up; Created and Modified stay null when
+			// absent, while null Notes becomes an empty string before HTML conversion.
+			var dic = new Dictionary<string, object>()
+			{
+				{ "EaObjectType", EaObjectType },
+				{ "Name", Name },
+                { "Type", Type },
+                { "Stereotype", Stereotype },
+				{ "Notes", (Notes ?? "").EaStringToHtmlString() },
+				{ "GUID", Guid },
+				{ "Author", Author },
+				{ "Created", Created },
+				{ "Modified", Modified },
+				{ "Version", Version },
+			};
+
+			return dic;
+		}
+	}
+}

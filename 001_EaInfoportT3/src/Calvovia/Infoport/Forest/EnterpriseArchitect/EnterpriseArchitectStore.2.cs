@@ -1,0 +1,296 @@
+using EaInfoportT3.Data;
+using EaInfoportT3.Filters;
+using EaInfoportT3.Models.Repository;
+using EaInfoportT3.Utilities;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.AspNetCore.Mvc.Localization;
+using Microsoft.AspNetCore.Mvc.ModelBinding.Validation;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.Extensions.Localization;
+using Microsoft.Extensions.Logging;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Security.Claims;
+using System.Text.Json;
+using System.Threading;
+using System.Threading.Tasks;
+using Calvovia.EA.Models.RepositoryNode;
+
+namespace Calvovia.Infoport.Forest.EnterpriseArchitect;
+
+public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
+{
+   /// <summary>
+   /// Auto save changes. Automatically calls _context.SaveChangesAsync() when executing methods that add, remove or changes elements.
+   /// </summary>
+   public bool AutoSaveChanges { get; set; } = true;
+
+   public EnterpriseArchitectStore(IDetailDbContext detailDbContext, ILogger<EnterpriseArchitectStore> logger, FilterEnumerableStore filterEnumerableStore, int repositoryId)
+   {
+      // The exception's parameter name carries the repository id.
+      Context = detailDbContext ?? throw new ArgumentNullException("detailDbContext RepositoryId: " + repositoryId);
+      Logger = logger ?? throw new ArgumentNullException(nameof(logger));
+      // Objects reads Context, so Context must be assigned first. This takes the EF Core DbContext
+      // instance that owns the TObject set from that set's internal service provider.
+      DbContext = (((IInfrastructure<IServiceProvider>)Objects).Instance.GetService(typeof(ICurrentDbContext)) as ICurrentDbContext)!.Context;
+      FilterStore = filterEnumerableStore ?? throw new ArgumentNullException(nameof(filterEnumerableStore));
+      RepositoryId = repositoryId;
+   }
+
+   private static string NormalizeEaGuid(string value)
+   {
+      // Blank input is returned as is, so null stays null.
+      if (string.IsNullOrWhiteSpace(value))
+      {
+         return value;
+      }
+
+      // Values that do not parse as a GUID are returned unchanged.
+      if (!Guid.TryParse(value, out var parsed))
+      {
+         return value;
+      }
+
+      // EA often stores GUIDs as {UUID} in uppercase.
+      return "{" + parsed.ToString("D").ToUpperInvariant() + "}";
+   }
+
+   private DbSet<TDiagram> Diagrams => Context.TDiagram;
+   private DbSet<TObject> Objects => Context.TObject;
+   private DbSet<TPackage> Packages => Context.TPackage;
+   private DbSet<TDiagramObjects> DiagramObjects => Context.TDiagramObjects;
+   private DbSet<TDiagramLinks> DiagramLinks => Context.TDiagramLinks;
+   private DbSet<TAttribute> Attributes => Context.TAttribute;
+   private DbSet<TAttributeTag> AttributeTags => Context.TAttributeTags;
+   private DbSet<TAttributeConstraints> AttributeConstraints => Context.TAttributeConstraints;
+   private DbSet<TOperation> Operations => Context.TOperation;
+   private DbSet<TOperationTag> OperationTags => Context.TOperationTags;
+   private DbSet<TOperationParams> OperationParams => Context.TOperationParams;
+   private DbSet<TConnector> Connectors => Context.TConnectors;
+   private DbSet<TConnectorTag> ConnectorTags => Context.TConnectorTags;
+   private DbSet<TObjectConstraint> ObjectConstraints => Context.TObjectConstraint;
+   private DbSet<TObjectEffort> ObjectEfforts => Context.TObjectEffort;
+   private DbSet<TObjectFiles> ObjectFiles => Context.TObjectFiles;
+   private DbSet<TObjectProblems> ObjectProblems => Context.TObjectProblems;
+   private DbSet<TObjectMetrics> ObjectMetrics => Context.TObjectMetrics;
+   private DbSet<TObjectRequires> ObjectRequires => Context.TObjectRequires;
+   private DbSet<TObjectResource> ObjectResources => Context.TObjectResource;
+   private DbSet<TObjectRisks> ObjectRisks => Context.TObjectRisks;
+   private DbSet<TObjectScenarios> ObjectScenarios => Context.TObjectScenarios;
+   private DbSet<TObjectProperties> ObjectProperties => Context.TObjectProperties;
+   private DbSet<TObjectTests> ObjectTests => Context.TObjectTests;
+   private DbSet<TAuthors> Authors => Context.TAuthors;
+
+   public virtual async Task MoveElementAsync<Key, ParKey>(Key key, ParKey parKey, ParKey pckKey, IObjectModelValidator objectValidator
+      , ControllerContext controllerContext, CancellationToken cancellationToken = default)
+   {
+      await MoveObjectAsync(key, parKey, pckKey, objectValidator, controllerContext, cancellationToken);
+   }
+
+   public virtual async Task<IList<RepoTreeBranchOperation>> LoadOperationListAsync<ParKey>(ParKey parKey, RepoTreeBranch? parent = null
+      , CancellationToken cancellationToken = default)
+   {
+      // Task.Delay with a token that is already cancelled returns a cancelled task, so awaiting it
+      // throws before any query runs.
+      await Task.Delay(0, cancellationToken: cancellationToken);
+      // The key goes through Convert.ToInt32, so a non-numeric string throws FormatException.
+      var OperationObj = Operations.Where(X => X.ObjectID == Convert.ToInt32(parKey)).OrderBy(X => X.Pos).Select(Op => new RepoTreeBranchOperation(parent, Op.OperationGUID, Op.OperationID, Op.Name, "", Op.Scope.ToString(), Op.Type.ToString(), Op.Pos, true));
+      var result = await OperationObj.ToListAsync(cancellationToken);
+      return result;
+   }
+
+   public virtual async Task ReorderOperationListAsync(List<string> ordered, ControllerContext controllerContext, RepoTreeBranch? parent = null
+      , CancellationToken cancellationToken = default)
+   {
+      // Positions are numbered from 1 in list order. For example, ["a","b","c"] gives Pos 1, 2 and
+      // 3. An empty list changes nothing but still saves. If a GUID appears twice, its later
+      // position wins.
+      var curNum = 1;
+      foreach (var item in ordered)
+      {
+         // Throws if a GUID in the list matches no operation or more than one.
+         var operation = Operations.Single(X => X.OperationGUID == item);
+         operation.Pos = curNum;
+         curNum++;
+      }
+      await SaveChanges(controllerContext.HttpContext.User, cancellationToken);
+   }
+
+   public virtual async Task<RepoTreeBranchOperation?> LoadOperationItemAsync<Key>(Key key, RepoTreeBranch? parent = null, CancellationToken cancellationToken = default)
+   {
+      // Returns null when no operation has this GUID. SingleOrDefaultAsync throws when more than
+      // one does.
+      var ComObj = await Operations.Where(X => X.OperationGUID == Convert.ToString(key))
+         .Select(Op => new RepoTreeBranchOperation(parent, Op.OperationGUID, Op.OperationID, Op.Name, "", Op.Scope.ToString(), Op.Type.ToString(), Op.Pos, true))
+         .SingleOrDefaultAsync(cancellationToken);
+      return ComObj;
+   }
+
+   public virtual async Task<IList<RepoTreeLeaf>?> LoadOperationPropListAsync<Key>(Key key, RepoTreeBranch? parent = null
+      , CancellationToken cancellationToken = default)
+   {
+      // ContinueWith runs after the delay whatever its outcome, so a token that is already
+      // cancelled still yields this list instead of throwing.
+      var result = await Task.Delay(0, cancellationToken: cancellationToken).ContinueWith(
+         t => new List<RepoTreeLeaf> {
+            new("Guid", Convert.ToString(key)!, ""),
+            new("Type","string","" )
+            }
+      );
+      return result;
+   }
+
+   public virtual async Task<IDictionary<string, object?>?> LoadOperationPropAsync<Key>(Key key
+      , CancellationToken cancellationToken = default)
+   {
+      var result = await Task.Delay(0, cancellationToken: cancellationToken).ContinueWith(
+         t => new Dictionary<string, object?>
+         {
+            {"Guid", Convert.ToString(key)}
+         }
+      );
+      return result;
+   }
+
+   public virtual async Task SaveOperationPropAsync<Key>(Key key, IDictionary<string, object?> properties, IObjectModelValidator objectValidator
+      , ControllerContext controllerContext, CancellationToken cancellationToken = default)
+   {
+      // Single throws unless exactly one operation has this GUID, so SaveChanges is reached only
+      // for an existing, unique GUID. The properties dictionary is not read here.
+      Operations.Where(O => O.OperationGUID == Convert.ToString(key)).Single();
+
+      await SaveChanges(controllerContext.HttpContext.User, cancellationToken);
+   }
+
+   public virtual async Task MoveOperationAsync<Key, ParKey>(Key key, ParKey parKey, ParKey pckKey, IObjectModelValidator objectValidator
+      , ControllerContext controllerContext, CancellationToken cancellationToken = default)
+   {
+   }
+
+   public virtual IQueryable<IDictionary<string, object?>> LoadOperationParametersProp(string guid)
+   {
+      // The query is deferred and runs when it is enumerated. An unknown GUID gives an empty
+      // result, and an operation with several parameters gives one dictionary per parameter.
+      return OperationParams.Join(Operations,
+         op => op.OperationID, o => o.OperationID, (op, o) => new { op, o })
+         .Where(op_o => op_o.o.OperationGUID == guid)
+         .Select(op_o => new Dictionary<string, object?>
+         {
+            {"Parameter", op_o.op.Name},
+            {"Type", op_o.op.Type},
+            {"Default", op_o.op.Default},
+            {"Kind", op_o.op.Kind}
+         });
+   }
+
+   public virtual async Task<int> CountAllPackagesAsync(CancellationToken cancellationToken = default)
+   {
+      Logger.LogTrace("        {method}", nameof(CountAllPackagesAsync));
+      return await Packages.CountAsync(cancellationToken);
+   }
+
+   private async Task MoveChildsRecursiveAsync(int parentId, int packageId, ClaimsPrincipal user, CancellationToken cancellationToken = default)
+   {
+      // Objects below parentId, at any depth, get the same packageId. Only diagrams directly under
+      // each visited parent are moved. SaveChanges runs once per recursion level, not once per
+      // move.
+      var childs = Objects.Where(o => o.ParentID == parentId).ToList();
+      foreach (var child in childs)
+      {
+         child.PackageID = packageId;
+         await MoveChildsRecursiveAsync(child.ObjectID, packageId, user, cancellationToken);
+      }
+      var childsDiagrams = Diagrams.Where(d => d.ParentID == parentId).ToList();
+      foreach (var child in childsDiagrams)
+      {
+         child.PackageID = packageId;
+      }
+      await SaveChanges(user, cancellationToken);
+   }
+
+   public virtual async Task<IList<RepoTreeBranchPackage>?> LoadPackageListAsync<ParKey>(ParKey parKey, RepoTreeBranch? parent = null
+      , CancellationToken cancellationToken = default)
+   {
+      // Throws through the awaited delay if the token is already cancelled.
+      await Task.Delay(0, cancellationToken: cancellationToken);
+      // Convert.ToInt32 on a null key gives 0, which is the ParentID of root packages, so a null
+      // key lists the roots. A non-numeric string throws FormatException.
+      var PackageObj = Packages.Where(Pck => Pck.ParentID == Convert.ToInt32(parKey)).OrderBy(Pck => Pck.Tpos)
+         .Select(Pck => new RepoTreeBranchPackage(parent, Pck.PackageGUID, Pck.PackageID, Pck.ParentID
+         , Pck.Name, "Package", Pck.Notes, Pck.PackageFlags, Pck.IsControlled == 1, Pck.Tpos));
+      var result = await PackageObj.ToListAsync(cancellationToken);
+      return result;
+   }
+
+   public virtual async Task ReorderPackageListAsync(List<string> ordered, ControllerContext controllerContext, RepoTreeBranch? parent = null
+      , CancellationToken cancellationToken = default)
+   {
+      // Tpos is numbered from 1 in list order, with the same empty and duplicate behaviour as the
+      // operation reorder.
+      var curNum = 1;
+      foreach (var item in ordered)
+      {
+         // Throws if a GUID in the list matches no package or more than one.
+         var package = Packages.Single(X => X.PackageGUID == item);
+         package.Tpos = curNum;
+         curNum++;
+      }
+      await SaveChanges(controllerContext.HttpContext.User, cancellationToken);
+   }
+
+   public virtual async Task<RepoTreeBranchPackage?> LoadPackageItemAsync<Key>(Key key, RepoTreeBranch? parent = null
+      , CancellationToken cancellationToken = default)
+   {
+      // Returns null when no package has this GUID. It throws when more than one does.
+      var ComObj = await Packages.Where(Pck => Pck.PackageGUID == Convert.ToString(key))
+         .Select(Pck => new RepoTreeBranchPackage(parent, Pck.PackageGUID, Pck.PackageID, Pck.ParentID, Pck.Name, "Package"
+         , Pck.Notes, Pck.PackageFlags, Pck.IsControlled == 1, Pck.Tpos)).SingleOrDefaultAsync(cancellationToken);
+      return ComObj;
+   }
+
+   public virtual async Task<IDictionary<string, object?>?> LoadPackagePropAsync<Key>(Key key, RepoTreeBranch? parent = null
+      , CancellationToken cancellationToken = default)
+   {
+      var result = await Task.Delay(0, cancellationToken: cancellationToken).ContinueWith(
+         t => new Dictionary<string, object?>
+         {
+            {"Guid", Convert.ToString(key)}
+         }
+      );
+      return result;
+   }
+
+   public virtual async Task SavePackagePropAsync<Key>(Key key, IDictionary<string, object?> properties, IObjectModelValidator objectValidator
+      , ControllerContext controllerContext, CancellationToken cancellationToken = default)
+   {
+      // Single throws unless exactly one package has this GUID, so SaveChanges is reached only for
+      // an existing, unique GUID. The properties dictionary is not read here.
+      Packages.Where(PkgGUID => PkgGUID.PackageGUID == Convert.ToString(key)).Single();
+
+      await SaveChanges(controllerContext.HttpContext.User, cancellationToken);
+   }
+
+   public virtual async Task MovePackageAsync<Key, PckKey>(Key key, PckKey pckKey, IObjectModelValidator objectValidator
+      , ControllerContext controllerContext, CancellationToken cancellationToken = default)
+   {
+   }
+
+   public virtual async Task<IList<RepoTreeBranchPackage>?> LoadPackageRootsAsync(CancellationToken cancellationToken = default)
+   {
+      cancellationToken.ThrowIfCancellationRequested();
+      ThrowIfDisposed();
+      Logger.LogTrace("        {method}", "LoadPackageRoots");
+      // Root packages are those with ParentID 0. Unlike child packages they are not ordered by
+      // Tpos, and Notes is passed as null.
+      var packages = Packages.Where(p => p.ParentID == 0)
+         .Select(pck_obj => new RepoTreeBranchPackage(null, pck_obj.PackageGUID, pck_obj.PackageID,
+                  pck_obj.ParentID, pck_obj.Name, "Package", null, pck_obj.PackageFlags, pck_obj.IsControlled == 1));
+      var result = await packages.ToListAsync(cancellationToken);
+      return result;
+   }
+}

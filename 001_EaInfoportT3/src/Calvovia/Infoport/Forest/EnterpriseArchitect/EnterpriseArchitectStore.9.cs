@@ -1,0 +1,6 @@
+namespace Calvovia.Infoport.Forest.EnterpriseArchitect
+{
+    public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
+    {
+    }
+}

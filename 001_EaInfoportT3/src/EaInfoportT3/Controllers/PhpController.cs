@@ -1,0 +1,18 @@
+using Calvovia.EntArch.Controllers;
+using Microsoft.AspNetCore.Mvc;
+
+namespace EaInfoportT3.Controllers
+{
+    // GET: Php
+    public class PhpController : CalvoviaController
+    {
+        /// <summary>
+        /// Forwards legacy script-style links to the repository page, keeping the requested Id.
+        /// </summary>
+        public IActionResult Index(string Id)
+        {
+            // A null Id still redirects, just without an id route value.
+            return RedirectToAction("Index", "Repository", new { Id });
+        }
+    }
+}

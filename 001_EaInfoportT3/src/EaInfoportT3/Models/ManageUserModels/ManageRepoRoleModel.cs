@@ -1,0 +1,14 @@
+using Calvovia.AspNetCore.Identity;
+using EaInfoportT3.Models.Paging;
+
+namespace EaInfoportT3.Models.ManageUserModels
+{
+    /// <summary>
+    /// A repository together with one page of its roles.
+    /// </summary>
+    public class ManageRepoRoleModel
+    {
+        public Repository Repo { get; set; }
+        public PagedResult<ApplicationRole> Roles { get; set; }
+    }
+}

@@ -1,0 +1,23 @@
+using Calvovia.AspNetCore.Identity;
+using EaInfoportT3.Models.Paging;
+using Microsoft.AspNetCore.Mvc.Rendering;
+using System.Collections.Generic;
+
+namespace EaInfoportT3.Models.ManageUserModels
+{
+    /// <summary>
+    /// Lists repositories and roles unpaged; SignedRoles maps each repository to the roles assigned
+    /// to the user there.
+    /// </summary>
+    public class ManageUserRepoModel
+    {
+        public ApplicationUser User { get; set; }
+        public IList<Repository> Repos { get; set; }
+        public IList<ApplicationRole> Roles { get; set; }
+        /// <summary>
+        /// Keyed by Repository instance, so lookups need the same object or an equality override on
+        /// Repository.
+        /// </summary>
+        public Dictionary<Repository, List<ApplicationRole>> SignedRoles { get; set; }
+    }
+}

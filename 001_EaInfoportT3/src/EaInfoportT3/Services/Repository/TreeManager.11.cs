@@ -1,0 +1,5 @@
+namespace EaInfoportT3.Services.Repository;
+
+public partial class TreeManager
+{
+}
