@@ -16,5 +16,7 @@ namespace EaInfoportT3.Models.Infoport
         public string Guid { get; set; }
         public string Key { get; set; }
         public int RepositoryId { get; set; }
+        public DateTime AuthorizeTimestamp { get; set; }
+        public string UserId { get; set; }
     }
 }

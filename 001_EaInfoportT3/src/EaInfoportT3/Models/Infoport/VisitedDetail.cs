@@ -14,6 +14,7 @@ namespace EaInfoportT3.Models.Infoport
     public class VisitedDetail
     {
         [Key] public int ID { get; set; }
+        [Required] public string UserId { get; set; }
         [Required] public ApplicationUser User { get; set; }
 
         [Required] public DetailKind DetailKind { get; set; }
@@ -24,6 +25,7 @@ namespace EaInfoportT3.Models.Infoport
         [Display(Name = "Guid")]
         [Required] public string Guid { get; set; }
 
+        public int RepositoryId { get; set; }
         [Required] public Repository Repository { get; set; }
 
         [Display(Name = "VisitTimestamp")] public DateTime VisitTimestamp { get; set; }
