@@ -2,8 +2,6 @@ using System;
 using Calvovia.AspNetCore.Identity;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using Calvovia.Models.Model;
-using Calvovia.AspNetCore.Controllers;
 using Calvovia.Models.Publication;
 
 namespace EaInfoportT3.Models.Infoport

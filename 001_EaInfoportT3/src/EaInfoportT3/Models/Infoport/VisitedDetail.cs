@@ -26,7 +26,7 @@ namespace EaInfoportT3.Models.Infoport
         [Required] public string Guid { get; set; }
 
         public int RepositoryId { get; set; }
-        [Required] public Repository Repository { get; set; }
+        [Required] public Calvovia.AspNetCore.Identity.Repository Repository { get; set; }
 
         [Display(Name = "VisitTimestamp")] public DateTime VisitTimestamp { get; set; }
     }
