@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Calvovia.AspNetCore.Identity;
-using Calvovia.EntArch.Repository;
 using EaInfoportT3.Data;
 using EaInfoportT3.Extensions;
 using EaInfoportT3.Helpers;
