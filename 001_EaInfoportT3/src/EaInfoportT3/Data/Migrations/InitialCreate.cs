@@ -7,7 +7,7 @@ namespace EaInfoportT3.Data.Migrations
 {
     [DbContext(typeof(InfoportDbContext))]
     [Migration("20181221160852_InitialCreate")]
-    public partial class InitialCreate : Migration
+    public partial class InitialCreate : CalvoviaMigration
     {
         /// <summary>
         /// Empty constructor; the Migration attribute id, not this class name, identifies the

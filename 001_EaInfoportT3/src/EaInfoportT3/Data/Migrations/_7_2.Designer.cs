@@ -1,5 +1,5 @@
 using System;
-using Calvovia.AspNetCore.Identity.Repository;
+using static Calvovia.AspNetCore.Identity.Repository;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Metadata;
@@ -30,17 +30,17 @@ namespace EaInfoportT3.Data.Migrations
 				{
 					Id = table.Column<int>(nullable: false).Annotation("SqlServer:ValueGenerationStrategy", SqlServerValueGenerationStrategy.IdentityColumn).Annotation("MySql:ValueGenerationStrategy", MySqlValueGenerationStrategy.IdentityColumn).Annotation("Oracle:ValueGenerationStrategy", OracleValueGenerationStrategy.IdentityColumn).Annotation("Npgsql:ValueGenerationStrategy", NpgsqlValueGenerationStrategy.SerialColumn),
 					IsDeleted = table.Column<bool>(nullable: false),
-					Connection = table.Column<string>(maxLength: 255, nullable: true),
+					Connection = table.Column<string>(maxLength: 1024, nullable: false),
 					Name = table.Column<string>(maxLength: 255, nullable: false),
-					Dbms = table.Column<string>(maxLength: 40, nullable: true),
-					GlobalUsername = table.Column<string>(maxLength: 255, nullable: true),
-					EapFile = table.Column<string>(maxLength: 1024, nullable: true),
-					EapUsername = table.Column<string>(maxLength: 512, nullable: true),
+					Dbms = table.Column<string>(nullable: false),
+					NormalizedName = table.Column<string>(maxLength: 255, nullable: true),
+					EapFile = table.Column<string>(maxLength: 512, nullable: false),
+					EapUsername = table.Column<string>(maxLength: 100, nullable: true),
 					EapPassword = table.Column<string>(maxLength: 100, nullable: true),
-					GlobalPassword = table.Column<string>(maxLength: 100, nullable: true),
+					ConcurrencyStamp = table.Column<string>(maxLength: 40, nullable: true),
 					Kind = table.Column<byte>(nullable: false),
-					Tenant = table.Column<string>(maxLength: 12, nullable: true),
-					Url = table.Column<string>(maxLength: 200, nullable: true)
+					Color = table.Column<string>(maxLength: 12, nullable: true),
+					Notes = table.Column<string>(maxLength: 200, nullable: true)
 				},
 				constraints: table =>
 				{
@@ -654,12 +654,13 @@ namespace EaInfoportT3.Data.Migrations
 				name: "t_connectorconstraint",
 				columns: table => new
 				{
-					Connector = table.Column<int>(nullable: false),
+					ConnectorID = table.Column<int>(nullable: false),
 					Constraint = table.Column<string>(maxLength: 255, nullable: false),
 					ConstraintType = table.Column<string>(maxLength: 50, nullable: true),
 					Notes = table.Column<string>(nullable: true)
 				},
 				constraints: table => {
+					table.PrimaryKey("PK_t_connectorconstraint", x => new { x.ConnectorID, x.Constraint });
 				}
 			);
 

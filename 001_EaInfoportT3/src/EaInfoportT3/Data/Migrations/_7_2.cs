@@ -1,5 +1,4 @@
 using System;
-using EaInfoportT3.Integration.DEA.DeaHandler.Repository;
 using Microsoft.EntityFrameworkCore.Metadata;
 using Microsoft.EntityFrameworkCore.Migrations;
 using Microsoft.EntityFrameworkCore.Migrations.Operations;

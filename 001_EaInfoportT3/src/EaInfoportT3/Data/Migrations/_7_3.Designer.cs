@@ -14,7 +14,7 @@ namespace EaInfoportT3.Data.Migrations
 {
     [DbContext(typeof(InfoportDbContext))]
     [Migration("20191128085636_7_3")]
-    public class _7_3 : CalvoviaMigration
+    public partial class _7_3 : CalvoviaMigration
     {
         protected override void Up(MigrationBuilder migrationBuilder)
         {
@@ -24,7 +24,7 @@ namespace EaInfoportT3.Data.Migrations
                 {
                     Property = table.Column<string>(maxLength: 50, nullable: false),
                     Description = table.Column<string>(maxLength: 50, nullable: true),
-                    DefaultConstraintData = table.Column<string>(nullable: true)
+                    Notes = table.Column<string>(nullable: true)
                 },
                 constraints: table =>
                 {
@@ -372,9 +372,9 @@ namespace EaInfoportT3.Data.Migrations
                         .Annotation("MySql:ValueGenerationStrategy", MySqlValueGenerationStrategy.IdentityColumn)
                         .Annotation("Oracle:ValueGenerationStrategy", OracleValueGenerationStrategy.IdentityColumn)
                         .Annotation("Npgsql:ValueGenerationStrategy", NpgsqlValueGenerationStrategy.SerialColumn),
-                    DisplayName = table.Column<string>(nullable: true),
-                    Domain = table.Column<string>(nullable: true),
-                    Username = table.Column<string>(nullable: true),
+                    Name = table.Column<string>(nullable: true),
+                    Path = table.Column<string>(nullable: true),
+                    UserName = table.Column<string>(nullable: true),
                     Password = table.Column<string>(nullable: true)
                 },
                 constraints: table =>
@@ -386,17 +386,37 @@ namespace EaInfoportT3.Data.Migrations
                 name: "IdentityDirectoryGroups",
                 columns: table => new
                 {
-                    RelationType = table.Column<int>(nullable: false),
-                    Role = table.Column<string>(nullable: false),
-                    InheritPackageAccess = table.Column<bool>(nullable: false)
+                    ActiveDirectoryGroupId = table.Column<int>(nullable: false),
+                    ApplicationGroupId = table.Column<string>(nullable: false),
+                    Recursive = table.Column<bool>(nullable: false)
+                },
+                constraints: table =>
+                {
+                    table.PrimaryKey("PK_IdentityDirectoryGroups", x => new { x.ActiveDirectoryGroupId, x.ApplicationGroupId });
                 });
 
             migrationBuilder.CreateTable(
                 name: "repository_detail_page_rel",
                 columns: table => new
                 {
-                    RepositoryId = table.Column<int>(nullable: false),
+                    RepositoryID = table.Column<int>(nullable: false),
                     DetailPageID = table.Column<int>(nullable: false)
+                },
+                constraints: table =>
+                {
+                    table.PrimaryKey("PK_repository_detail_page_rel", x => new { x.RepositoryID, x.DetailPageID });
+                    table.ForeignKey(
+                        name: "FK_repository_detail_page_rel_detail_page_DetailPageID",
+                        column: x => x.DetailPageID,
+                        principalTable: "detail_page",
+                        principalColumn: "ID",
+                        onDelete: ReferentialAction.Cascade);
+                    table.ForeignKey(
+                        name: "FK_repository_detail_page_rel_Repositories_RepositoryID",
+                        column: x => x.RepositoryID,
+                        principalTable: "Repositories",
+                        principalColumn: "Id",
+                        onDelete: ReferentialAction.Cascade);
                 });
 
             migrationBuilder.CreateTable(
@@ -408,7 +428,7 @@ namespace EaInfoportT3.Data.Migrations
                         .Annotation("MySql:ValueGenerationStrategy", MySqlValueGenerationStrategy.IdentityColumn)
                         .Annotation("Oracle:ValueGenerationStrategy", OracleValueGenerationStrategy.IdentityColumn)
                         .Annotation("Npgsql:ValueGenerationStrategy", NpgsqlValueGenerationStrategy.SerialColumn),
-                    DistinguishedName = table.Column<string>(nullable: true),
+                    Name = table.Column<string>(nullable: true),
                     ActiveDirectoryId = table.Column<int>(nullable: true)
                 },
                 constraints: table =>

@@ -4,7 +4,6 @@ using Calvovia.AspNetCore.ActiveDirectory;
 using Calvovia.AspNetCore.Identity;
 using Calvovia.Models.Infoport;
 using Calvovia.Models.Publication;
-using Calvovia.EntArch.Repository;
 
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;

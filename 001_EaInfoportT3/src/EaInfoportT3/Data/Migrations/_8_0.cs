@@ -6,10 +6,12 @@ namespace EaInfoportT3.Data.Migrations
 {
     [DbContext(typeof(InfoportDbContext))]
     [Migration("20220107101713_8_0")]
-    public class _8_0 : Migration
+    public partial class _8_0 : Migration
     {
         protected override void Up(MigrationBuilder migrationBuilder)
         {
+            AddRepositoryViews(migrationBuilder);
+
             // Existing NULL names take the default "" so the column can become NOT NULL; whether
             // rows are rewritten depends on the provider, so an empty name afterwards may mean it
             // was null before.
@@ -57,6 +59,8 @@ namespace EaInfoportT3.Data.Migrations
                 table: "Artifacts",
                 nullable: true,
                 oldClrType: typeof(string));
+
+            DropRepositoryViews(migrationBuilder);
         }
     }
 }

@@ -23,28 +23,14 @@ namespace EaInfoportT3.Data.Migrations
                 name: "EaFilterSettings",
                 columns: table => new
                 {
-                    Id = table.Column<int>(type: "int", nullable: false),
-                    FilterId = table.Column<int>(type: "int", nullable: false),
-                    UserId = table.Column<int>(type: "int", nullable: false)
+                    RepositoryId = table.Column<int>(type: "int", nullable: false),
+                    ElementType = table.Column<int>(type: "int", nullable: false),
+                    FilterScope = table.Column<int>(type: "int", nullable: false)
                 },
                 constraints: table =>
                 {
-                    table.PrimaryKey("PK_EaFilterSettings", x => x.Id);
-                    // Deleting a filter removes every user's saved setting for it.
-                    table.ForeignKey(
-                        name: "FK_EaFilterSettings_EaFilters_FilterId",
-                        column: x => x.FilterId,
-                        principalTable: "EaFilters",
-                        principalColumn: "Id",
-                        onDelete: ReferentialAction.Cascade);
-                    // The user key points at EaUsers.OID, not at AspNetUsers where the new
-                    // preference lives. Deleting that user removes their saved filter settings.
-                    table.ForeignKey(
-                        name: "FK_EaFilterSettings_EaUsers_UserId",
-                        column: x => x.UserId,
-                        principalTable: "EaUsers",
-                        principalColumn: "OID",
-                        onDelete: ReferentialAction.Cascade);
+                    // One setting per repository and element type.
+                    table.PrimaryKey("PK_EaFilterSettings", x => new { x.RepositoryId, x.ElementType });
                 });
         }
 
