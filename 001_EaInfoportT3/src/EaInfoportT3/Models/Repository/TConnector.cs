@@ -1,0 +1,43 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace EaInfoportT3.Models.Repository
+{
+    /// <summary>
+    /// Maps to table t_connector of the EA repository.
+    /// </summary>
+    [Serializable, Table("t_connector")]
+    public class TConnector : CloneableObject
+    {
+        [Key, Column("Connector_ID")]
+        public int ConnectorId { get; set; }
+
+        public int? DiagramId { get; set; }
+
+        [MaxLength(50)]
+        public string Direction { get; set; }
+
+        public int? IsLeaf { get; set; }
+
+        public int? IsRoot { get; set; }
+
+        public int? IsSpec { get; set; }
+
+        [MaxLength(255)]
+        public string Name { get; set; }
+
+        public string Notes { get; set; }
+
+        [MaxLength(255)]
+        public string Pdata1 { get; set; }
+
+        [MaxLength(50)]
+        public string Stereotype { get; set; }
+
+        public string StyleEx { get; set; }
+
+        [MaxLength(1)]
+        public string VirtualInheritance { get; set; }
+    }
+}

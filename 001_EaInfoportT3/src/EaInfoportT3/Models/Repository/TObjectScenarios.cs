@@ -1,0 +1,27 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using Microsoft.EntityFrameworkCore;
+
+namespace EaInfoportT3.Models.Repository
+{
+    /// <summary>
+    /// Maps to table t_objectscenarios of the EA repository.
+    /// </summary>
+    [Serializable, PrimaryKey(nameof(ObjectID), nameof(Scenario)), Table("t_objectscenarios")]
+    public class TObjectScenarios : CloneableObject
+    {
+        [Column("Object_ID")]
+        public int ObjectID { get; set; }
+
+        [MaxLength(255)]
+        public string Scenario { get; set; }
+
+        public double? Evalue { get; set; }
+
+        public string Notes { get; set; }
+
+        [MaxLength(12)]
+        public string ScenarioType { get; set; }
+    }
+}

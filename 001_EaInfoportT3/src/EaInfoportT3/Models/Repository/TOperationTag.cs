@@ -1,0 +1,24 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace EaInfoportT3.Models.Repository
+{
+    /// <summary>
+    /// Maps to table t_operationtag of the EA repository.
+    /// </summary>
+    [Serializable, Table("t_operationtag")]
+    public class TOperationTag : CloneableObject
+    {
+        [Key]
+        public int PropertyID { get; set; }
+
+        public int ElementID { get; set; }
+
+        [Column("NOTES")]
+        public string Notes { get; set; }
+
+        [MaxLength(255)]
+        public string Property { get; set; }
+    }
+}
