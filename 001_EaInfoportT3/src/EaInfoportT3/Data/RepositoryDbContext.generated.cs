@@ -9,7 +9,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Calvovia.Models.Audit;
 using EaInfoportT3.AuditLog;
-using EaInfoportT3.Models.Repository.Ea;
 
 namespace EaInfoportT3.Data
 {

@@ -7,7 +7,6 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
 using Microsoft.EntityFrameworkCore.Diagnostics;
 
-using Calvovia.EntArch.Repository.Repository.EF.DbSets;
 
 namespace EaInfoportT3.EntArch
 {

@@ -1,8 +1,5 @@
 using Calvovia;
 using Calvovia.AspNetCore.Identity;
-using Calvovia.EntArch.Repository.Interfaces.EntArchRepo;
-using Calvovia.EntArch.Repository.Repository.EF;
-using Calvovia.EntArch.Repository.Repository.EF.Core;
 
 using EaInfoportT3.Data;
 using EaInfoportT3.Helpers;

@@ -1,4 +1,3 @@
-using Calvovia.EntArch.Repository.Repository.EF;
 using EaInfoportT3.StartupExtensions;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Configuration;

@@ -6,7 +6,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Calvovia.EntArch.Repository;
 using EaInfoportT3.Models;
 using EaInfoportT3.Identity;
 using Microsoft.AspNetCore.Identity;

@@ -10,7 +10,6 @@ using EaInfoportT3.Identity.Audited;
 using EaInfoportT3.Models.DynamicDetail;
 using EaInfoportT3.Models.DynamicDetailDynamicItems;
 using EaInfoportT3.Models.Infoport;
-using EaInfoportT3.Models.PublTreeNode;
 using EaInfoportT3.Models.Repository;
 using EaInfoportT3.Models.RepoView;
 using EaInfoportT3.Services.Publication;

@@ -9,8 +9,6 @@ using Calvovia.EA;
 using Calvovia.EA.Models.RepositoryNode;
 using Calvovia.Infoport.Forest.EnterpriseArchitect;
 using EaInfoportT3.Infoport.DiagramDetailKey;
-using EaInfoportT3.Models.Chronos;
-using EaInfoportT3.Models.RepositoryViewModels7;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace EaInfoportT3.Services.Repository

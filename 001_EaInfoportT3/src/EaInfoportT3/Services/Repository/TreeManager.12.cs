@@ -14,7 +14,6 @@ using Calvovia.Models.Infoport;
 using EaInfoportT3.EntArch;
 using EaInfoportT3.Models.RepoTreeNode.Branch;
 using EaInfoportT3.Models.RepositoryViewModels;
-using EaInfoportT3.Models.RepositoryViewModels7;
 using EaInfoportT3.Services.EaDcom;
 using EaInfoportT3.StartupExtensions;
 using Microsoft.AspNetCore.Hosting;

@@ -14,35 +14,15 @@ using Calvovia.Infoport.Forest.EnterpriseArchitect;
 using Microsoft.AspNetCore.Identity;
 using Microsoft.AspNetCore.Hosting;
 using EaInfoportT3;
-using EaInfoportT3.Services.Repository.Models;
 using EAEntArchCanvas = Calvovia.EntArch.Canvas.EntArch.Wrappers;
-using EaInfoportT3.Models.Class;
-using EaInfoportT3.Models.DatabaseAccess;
-using EaInfoportT3.ViewModels;
-using EaInfoportT3.Models.RepoTreeNode.Attribute;
-using EaInfoportT3.Models.RepoTreeNode.Leaf.RepoTreeLeaf;
-using EaInfoportT3.Models.RepoTreeNode.Branch.RepoTreeBranch;
 using System.Drawing.Imaging;
-using Calvovia.Infoport.Infrastructur.Extensions;
 using Calvovia.EA.Models.RepositoryNode;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 
-using Calvovia.EntArch.Repository.Entity.View;
-using Calvovia.EntArch.Repository.Entity.Attribute;
-using Calvovia.EntArch.Repository.Entity.Diagram;
-using Calvovia.EntArch.Repository.Entity.Element;
-using Calvovia.EntArch.Repository.Entity.Style;
-using Calvovia.EntArch.Repository.Entity.New.Branch.RepoTree.RepoTreeBranch;
-using Calvovia.EntArch.Repository.Entity.New.Leaf.RepoTreeLeaf;
-using Calvovia.EntArch.Repository.Interfaces.EntArchRepo;
 using EaInfoportT3.Services.EaDcom;
-using EntArch.Repository.Entity.New.Branch.RepoTree.RepoTreeBranch;
-using EaInfoportT3.Services.LogicManager;
 using Microsoft.EntityFrameworkCore;
-using Calvovia.EntArch.Canvas.Drawer;
-using Calvovia.EntArch.Canvas.Gdi;
 namespace EaInfoportT3.Services.Repository
 {
     public partial class TreeManager

@@ -6,7 +6,6 @@ using Calvovia.AspNetCore.Model;
 using Calvovia.EA.Models.RepositoryNode;
 using EaInfoportT3.Models;
 using EaInfoportT3.Models.RepositoryViewModels;
-using EaInfoportT3.Tools;
 using Microsoft.AspNetCore.Html;
 using Microsoft.AspNetCore.Mvc;
 

@@ -2,7 +2,6 @@ using Serilog;
 using Microsoft.AspNetCore.Hosting;
 using Calvovia.AspNetCore.Model;
 using Calvovia.EA.Models;
-using Calvovia.EA.Models.Tree;
 using Calvovia.EA.Models.RepositoryNode;
 using Calvovia.Infoport.Forest.EnterpriseArchitect;
 using EaInfoportT3.Models.RepositoryViewModels;

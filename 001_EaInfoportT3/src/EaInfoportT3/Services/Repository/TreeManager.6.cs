@@ -1,5 +1,4 @@
 using Calvovia.AspNetCore.Identity;
-using Calvovia.EA.Models.Repository;
 using EaInfoportT3.Models.Repository;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.Extensions.Caching.Memory;
 using Calvovia.AspNetCore.Identity;
 using Calvovia.EA.Models.RepositoryNode;
-using EaInfoportT3.Models.RepoConnect;
 using EaInfoportT3.Models.RepositoryViewModels;
 using System.Linq;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using Calvovia.AspNetCore.Identity;
 using Calvovia.EA.Models.RepositoryNode;
 using Calvovia.Infoport.Forest.EnterpriseArchitect;
-using EaInfoportT3.Models.RepositoryViewModels7;
 
 namespace EaInfoportT3.Services.Repository
 {

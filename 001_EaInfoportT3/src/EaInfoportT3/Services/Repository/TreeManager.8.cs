@@ -3,7 +3,6 @@ using Calvovia.AspNetCore.Model;
 using Calvovia.EA.Models;
 using EaInfoportT3.Services.EaDcom;
 using EaInfoportT3.Services.Hash;
-using EaInfoportT3.Services.Repository.CustomExecuters;
 using Microsoft.Extensions.Logging;
 using Microsoft.AspNetCore.Identity;
 

@@ -5,19 +5,9 @@ using Microsoft.Extensions.Caching.Memory;
 using EaInfoportT3.EntArch;
 using Calvovia.EA;
 using Calvovia.EA.Models.RepositoryNode;
-using Calvovia.EA.Models.RepositoryNode.Sorted;
-using Calvovia.EA.Models.Settings;
-using Calvovia.Helpers.Excel;
 using Calvovia.Infoport.Forest.EnterpriseArchitect;
-using Calvovia.Models.Extracted;
-using Calvovia.Options;
-using Calvovia.Options.Types;
-using EaInfoportT3.Models.App.EaDcom;
-using EaInfoportT3.Models.Forest;
 using EaInfoportT3.Services.EaDcom;
 using EaInfoportT3.Models.RepoTreeNode.Branch;
-using EaInfoportT3.Models.RepoTreeNode.Leaf;
-using EaInfoportT3.Models.Util;
 using EaInfoportT3.StartupExtensions;
 
 

@@ -5,7 +5,6 @@ using Calvovia.AspNetCore.Identity;
 using Calvovia.EA.Models.RepositoryNode;
 using Calvovia.Infoport.Forest.EnterpriseArchitect;
 using Calvovia.Models.Infoport;
-using EaInfoportT3.Models.RepoConnect;
 using EaInfoportT3.Models.RepositoryViewModels;
 using System.Linq;
 using System.Net.Http;

@@ -1,5 +1,4 @@
 using Calvovia.AspNetCore.Search;
-using Calvovia.EA.DbContext.Repository;
 using EaInfoportT3.Models.Repository;
 using Calvovia.EA.Models.RepositoryNode;
 using EaInfoportT3.Services;

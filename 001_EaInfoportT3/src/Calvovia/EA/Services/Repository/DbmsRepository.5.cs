@@ -1,15 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calvovia.AspNetCore.Database;
 using Calvovia.AspNetCore.Search;
-using Calvovia.Models.Repository;
-using Calvovia.EA.Models.Repository.Extensions;
 using Calvovia.EA.Models.RepositoryNode;
 using EaInfoportT3.Extensions;
-using EaInfoportT3.Models.AppVersion;
 using EaInfoportT3.Models.Repository;
-using EaInfoportT3.Repository;
 using EaInfoportT3.Services;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 

@@ -1,5 +1,4 @@
 using Calvovia.EA.Models.RepositoryNode;
-using Calvovia.EntArch.Repository;
 using EaInfoportT3.Models.Repository;
 using Microsoft.AspNetCore.Identity.UI.Services;
 using Microsoft.AspNetCore.Mvc;
@@ -27,26 +26,20 @@ using EaInfoportT3.Filters;
 
 namespace Calvovia.Infoport.Forest.EnterpriseArchitect
 {
-    public partial class EnterpriseArchitectStore(IDetailDbContext context, ILogger logger) : IEnterpriseArchitectStore
+    public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
     {
-        private readonly IDetailDbContext Context = context;
-        private readonly ILogger Logger = logger;
+        private readonly IDetailDbContext Context;
+        private readonly ILogger Logger;
 
         /// <summary>
         /// This is the same instance as Context, cast so that EF Core APIs outside the interface
-        /// can be reached. The context must derive from DbContext, or construction throws.
+        /// can be reached.
         /// </summary>
-        private readonly DbContext DbContext = (DbContext)context;
-        private readonly EaInfoportT3.Filters.FilterEnumerableStore FilterStore = new(context);
+        private readonly DbContext DbContext;
+        private readonly EaInfoportT3.Filters.FilterEnumerableStore FilterStore;
 
-#pragma warning disable CS0169
-        /// <summary>
-        /// RepositoryId is never assigned here, so the filter settings are always looked up with
-        /// its default of 0.
-        /// </summary>
         private readonly int RepositoryId;
         private bool _disposed;
-#pragma warning restore CS0169
 
         /// <inheritdoc />
         public virtual async Task<IList<RepoTreeBranchAttribute>> LoadAttributeListAsync<ParKey>(ParKey parKey, RepoTreeBranch parent = null, CancellationToken cancellationToken = default)

@@ -1,15 +1,8 @@
-using Calvovia.EA.Models.ProjectStore;
 using Calvovia.EA.Models.RepositoryNode;
-using Calvovia.Infoport.Forest.EnterpriseArchitect.Helper;
-using EaInfoportT3.Configuration;
 using EaInfoportT3.Data;
 using EaInfoportT3.Filters;
 using EaInfoportT3.Models;
-using EaInfoportT3.Models.EaNotifications;
-using EaInfoportT3.Models.History;
 using EaInfoportT3.Models.Repository;
-using EaInfoportT3.Models.User;
-using EaInfoportT3.Repository;
 using Interop.EA;
 using Microsoft.AspNetCore.Mvc.ModelBinding.Validation;
 using Microsoft.EntityFrameworkCore;

@@ -1,12 +1,7 @@
 using System.Dynamic;
-using Calvovia.Infoport.Forest.Bootstrap;
 using Calvovia.EA;
 using Calvovia.EA.Models;
-using Calvovia.EA.Models.OpenApi;
 using Calvovia.EA.Models.RepositoryNode;
-using Calvovia.EA.Models.TaggedValue;
-using Calvovia.Infoport.Forest.EaInfoportT3.Extensions;
-using Calvovia.Infoport.Forest.LanSandB.Models;
 using EA;
 using File = System.IO.File;
 

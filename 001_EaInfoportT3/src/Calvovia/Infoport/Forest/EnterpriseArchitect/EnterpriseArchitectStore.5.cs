@@ -1,5 +1,4 @@
 using Calvovia.AspNetCore.Search;
-using Calvovia.Infoport.Forest.EnterpriseArchitect.Specification;
 using EaInfoportT3.Models.Repository;
 using Microsoft.EntityFrameworkCore;
 

@@ -1,6 +1,5 @@
 using Microsoft.EntityFrameworkCore;
 using EaInfoportT3.Models.Repository;
-using static Calvovia.AspNetCore.Search.SearchItem;
 
 namespace Calvovia.Infoport.Forest.EnterpriseArchitect;
 

@@ -3,7 +3,6 @@
 using EaInfoportT3.Models.Repository;
 using Microsoft.EntityFrameworkCore;
 using Calvovia.AspNetCore.Search;
-using Calvovia.Contracts.EA;
 using Calvovia.EA.Models;
 using Calvovia.EA.Models.RepositoryNode;
 

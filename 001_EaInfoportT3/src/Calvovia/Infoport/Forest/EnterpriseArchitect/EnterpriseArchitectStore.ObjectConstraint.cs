@@ -3,7 +3,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Threading;
 using System.Threading.Tasks;
-using Calvovia.EA.Models.AbstractCore;
 using Calvovia.EA.Models.RepositoryNode;
 using Calvovia.Models;
 using EaInfoportT3.Models.Repository;

@@ -6,7 +6,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging;
-using Calvovia.EA.Models.AbstractCore;
 using Calvovia.EA.Models.RepositoryNode;
 using Calvovia.Models;
 using EaInfoportT3.Models.Repository;

@@ -9,7 +9,7 @@ namespace EaInfoportT3.Models.RepoTreeNode.Branch
         /// The root has no parent and uses the empty Guid as its id, so it is the single top node
         /// of the tree, labelled "Repository".
         /// </summary>
-        public RepoTreeBranchRoot() : base(null, Guid.Empty.ToString(), 0, 0, "Repository")
+        public RepoTreeBranchRoot() : base(null, System.Guid.Empty.ToString(), 0, 0, "Repository", "Package", null, null, false)
         {
         }
     }

@@ -1,0 +1,105 @@
+using System.Collections.Generic;
+
+namespace Calvovia.EA.Models.RepositoryNode
+{
+    /// <summary>
+    /// Root of every node of the repository tree: a parent link and a bag of named properties.
+    /// </summary>
+    public abstract class RepoTreeNode : IRepoTreeNode, IRepoNodeProperties
+    {
+        public RepoTreeNode Parent { get; set; }
+
+        public IDictionary<string, object> Properties { get; set; } = new Dictionary<string, object>();
+
+        protected RepoTreeNode(RepoTreeNode parent)
+        {
+            Parent = parent;
+        }
+
+        public IDictionary<string, object> PropertiesClone()
+        {
+            return new Dictionary<string, object>(Properties);
+        }
+    }
+
+    /// <summary>
+    /// A tree node that holds child nodes.
+    /// </summary>
+    public interface IRepoTreeBranch
+    {
+    }
+
+    /// <summary>
+    /// A detail node below a branch.
+    /// </summary>
+    public interface IRepoTreeLeaf
+    {
+    }
+
+    public enum RepoTreeLeafType
+    {
+        Property
+    }
+
+    /// <summary>
+    /// Leaf whose properties are the given values, as they are.
+    /// </summary>
+    public class RepoTreeLeafOthers : RepoTreeLeaf
+    {
+        public RepoTreeLeafOthers(RepoTreeNode parent, IDictionary<string, object> properties) : base(parent)
+        {
+            Properties = properties;
+        }
+
+        public override IEnumerator<RepoTreeLeaf> GetEnumerator()
+        {
+            yield return this;
+        }
+
+        public override RepoTreeLeaf Clone()
+        {
+            var clone = (RepoTreeLeafOthers)MemberwiseClone();
+            clone.Properties = PropertiesClone();
+            return clone;
+        }
+    }
+
+    /// <summary>
+    /// One field of an attribute's property sheet: its name, data type, label, where its value
+    /// comes from and the html attributes of its cell.
+    /// </summary>
+    public class RepoTreeLeafAttributeProp : RepoTreeLeafOthers
+    {
+        public RepoTreeLeafAttributeProp(RepoTreeNode parent, string name, string type, string label, RepoTreeLeafType leafType)
+            : base(parent, new Dictionary<string, object> { { "Name", name }, { "Type", type }, { "Label", label }, { "LeafType", leafType } })
+        {
+        }
+
+        public RepoTreeLeafAttributeProp(RepoTreeNode parent, string name, string type, string label, string source, string htmlAttributes = null)
+            : base(parent, new Dictionary<string, object> { { "Name", name }, { "Type", type }, { "Label", label }, { "Source", source }, { "HtmlAttributes", htmlAttributes } })
+        {
+        }
+    }
+
+    /// <summary>
+    /// The field of an attribute's property sheet that refers to the attribute itself.
+    /// </summary>
+    public class RepoTreeLeafAttributeRef : RepoTreeLeafOthers
+    {
+        public RepoTreeLeafAttributeRef(RepoTreeNode parent, string name, object value, string label, string source, string htmlAttributes = null)
+            : base(parent, new Dictionary<string, object> { { "Name", name }, { "Value", value }, { "Label", label }, { "Source", source }, { "HtmlAttributes", htmlAttributes } })
+        {
+        }
+    }
+
+    /// <summary>
+    /// One parameter of an operation.
+    /// </summary>
+    public class RepoTreeLeafOperationProperty : RepoTreeLeafOthers
+    {
+        public RepoTreeLeafOperationProperty(RepoTreeNode parent, int operationID, string name, string type, string @default, string kind)
+            : base(parent, new Dictionary<string, object> { { "OperationID", operationID }, { "Name", name }, { "Type", type }, { "Default", @default }, { "Kind", kind } })
+        {
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+
+namespace EaInfoportT3.Extensions
+{
+    public static class DictionaryExtension
+    {
+        /// <summary>
+        /// The value under key, or defaultValue when the key is absent.
+        /// </summary>
+        public static TValue GetValueOrDefaultInfoport<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue defaultValue)
+        {
+            return dictionary.TryGetValue(key, out var value) ? value : defaultValue;
+        }
+
+        /// <summary>
+        /// The value under key converted to the type of defaultValue, or defaultValue when the key
+        /// is absent. A null value gives the type's default.
+        /// </summary>
+        public static T GetValueOrDefaultInfoport<T>(this IDictionary<string, object> dictionary, string key, T defaultValue)
+        {
+            if (!dictionary.TryGetValue(key, out var value))
+            {
+                return defaultValue;
+            }
+
+            if (value is T typed)
+            {
+                return typed;
+            }
+
+            if (value == null)
+            {
+                return default;
+            }
+
+            return (T)Convert.ChangeType(value, Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T));
+        }
+    }
+}
