@@ -23,7 +23,7 @@ namespace EaInfoportT3.Services.EaDcom
     /// Deletes model artefacts and places elements on diagrams, writing an audit entry for each
     /// change under the calling user's name-identifier claim.
     /// </summary>
-    public class DcomRepository
+    public partial class DcomRepository
     {
         private readonly Microsoft.Extensions.Logging.ILogger _logger;
         private readonly Dcom _dcom;
