@@ -22,6 +22,8 @@ namespace CronScheduler.Extensions.Scheduler
     /// <summary>The settings of one job, read from its section under the name the job has.</summary>
     public class SchedulerOptions
     {
+        /// <summary>The name of the job the options belong to.</summary>
+        public string Name { get; set; }
         /// <summary>Five fields, or six with the seconds first.</summary>
         public string CronSchedule { get; set; } = string.Empty;
         /// <summary>Runs the job once at start as well.</summary>
@@ -48,7 +50,11 @@ namespace CronScheduler.Extensions.Scheduler
             var name = typeof(TJob).Name;
             Services.AddTransient<TJob>();
             Services.AddOptions<TOptions>(name)
-                .Configure<IConfiguration>((options, config) => config.GetSection(configuration).GetSection(name).Bind(options));
+                .Configure<IConfiguration>((options, config) =>
+                {
+                    options.Name = name;
+                    config.GetSection(configuration).GetSection(name).Bind(options);
+                });
             Jobs.Add(new ScheduledJobRegistration(name, typeof(TJob),
                 sp => sp.GetRequiredService<IOptionsMonitor<TOptions>>().Get(name)));
             return this;
