@@ -1,0 +1,58 @@
+using Calvovia.AspNetCore.Identity;
+using Calvovia.AspNetCore.Model;
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Identity;
+using Microsoft.AspNetCore.Mvc;
+
+namespace EaInfoportT3.Controllers
+{
+    /// <summary>
+    /// Sign-in and sign-out at the paths the login audit watches (/Account/Login, /Account/Logout).
+    /// </summary>
+    public partial class AccountController : CalvoviaController
+    {
+        private readonly SignInManager<ApplicationUser> _signInManager;
+
+        public AccountController(SignInManager<ApplicationUser> signInManager)
+        {
+            _signInManager = signInManager;
+        }
+
+        [AllowAnonymous]
+        [HttpGet]
+        public IActionResult Login(string returnUrl = null)
+        {
+            return View(new AccountMV { ReturnURL = returnUrl });
+        }
+
+        /// <summary>
+        /// A successful sign-in redirects (302), which the login audit counts as success; a
+        /// refused one renders the form again with its message.
+        /// </summary>
+        [AllowAnonymous]
+        [HttpPost]
+        [ValidateAntiForgeryToken]
+        public async Task<IActionResult> Login(AccountMV model)
+        {
+            if (ModelState.IsValid)
+            {
+                var result = await _signInManager.PasswordSignInAsync(model.UserName, model.Password, false, false);
+                if (result.Succeeded)
+                {
+                    return LocalRedirect(Url.IsLocalUrl(model.ReturnURL) ? model.ReturnURL : "/");
+                }
+
+                ModelState.AddModelError(string.Empty, "Invalid user name or password.");
+            }
+
+            return View(model);
+        }
+
+        [HttpGet]
+        public async Task<IActionResult> Logout()
+        {
+            await _signInManager.SignOutAsync();
+            return RedirectToAction(nameof(Login));
+        }
+    }
+}
