@@ -1,6 +1,6 @@
 using System.Linq;
 
-namespace Calvovia.AspNetCore.ActiveDirectory
+namespace Calvovia.AspNetCore.AD
 {
     /// <summary>
     ///     Defines IQueryable properties for accessing active directories and their groups.
@@ -17,5 +17,10 @@ namespace Calvovia.AspNetCore.ActiveDirectory
         ///     Gets an IQueryable collection of Groups.
         /// </summary>
         IQueryable<ActiveDirectoryGroup> ActiveDirectoryGroups { get; }
+
+        /// <summary>
+        ///     Gets an IQueryable collection of links between directory groups and application groups.
+        /// </summary>
+        IQueryable<IdentityDirectoryGroup> ActiveDirectoryGroupsApplicationGroupsRel { get; }
     }
 }

@@ -2,9 +2,10 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using Calvovia.AspNetCore.Identity;
+using EaInfoportT3.AD.Models;
 using Microsoft.AspNetCore.Identity;
 
-namespace Calvovia.AspNetCore.ActiveDirectory
+namespace Calvovia.AspNetCore.AD
 {
     /// <summary>
     /// Storage contract for directory connections and their groups. Implementations must be
@@ -15,25 +16,27 @@ namespace Calvovia.AspNetCore.ActiveDirectory
         
         #region ActiveDirectory
 
-        Task<IdentityResult> CreateActiveDirectoryAsync(Calvovia.AspNetCore.ActiveDirectory.ActiveDirectory activeDirectory, CancellationToken cancellationToken);
+        Task<IdentityResult> CreateActiveDirectoryAsync(IActiveDirectory activeDirectory, CancellationToken cancellationToken);
 
-        Task<IdentityResult> DeleteActiveDirectoryAsync(Calvovia.AspNetCore.ActiveDirectory.ActiveDirectory activeDirectory, CancellationToken cancellationToken);
+        Task<IdentityResult> DeleteActiveDirectoryAsync(ActiveDirectory activeDirectory, CancellationToken cancellationToken);
 
         #endregion
         
         #region ActiveDirectoryGroup
      
-        Task<IdentityResult> CreateActiveDirectoryGroupAsync(Calvovia.AspNetCore.ActiveDirectory.ActiveDirectoryGroup activeDirectoryGroup, CancellationToken cancellationToken);
+        Task<IdentityResult> CreateActiveDirectoryGroupAsync(ActiveDirectoryGroup activeDirectoryGroup, CancellationToken cancellationToken);
 
-        Task<IdentityResult> DeleteActiveDirectoryGroupAsync(Calvovia.AspNetCore.ActiveDirectory.ActiveDirectoryGroup activeDirectoryGroup, CancellationToken cancellationToken);
+        Task<IdentityResult> DeleteActiveDirectoryGroupAsync(ActiveDirectoryGroup activeDirectoryGroup, CancellationToken cancellationToken);
 
         /// <summary>
         /// Links a directory group to one of the portal's own user groups; failure comes back in
         /// the IdentityResult rather than as an exception.
         /// </summary>
-        Task<IdentityResult> AddIdentityDirectoryGroupAsync(Calvovia.AspNetCore.ActiveDirectory.ActiveDirectoryGroup activeDirectoryGroup, ApplicationGroup group, CancellationToken cancellationToken);
+        Task<IdentityResult> AddIdentityDirectoryGroupAsync(ActiveDirectoryGroup activeDirectoryGroup, ApplicationGroup group, CancellationToken cancellationToken);
 
-        Task<IdentityResult> RemoveIdentityDirectoryGroupAsync(Calvovia.AspNetCore.ActiveDirectory.ActiveDirectoryGroup activeDirectoryGroup, ApplicationGroup group, CancellationToken cancellationToken);
+        Task<IdentityResult> RemoveIdentityDirectoryGroupAsync(ActiveDirectoryGroup activeDirectoryGroup, ApplicationGroup group, CancellationToken cancellationToken);
+
+        Task<IdentityResult> RemoveIdentityDirectoryGroupAsync(IdentityDirectoryGroup identityDirectoryGroup, CancellationToken cancellationToken = default);
        
         #endregion 
         
@@ -59,7 +62,7 @@ namespace Calvovia.AspNetCore.ActiveDirectory
         
         #region Manager
         
-        Task<IdentityResult> UpdateActiveDirectoryAsync(Calvovia.AspNetCore.ActiveDirectory.ActiveDirectory activeDirectory, CancellationToken cancellationToken);
+        Task<IdentityResult> UpdateActiveDirectoryAsync(ActiveDirectory activeDirectory, CancellationToken cancellationToken);
         
         #endregion
         
@@ -67,6 +70,8 @@ namespace Calvovia.AspNetCore.ActiveDirectory
 
         Task<List<ActiveDirectoryGroup>> GetActiveDirectoryGroupsInADAsync(
             ActiveDirectory activeDirectory, CancellationToken cancellationToken);
+
+        Task<List<IdentityDirectoryGroup>> GetActiveDirectorieLinqsInApplicationGroupAsync(ApplicationGroup applicationGroup, CancellationToken cancellationToken);
 
         /// <summary>
         /// Synchronous, unlike the other members: it returns the list directly rather than a Task,

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel.DataAnnotations.Schema;
 
-namespace Calvovia.AspNetCore.ActiveDirectory
+namespace Calvovia.AspNetCore.AD
 {
     /// <summary>
     /// One row per link; the pair of Ids forms the key passed to FindAsync.
@@ -12,6 +12,8 @@ namespace Calvovia.AspNetCore.ActiveDirectory
     {
         public int ActiveDirectoryGroupId { get; set; }
         public string ApplicationGroupId { get; set; }
+
+        public ActiveDirectoryGroup ActiveDirectoryGroup { get; set; }
 
         /// <summary>
         /// Set nowhere in the store; new links keep false.

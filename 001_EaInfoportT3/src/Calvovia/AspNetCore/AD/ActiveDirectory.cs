@@ -1,15 +1,16 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
+using EaInfoportT3.AD.Models;
 
-namespace Calvovia.AspNetCore.ActiveDirectory
+namespace Calvovia.AspNetCore.AD
 {
     /// <summary>
     /// Mapped to table ActiveDirectories; Id is the key used by lookups and by group joins.
     /// </summary>
     [Serializable]
     [Table("ActiveDirectories")]
-    public class ActiveDirectory
+    public class ActiveDirectory : IActiveDirectory
     {
         [Key]
         public int Id { get; set; }

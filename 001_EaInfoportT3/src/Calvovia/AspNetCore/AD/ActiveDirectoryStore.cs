@@ -1,4 +1,5 @@
 using Calvovia.AspNetCore.Identity;
+using EaInfoportT3.AD.Models;
 using EaInfoportT3.Data;
 using Microsoft.AspNetCore.Identity;
 using Microsoft.EntityFrameworkCore;
@@ -8,7 +9,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 
-namespace Calvovia.AspNetCore.ActiveDirectory
+namespace Calvovia.AspNetCore.AD
 {
     /// <summary>
     /// Entity Framework Core store for directories, their groups and the links between directory
@@ -57,6 +58,8 @@ namespace Calvovia.AspNetCore.ActiveDirectory
             }
         }
 
+        public virtual IQueryable<IdentityDirectoryGroup> ActiveDirectoryGroupsApplicationGroupsRel => IdentityDirectoryGroups;
+
         public virtual async Task<IdentityResult> UpdateActiveDirectoryAsync(ActiveDirectory activeDirectory, CancellationToken cancellationToken = default(CancellationToken))
         {
             cancellationToken.ThrowIfCancellationRequested();
@@ -83,7 +86,7 @@ namespace Calvovia.AspNetCore.ActiveDirectory
             return IdentityResult.Success;
         }
 
-        public virtual async Task<IdentityResult> CreateActiveDirectoryAsync(ActiveDirectory activeDirectory, CancellationToken cancellationToken = default(CancellationToken))
+        public virtual async Task<IdentityResult> CreateActiveDirectoryAsync(IActiveDirectory activeDirectory, CancellationToken cancellationToken = default(CancellationToken))
         {
             cancellationToken.ThrowIfCancellationRequested();
             ThrowIfDisposed();
@@ -211,6 +214,27 @@ namespace Calvovia.AspNetCore.ActiveDirectory
             return null;
         }
 
+        public virtual async Task<IdentityResult> RemoveIdentityDirectoryGroupAsync(IdentityDirectoryGroup identityDirectoryGroup, CancellationToken cancellationToken = default(CancellationToken))
+        {
+            cancellationToken.ThrowIfCancellationRequested();
+            ThrowIfDisposed();
+            if (identityDirectoryGroup == null)
+            {
+                throw new ArgumentNullException(nameof(identityDirectoryGroup));
+            }
+
+            IdentityDirectoryGroups.Remove(identityDirectoryGroup);
+            try
+            {
+                await SaveChanges(cancellationToken);
+            }
+            catch (DbUpdateConcurrencyException)
+            {
+                return IdentityResult.Failed(ErrorDescriber.ConcurrencyFailure());
+            }
+            return IdentityResult.Success;
+        }
+
         protected virtual IdentityDirectoryGroup CreateIdentityDirectoryGroup(ActiveDirectoryGroup activeDirectoryGroup, ApplicationGroup group)
         {
             return new IdentityDirectoryGroup { ActiveDirectoryGroupId = activeDirectoryGroup.Id, ApplicationGroupId = group.Id };
@@ -272,6 +296,18 @@ namespace Calvovia.AspNetCore.ActiveDirectory
                 .Select(c => c.activeDirectoryGroup).ToListAsync(cancellationToken);
 
             return result;
+        }
+
+        public virtual Task<List<IdentityDirectoryGroup>> GetActiveDirectorieLinqsInApplicationGroupAsync(ApplicationGroup applicationGroup, CancellationToken cancellationToken = default(CancellationToken))
+        {
+            cancellationToken.ThrowIfCancellationRequested();
+            ThrowIfDisposed();
+            if (applicationGroup == null)
+            {
+                throw new ArgumentNullException(nameof(applicationGroup));
+            }
+
+            return IdentityDirectoryGroups.Where(idg => idg.ApplicationGroupId == applicationGroup.Id).ToListAsync(cancellationToken);
         }
 
         public virtual List<string> GetApplicationGroupIdsInADGroup(ActiveDirectoryGroup activeDirectoryGroup, CancellationToken cancellationToken = default(CancellationToken))
