@@ -1,3 +1,4 @@
+using Calvovia.Extensions.ActiveDirectory.Core;
 using Calvovia.Extensions.Identity.Core;
 using Microsoft.AspNetCore.Identity;
 
@@ -12,5 +13,15 @@ public class ActiveDirectoryErrorDescriber
     public virtual IdentityError ConcurrencyFailure()
     {
         return new IdentityError { Code = nameof (ConcurrencyFailure), Description = Resources.ConcurrencyFailure };
+    }
+
+    public virtual IdentityError InvalidActiveDirectoryName(string name)
+    {
+        return new IdentityError { Code = nameof (InvalidActiveDirectoryName), Description = ActiveDirectoryResources.FormatInvalidActiveDirectoryName(name) };
+    }
+
+    public virtual IdentityError DuplicateActiveDirectoryName(string name)
+    {
+        return new IdentityError { Code = nameof (DuplicateActiveDirectoryName), Description = ActiveDirectoryResources.FormatDuplicateActiveDirectoryName(name) };
     }
 }

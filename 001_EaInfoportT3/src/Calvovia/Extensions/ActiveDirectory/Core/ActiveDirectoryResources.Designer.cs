@@ -25,6 +25,18 @@ namespace Calvovia.Extensions.ActiveDirectory.Core
         /// </summary>
         internal static string StoreNotIQueryableActiveDirectoryStore => GetString("StoreNotIQueryableActiveDirectoryStore");
 
+        /// <summary>
+        ///     Invalid directory name '{0}'.
+        /// </summary>
+        internal static string FormatInvalidActiveDirectoryName(object p0)
+            => string.Format(CultureInfo.CurrentCulture, GetString("InvalidActiveDirectoryName"), p0);
+
+        /// <summary>
+        ///     Directory name {0} is already taken.
+        /// </summary>
+        internal static string FormatDuplicateActiveDirectoryName(object p0)
+            => string.Format(CultureInfo.CurrentCulture, GetString("DuplicateActiveDirectoryName"), p0);
+
         private static string GetString(string name, params string[] formatterNames)
         {
             var value = "";
