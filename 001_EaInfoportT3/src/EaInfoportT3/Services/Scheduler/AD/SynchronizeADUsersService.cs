@@ -74,11 +74,11 @@ namespace EaInfoportT3.Services.Scheduler.AD
                             // Each enabled option adds its flag; with all options off the flags
                             // value is zero.
                             ActiveDirectoryService.UserGroupSynchronizeFlag flags = (
-                                    (_options.CreateUser ? ActiveDirectoryService.UserGroupSynchronizeFlag.CreateUser : 0)
-                                    | (_options.UpdateUser ? ActiveDirectoryService.UserGroupSynchronizeFlag.UpdateUser : 0)
-                                    | (_options.DeleteUser ? ActiveDirectoryService.UserGroupSynchronizeFlag.DeleteUser : 0)
-                                    | (_options.AddUserToGroup ? ActiveDirectoryService.UserGroupSynchronizeFlag.AddUserToGroup : 0)
-                                    | (_options.RemoveUserFromGroup ? ActiveDirectoryService.UserGroupSynchronizeFlag.RemoveUserFromGroup : 0)
+                                    (_options.CreateUser ? ActiveDirectoryService.UserGroupSynchronizeFlag.Create : 0)
+                                    | (_options.UpdateUser ? ActiveDirectoryService.UserGroupSynchronizeFlag.Update : 0)
+                                    | (_options.DeleteUser ? ActiveDirectoryService.UserGroupSynchronizeFlag.Delete : 0)
+                                    | (_options.AddUserToGroup ? ActiveDirectoryService.UserGroupSynchronizeFlag.Add : 0)
+                                    | (_options.RemoveUserFromGroup ? ActiveDirectoryService.UserGroupSynchronizeFlag.Remove : 0)
                                     );
                             service.SyncRepositoryGroupsWithActiveDirectoryGroups(flags, _logger);
                         }
