@@ -16,7 +16,6 @@ using Calvovia.EA.Services;
 using Calvovia.Extensions.Identity.Core;
 using Calvovia.Infoport.Forest.EnterpriseArchitect;
 using Calvovia.Models.Audit;
-using Calvovia.Models.Identity;
 using Calvovia.Models.Infoport;
 using Calvovia.Models.Publication;
 using EaInfoportT3.Helpers;
