@@ -48,6 +48,11 @@ namespace EaInfoportT3.Data
         private static string jsonName;
 
         /// <summary>
+        /// The seed files ship beside the program, in Data/JSONs.
+        /// </summary>
+        private static string JsonFolder => Path.Combine(AppContext.BaseDirectory, "Data", "JSONs") + Path.DirectorySeparatorChar;
+
+        /// <summary>
         /// Order of work: version check, then the empty-schema or collation check, then Migrate(),
         /// then upgrade steps keyed on migration state, and seeding only when the user table is
         /// empty. A failed check exits the process instead of throwing.
@@ -1651,6 +1656,12 @@ namespace EaInfoportT3.Data
                     repoMigration.Connection =
                         _configuration.GetConnectionString("RepositoryConnection_Oracle");
                 }
+                else if (!string.IsNullOrEmpty(_configuration.GetConnectionString("RepositoryConnection_Npgsql")))
+                {
+                    repoMigration.Dbms = Repository.DbmsEnum.Npgsql;
+                    repoMigration.Connection =
+                        _configuration.GetConnectionString("RepositoryConnection_Npgsql");
+                }
 
                 repoMigration.ConcurrencyStamp = System.Guid.NewGuid().ToString();
                 repoMigration.NormalizedName = repoMigration.Name.ToUpper();
@@ -2189,7 +2200,7 @@ namespace EaInfoportT3.Data
         /// </summary>
         private static void ParseInitDynamicDetail()
         {
-            var detailToken = JsonNode.Parse(File.ReadAllText($@"Data\JSONs\{jsonName}DynamicDetail.json"));
+            var detailToken = JsonNode.Parse(File.ReadAllText($@"{JsonFolder}{jsonName}DynamicDetail.json"));
 
             IList<JsonNode> pages = ((JsonArray)detailToken["Pages"].AsArray()).Select(p => p).ToList();
 
@@ -2259,7 +2270,7 @@ namespace EaInfoportT3.Data
         /// </summary>
         private static void ParseInitUserManager()
         {
-            var contentToken = JsonNode.Parse(File.ReadAllText($@"Data\JSONs\{jsonName}UserManager.json"));
+            var contentToken = JsonNode.Parse(File.ReadAllText($@"{JsonFolder}{jsonName}UserManager.json"));
 
             IList<JsonNode> users = ((JsonArray)contentToken["Users"].AsArray()).Select(u => u).ToList();
 
@@ -2281,7 +2292,7 @@ namespace EaInfoportT3.Data
 
         private static void ParseRoleManager()
         {
-            var contentToken = JsonNode.Parse(File.ReadAllText($@"Data\JSONs\{jsonName}RoleManager.json"));
+            var contentToken = JsonNode.Parse(File.ReadAllText($@"{JsonFolder}{jsonName}RoleManager.json"));
 
             IList<JsonNode> roles = ((JsonArray)contentToken["Roles"].AsArray()).Select(u => u).ToList();
 
@@ -2297,7 +2308,7 @@ namespace EaInfoportT3.Data
         /// </summary>
         private static void ParseRepositoryManager()
         {
-            var contentToken = JsonNode.Parse(File.ReadAllText($@"Data\JSONs\{jsonName}RepositoryManager.json"));
+            var contentToken = JsonNode.Parse(File.ReadAllText($@"{JsonFolder}{jsonName}RepositoryManager.json"));
 
             IList<JsonNode> repositories = ((JsonArray)contentToken["Repository"].AsArray()).Select(u => u).ToList();
 
@@ -2324,7 +2335,7 @@ namespace EaInfoportT3.Data
 
         private static void ParseUserRoleRepo()
         {
-            var contentToken = JsonNode.Parse(File.ReadAllText($@"Data\JSONs\{jsonName}UserRoleRepoManager.json"));
+            var contentToken = JsonNode.Parse(File.ReadAllText($@"{JsonFolder}{jsonName}UserRoleRepoManager.json"));
             IList<JsonNode> toAddList = ((JsonArray)contentToken["UserRoleRepo"].AsArray()).Select(u => u).ToList();
 
             foreach (var userRoleRepoToken in toAddList)
@@ -2340,7 +2351,7 @@ namespace EaInfoportT3.Data
 
         private static void ParseGroupManager()
         {
-            var contentToken = JsonNode.Parse(File.ReadAllText($@"Data\JSONs\{jsonName}GroupManager.json"));
+            var contentToken = JsonNode.Parse(File.ReadAllText($@"{JsonFolder}{jsonName}GroupManager.json"));
 
             IList<JsonNode> groups = ((JsonArray)contentToken["Groups"].AsArray()).Select(u => u).ToList();
 
@@ -2363,7 +2374,7 @@ namespace EaInfoportT3.Data
 
         private static void ParseGroupUserManager()
         {
-            var contentToken = JsonNode.Parse(File.ReadAllText($@"Data\JSONs\{jsonName}GroupUserManager.json"));
+            var contentToken = JsonNode.Parse(File.ReadAllText($@"{JsonFolder}{jsonName}GroupUserManager.json"));
             IList<JsonNode> toAddList = ((JsonArray)contentToken["GroupUser"].AsArray()).Select(u => u).ToList();
 
             foreach (var groupUserToken in toAddList)
@@ -2385,7 +2396,7 @@ namespace EaInfoportT3.Data
 
         private static void ParseGroupRoleManager()
         {
-            var contentToken = JsonNode.Parse(File.ReadAllText($@"Data\JSONs\{jsonName}GroupRoleManager.json"));
+            var contentToken = JsonNode.Parse(File.ReadAllText($@"{JsonFolder}{jsonName}GroupRoleManager.json"));
 
             IList<JsonNode> toAddList = ((JsonArray)contentToken["GroupRole"].AsArray()).Select(u => u).ToList();
 
@@ -2418,7 +2429,7 @@ namespace EaInfoportT3.Data
         /// </summary>
         private static void ParseInitRegids()
         {
-            var contentToken = JsonNode.Parse(File.ReadAllText($@"Data\JSONs\{jsonName}RegidsGroupsUsers.json"));
+            var contentToken = JsonNode.Parse(File.ReadAllText($@"{JsonFolder}{jsonName}RegidsGroupsUsers.json"));
 
             IList<JsonNode> regids = ((JsonArray)contentToken["Regid"].AsArray()).Select(r => r).ToList();
 
@@ -2454,7 +2465,7 @@ namespace EaInfoportT3.Data
 
         private static void ParseInitUsers()
         {
-            var contentToken = JsonNode.Parse(File.ReadAllText($@"Data\JSONs\{jsonName}RegidsGroupsUsers.json"));
+            var contentToken = JsonNode.Parse(File.ReadAllText($@"{JsonFolder}{jsonName}RegidsGroupsUsers.json"));
 
             IList<JsonNode> users = ((JsonArray)contentToken["Users"].AsArray()).Select(u => u).ToList();
 
@@ -2486,7 +2497,7 @@ namespace EaInfoportT3.Data
         /// </summary>
         private static void ParseInitPackagesAccess()
         {
-            var contentToken = JsonNode.Parse(File.ReadAllText($@"Data\JSONs\{jsonName}PackageAccess.json"));
+            var contentToken = JsonNode.Parse(File.ReadAllText($@"{JsonFolder}{jsonName}PackageAccess.json"));
 
             IList<JsonNode> packages = ((JsonArray)contentToken["Packages"].AsArray()).Select(u => u).ToList();
 
@@ -2502,7 +2513,7 @@ namespace EaInfoportT3.Data
 
         private static void ParseInitUserPackagesAccess()
         {
-            var contentToken = JsonNode.Parse(File.ReadAllText($@"Data\JSONs\{jsonName}PackageAccess.json"));
+            var contentToken = JsonNode.Parse(File.ReadAllText($@"{JsonFolder}{jsonName}PackageAccess.json"));
 
             IList<JsonNode> users = ((JsonArray)contentToken["Users"].AsArray()).Select(u => u).ToList();
 
@@ -2533,7 +2544,7 @@ namespace EaInfoportT3.Data
 
         private static void ParseInitGroupPackagesAccess()
         {
-            var contentToken = JsonNode.Parse(File.ReadAllText($@"Data\JSONs\{jsonName}PackageAccess.json"));
+            var contentToken = JsonNode.Parse(File.ReadAllText($@"{JsonFolder}{jsonName}PackageAccess.json"));
 
             IList<JsonNode> packageGroups = ((JsonArray)contentToken["Groups"]
                 .AsArray())
@@ -2565,7 +2576,7 @@ namespace EaInfoportT3.Data
 
         public static List<EA_icon> ListIco()
         {
-            var contentToken = JsonNode.Parse(File.ReadAllText($@"Data\JSONs\{jsonName}Icons.json"));
+            var contentToken = JsonNode.Parse(File.ReadAllText($@"{JsonFolder}{jsonName}Icons.json"));
 
             IList<JsonNode> icons = ((JsonArray)contentToken["Icons"].AsArray()).Select(u => u).ToList();
 
@@ -2612,7 +2623,7 @@ namespace EaInfoportT3.Data
 
         private static void ParseInitSections()
         {
-            var toDoToken = JsonNode.Parse(File.ReadAllText($@"Data\JSONs\{jsonName}Sections.json"));
+            var toDoToken = JsonNode.Parse(File.ReadAllText($@"{JsonFolder}{jsonName}Sections.json"));
 
             IList<JsonNode> toAddList = ((JsonArray)toDoToken["Sections"].AsArray()).Select(p => p).ToList();
 
@@ -2642,7 +2653,7 @@ namespace EaInfoportT3.Data
 
         private static void ParseInitArtifacts()
         {
-            var toDoToken = JsonNode.Parse(File.ReadAllText($@"Data\JSONs\{jsonName}Artifacts.json"));
+            var toDoToken = JsonNode.Parse(File.ReadAllText($@"{JsonFolder}{jsonName}Artifacts.json"));
 
             IList<JsonNode> toAddList = ((JsonArray)toDoToken["Artifacts"].AsArray()).Select(p => p).ToList();
 
@@ -2657,7 +2668,7 @@ namespace EaInfoportT3.Data
 
         private static void ParseInitPublications()
         {
-            var toDoToken = JsonNode.Parse(File.ReadAllText($@"Data\JSONs\{jsonName}Publications.json"));
+            var toDoToken = JsonNode.Parse(File.ReadAllText($@"{JsonFolder}{jsonName}Publications.json"));
 
             IList<JsonNode> toAddList = ((JsonArray)toDoToken["Publications"].AsArray()).Select(p => p).ToList();
 
@@ -2684,7 +2695,7 @@ namespace EaInfoportT3.Data
 
         private static void ParseInitRelation()
         {
-            var toDoToken = JsonNode.Parse(File.ReadAllText($@"Data\JSONs\{jsonName}SectionRelation.json"));
+            var toDoToken = JsonNode.Parse(File.ReadAllText($@"{JsonFolder}{jsonName}SectionRelation.json"));
 
             IList<JsonNode> relations = ((JsonArray)toDoToken["Relations"].AsArray()).Select(p => p).ToList();
 

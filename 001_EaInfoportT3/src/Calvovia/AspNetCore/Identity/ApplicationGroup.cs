@@ -17,6 +17,11 @@ namespace Calvovia.AspNetCore.Identity
             Name = groupName;
         }
 
+        public ApplicationGroup(string groupName, int repositoryId) : this(groupName)
+        {
+            RepositoryId = repositoryId;
+        }
+
         public string Id { get; set; }
         public string Name { get; set; }
         public string NormalizedName { get; set; }

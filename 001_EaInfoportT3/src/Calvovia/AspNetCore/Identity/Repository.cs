@@ -10,12 +10,13 @@ namespace Calvovia.AspNetCore.Identity
     public class Repository
     {
         /// <summary>
-        /// Stored by name.
+        /// Stored by name. None (what migration 7_2 stores for its repositories) is the same value as
+        /// Unknown, the not yet configured one.
         /// </summary>
         public enum DbmsEnum
         {
             Unknown = 0,
-            None,
+            None = Unknown,
             MySql,
             SqlServer,
             Oracle,

@@ -284,6 +284,14 @@ namespace Calvovia.AspNetCore.Identity
         }
 
         /// <summary>
+        /// Finds a repository that is not deleted by its name.
+        /// </summary>
+        public virtual Task<TRepo> FindByNameAsync(string repoName)
+        {
+            return FindByNameAsync(repoName, false);
+        }
+
+        /// <summary>
         ///     Finds and returns a repository, if any, who has the specified repositoryName.
         /// </summary>
         /// <param name="repoName">The repository name to look for.</param>
@@ -306,6 +314,23 @@ namespace Calvovia.AspNetCore.Identity
         #endregion
 
         #region Create, Update
+
+        /// <summary>
+        /// Validates and stores a repository only: no package access, section or role is created
+        /// for it (the seed data gives those).
+        /// </summary>
+        public virtual async Task<IdentityResult> CreateAsync(TRepo repo)
+        {
+            ThrowIfDisposed();
+            ProjectCheckHelper.ArgumentNullCheck(repo);
+            var result = await ValidateRepoAsync(repo, repo.Encryption);
+            if (!result.Succeeded)
+            {
+                return result;
+            }
+            await UpdateNormalizedRepositoryNameAsync(repo);
+            return await RepositoryStore.CreateAsync(repo, CancellationToken);
+        }
 
         /// <summary>
         ///     Creates the specified <paramref name="repo" /> in the backing store.

@@ -1,0 +1,63 @@
+using Calvovia.AspNetCore.Identity;
+using EaInfoportT3.Data;
+using EaInfoportT3.Identity.Audited;
+using EaInfoportT3.Managers.RepositoryId;
+using Microsoft.AspNetCore.Identity;
+using Microsoft.AspNetCore.Identity.EntityFrameworkCore;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace EaInfoportT3.StartupExtensions
+{
+    /// <summary>
+    /// Registers the portal's users, groups and repositories with their stores and managers over
+    /// InfoportDbContext. The authentication cookies come from AddCalvoviaAuthenticationCollection.
+    /// </summary>
+    public static class IdentityExtension
+    {
+        public static IServiceCollection AddInfoportUserIdentity(this IServiceCollection services)
+        {
+            // The host sign-in (AccountHost) uses the password "empty": lower-case letters only.
+            services.AddIdentityCore<ApplicationUser>(options =>
+                {
+                    options.Password.RequireDigit = false;
+                    options.Password.RequireUppercase = false;
+                    options.Password.RequireNonAlphanumeric = false;
+                    options.Password.RequiredLength = 5;
+                })
+                .AddRoles<ApplicationRole>()
+                .AddUserStore<ApplicationUserStore<ApplicationUser, Repository, ApplicationRole, InfoportDbContext, string, ApplicationUserRole>>()
+                .AddRoleStore<RoleStore<ApplicationRole, InfoportDbContext, string, ApplicationUserRole, IdentityRoleClaim<string>>>()
+                .AddUserManager<ApplicationUserManager<ApplicationUser, ApplicationGroup, Repository>>()
+                .AddErrorDescriber<ApplicationUserErrorDescriber>()
+                .AddSignInManager()
+                .AddDefaultTokenProviders();
+
+            services.AddScoped<ApplicationUserErrorDescriber>();
+            services.AddScoped<IApplicationUserValidator<ApplicationUser, ApplicationGroup, Repository>, ApplicationUserValidator<ApplicationUser, ApplicationGroup, Repository>>();
+            services.AddScoped<AuditedFactoryApplicationUserManager>();
+            return services;
+        }
+
+        public static IServiceCollection AddInfoportGroupIdentity(this IServiceCollection services)
+        {
+            services.AddScoped<IApplicationGroupStore<ApplicationGroup, ApplicationUser, Repository>, ApplicationGroupStore<ApplicationGroup,
+                ApplicationUser, Repository, ApplicationRole, InfoportDbContext, string, IdentityGroupUser<string>, IdentityGroupRole<string>>>();
+            services.AddScoped<IGroupValidator<ApplicationGroup, ApplicationUser>, GroupValidator<ApplicationGroup, ApplicationUser, Repository>>();
+            services.AddScoped<IdentityGroupErrorDescriber>();
+            services.AddScoped<ApplicationGroupManager<ApplicationGroup, ApplicationUser, Repository>>();
+            services.AddScoped<AuditedFactoryApplicationGroupManager>();
+            return services;
+        }
+
+        public static IServiceCollection AddInfoportRepositoryIdentity(this IServiceCollection services)
+        {
+            services.AddScoped<IRepositoryStore<Repository, ApplicationUser, ApplicationGroup>, RepositoryStore<Repository, ApplicationUser, ApplicationGroup, InfoportDbContext>>();
+            services.AddScoped<IRepositoryValidator<Repository, ApplicationUser, ApplicationGroup>, RepositoryValidator<Repository, ApplicationUser, ApplicationGroup>>();
+            services.AddScoped<RepositoryErrorDescriber>();
+            services.AddScoped<RepositoryManager<Repository, ApplicationUser, ApplicationGroup>>();
+            services.AddScoped<AuditedFactoryRepositoryManager>();
+            services.AddScoped<IRepositoryIdManager, RepositoryIdManager>();
+            return services;
+        }
+    }
+}
