@@ -39,5 +39,17 @@ namespace EaInfoportT3.Models.Repository
 
         [MaxLength(1)]
         public string VirtualInheritance { get; set; }
+
+        [MaxLength(50)]
+        public string Connector_Type { get; set; }
+
+        [Column("Start_Object_ID")]
+        public int Start_ObjectID { get; set; }
+
+        [Column("End_Object_ID")]
+        public int End_ObjectID { get; set; }
+
+        [MaxLength(40)]
+        public string Ea_Guid { get; set; }
     }
 }

@@ -23,5 +23,13 @@ namespace EaInfoportT3.Models.Repository
         public string ObjectStyle { get; set; }
 
         public int? Sequence { get; set; }
+
+        public int? RectTop { get; set; }
+
+        public int? RectLeft { get; set; }
+
+        public int? RectRight { get; set; }
+
+        public int? RectBottom { get; set; }
     }
 }

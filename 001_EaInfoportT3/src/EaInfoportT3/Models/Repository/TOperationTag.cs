@@ -20,5 +20,8 @@ namespace EaInfoportT3.Models.Repository
 
         [MaxLength(255)]
         public string Property { get; set; }
+
+        [Column("VALUE"), MaxLength(255)]
+        public string TagValue { get; set; }
     }
 }

@@ -552,7 +552,7 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
             if (RepoItem == null) return new Dictionary<string, object>();
 #pragma warning restore S2583 // Conditionally executed code should be reachable
 
-            TPrimitives dParameter = await Context.TPrimitives.Where(X => X.Name == "Dparameter").SingleOrDefaultAsync(cancellationToken);
+            TPrimitives dParameter = await ((RepositoryDbContext)Context).TPrimitives.Where(X => X.Name == "Dparameter").SingleOrDefaultAsync(cancellationToken);
 
 #pragma warning disable IDE0028 // Simplify collection initialization
             IDictionary<string, object> Value = new Dictionary<string, object>
@@ -661,7 +661,7 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
             {
                 // The primitive is added only when no "Dparameter" exists yet, so repeated saves
                 // do not create duplicates.
-                IList<TPrimitives> DparamList = await Context.TPrimitives.Where(X => X.Name == "Dparameter").ToListAsync(cancellationToken);
+                IList<TPrimitives> DparamList = await ((RepositoryDbContext)Context).TPrimitives.Where(X => X.Name == "Dparameter").ToListAsync(cancellationToken);
                 if (DparamList.Count == 0)
                 {
                     TPrimitives dParameter = new TPrimitives
@@ -670,7 +670,7 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
                         Name = "Dparameter",
                         TaskName = "Datarequierment"
                     };
-                    Context.TPrimitives.Add(dParameter);
+                    ((RepositoryDbContext)Context).TPrimitives.Add(dParameter);
                 }
             }
 

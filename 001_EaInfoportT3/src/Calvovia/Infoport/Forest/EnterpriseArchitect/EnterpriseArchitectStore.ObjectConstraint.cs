@@ -23,40 +23,30 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect;
 public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
 {
 
-    /// <summary>
-    /// Leaves come from Context.PropertyLeavesRepoTreeLeaf for the key and parent; the constraint
-    /// rows loaded above do not feed into the returned list.
-    /// </summary>
     public virtual async Task<IList<RepoTreeLeaf>> LoadConnectorPropListAsync<Key>(Key key, RepoTreeBranch? parent = null, CancellationToken cancellationToken = default)
     {
-
-        // The query still runs and awaits, so a cancelled token ends the call with
-        // OperationCanceledException before any leaves are built.
-        var item = await ObjectConstraints
-            .Where(o => o.ObjectID.Equals(key))
-            .ToListAsync(cancellationToken);
-        return Context.PropertyLeavesRepoTreeLeaf(key, parent);
-
+        return await LoadConnectorLeavesAsync(await ObjectIdOfAsync(key, cancellationToken), parent, cancellationToken);
     }
 
     public virtual async Task<IList<RepoTreeLeaf>> LoadDiagramConnectorPropListAsync<Key>(Key key , RepoTreeBranch? parent = null, CancellationToken cancellationToken = default)
     {
-
-        var item = await ObjectConstraints
-            .Where(o => o.ObjectID.Equals(key))
-            .ToListAsync(cancellationToken);
-        return Context.PropertyLeavesRepoTreeLeaf(key, parent);
-
+        var diagramGuid = System.Convert.ToString(key);
+        var connectorIds = await (from l in DiagramLinks
+                                  join d in Diagrams on l.DiagramId equals d.DiagramID
+                                  where d.DiagramGUID == diagramGuid
+                                  select l.ConnectorId).ToListAsync(cancellationToken);
+        return Context.PropertyLeavesRepoTreeLeaf(await Connectors.Where(c => connectorIds.Contains(c.ConnectorId)).ToListAsync(cancellationToken), parent);
     }
     
     public virtual async Task<IList<RepoTreeLeaf>> LoadObjectConstraintPropListAsync<Key>(Key key,
         RepoTreeBranch? parent = null, CancellationToken cancellationToken = default)
     {
 
+        var objectId = await ObjectIdOfAsync(key, cancellationToken);
         var item = await ObjectConstraints
-            .Where(o => o.ObjectID.Equals(key))
+            .Where(o => o.ObjectID == objectId)
             .ToListAsync(cancellationToken);
-        return Context.PropertyLeavesRepoTreeLeaf(key, parent);
+        return Context.PropertyLeavesRepoTreeLeaf(item, parent);
     }
 
     /// <summary>

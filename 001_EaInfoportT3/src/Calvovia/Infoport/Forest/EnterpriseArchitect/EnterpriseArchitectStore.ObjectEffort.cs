@@ -23,17 +23,14 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect;
 public partial class EnterpriseArchitectStore
 {
 
-    /// <summary>
-    /// Leaves come from Context.PropertyLeavesRepoTreeLeaf; the effort rows read above are not part
-    /// of the result.
-    /// </summary>
     public virtual async Task<IList<RepoTreeLeaf>> LoadObjectEffortPropListAsync<Key>(Key key, RepoTreeBranch? parent = null, CancellationToken cancellationToken = default)
     {
 
+        var objectId = await ObjectIdOfAsync(key, cancellationToken);
         var item = await ObjectEfforts
-            .Where(o => o.ObjectID.Equals(key))
+            .Where(o => o.ObjectID == objectId)
             .ToListAsync(cancellationToken);
-        return Context.PropertyLeavesRepoTreeLeaf(key, parent);
+        return Context.PropertyLeavesRepoTreeLeaf(item, parent);
     }
 
     /// <summary>

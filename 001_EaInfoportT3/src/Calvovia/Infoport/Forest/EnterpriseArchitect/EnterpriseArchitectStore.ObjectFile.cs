@@ -23,18 +23,15 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect;
 public partial class EnterpriseArchitectStore
 {
 
-    /// <summary>
-    /// The returned leaves come from Context.PropertyLeavesRepoTreeLeaf, not from the file rows
-    /// loaded here.
-    /// </summary>
     public virtual async Task<IList<RepoTreeLeaf>> LoadObjectFilePropListAsync<Key>(Key key,
         RepoTreeBranch? parent = null, CancellationToken cancellationToken = default)
     {
 
+        var objectId = await ObjectIdOfAsync(key, cancellationToken);
         var item = await ObjectFiles
-            .Where(o => o.ObjectID.Equals(key))
+            .Where(o => o.ObjectID == objectId)
             .ToListAsync(cancellationToken);
-        return Context.PropertyLeavesRepoTreeLeaf(key, parent);
+        return Context.PropertyLeavesRepoTreeLeaf(item, parent);
     }
 
     /// <summary>

@@ -19,15 +19,13 @@ public partial class EnterpriseArchitectStore
         cancellationToken.ThrowIfCancellationRequested();
         ThrowIfDisposed();
 
-        // The trace entry is labelled with the effort loader's name.
-        Logger.LogTrace("        {method} with key {key}", nameof(LoadObjectEffortPropListAsync), key);
+        Logger.LogTrace("        {method} with key {key}", nameof(LoadObjectIssuePropListAsync), key);
 
-        // Reads ObjectEfforts, yet the leaves returned come from
-        // Context.PropertyLeavesRepoTreeLeaf.
-        var item = await ObjectEfforts
-            .Where(o => o.ObjectID.Equals(key))
+        var objectId = await ObjectIdOfAsync(key, cancellationToken);
+        var item = await ObjectProblems
+            .Where(o => o.ObjectID == objectId)
             .ToListAsync(cancellationToken);
-        var x = Context.PropertyLeavesRepoTreeLeaf(key, parent);
+        var x = Context.PropertyLeavesRepoTreeLeaf(item, parent);
         return x;
     }
 }

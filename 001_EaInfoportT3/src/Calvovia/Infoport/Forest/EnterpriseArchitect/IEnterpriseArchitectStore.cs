@@ -1,4 +1,14 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Calvovia.EA.Models.RepositoryNode;
+using Calvovia.Models.Model;
+using EaInfoportT3.Models.Glossary;
+using Microsoft.AspNetCore.Identity;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.AspNetCore.Mvc.ModelBinding.Validation;
 
 namespace Calvovia.Infoport.Forest.EnterpriseArchitect
 {
@@ -7,5 +17,79 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
     /// </summary>
     public interface IEnterpriseArchitectStore : IDisposable
     {
+        Task<IList<RepoTreeBranchAttribute>> LoadAttributeListAsync<ParKey>(ParKey parKey, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task ReorderAttributeListAsync(List<string> ordered, ControllerContext controllerContext, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task<RepoTreeBranchAttribute> LoadAttributeItemAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task<IList<RepoTreeLeaf>> LoadAttributePropListAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task<IDictionary<string, object>> LoadAttributePropAsync<Key>(Key key, CancellationToken cancellationToken = default);
+        Task SaveAttributePropAsync<Key>(Key key, IDictionary<string, object> properties, IObjectModelValidator objectValidator, ControllerContext controllerContext, CancellationToken cancellationToken = default);
+        Task MoveAttributeAsync<Key, ParKey>(Key key, ParKey parKey, ParKey pckKey, IObjectModelValidator objectValidator, ControllerContext controllerContext, CancellationToken cancellationToken = default);
+        Task<IList<Tuple<string, DateTime?>>> LoadAllDiagramsGuidAndModifiedDateAsync(CancellationToken cancellationToken = default);
+        Task<int> CountAllDiagramsAsync(CancellationToken cancellationToken = default);
+        Task<IList<RepoTreeBranchDiagram>> LoadDiagramListAsync<ParKey, PckKey>(ParKey parKey, PckKey pckKey, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        IList<RepoTreeBranchDiagram> LoadDiagramList<ParKey, PckKey>(ParKey parKey, PckKey pckKey, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task ReorderDiagramListAsync(List<string> ordered, ControllerContext controllerContext, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task<RepoTreeBranchDiagram> LoadDiagramItemAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task<IDictionary<string, object>> LoadDiagramPropAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task SaveDiagramPropAsync<Key>(Key key, IDictionary<string, object> properties, IObjectModelValidator objectValidator, ControllerContext controllerContext, CancellationToken cancellationToken = default);
+        Task MoveDiagramAsync<Key, ParKey>(Key key, ParKey parKey, ParKey pckKey, IObjectModelValidator objectValidator, ControllerContext controllerContext, CancellationToken cancellationToken = default);
+        Task<int> CountAllElementsAsync(CancellationToken cancellationToken = default);
+        Task<IList<RepoTreeBranchElement>> LoadElementListAsync<ParKey, PckKey>(ParKey parKey, PckKey pckKey, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        IList<RepoTreeBranchElement> LoadElementList<ParKey, PckKey>(ParKey parKey, PckKey pckKey, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task ReorderElementListAsync(List<string> ordered, ControllerContext controllerContext, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task<RepoTreeBranchElement> LoadElementItemAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task<IDictionary<string, object>> LoadElementPropAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task SaveElementPropAsync<Key>(Key key, IDictionary<string, object> properties, IObjectModelValidator objectValidator, ControllerContext controllerContext, CancellationToken cancellationToken = default);
+        Task SaveElementStyleAsync<Key>(Key key, string style, ControllerContext controllerContext, CancellationToken cancellationToken = default);
+        Task MoveElementAsync<Key, ParKey>(Key key, ParKey parKey, ParKey pckKey, IObjectModelValidator objectValidator, Microsoft.AspNetCore.Mvc.ControllerContext controllerContext, CancellationToken cancellationToken = default);
+        Task<IList<RepoTreeBranchOperation>> LoadOperationListAsync<ParKey>(ParKey parKey, Calvovia.EA.Models.RepositoryNode.RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task ReorderOperationListAsync(List<string> ordered, Microsoft.AspNetCore.Mvc.ControllerContext controllerContext, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task<RepoTreeBranchOperation> LoadOperationItemAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task<IList<RepoTreeLeaf>> LoadOperationPropListAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task<IDictionary<string, object>> LoadOperationPropAsync<Key>(Key key, CancellationToken cancellationToken = default);
+        Task SaveOperationPropAsync<Key>(Key key, IDictionary<string, object> properties, IObjectModelValidator objectValidator, Microsoft.AspNetCore.Mvc.ControllerContext controllerContext, CancellationToken cancellationToken = default);
+        Task MoveOperationAsync<Key, ParKey>(Key key, ParKey parKey, ParKey pckKey, IObjectModelValidator objectValidator, Microsoft.AspNetCore.Mvc.ControllerContext controllerContext, CancellationToken cancellationToken = default);
+        IQueryable<IDictionary<string, object>> LoadOperationParametersProp(String guid);
+        Task<int> CountAllPackagesAsync(CancellationToken cancellationToken = default);
+        Task<IList<RepoTreeBranchPackage>> LoadPackageListAsync<ParKey>(ParKey parKey, Calvovia.EA.Models.RepositoryNode.RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task ReorderPackageListAsync(List<string> ordered, Microsoft.AspNetCore.Mvc.ControllerContext controllerContext, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task<RepoTreeBranchPackage> LoadPackageItemAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task<IDictionary<string, object>> LoadPackagePropAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task SavePackagePropAsync<Key>(Key key, IDictionary<string, object> properties, IObjectModelValidator objectValidator, Microsoft.AspNetCore.Mvc.ControllerContext controllerContext, CancellationToken cancellationToken = default);
+        Task MovePackageAsync<Key, PckKey>(Key key, PckKey pckKey, IObjectModelValidator objectValidator, Microsoft.AspNetCore.Mvc.ControllerContext controllerContext, CancellationToken cancellationToken = default);
+        Task<IList<RepoTreeBranchPackage>> LoadPackageRootsAsync(CancellationToken cancellationToken = default);
+        List<RepoTreeLeaf> GetCustomView(string name);
+        Task<bool> HideElementOnDiagram(String elementGuid, String diagramGuid, CancellationToken cancellationToken, bool hideIcon, ControllerContext controllerContext);
+        Task<bool> EnableDisableIcons(string elementGuid, string diagramGuid, bool hideIcon, ControllerContext controllerContext, CancellationToken cancellationToken);
+        Task<bool> DiagramExistsAsync(string diagramGuid, CancellationToken cancellationToken = default);
+        Task<IList<IDictionary<string, object>>> FindRecentProblemsAsync(int age, CancellationToken cancellationToken = default);
+        Task<IList<IDictionary<string, object>>> GetProblemsAsync(int age, CancellationToken cancellationToken);
+        Task<IList<IDictionary<string, object>>> GetRecentlyUpdatedElements(CancellationToken cancellationToken = default, int age = 7);
+        Task<IList<IDictionary<string, object>>> GetDecisionsAfterDateAsync( int age, CancellationToken cancellationToken);
+        Task<IList<RepoTreeBranchDiagram>> LoadElementDiagramList(string guid, CancellationToken cancellationToken);
+        Task<IList<RepoTreeLeaf>> LoadConnectorPropListAsync<Key>(Key key, RepoTreeBranch? parent = null, CancellationToken cancellationToken = default);
+        Task<IList<RepoTreeLeaf>> LoadDiagramConnectorPropListAsync<Key>(Key key , RepoTreeBranch? parent = null, CancellationToken cancellationToken = default);
+        Task<IList<RepoTreeLeaf>> LoadObjectConstraintPropListAsync<Key>(Key key, RepoTreeBranch? parent = null, CancellationToken cancellationToken = default);
+        Task SaveObjectConstraintPropAsync<ObjKey>(ObjKey objectKey, int objectIDKey, string constraintKey,string constraintTypeKey, IDictionary<string, object> properties, IObjectModelValidator objectValidator, ControllerContext controllerContext, CancellationToken cancellationToken = default);
+        Task<IList<RepoTreeLeaf>> LoadObjectEffortPropListAsync<Key>(Key key, RepoTreeBranch? parent = null, CancellationToken cancellationToken = default);
+        Task SaveObjectEffortPropAsync<ObjKey>(ObjKey objectKey, int objectIDKey, string effortKey, IDictionary<string, object> properties, IObjectModelValidator objectValidator, ControllerContext controllerContext, CancellationToken cancellationToken = default);
+        Task<IList<RepoTreeLeaf>> LoadObjectFilePropListAsync<Key>(Key key, RepoTreeBranch? parent = null, CancellationToken cancellationToken = default);
+        Task SaveObjectFilePropAsync<ObjKey>(ObjKey objectKey, int objectIDKey, string fileNameKey, IDictionary<string, object> properties, IObjectModelValidator objectValidator, ControllerContext controllerContext, CancellationToken cancellationToken = default);
+        Task<IList<RepoTreeLeaf>> LoadObjectIssuePropListAsync<Key>(Key key, RepoTreeBranch? parent = null, CancellationToken cancellationToken = default);
+        Task<IList<TGlossary>> LoadGlossariesListAsync(CancellationToken cancellationToken = default);
+        Task<TGlossary> LoadGlossaryAsync(int glossaryID, CancellationToken cancellationToken = default);
+        Task<IdentityResult> CreateGlossaryAsync(ManageGlossaryMV model, ControllerContext controllerContext, CancellationToken cancellationToken = default);
+        Task<IdentityResult> UpdateGlossaryAsync(ManageGlossaryMV model, ControllerContext controllerContext, CancellationToken cancellationToken = default);
+        Task<IdentityResult> DeleteGlossaryAsync(ManageGlossaryMV model, ControllerContext controllerContext, CancellationToken cancellationToken = default);
+        Task<IList<RepoTreeLeaf>> LoadAttributeConstraintPropListAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task<IList<RepoTreeLeaf>> LoadObjectRequirementPropListAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task<IList<RepoTreeLeaf>> LoadObjectScenarioPropListAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task<IList<RepoTreeLeaf>> LoadObjectTestPropListAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task<IList<RepoTreeLeaf>> LoadObjectMetricPropListAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task<IList<RepoTreeLeaf>> LoadObjectRiskPropListAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task<IList<RepoTreeLeaf>> LoadObjectResourcePropListAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task<IList<RepoTreeLeaf>> LoadObjectTaggedValuesPropListAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task<IList<RepoTreeLeaf>> LoadAttributeTaggedValuesListAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task<IList<RepoTreeLeaf>> LoadOperationTaggedValuesListAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
     }
 }
