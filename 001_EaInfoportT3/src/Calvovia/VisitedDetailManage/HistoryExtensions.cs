@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Calvovia.Models.Infoport;
+using EaInfoportT3.Models.Infoport;
 using EaInfoportT3.Models.RepositoryViewModels;
 using EaInfoportT3.Services.Repository;
 

@@ -4,6 +4,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Calvovia.AspNetCore.Identity;
 using Calvovia.Models.Infoport;
+using EaInfoportT3.Models.Infoport;
 using Microsoft.AspNetCore.Identity;
 
 namespace Calvovia.VisitedDetailManage

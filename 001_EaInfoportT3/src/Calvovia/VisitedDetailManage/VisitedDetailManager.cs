@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Calvovia.AspNetCore.Identity;
 using Calvovia.Models.Infoport;
+using EaInfoportT3.Models.Infoport;
 using EaInfoportT3.Models.RepositoryViewModels;
 using EaInfoportT3.Services.Repository;
 using Microsoft.AspNetCore.Identity;

@@ -8,7 +8,7 @@ namespace Calvovia.AspNetCore.Search
 	/// <summary>
 	/// Shapes one search-result row as a string-keyed dictionary.
 	/// </summary>
-	public class SearchRow
+	public class SearchItem
 	{
 		public static Dictionary<string, object> Create( Type EaObjectType, string Name, string Type, string Stereotype, string Notes,
 			string Guid, string Author, DateTime? Created, DateTime? Modified, string Version )
@@ -29,6 +29,19 @@ namespace Calvovia.AspNetCore.Search
 				{ "Version", Version },
 			};
 
+			return dic;
+		}
+
+		/// <summary>
+		/// A row with the name of the package that holds it, its status and that package's id.
+		/// </summary>
+		public static Dictionary<string, object> Create( Type EaObjectType, string Name, string Type, string Stereotype, string Notes,
+			string Guid, string Author, DateTime? Created, DateTime? Modified, string Version, string Package, string Status, int ParentPackageId )
+		{
+			var dic = Create(EaObjectType, Name, Type, Stereotype, Notes, Guid, Author, Created, Modified, Version);
+			dic.Add("Package", Package);
+			dic.Add("Status", Status);
+			dic.Add("ParentPackageId", ParentPackageId);
 			return dic;
 		}
 	}

@@ -379,12 +379,12 @@ namespace EaInfoportT3.Services.Repository
             return key;
         }
 
-        public List<Calvovia.Models.Infoport.DetailAuthorizeKey> GetIDNameGuidInAuthorizedKeys(int RepoId)
+        public List<EaInfoportT3.Models.Infoport.DetailAuthorizeKey> GetIDNameGuidInAuthorizedKeys(int RepoId)
         {
             return _infoport.GetIDNameGuidInAuthorizedKeys(RepoId);
         }
 
-        public List<Calvovia.Models.Infoport.DetailAuthorizeKey> GetIDNameGuidInAuthorizedKeysForDeletedUsers(int RepoId)
+        public List<EaInfoportT3.Models.Infoport.DetailAuthorizeKey> GetIDNameGuidInAuthorizedKeysForDeletedUsers(int RepoId)
         {
             return _infoport.GetIDNameGuidInAuthorizedKeysForDeletedUsers(RepoId);
         }
@@ -394,12 +394,12 @@ namespace EaInfoportT3.Services.Repository
             _infoport.RemoveAuthorizedKeysByIDs(IDs, basicAuditInformation);
         }
 
-        public List<Calvovia.Models.Infoport.DetailAuthorizeKey> GetKeysByIDs(List<int> IDs)
+        public List<EaInfoportT3.Models.Infoport.DetailAuthorizeKey> GetKeysByIDs(List<int> IDs)
         {
             return _infoport.GetAuthorizedKeysByIDs(IDs).ToList();
         }
 
-        public bool ConvertAccessKeysToUser(IList<Calvovia.Models.Infoport.DetailAuthorizeKey> keysWithIds, ApplicationUser applicationUserWithId)
+        public bool ConvertAccessKeysToUser(IList<EaInfoportT3.Models.Infoport.DetailAuthorizeKey> keysWithIds, ApplicationUser applicationUserWithId)
         {
             return _infoport.ConvertAccessKeysToUser(keysWithIds, applicationUserWithId);
         }

@@ -7,6 +7,7 @@ using System.Runtime.InteropServices;
 using Calvovia.AspNetCore.Identity;
 using Calvovia.EA;
 using Calvovia.EA.Models.RepositoryNode;
+using EaInfoportT3.Models.RepositoryViewModels7;
 using Calvovia.Infoport.Forest.EnterpriseArchitect;
 using EaInfoportT3.Infoport.DiagramDetailKey;
 using Microsoft.Extensions.DependencyInjection;

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using static System.Runtime.InteropServices.JavaScript.JSType;
-using Constants = Calvovia.EA.Constants;
 using Calvovia.Infoport.Forest.EnterpriseArchitect;
 using EaInfoportT3.Controllers;
 using EaInfoportT3.Extensions;

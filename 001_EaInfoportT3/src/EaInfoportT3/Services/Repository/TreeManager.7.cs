@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Calvovia.AspNetCore.Identity;
 using Calvovia.EA.Models.RepositoryNode;
+using EaInfoportT3.Models.RepositoryViewModels7;
 using Calvovia.Infoport.Forest.EnterpriseArchitect;
 
 namespace EaInfoportT3.Services.Repository
