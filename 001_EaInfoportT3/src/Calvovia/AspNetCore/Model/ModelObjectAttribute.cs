@@ -12,7 +12,7 @@ namespace Calvovia.AspNetCore.Model
         {
             { ModelEntityAttribute.Name, new CshtmlInformations { TranslateLabel = ModelEntityAttribute.Name, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityAttribute.Type, new CshtmlInformations { TranslateLabel = ModelEntityAttribute.Type, CshtmlType = CshtmlType.Text, IsEditable = true } },
-            { ModelEntityAttribute.Scope, new CshtmlInformations { TranslateLabel = ModelEntityAttribute.Scope, CshtmlType = CshtmlType.SelectList, IsEditable = true } },
+            { ModelEntityAttribute.Scope, new CshtmlInformations { TranslateLabel = ModelEntityAttribute.Scope, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityAttribute.Alias, new CshtmlInformations { TranslateLabel = ModelEntityAttribute.Alias, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityAttribute.InitialValue, new CshtmlInformations { TranslateLabel = ModelEntityAttribute.InitialValue, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityAttribute.Stereotype, new CshtmlInformations { TranslateLabel = ModelEntityAttribute.Stereotype, CshtmlType = CshtmlType.Text, IsEditable = true } },

@@ -11,9 +11,9 @@ namespace Calvovia.AspNetCore.Model
         public static readonly Dictionary<string, CshtmlInformations> Entity = new Dictionary<string, CshtmlInformations>
         {
             { ModelEntityConstraint.Constraint, new CshtmlInformations { TranslateLabel = ModelEntityConstraint.Constraint, CshtmlType = CshtmlType.Text, IsEditable = true } },
-            { ModelEntityConstraint.ConstraintType, new CshtmlInformations { TranslateLabel = ModelEntityConstraint.ConstraintType, CshtmlType = CshtmlType.SelectList, IsEditable = true } },
+            { ModelEntityConstraint.ConstraintType, new CshtmlInformations { TranslateLabel = ModelEntityConstraint.ConstraintType, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityConstraint.Weight, new CshtmlInformations { TranslateLabel = ModelEntityConstraint.Weight, CshtmlType = CshtmlType.Text, IsEditable = true } },
-            { ModelEntityConstraint.Status, new CshtmlInformations { TranslateLabel = ModelEntityConstraint.Status, CshtmlType = CshtmlType.SelectList, IsEditable = true } },
+            { ModelEntityConstraint.Status, new CshtmlInformations { TranslateLabel = ModelEntityConstraint.Status, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityConstraint.Notes, new CshtmlInformations { TranslateLabel = ModelEntityConstraint.Notes, CshtmlType = CshtmlType.Text, IsEditable = true } },
         };
     }

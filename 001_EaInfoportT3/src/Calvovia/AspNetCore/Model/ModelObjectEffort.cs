@@ -11,7 +11,7 @@ namespace Calvovia.AspNetCore.Model
         public static readonly Dictionary<string, CshtmlInformations> Entity = new Dictionary<string, CshtmlInformations>
         {
             { ModelEntityEffort.Effort, new CshtmlInformations { TranslateLabel = ModelEntityEffort.Effort, CshtmlType = CshtmlType.Text, IsEditable = true } },
-            { ModelEntityEffort.EffortType, new CshtmlInformations { TranslateLabel = ModelEntityEffort.EffortType, CshtmlType = CshtmlType.SelectList, IsEditable = true } },
+            { ModelEntityEffort.EffortType, new CshtmlInformations { TranslateLabel = ModelEntityEffort.EffortType, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityEffort.EValue, new CshtmlInformations { TranslateLabel = ModelEntityEffort.EValue, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityEffort.Notes, new CshtmlInformations { TranslateLabel = ModelEntityEffort.Notes, CshtmlType = CshtmlType.Text, IsEditable = true } },
         };

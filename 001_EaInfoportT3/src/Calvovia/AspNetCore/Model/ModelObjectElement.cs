@@ -13,7 +13,7 @@ namespace Calvovia.AspNetCore.Model
             { ModelEntityElement.Name, new CshtmlInformations { TranslateLabel = ModelEntityElement.Name, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityElement.Type, new CshtmlInformations { TranslateLabel = ModelEntityElement.Type, CshtmlType = CshtmlType.Text, IsEditable = false } },
             { ModelEntityElement.Alias, new CshtmlInformations { TranslateLabel = ModelEntityElement.Alias, CshtmlType = CshtmlType.Text, IsEditable = true } },
-            { ModelEntityElement.Status, new CshtmlInformations { TranslateLabel = ModelEntityElement.Status, CshtmlType = CshtmlType.SelectList, IsEditable = true } },
+            { ModelEntityElement.Status, new CshtmlInformations { TranslateLabel = ModelEntityElement.Status, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityElement.Stereotype, new CshtmlInformations { TranslateLabel = ModelEntityElement.Stereotype, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityElement.Version, new CshtmlInformations { TranslateLabel = ModelEntityElement.Version, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityElement.Author, new CshtmlInformations { TranslateLabel = ModelEntityElement.Author, CshtmlType = CshtmlType.Text, IsEditable = true } },

@@ -11,7 +11,7 @@ namespace Calvovia.AspNetCore.Model
         public static readonly Dictionary<string, CshtmlInformations> Entity = new Dictionary<string, CshtmlInformations>
         {
             { ModelEntityFile.FileName, new CshtmlInformations { TranslateLabel = ModelEntityFile.FileName, CshtmlType = CshtmlType.Text, IsEditable = true } },
-            { ModelEntityFile.Type, new CshtmlInformations { TranslateLabel = ModelEntityFile.Type, CshtmlType = CshtmlType.SelectList, IsEditable = true } },
+            { ModelEntityFile.Type, new CshtmlInformations { TranslateLabel = ModelEntityFile.Type, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityFile.Notes, new CshtmlInformations { TranslateLabel = ModelEntityFile.Notes, CshtmlType = CshtmlType.Text, IsEditable = true } },
         };
     }

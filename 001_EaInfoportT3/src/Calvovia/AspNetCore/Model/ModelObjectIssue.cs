@@ -11,12 +11,12 @@ namespace Calvovia.AspNetCore.Model
         public static readonly Dictionary<string, CshtmlInformations> Entity = new Dictionary<string, CshtmlInformations>
         {
             { ModelEntityIssue.Problem, new CshtmlInformations { TranslateLabel = ModelEntityIssue.Problem, CshtmlType = CshtmlType.Text, IsEditable = true } },
-            { ModelEntityIssue.ProblemType, new CshtmlInformations { TranslateLabel = ModelEntityIssue.ProblemType, CshtmlType = CshtmlType.SelectList, IsEditable = true } },
+            { ModelEntityIssue.ProblemType, new CshtmlInformations { TranslateLabel = ModelEntityIssue.ProblemType, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityIssue.DateReported, new CshtmlInformations { TranslateLabel = ModelEntityIssue.DateReported, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityIssue.DateResolved, new CshtmlInformations { TranslateLabel = ModelEntityIssue.DateResolved, CshtmlType = CshtmlType.Text, IsEditable = true } },
-            { ModelEntityIssue.Status, new CshtmlInformations { TranslateLabel = ModelEntityIssue.Status, CshtmlType = CshtmlType.SelectList, IsEditable = true } },
-            { ModelEntityIssue.Priority, new CshtmlInformations { TranslateLabel = ModelEntityIssue.Priority, CshtmlType = CshtmlType.SelectList, IsEditable = true } },
-            { ModelEntityIssue.Severity, new CshtmlInformations { TranslateLabel = ModelEntityIssue.Severity, CshtmlType = CshtmlType.SelectList, IsEditable = true } },
+            { ModelEntityIssue.Status, new CshtmlInformations { TranslateLabel = ModelEntityIssue.Status, CshtmlType = CshtmlType.Text, IsEditable = true } },
+            { ModelEntityIssue.Priority, new CshtmlInformations { TranslateLabel = ModelEntityIssue.Priority, CshtmlType = CshtmlType.Text, IsEditable = true } },
+            { ModelEntityIssue.Severity, new CshtmlInformations { TranslateLabel = ModelEntityIssue.Severity, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityIssue.Version, new CshtmlInformations { TranslateLabel = ModelEntityIssue.Version, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityIssue.ReporterBy, new CshtmlInformations { TranslateLabel = ModelEntityIssue.ReporterBy, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityIssue.ResolverBy, new CshtmlInformations { TranslateLabel = ModelEntityIssue.ResolverBy, CshtmlType = CshtmlType.Text, IsEditable = true } },

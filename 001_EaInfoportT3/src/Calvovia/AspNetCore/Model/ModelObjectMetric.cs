@@ -11,7 +11,7 @@ namespace Calvovia.AspNetCore.Model
         public static readonly Dictionary<string, CshtmlInformations> Entity = new Dictionary<string, CshtmlInformations>
         {
             { ModelEntityMetric.Metric, new CshtmlInformations { TranslateLabel = ModelEntityMetric.Metric, CshtmlType = CshtmlType.Text, IsEditable = true } },
-            { ModelEntityMetric.MetricType, new CshtmlInformations { TranslateLabel = ModelEntityMetric.MetricType, CshtmlType = CshtmlType.SelectList, IsEditable = true } },
+            { ModelEntityMetric.MetricType, new CshtmlInformations { TranslateLabel = ModelEntityMetric.MetricType, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityMetric.EValue, new CshtmlInformations { TranslateLabel = ModelEntityMetric.EValue, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityMetric.Notes, new CshtmlInformations { TranslateLabel = ModelEntityMetric.Notes, CshtmlType = CshtmlType.Text, IsEditable = true } },
         };

@@ -13,7 +13,7 @@ namespace Calvovia.AspNetCore.Model
             { ModelEntityObject.Name, new CshtmlInformations { TranslateLabel = ModelEntityObject.Name, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityObject.Type, new CshtmlInformations { TranslateLabel = ModelEntityObject.Type, CshtmlType = CshtmlType.Text, IsEditable = false } },
             { ModelEntityObject.Alias, new CshtmlInformations { TranslateLabel = ModelEntityObject.Alias, CshtmlType = CshtmlType.Text, IsEditable = true } },
-            { ModelEntityObject.Status, new CshtmlInformations { TranslateLabel = ModelEntityObject.Status, CshtmlType = CshtmlType.SelectList, IsEditable = true } },
+            { ModelEntityObject.Status, new CshtmlInformations { TranslateLabel = ModelEntityObject.Status, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityObject.Stereotype, new CshtmlInformations { TranslateLabel = ModelEntityObject.Stereotype, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityObject.Version, new CshtmlInformations { TranslateLabel = ModelEntityObject.Version, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityObject.Author, new CshtmlInformations { TranslateLabel = ModelEntityObject.Author, CshtmlType = CshtmlType.Text, IsEditable = true } },

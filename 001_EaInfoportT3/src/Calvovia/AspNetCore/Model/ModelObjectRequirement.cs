@@ -11,7 +11,7 @@ namespace Calvovia.AspNetCore.Model
         public static readonly Dictionary<string, CshtmlInformations> Entity = new Dictionary<string, CshtmlInformations>
         {
             { ModelEntityRequirement.Requirement, new CshtmlInformations { TranslateLabel = ModelEntityRequirement.Requirement, CshtmlType = CshtmlType.Text, IsEditable = true } },
-            { ModelEntityRequirement.ReqType, new CshtmlInformations { TranslateLabel = ModelEntityRequirement.ReqType, CshtmlType = CshtmlType.SelectList, IsEditable = true } },
+            { ModelEntityRequirement.ReqType, new CshtmlInformations { TranslateLabel = ModelEntityRequirement.ReqType, CshtmlType = CshtmlType.Text, IsEditable = true } },
         };
     }
 }

@@ -11,7 +11,7 @@ namespace Calvovia.AspNetCore.Model
         public static readonly Dictionary<string, CshtmlInformations> Entity = new Dictionary<string, CshtmlInformations>
         {
             { ModelEntityRisk.Risk, new CshtmlInformations { TranslateLabel = ModelEntityRisk.Risk, CshtmlType = CshtmlType.Text, IsEditable = true } },
-            { ModelEntityRisk.RiskType, new CshtmlInformations { TranslateLabel = ModelEntityRisk.RiskType, CshtmlType = CshtmlType.SelectList, IsEditable = true } },
+            { ModelEntityRisk.RiskType, new CshtmlInformations { TranslateLabel = ModelEntityRisk.RiskType, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityRisk.EValue, new CshtmlInformations { TranslateLabel = ModelEntityRisk.EValue, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityRisk.Notes, new CshtmlInformations { TranslateLabel = ModelEntityRisk.Notes, CshtmlType = CshtmlType.Text, IsEditable = true } },
         };

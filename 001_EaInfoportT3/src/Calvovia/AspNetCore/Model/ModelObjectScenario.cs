@@ -11,7 +11,7 @@ namespace Calvovia.AspNetCore.Model
         public static readonly Dictionary<string, CshtmlInformations> Entity = new Dictionary<string, CshtmlInformations>
         {
             { ModelEntityScenario.Scenario, new CshtmlInformations { TranslateLabel = ModelEntityScenario.Scenario, CshtmlType = CshtmlType.Text, IsEditable = true } },
-            { ModelEntityScenario.ScenarioType, new CshtmlInformations { TranslateLabel = ModelEntityScenario.ScenarioType, CshtmlType = CshtmlType.SelectList, IsEditable = true } },
+            { ModelEntityScenario.ScenarioType, new CshtmlInformations { TranslateLabel = ModelEntityScenario.ScenarioType, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityScenario.Notes, new CshtmlInformations { TranslateLabel = ModelEntityScenario.Notes, CshtmlType = CshtmlType.Text, IsEditable = true } },
         };
     }

@@ -12,8 +12,8 @@ namespace Calvovia.AspNetCore.Model
         {
             { ModelEntityTest.Test, new CshtmlInformations { TranslateLabel = ModelEntityTest.Test, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityTest.TestClass, new CshtmlInformations { TranslateLabel = ModelEntityTest.TestClass, CshtmlType = CshtmlType.Text, IsEditable = false } },
-            { ModelEntityTest.TestType, new CshtmlInformations { TranslateLabel = ModelEntityTest.TestType, CshtmlType = CshtmlType.SelectList, IsEditable = true } },
-            { ModelEntityTest.Status, new CshtmlInformations { TranslateLabel = ModelEntityTest.Status, CshtmlType = CshtmlType.SelectList, IsEditable = true } },
+            { ModelEntityTest.TestType, new CshtmlInformations { TranslateLabel = ModelEntityTest.TestType, CshtmlType = CshtmlType.Text, IsEditable = true } },
+            { ModelEntityTest.Status, new CshtmlInformations { TranslateLabel = ModelEntityTest.Status, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityTest.DateRun, new CshtmlInformations { TranslateLabel = ModelEntityTest.DateRun, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityTest.RunBy, new CshtmlInformations { TranslateLabel = ModelEntityTest.RunBy, CshtmlType = CshtmlType.Text, IsEditable = true } },
             { ModelEntityTest.CheckedBy, new CshtmlInformations { TranslateLabel = ModelEntityTest.CheckedBy, CshtmlType = CshtmlType.Text, IsEditable = true } },
