@@ -1,5 +1,3 @@
-using Calvovia.EntArch.Repository;
-
 namespace EaInfoportT3.Models.Setup
 {
     /// <summary>
