@@ -9,7 +9,7 @@ namespace EaInfoportT3.Controllers
     /// <summary>
     /// Sign-in and sign-out at the paths the login audit watches (/Account/Login, /Account/Logout).
     /// </summary>
-    public partial class AccountController : CalvoviaController
+    public partial class AccountController : Controller
     {
         private readonly SignInManager<ApplicationUser> _signInManager;
 

@@ -4,7 +4,7 @@ using Microsoft.AspNetCore.Identity;
 using Microsoft.AspNetCore.Mvc;
 using System.Text.Json;
 using Calvovia.AspNetCore.Enumeration;
-using Calvovia.AspNetCore.Extensions;
+using Microsoft.AspNetCore.Mvc.Filters;
 using EaInfoportT3.Extensions;
 
 
