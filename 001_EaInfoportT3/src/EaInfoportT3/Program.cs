@@ -21,7 +21,6 @@ using EaInfoportT3.Middlewares;
 using EaInfoportT3.Services;
 using EaInfoportT3.Services.Scheduler;
 using EaInfoportT3.StartupExtensions;
-using Insights;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Configuration;
@@ -221,7 +220,7 @@ namespace EaInfoportT3
             });
             if (app.Configuration.GetSection("Insights").GetValue("Request", false))
             {
-                app.UseMiddleware<InsightsMiddleWare>();
+                app.UseMiddleware<LoggingMiddleWare>();
             }
 
             // Registered after Insights and before routing, so it wraps all the endpoint

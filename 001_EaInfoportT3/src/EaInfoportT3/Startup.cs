@@ -5,7 +5,7 @@ using EaInfoportT3.StartupExtensions;
 using EaInfoportT3.Extensions.ServiceStartup;
 using EaInfoportT3.Services;
 using EaInfoportT3.Services.Scheduler;
-using Insights;
+using Infoportt3Base.Middlewares;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
@@ -57,7 +57,7 @@ namespace EaInfoportT3
             // add publication
             services.AddPublication();
             // add dataprojekt entarch
-            services.AddDataprojektEntArch(Configuration);
+            services.AddCalvoviaEntArch(Configuration);
             // add dynamic detail
             services.AddDynamicDetail();
             // add active directory
@@ -71,9 +71,9 @@ namespace EaInfoportT3
             // add authorization
             services.AddInfoportAuthorization();
             // add AutenticationExtensionService
-            services.AddDataprojektAuthenticationCollection(Configuration);
+            services.AddCalvoviaAuthenticationCollection(Configuration);
             // add dataprojekt extensions for data, news, licences
-            services.AddDataprojektExtensions(Configuration);
+            services.AddCalvoviaExtensions(Configuration);
             // add dataprojekt frontend extensions
             services.AddFrontendExtensions(Configuration);
             // Setup background job
@@ -153,7 +153,7 @@ namespace EaInfoportT3
             app.UseCookiePolicy();
             if (Configuration.GetSection("Insights").GetValue<bool>("Request") == true)
             {
-                app.UseMiddleware<InsightsMiddleWare>();
+                app.UseMiddleware<LoggingMiddleWare>();
             }
 
             // Registered before routing and authentication, so exceptions from those stages and
@@ -170,7 +170,7 @@ namespace EaInfoportT3
             // Authentication must run before the custom authorization middleware, and after
             // routing so endpoint metadata is available.
             app.UseAuthentication();
-            app.UseMiddleware<Microsoft.AspNetCore.Authorization.DataprojektAuthorizationMiddleware>();
+            app.UseMiddleware<Middlewares.CalvoviaAuthorizationMiddleware>();
 
             // Setup is fixed when Startup is built. After the configuration file is created, the
             // app must restart to switch from the Setup routes to the Home routes.
