@@ -7,14 +7,12 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Cors;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
-using EaInfoportT3.BaseDbContext.Abstractions;
 using EaInfoportT3.Discussions;
 using EaInfoportT3.Models.Infoport;
 using Microsoft.AspNetCore.Identity;
 using Calvovia.AspNetCore.Identity;
 using Calvovia.AspNetCore.Publication;
 using Calvovia.AspNetCore.PublicationViewModels;
-using EaInfoportT3.Authorization;
 using Calvovia.Models.Publication;
 
 namespace EaInfoportT3.Controllers

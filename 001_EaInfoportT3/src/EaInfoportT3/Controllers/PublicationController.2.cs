@@ -3,15 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Calvovia.Models.Publication;
-using Calvovia.AspNetCore.Resource;
 using Calvovia.AspNetCore.Publication;
-using Calvovia.AspNetCore.Claim;
 using Calvovia.AspNetCore.Identity;
-using Calvovia.AspNetCore.Identity.Resource;
-using Calvovia.AspNetCore.GlobalViewModels;
-using Calvovia.AspNetCore.PublicationEnvelopeViewModels;
-using Calvovia.AspNetCore.PublicationSectionViewModels;
-using Calvovia.AspNetCore.PublicationResourceViewModels;
 using Calvovia.AspNetCore.PublicationViewModels;
 using EaInfoportT3.Models;
 using EaInfoportT3.Models.Paging;
@@ -28,18 +21,8 @@ using Microsoft.Extensions.Logging;
 namespace EaInfoportT3.Controllers
 {
 	[Authorize]
-	public class PublicationController : Controller
+	public partial class PublicationController : Controller
 	{
-		private readonly PublicationManager _publicationManager;
-
-		private readonly ApplicationGroupManager<ApplicationGroup, ApplicationUser, Repository> _groupManager;
-		private readonly ApplicationUserManager<ApplicationUser, ApplicationGroup, Repository> _userManager;
-		private readonly RepositoryManager<Repository, ApplicationUser, ApplicationGroup> _repoManager;
-
-		private readonly IHtmlLocalizer<SharedResource> _sharedLocalizer;
-
-
-
         [HttpGet]
         public async Task<IActionResult> SectionPermissionsGroups(ManageUserModels.TableSetupData tableSetupData, int id, SectionClaimFlag permission = SectionClaimFlag.None, string message = "")
 		{

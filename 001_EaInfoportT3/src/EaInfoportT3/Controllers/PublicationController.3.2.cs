@@ -6,14 +6,10 @@ namespace EaInfoportT3.Controllers
     using System.Collections.ObjectModel;
     using System.Linq;
     using System.Threading.Tasks;
-    using Calvovia.AspNetCore.Functions;
     using Calvovia.AspNetCore.Identity;
-    using Calvovia.AspNetCore.Permission;
     using Calvovia.AspNetCore.Publication;
     using Calvovia.AspNetCore.PublicationViewModels;
     using Calvovia.AspNetCore.Search;
-    using Calvovia.AspNetCore.Utility;
-    using Calvovia.Models.AttachmentArea;
     using Calvovia.Models.Publication;
     using Microsoft.AspNetCore.Authorization;
     using Microsoft.AspNetCore.Http;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using Calvovia.AspNetCore.Data;
 using Calvovia.AspNetCore.Identity;
 using Calvovia.AspNetCore.Publication;
 using Calvovia.AspNetCore.PublicationViewModels;

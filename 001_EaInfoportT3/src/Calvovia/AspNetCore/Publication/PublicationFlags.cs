@@ -47,6 +47,8 @@ namespace Calvovia.AspNetCore.Publication
         Move = 1 << 11,
         ActualEnvelope = 1 << 12,
         SaveApproved = 1 << 13,
+        Overview = 1 << 14,
+        AddDialog = 1 << 15,
         /// <summary>
         /// 8191 sets bits 0 to 12, up to ActualEnvelope. SaveApproved (8192) falls outside All.
         /// </summary>
@@ -70,6 +72,7 @@ namespace Calvovia.AspNetCore.Publication
         Structure = 1 << 10,
         PermissionUsers = 1 << 11,
         PermissionGroups = 1 << 12,
+        AddSection = 1 << 13,
         /// <summary>
         /// 2047 sets bits 0 to 10, up to Structure. PermissionUsers (2048) and PermissionGroups
         /// (4096) fall outside All.
