@@ -14,7 +14,6 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Section = Calvovia.Models.Publication.Section;
-using AdminClass = Calvovia.AspNetCore.PublicationViewModels.PublicationAdministrationClassViewModel;
 
 namespace EaInfoportT3.Controllers
 {

@@ -27,7 +27,7 @@ namespace EaInfoportT3.NullObjectPattern.Publication
             throw new NotImplementedException();
         }
 
-        public (int eaDiagramID, string diagramName) ConvertDiagramIDAndGetName(int repo, int eaDiagramID)
+        public (int id, string name) ConvertDiagramIDAndGetName(int repo, int eaDiagramID)
         {
             throw new NotImplementedException();
         }
@@ -36,7 +36,7 @@ namespace EaInfoportT3.NullObjectPattern.Publication
         /// Throws rather than returning a default tuple, so callers cannot mistake a failure for a
         /// result.
         /// </summary>
-        public (int repo, string ownerGuid, int diagId) ConvertObjectGUID(string objectGuid)
+        public (int id, string name, int type) ConvertObjectGUID(string objectGuid)
         {
             throw new NotImplementedException();
         }

@@ -158,7 +158,7 @@ namespace EaInfoportT3.Services.Publication
         /// Same lookup as ConvertDiagramID but also returns the publication name, with (0, "") when
         /// nothing matches.
         /// </summary>
-        public (int ipDiagramID, string ipDiagramName) ConvertDiagramIDAndGetName(int repo, int eaDiagramID)
+        public (int id, string name) ConvertDiagramIDAndGetName(int repo, int eaDiagramID)
         {
 
             string eaDiagramGUID = _repositoryDbContextList[repo].TDiagram.Where(d => d.DiagramID == eaDiagramID).Select(d => d.DiagramGUID).SingleOrDefault();
