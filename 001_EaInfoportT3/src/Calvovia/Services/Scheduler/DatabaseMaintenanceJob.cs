@@ -1,6 +1,5 @@
 using System;
 using CronScheduler.Extensions.Scheduler;
-using EaInfoportT3.Models.Options;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
 using System.Threading;

@@ -1,8 +1,6 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using Calvovia.Settings;
-using Calvovia.Scheduler;
 using Calvovia.VisitedDetailManage;
 using Microsoft.AspNetCore.Identity;
 using Microsoft.EntityFrameworkCore;

@@ -3,6 +3,7 @@ using EaInfoportT3.Services.Scheduler.AD;
 using System;
 using System.Linq;
 using Calvovia.Services.Scheduler;
+using Calvovia.Synchronize;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace EaInfoportT3.Services.Scheduler
@@ -46,6 +47,11 @@ namespace EaInfoportT3.Services.Scheduler
                 // This will use the provider from ConfigurationBuilder
 
                 ctx.AddJob<SynchronizeADUsersJob, SynchronizeADUsersJobOptions>(configuration: "SchedulerJobs");
+                ctx.Services.AddSingleton<RefreshLocksService>();
+                ctx.AddJob<RefreshLocksJob, RefreshLocksJobOptions>(configuration: "SchedulerJobs");
+                ctx.Services.AddScoped<SyncManager>();
+                ctx.Services.AddSingleton<SynchronizeSparxUsersService>();
+                ctx.AddJob<SynchronizeSparxUsersJob, SynchronizeSparxUsersJobOptions>(configuration: "SchedulerJobs");
 
                 // Notification services are scoped, so each resolution gets its own instance and
                 // dependencies.
