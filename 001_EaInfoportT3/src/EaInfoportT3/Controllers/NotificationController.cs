@@ -14,7 +14,6 @@ using Microsoft.AspNetCore.Identity.UI;
 using Microsoft.Extensions.Configuration;
 using Microsoft.AspNetCore.WebUtilities;
 using EaInfoportT3.Controllers;
-using EaInfoportT3.Database;
 using EaInfoportT3.Models.RepositoryViewModels;
 using MailKit;
 using EaInfoportT3.Models.Paging;
@@ -32,7 +31,6 @@ using Microsoft.EntityFrameworkCore;
 using Configuration = Microsoft.Extensions.Configuration;
 using EaInfoportT3.Helpers;
 using EaInfoportT3.Models.NotificationModels;
-using Calvovia.EA.Models.Error;
 
 namespace EaInfoportT3.Controllers
 {

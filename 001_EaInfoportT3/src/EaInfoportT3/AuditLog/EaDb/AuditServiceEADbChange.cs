@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using EaInfoport.Audit;
-using EaInfoportT3.Models.ViewModels.Shared;
-using EaInfoportT3.Options.Server;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc;
@@ -17,7 +15,6 @@ using Calvovia.Models.Audit;
 using Calvovia.Models.Infoport;
 using Calvovia.EntArch.Repository.Entity.Diagram;
 using Calvovia.EntArch.Repository.Entity.Connector;
-using Calvovia.EntArch.Repository.Entity.PackageParentTreeHandle;
 using Calvovia.EntArch.Repository.Entity.Package;
 using Calvovia.EntArch.Repository.Entity.Attribute;
 using Calvovia.EntArch.Repository.Entity.Operation;
@@ -175,6 +172,14 @@ public class AuditServiceEADbChange : IAuditServiceEADbChange {
 
         _logger.LogDebug($"Ensure repo audit directory {pathBefore}");
         return pathBefore;
+    }
+
+    /// <summary>
+    /// Model objects are audited as in WriteAuditEntArch; other objects are not audited.
+    /// </summary>
+    public void WriteAudit(DetailKind kind, object dcomObject, AuditType auditType, string userId, int repoId, string elementId = null) {
+        if (dcomObject is EntArchWhatever entarchObject)
+            WriteAuditEntArch(kind, entarchObject, auditType, userId, repoId, elementId);
     }
 
     /// <summary>

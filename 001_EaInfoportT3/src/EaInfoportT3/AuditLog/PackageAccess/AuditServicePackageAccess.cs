@@ -5,7 +5,6 @@ using EaInfoport.Audit;
 using EaInfoportT3.Extensions;
 using EaInfoportT3.Identity.Audited;
 using Calvovia.AspNetCore.Identity;
-using Calvovia.AspNetCore.Identity.stores;
 using Calvovia.Models.Publication;
 using Microsoft.Extensions.Logging;
 using Serilog.Context;

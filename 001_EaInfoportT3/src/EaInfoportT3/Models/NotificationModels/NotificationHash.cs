@@ -13,7 +13,7 @@ namespace EaInfoportT3.Models.NotificationModels
 	[Serializable]
 	[Table("NotificationHash")]
 	public class NotificationHash {
-		public Repository Repository { get; set; }
+		public Calvovia.AspNetCore.Identity.Repository Repository { get; set; }
 		[Required]
 		public int RepositoryId { get; set; }
 

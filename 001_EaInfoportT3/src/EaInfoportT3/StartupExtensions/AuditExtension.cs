@@ -1,0 +1,50 @@
+using EaInfoportT3.AuditLog;
+using EaInfoportT3.AuditLog.AccessKeys;
+using EaInfoportT3.AuditLog.EaDb;
+using EaInfoportT3.AuditLog.HttpStatusCode;
+using EaInfoportT3.AuditLog.Login;
+using EaInfoportT3.AuditLog.PackageAccess;
+using EaInfoportT3.AuditLog.UserGroupRoleRepo;
+using EaInfoportT3.Identity.Audited;
+using EaInfoportT3.Managers.Audit;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.Extensions.Configuration;
+
+namespace EaInfoportT3.StartupExtensions
+{
+    public static class AuditExtension
+    {
+        /// <summary>
+        /// The audit services (their lines go to the loggers of the EaInfoportT3.AuditLog
+        /// namespaces, which the Serilog settings route to the audit CSV files), the audited
+        /// managers, the audit file list and the sign-in audit in front of the pipeline.
+        /// </summary>
+        public static IServiceCollection AddAudit(this IServiceCollection services, IConfiguration configuration)
+        {
+            services.AddOptions<AuditServiceOptions>();
+            services.AddSingleton<IAuditServiceEADbChange, AuditServiceEADbChange>();
+            services.AddSingleton<IAuditServiceHTTPStatusCode, AuditServiceHTTPStatusCode>();
+            services.AddSingleton<IAuditServiceUserGroupRoleRepoChange, AuditServiceUserGroupRoleRepoChange>();
+            services.AddSingleton<AuditServiceAccessKeys>();
+            services.AddScoped<IAuditServicePackageAccess, AuditServicePackageAccess>();
+
+            services.AddScoped<AuditedFactoryApplicationUserManager>();
+            services.AddScoped<AuditedFactoryApplicationGroupManager>();
+            services.AddScoped<AuditedFactoryRepositoryManager>();
+            services.AddScoped<AuditManager>();
+
+            services.AddTransient<IStartupFilter, AuditLoginStartupFilter>();
+            return services;
+        }
+
+        private class AuditLoginStartupFilter : IStartupFilter
+        {
+            public Action<IApplicationBuilder> Configure(Action<IApplicationBuilder> next) => app =>
+            {
+                app.UseMiddleware<AuditLogin>();
+                next(app);
+            };
+        }
+    }
+}
