@@ -65,7 +65,7 @@ namespace EaInfoportT3.Managers.ActiveDirectoryApplicationGroupRelation
             {
                 if (!(GroupStore is IQueryableGroupStore<ApplicationGroup> store))
                 {
-                    throw new NotSupportedException(Resources.StoreNotIQueryableGroupStore);
+                    throw new NotSupportedException(Calvovia.Extensions.Identity.Core.Resources.StoreNotIQueryableGroupStore);
                 }
 
                 return store.Groups;
