@@ -93,7 +93,7 @@ public class ManageADController : CalvoviaController
       }
 
       // Even an administrator gets Forbidden unless the current repository is of kind AD.
-      if (repository.Kind != RepositoryKind.AD)
+      if (repository.Kind != (int)Calvovia.AspNetCore.Identity.Enumerations.RepositoryKind.admin)
       {
         return SharedForbiddenView();
       }
@@ -151,7 +151,7 @@ public class ManageADController : CalvoviaController
           return SharedNotFoundView();
         }
 
-        if (repository.Kind != RepositoryKind.AD)
+        if (repository.Kind != (int)Calvovia.AspNetCore.Identity.Enumerations.RepositoryKind.admin)
         {
           return SharedForbiddenView();
         }
@@ -190,7 +190,7 @@ public class ManageADController : CalvoviaController
           return SharedNotFoundView();
         }
 
-        if (repository.Kind != RepositoryKind.AD)
+        if (repository.Kind != (int)Calvovia.AspNetCore.Identity.Enumerations.RepositoryKind.admin)
         {
           return SharedForbiddenView();
         }
@@ -237,7 +237,7 @@ public class ManageADController : CalvoviaController
           return SharedNotFoundView();
         }
 
-        if (repository.Kind != RepositoryKind.AD)
+        if (repository.Kind != (int)Calvovia.AspNetCore.Identity.Enumerations.RepositoryKind.admin)
         {
           return SharedForbiddenView();
         }
@@ -280,7 +280,7 @@ public class ManageADController : CalvoviaController
           return SharedNotFoundView();
         }
 
-        if (repository.Kind != RepositoryKind.AD)
+        if (repository.Kind != (int)Calvovia.AspNetCore.Identity.Enumerations.RepositoryKind.admin)
         {
           return SharedForbiddenView();
         }
@@ -338,7 +338,7 @@ public class ManageADController : CalvoviaController
           return SharedNotFoundView();
         }
 
-        if (repository.Kind != RepositoryKind.AD)
+        if (repository.Kind != (int)Calvovia.AspNetCore.Identity.Enumerations.RepositoryKind.admin)
         {
           return SharedForbiddenView();
         }
@@ -381,7 +381,7 @@ public class ManageADController : CalvoviaController
           return SharedNotFoundView();
         }
 
-        if (repository.Kind != RepositoryKind.AD)
+        if (repository.Kind != (int)Calvovia.AspNetCore.Identity.Enumerations.RepositoryKind.admin)
         {
           return SharedForbiddenView();
         }
@@ -450,7 +450,7 @@ public class ManageADController : CalvoviaController
           return SharedNotFoundView();
         }
 
-        if (repository.Kind != RepositoryKind.AD)
+        if (repository.Kind != (int)Calvovia.AspNetCore.Identity.Enumerations.RepositoryKind.admin)
         {
           return SharedForbiddenView();
         }
@@ -510,7 +510,7 @@ public class ManageADController : CalvoviaController
           return SharedNotFoundView();
         }
 
-        if (repository.Kind != RepositoryKind.AD)
+        if (repository.Kind != (int)Calvovia.AspNetCore.Identity.Enumerations.RepositoryKind.admin)
         {
           return SharedForbiddenView();
         }
@@ -595,7 +595,7 @@ public class ManageADController : CalvoviaController
           return SharedNotFoundView();
         }
 
-        if (repository.Kind != RepositoryKind.AD)
+        if (repository.Kind != (int)Calvovia.AspNetCore.Identity.Enumerations.RepositoryKind.admin)
         {
           return SharedForbiddenView();
         }
@@ -683,7 +683,7 @@ public class ManageADController : CalvoviaController
           return SharedNotFoundView();
         }
 
-        if (repository.Kind != RepositoryKind.AD)
+        if (repository.Kind != (int)Calvovia.AspNetCore.Identity.Enumerations.RepositoryKind.admin)
         {
           return SharedForbiddenView();
         }
@@ -745,7 +745,7 @@ public class ManageADController : CalvoviaController
           return SharedNotFoundView();
         }
 
-        if (repository.Kind != RepositoryKind.AD)
+        if (repository.Kind != (int)Calvovia.AspNetCore.Identity.Enumerations.RepositoryKind.admin)
         {
           return SharedForbiddenView();
         }
@@ -830,7 +830,7 @@ public class ManageADController : CalvoviaController
           return SharedNotFoundView();
         }
 
-        if (repository.Kind != RepositoryKind.AD)
+        if (repository.Kind != (int)Calvovia.AspNetCore.Identity.Enumerations.RepositoryKind.admin)
         {
           return SharedForbiddenView();
         }
@@ -914,7 +914,7 @@ public class ManageADController : CalvoviaController
           return SharedNotFoundView();
         }
 
-        if (repository.Kind != RepositoryKind.AD)
+        if (repository.Kind != (int)Calvovia.AspNetCore.Identity.Enumerations.RepositoryKind.admin)
         {
           return SharedForbiddenView();
         }
@@ -1019,7 +1019,7 @@ public class ManageADController : CalvoviaController
           return SharedNotFoundView();
         }
 
-        if (repository.Kind != RepositoryKind.AD)
+        if (repository.Kind != (int)Calvovia.AspNetCore.Identity.Enumerations.RepositoryKind.admin)
         {
           return SharedForbiddenView();
         }
@@ -1103,7 +1103,7 @@ public class ManageADController : CalvoviaController
           return SharedNotFoundView();
         }
 
-        if (repository.Kind != RepositoryKind.AD)
+        if (repository.Kind != (int)Calvovia.AspNetCore.Identity.Enumerations.RepositoryKind.admin)
         {
           return SharedForbiddenView();
         }
@@ -1182,7 +1182,7 @@ public class ManageADController : CalvoviaController
           return SharedNotFoundView();
         }
 
-        if (repository.Kind != RepositoryKind.AD)
+        if (repository.Kind != (int)Calvovia.AspNetCore.Identity.Enumerations.RepositoryKind.admin)
         {
           return SharedForbiddenView();
         }
@@ -1266,7 +1266,7 @@ public class ManageADController : CalvoviaController
           return SharedNotFoundView();
         }
 
-        if (repository.Kind != RepositoryKind.AD)
+        if (repository.Kind != (int)Calvovia.AspNetCore.Identity.Enumerations.RepositoryKind.admin)
         {
           return SharedForbiddenView();
         }
@@ -1345,7 +1345,7 @@ public class ManageADController : CalvoviaController
           return SharedNotFoundView();
         }
 
-        if (repository.Kind != RepositoryKind.AD)
+        if (repository.Kind != (int)Calvovia.AspNetCore.Identity.Enumerations.RepositoryKind.admin)
         {
           return SharedForbiddenView();
         }
@@ -1431,7 +1431,7 @@ public class ManageADController : CalvoviaController
           return SharedNotFoundView();
         }
 
-        if (repository.Kind != RepositoryKind.AD)
+        if (repository.Kind != (int)Calvovia.AspNetCore.Identity.Enumerations.RepositoryKind.admin)
         {
           return SharedForbiddenView();
         }
@@ -1523,7 +1523,7 @@ public class ManageADController : CalvoviaController
           return SharedNotFoundView();
         }
 
-        if (repository.Kind != RepositoryKind.AD)
+        if (repository.Kind != (int)Calvovia.AspNetCore.Identity.Enumerations.RepositoryKind.admin)
         {
           return SharedForbiddenView();
         }
@@ -1629,7 +1629,7 @@ public class ManageADController : CalvoviaController
           return SharedNotFoundView();
         }
 
-        if (repository.Kind != RepositoryKind.AD)
+        if (repository.Kind != (int)Calvovia.AspNetCore.Identity.Enumerations.RepositoryKind.admin)
         {
           return SharedForbiddenView();
         }
@@ -1710,7 +1710,7 @@ public class ManageADController : CalvoviaController
           return SharedNotFoundView();
         }
 
-        if (repository.Kind != RepositoryKind.AD)
+        if (repository.Kind != (int)Calvovia.AspNetCore.Identity.Enumerations.RepositoryKind.admin)
         {
           return SharedForbiddenView();
         }
