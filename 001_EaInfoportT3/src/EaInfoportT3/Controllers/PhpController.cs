@@ -1,4 +1,3 @@
-using Calvovia.EntArch.Controllers;
 using Microsoft.AspNetCore.Mvc;
 
 namespace EaInfoportT3.Controllers

@@ -1,5 +1,4 @@
 using EaInfoportT3.Models;
-using EaInfoportT3.Services.Application;
 using Microsoft.AspNetCore.Identity;
 using Calvovia.AspNetCore.Identity;
 using Microsoft.AspNetCore.Mvc;
