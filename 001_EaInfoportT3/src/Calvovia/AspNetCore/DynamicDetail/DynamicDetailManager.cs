@@ -9,6 +9,7 @@ using EaInfoportT3.Models.RepositoryViewModels;
 using Calvovia.Models.Infoport;
 using Calvovia.AspNetCore.Identity;
 using Calvovia.Extensions.DynamicDetail.Core;
+using Calvovia.Models.DynamicDetailDynamicItems;
 
 namespace Calvovia.AspNetCore.DynamicDetail
 {
