@@ -1,4 +1,5 @@
 #pragma warning disable 1591
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Views_DynamicDetail_SetDynamicDetail), @"mvc.1.0.view", @"/Views/DynamicDetail/SetDynamicDetail.cshtml")]
 
 namespace AspNetCore
 {
