@@ -1,5 +1,4 @@
 using Calvovia.EA.Models.RepositoryNode;
-using EaInfoportT3.Models.RepoView;
 using System;
 using System.ComponentModel.DataAnnotations;
 
