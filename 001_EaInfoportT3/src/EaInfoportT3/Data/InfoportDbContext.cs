@@ -20,7 +20,6 @@ using EaInfoportT3.Models.NotificationModels;
 using EaInfoportT3.Models.Publication;
 using EaInfoportT3.Models.RepoView;
 using EaInfoportT3.Models.Repository;
-using EaInfoportT3.Models.Repository.Ea;
 
 namespace EaInfoportT3.Data
 {

@@ -1,6 +1,5 @@
 using System;
 
-using Calvovia.AspNetCore.ActiveDirectory;
 using Calvovia.AspNetCore.Identity;
 using Calvovia.Models.Infoport;
 using Calvovia.Models.Publication;
