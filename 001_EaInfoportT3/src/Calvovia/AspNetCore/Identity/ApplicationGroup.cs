@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel.DataAnnotations;
 
 namespace Calvovia.AspNetCore.Identity
 {
@@ -23,13 +24,13 @@ namespace Calvovia.AspNetCore.Identity
         }
 
         public string Id { get; set; }
-        public string Name { get; set; }
-        public string NormalizedName { get; set; }
-        public string Description { get; set; }
-        public string OpenIdGroupName { get; set; }
+        [Required, MaxLength(255)] public string Name { get; set; }
+        [MaxLength(255)] public string NormalizedName { get; set; }
+        [MaxLength(255)] public string Description { get; set; }
+        [MaxLength(255)] public string OpenIdGroupName { get; set; }
         public bool IsDeleted { get; set; }
         public int RepositoryId { get; set; }
         public Repository Repository { get; set; }
-        public string ConcurrencyStamp { get; set; } = Guid.NewGuid().ToString();
+        [MaxLength(40)] public string ConcurrencyStamp { get; set; } = Guid.NewGuid().ToString();
     }
 }

@@ -29,15 +29,16 @@ namespace EaInfoportT3.Data.Migrations
                 name: "NotificationHash",
                 columns: table => new
                 {
-                    Id = table.Column<int>(type: migrationBuilder.ActiveProvider == "Oracle.EntityFrameworkCore" ? "number(10)" : "int", nullable: false),
-                    Hash = table.Column<string>(type: "varchar(40)", maxLength: 40, nullable: false),
                     RepositoryId = table.Column<int>(type: migrationBuilder.ActiveProvider == "Oracle.EntityFrameworkCore" ? "number(10)" : "int", nullable: false),
-                    UserId = table.Column<string>(type: "varchar(63)", maxLength: 63, nullable: false),
-                    SendEventName = table.Column<string>(type: "varchar(255)", maxLength: 255, nullable: false),
-                    EventPayload = table.Column<string>(type: "varchar(1023)", maxLength: 1023, nullable: false)
+                    GUID = table.Column<string>(type: "varchar(40)", maxLength: 40, nullable: false),
+                    NotificationInterval = table.Column<int>(type: migrationBuilder.ActiveProvider == "Oracle.EntityFrameworkCore" ? "number(10)" : "int", nullable: false),
+                    Hash = table.Column<string>(type: "varchar(63)", maxLength: 63, nullable: false),
+                    Name = table.Column<string>(type: "varchar(255)", maxLength: 255, nullable: false),
+                    Path = table.Column<string>(type: "varchar(1023)", maxLength: 1023, nullable: false)
                 },
                 constraints: table =>
                 {
+                    table.PrimaryKey("PK_NotificationHash", x => new { x.RepositoryId, x.GUID, x.NotificationInterval });
                 });
 
             migrationBuilder.CreateTable(
@@ -50,10 +51,10 @@ namespace EaInfoportT3.Data.Migrations
                         .Annotation("Oracle:ValueGenerationStrategy", OracleValueGenerationStrategy.IdentityColumn)
                         .Annotation("Npgsql:ValueGenerationStrategy", NpgsqlValueGenerationStrategy.SerialColumn),
                     RepositoryId = table.Column<int>(type: migrationBuilder.ActiveProvider == "Oracle.EntityFrameworkCore" ? "number(10)" : "int", nullable: false),
-                    RepositoryPath = table.Column<string>(type: MigrationHelper.RightStringType(migrationBuilder), nullable: false),
-                    UserId = table.Column<string>(type: "varchar(40)", maxLength: 40, nullable: false),
-                    SendEmail = table.Column<int>(type: migrationBuilder.ActiveProvider == "Oracle.EntityFrameworkCore" ? "number(10)" : "int", nullable: false),
-                    SendForumPost = table.Column<int>(type: migrationBuilder.ActiveProvider == "Oracle.EntityFrameworkCore" ? "number(10)" : "int", nullable: false)
+                    UserId = table.Column<string>(type: MigrationHelper.RightStringType(migrationBuilder), nullable: false),
+                    GUID = table.Column<string>(type: "varchar(40)", maxLength: 40, nullable: false),
+                    NotificationInterval = table.Column<int>(type: migrationBuilder.ActiveProvider == "Oracle.EntityFrameworkCore" ? "number(10)" : "int", nullable: false),
+                    ArtefactType = table.Column<int>(type: migrationBuilder.ActiveProvider == "Oracle.EntityFrameworkCore" ? "number(10)" : "int", nullable: false)
                 },
                 constraints: table =>
                 {

@@ -109,14 +109,14 @@ public partial class _8_7 : Migration
                     .Annotation("SqlServer:ValueGenerationStrategy", SqlServerValueGenerationStrategy.IdentityColumn)
                     .Annotation("Oracle:ValueGenerationStrategy", OracleValueGenerationStrategy.IdentityColumn)
                     .Annotation("Npgsql:ValueGenerationStrategy", NpgsqlValueGenerationStrategy.SerialColumn),
-                Timestamp = table.Column<int>(type: "int", nullable: false),
-                Status = table.Column<string>(type: "varchar(255)", nullable: false),
-                Position = table.Column<int>(type: "int", nullable: false)
+                RepositoryId = table.Column<int>(type: "int", nullable: false),
+                ModelGuid = table.Column<string>(type: "varchar(255)", nullable: false),
+                ModelStatusFlag = table.Column<int>(type: "int", nullable: false)
             },
             constraints: table =>
             {
-                // Id is the only key. Nothing here stops two rows from sharing the same Timestamp,
-                // Status or Position.
+                // Id is the only key. Nothing here stops two rows from sharing the same
+                // repository, model and flag.
                 table.PrimaryKey("PK_EaModelStatus", x => x.Id);
             });
     }
