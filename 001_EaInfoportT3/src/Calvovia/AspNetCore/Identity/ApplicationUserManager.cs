@@ -1182,7 +1182,7 @@ namespace Calvovia.AspNetCore.Identity
         /// <summary>
         /// Initialized so the first pass can add groups without creating the list.
         /// </summary>
-        public List<TGroup> Groups { get; set; } = new List<TGroup>();
+        public IList<TGroup> Groups { get; set; } = new List<TGroup>();
         public bool HasUser { get; set; }
     }
 }
