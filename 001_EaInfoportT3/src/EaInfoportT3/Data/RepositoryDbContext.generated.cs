@@ -301,7 +301,6 @@ namespace EaInfoportT3.Data
         public DbSet<TProjectRoles> TProjectRoles { get; set; }
         public DbSet<TRiskTypes> TRiskTypes { get; set; }
         public DbSet<TTestTypes> TTestTypes { get; set; }
-        public DbSet<TPrimitives> TPrimitives { get; set; }
         
         #endregion
 

@@ -21,6 +21,8 @@ namespace EaInfoportT3.Services
 
         public IConfigurationSection GetSection(string key) => _licensed.GetSection(key);
 
+        public T GetValue<T>(string key, T defaultValue) => _licensed.GetValue(key, defaultValue);
+
         public bool IsLicenceForView() => GetSection("Modules").GetValue("View", false);
 
         public bool IsLicenceForEdit() => GetSection("Features").GetValue("Edit", false);

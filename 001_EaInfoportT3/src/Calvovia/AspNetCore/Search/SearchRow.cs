@@ -10,7 +10,7 @@ namespace Calvovia.AspNetCore.Search
 	/// </summary>
 	public class SearchItem
 	{
-		public static Dictionary<string, object> Create( Type EaObjectType, string Name, string Type, string Stereotype, string Notes,
+		public static IDictionary<string, object> Create( Type EaObjectType, string Name, string Type, string Stereotype, string Notes,
 			string Guid, string Author, DateTime? Created, DateTime? Modified, string Version )
 		{
 			// Keys are fixed literal names consumers look up; Created and Modified stay null when
@@ -35,7 +35,7 @@ namespace Calvovia.AspNetCore.Search
 		/// <summary>
 		/// A row with the name of the package that holds it, its status and that package's id.
 		/// </summary>
-		public static Dictionary<string, object> Create( Type EaObjectType, string Name, string Type, string Stereotype, string Notes,
+		public static IDictionary<string, object> Create( Type EaObjectType, string Name, string Type, string Stereotype, string Notes,
 			string Guid, string Author, DateTime? Created, DateTime? Modified, string Version, string Package, string Status, int ParentPackageId )
 		{
 			var dic = Create(EaObjectType, Name, Type, Stereotype, Notes, Guid, Author, Created, Modified, Version);

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
+using EaInfoportT3.Filters.ByScope;
 
 namespace EaInfoportT3.Models.Repository
 {
@@ -8,7 +9,7 @@ namespace EaInfoportT3.Models.Repository
     /// Maps to table t_attribute of the EA repository.
     /// </summary>
     [Serializable, Table("t_attribute")]
-    public class TAttribute : CloneableObject
+    public class TAttribute : CloneableObject, IObjectWithScope
     {
         [Key, Column("Id")]
         public int AttributeID { get; set; }

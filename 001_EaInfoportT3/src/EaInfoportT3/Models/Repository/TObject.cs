@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
+using EaInfoportT3.Filters.ByScope;
 
 namespace EaInfoportT3.Models.Repository
 {
@@ -8,7 +9,7 @@ namespace EaInfoportT3.Models.Repository
     /// Maps to table t_object of the EA repository.
     /// </summary>
     [Serializable, Table("t_object")]
-    public class TObject : CloneableObject
+    public class TObject : CloneableObject, IObjectWithScope
     {
         [Key, Column("Object_ID")]
         public int ObjectID { get; set; }

@@ -28,25 +28,12 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
 {
     public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
     {
-        private readonly IDetailDbContext Context;
-        private readonly ILogger Logger;
-
-        /// <summary>
-        /// This is the same instance as Context, cast so that EF Core APIs outside the interface
-        /// can be reached.
-        /// </summary>
-        private readonly DbContext DbContext;
-        private readonly EaInfoportT3.Filters.FilterEnumerableStore FilterStore;
-
-        private readonly int RepositoryId;
-        private bool _disposed;
-
         /// <inheritdoc />
         public virtual async Task<IList<RepoTreeBranchAttribute>> LoadAttributeListAsync<ParKey>(ParKey parKey, RepoTreeBranch parent = null, CancellationToken cancellationToken = default)
         {
             // Convert.ToInt32 throws for keys that are not numeric, so string GUID keys are
             // rejected here.
-            var objectId = Convert.ToInt32(parKey);
+            var objectId = await ObjectIdOfAsync(parKey, cancellationToken);
 
             var query = Context.TAttribute // Entity is TAttribute
             .Where(x => x.ObjectID == objectId)
@@ -57,18 +44,7 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
             var result = list
                 .Select(att =>
                 {
-                    return new RepoTreeBranchAttribute(
-                        parent: parent,
-                        attributeID: att.AttributeID,
-                        objectID: att.ObjectID,                      // Parent
-                        name: att.Name ?? "",
-                        type: att.Type ?? "",
-                        notes: att.Notes??"",
-                        containment: att.Containment ?? "",
-                        scope: att.Scope ?? "",
-                        stereotype: att.Stereotype ?? "",
-                        defaultvalue: att.Default ?? ""
-                    );
+                    return new RepoTreeBranchAttribute(parent, att.AttributeGUID, att.AttributeID, att.ObjectID, att.Name ?? "", att.Type ?? "", att.Stereotype ?? "");
                 }
                 )
                 .ToList();
@@ -76,30 +52,10 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
             return result;
         }
 
-        /// <inheritdoc />
-        public virtual async Task ReorderAttributeListAsync(List<string> ordered, ControllerContext controllerContext, RepoTreeBranch parent = null, CancellationToken cancellationToken = default)
-        {
-            // used position to get the order
-
-            var position = 1;
-            // Only attributes named in the list are renumbered. Others under the same parent keep
-            // their old Pos and can tie with the new numbers.
-            foreach (var item in ordered)
-            {
-                // Single throws when the GUID matches no attribute or more than one, so one
-                // unknown GUID aborts the loop before SaveChanges and no new position is stored.
-                var element = Attributes.Single(X => X.AttributeGUID == item);
-                element.Pos = position;
-                position++;
-            }
-
-            await SaveChanges(controllerContext.HttpContext.User, cancellationToken);
-
-        }
 
         public virtual async Task<RepoTreeBranchAttribute> LoadAttributeItemAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default)
         {
-            int attributeId = Convert.ToInt32(key);
+            int attributeId = await AttributeIdOfAsync(key, cancellationToken);
 
             var att = await Context.TAttribute
                 .AsNoTracking()
@@ -109,18 +65,7 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
             if (att == null)
                 return null;
 
-            var result = new RepoTreeBranchAttribute(
-                parent: parent,
-                attributeID: att.AttributeID,
-                objectID: att.ObjectID,
-                name: att.Name ?? "",
-                type: att.Type ?? "",
-                notes: att.Notes??"",
-                containment: att.Containment ?? "",
-                scope: att.Scope ?? "",
-                stereotype: att.Stereotype ?? "",
-                defaultvalue: att.Default ?? ""
-            );
+            var result = new RepoTreeBranchAttribute(parent, att.AttributeGUID, att.AttributeID, att.ObjectID, att.Name ?? "", att.Type ?? "", att.Stereotype ?? "");
 
             return result;
         }
@@ -155,7 +100,7 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
         /// <inheritdoc />
         public virtual async Task<IDictionary<string, object>> LoadAttributePropAsync<Key>(Key key, CancellationToken cancellationToken = default)
         {
-            var attributeId = Convert.ToInt32(key);
+            var attributeId = await AttributeIdOfAsync(key, cancellationToken);
 
             // Fetch the attribute, ensuring null handling
             var attribute = await Context.TAttribute
@@ -171,8 +116,7 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
                     att.Containment,
                     att.Stereotype,
                     att.Default,
-                    att.Scope,
-                    att.Visibility
+                    att.Scope
                 })
                 .FirstOrDefaultAsync(cancellationToken);
 
@@ -201,7 +145,7 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
         public virtual async Task SaveAttributePropAsync<Key>(Key key, IDictionary<string, object> properties,
             IObjectModelValidator objectValidator, ControllerContext controllerContext, CancellationToken cancellationToken = default)
         {
-            var stringKey = Convert.ToInt32(key);
+            var stringKey = await AttributeIdOfAsync(key, cancellationToken);
             var attribute = Attributes
                 .Where(x => x.AttributeID == stringKey)
                 .Single();
@@ -217,9 +161,6 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
             attribute.Default = Convert.ToString(properties.Where(x => x.Key == "Default").Single().Value);
             attribute.Containment = (string)properties.Where(x => x.Key == "Incontainment").Single().Value;
             attribute.Scope = (string)properties.Where(x => x.Key == "Scope").Single().Value;
-            // Visibility is required on save even though LoadAttributePropAsync never returns a
-            // "Visibility" key, so a dictionary that is only round-tripped fails here.
-            attribute.Visibility = (string)properties.Where(x => x.Key == "Visibility").Single().Value;
 
             await SaveChanges(controllerContext.HttpContext.User, cancellationToken);
         }
@@ -228,8 +169,8 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
         public virtual async Task MoveAttributeAsync<Key, ParKey>(Key key, ParKey parKey, ParKey pckKey, 
             IObjectModelValidator objectValidator, ControllerContext controllerContext, CancellationToken cancellationToken = default)
         {
-            var keyInt = Convert.ToInt32(key);
-            var parKeyInt = Convert.ToInt32(parKey);
+            var keyInt = await AttributeIdOfAsync(key, cancellationToken);
+            var parKeyInt = await ObjectIdOfAsync(parKey, cancellationToken);
 
             var attribute = Attributes
                 .Where(x => x.AttributeID == keyInt)
@@ -243,104 +184,16 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
             await SaveChanges(controllerContext.HttpContext.User, cancellationToken);
         }
 
-        public virtual async Task<IList<Tuple<string, DateTime?>>> LoadAllDiagramsGuidAndModifiedDateAsync(CancellationToken cancellationToken = default)
-        {
-            Logger.LogTrace("        {method}", "LoadAllDiagramsGuidAndModifiedDate");
-            
-            var res = await Diagrams.Select(d => Tuple.Create(d.DiagramGUID, d.ModifiedDate)).ToListAsync(cancellationToken);
-            return res;
-        }
 
         
-        public virtual async Task<int> CountAllDiagramsAsync(CancellationToken cancellationToken = default)
-        {
-            Logger.LogTrace("        {method}", "CountAllDiagramsAsync");
-            var res = await Diagrams.CountAsync(cancellationToken: cancellationToken);
-            return res;
-        }
 
-        /// <inheritdoc />
-        public virtual async Task<IList<RepoTreeBranchDiagram>> LoadDiagramListAsync<ParKey, PckKey>(ParKey parKey, PckKey pckKey, 
-            RepoTreeBranch parent = null, CancellationToken cancellationToken = default)
-        {
-            cancellationToken.ThrowIfCancellationRequested();
-            ThrowIfDisposed();
-            // parent.Name is read before any null check, so a null parent throws here even though
-            // the parameter defaults to null.
-            Logger.LogTrace("        {method} for parent {parent}", "LoadDiagramList", parent.Name);
 
-            // This is ModelUp Factory...
-            var packageID = parent is RepoTreeBranchElement element ? element.PackageID :
-                parent is RepoTreeBranchPackage package ? package.ID : 0;
-            var parentID = parent is RepoTreeBranchElement treeBranchElement ? treeBranchElement.ID :
-                parent is RepoTreeBranchDiagram treeBranchDiagram ? treeBranchDiagram.ID : 0;
 
-                var list = Context.TDiagram
-                    .AsNoTracking()
-
-                    // Text
-                    .Where(x => x.PackageID == packageID && (parentID == 0 ? (x.ParentID == 0 || x.ParentID == null) : x.ParentID == parentID))
-
-                    // ModelUp Factory
-                    .Where(x => !(x.PackageID == 0 && (x.ParentID == 0 || x.ParentID == null)))
-
-                    // ORDER BY
-                    .OrderBy(x => x.Tpos).ThenBy(x => x.Name).ThenBy(x => x.DiagramID)
-
-                    // We project the diagram into the new class
-                    .Select(dgr => new RepoTreeBranchDiagram
-                    (
-                        parent: parent,
-                        diagramGUID: dgr.DiagramGUID,
-                        id: dgr.DiagramID,
-                        parentID: dgr.ParentID ?? 0,
-                        name: dgr.Name,
-                        type: dgr.Type,
-                        stereotype: dgr.Stereotype,
-                        packageID: dgr.PackageID,
-                        modifiedDate: dgr.ModifiedDate,
-                        notes: dgr.Notes
-                    ));
-
-                return await list.ToListAsync(cancellationToken);
-        }
-
-        /// <summary>
-        /// This method is for getting the diagrams in synchronized Mode.
-        /// </summary>
-        public virtual IList<RepoTreeBranchDiagram> LoadDiagramList<ParKey, PckKey>(ParKey parKey, PckKey pckKey, RepoTreeBranch parent = null, CancellationToken cancellationToken = default)
-        {
-            // This blocks on the async method under a shared lock, so only one synchronous list
-            // load runs at a time on this store.
-            lock (LockLoadList)
-            {
-                return LoadDiagramListAsync(parKey, pckKey, parent, cancellationToken).Result;
-            }
-        }
-
-        /// <inheritdoc />
-        public virtual async Task ReorderDiagramListAsync(List<string> ordered, ControllerContext controllerContext, RepoTreeBranch parent = null, CancellationToken cancellationToken = default)
-        {
-            // used tpos to get the order
-
-            var tpos = 1;
-            foreach (var item in ordered)
-            {
-                // Single throws for a GUID that matches no diagram or several, so the reorder is
-                // dropped as a whole before anything is saved.
-                var element = Diagrams.Single(X => X.DiagramGUID == item);
-                element.Tpos = tpos;
-                tpos++;
-            }
-
-            await SaveChanges(controllerContext.HttpContext.User, cancellationToken);
-
-        }
 
 
         public virtual async Task<RepoTreeBranchDiagram> LoadDiagramItemAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default)
         {
-            int diagramId = Convert.ToInt32(key);
+            int diagramId = await DiagramIdOfAsync(key, cancellationToken);
 
             var dgr = await Context.TDiagram
                 .AsNoTracking()
@@ -348,13 +201,13 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
                 .Select(e => new RepoTreeBranchDiagram
                 (
                     parent: parent,
-                    diagramGUID: e.DiagramGUID,
+                    guid: e.DiagramGUID,
                     id: e.DiagramID,
-                    parentID: e.ParentID != null ? (int)e.ParentID : 0,
+                    parentId: e.ParentID != null ? (int)e.ParentID : 0,
                     name: e.Name,
                     type: e.Type,
                     stereotype: e.Stereotype,
-                    packageID: e.PackageID,
+                    packageId: e.PackageID,
                     modifiedDate: e.ModifiedDate,
                     notes: e.Notes
                 ))
@@ -365,13 +218,12 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
 
         public virtual async Task<IDictionary<string, object>> LoadDiagramPropAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default)
         {
-            var diagramId = Convert.ToInt32(key);
+            var diagramId = await DiagramIdOfAsync(key, cancellationToken);
 
             // Fetch the diagram along with its category, ensuring null handling
             var diagram = await Context.TDiagram
                 .AsNoTracking()
                 .Where(x => x.DiagramID == diagramId)
-                .Include(d => d.TDiagramCategory)
                 .Select(dgr => new
                 {
                     dgr.DiagramGUID,
@@ -384,7 +236,7 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
                     dgr.CreatedDate,
                     dgr.Notes,
                     dgr.Version,
-                    dgr.TDiagramCategory,
+                    Category = DiagramTypes.Where(t => t.Diagram_Type == dgr.Type).Select(t => t.Name).FirstOrDefault(),
                     dgr.Orientation,
                     dgr.Cx,
                     dgr.Cy,
@@ -393,8 +245,7 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
                     dgr.ShowForeign,
                     dgr.ShowBorder,
                     dgr.ShowPackageContents,
-                    dgr.StyleEx,
-                    dgr.ActiveCase
+                    dgr.StyleEx
                 })
                 .FirstOrDefaultAsync(cancellationToken);
 
@@ -407,7 +258,7 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
                     {"Name", diagram.Name },
                     {"Type", diagram.Type },
                     {"Stereotype", diagram.Stereotype },
-                    {"Category", diagram.TDiagramCategory?.Name ?? "Unknown" }, // Ensures null safety
+                    {"Category", diagram.Category ?? "Unknown" }, // Ensures null safety
                     {"Notes", diagram.Notes },
                     {"ModifiedDate", diagram.ModifiedDate },
                     {"CreatedDate", diagram.CreatedDate },
@@ -426,11 +277,10 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
                     // Format stereotype as a hyperlink
                     {"HyperLink", !string.IsNullOrEmpty(diagram.Stereotype) ? $"<a href=\"{HtmlEncoder.Default.Encode(diagram.Stereotype)}\">{HtmlEncoder.Default.Encode(diagram.Stereotype)}</a>" : "N/A" },
                     
-                    {"ShowPackageContents", diagram.ShowPackageContents ?? false },
-                    {"ActiveCase", diagram.ActiveCase ?? false },
-                    {"ShowBorder", diagram.ShowBorder ?? false },
-                    {"ShowDetails", diagram.ShowDetails ?? false },
-                    {"ShowForeign", diagram.ShowForeign ?? false },
+                    {"ShowPackageContents", diagram.ShowPackageContents == 1 },
+                    {"ShowBorder", diagram.ShowBorder == 1 },
+                    {"ShowDetails", diagram.ShowDetails == 1 },
+                    {"ShowForeign", diagram.ShowForeign == 1 },
                     {"StyleEx", diagram.StyleEx }
                 };
 
@@ -441,7 +291,7 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
         public virtual async Task SaveDiagramPropAsync<Key>(Key key, IDictionary<string, object> properties, 
             IObjectModelValidator objectValidator, ControllerContext controllerContext, CancellationToken cancellationToken = default)
         {
-            var stringKey = Convert.ToInt32(key);
+            var stringKey = await DiagramIdOfAsync(key, cancellationToken);
             var diagram = Diagrams
                 .Where(x => x.DiagramID == stringKey)
                 .Single();
@@ -458,7 +308,7 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
         public virtual async Task MoveDiagramAsync<Key, ParKey>(Key key, ParKey parKey, ParKey pckKey, 
             IObjectModelValidator objectValidator, ControllerContext controllerContext, CancellationToken cancellationToken = default)
         {
-            var keyInt = Convert.ToInt32(key);
+            var keyInt = await DiagramIdOfAsync(key, cancellationToken);
 
             var diagram = Diagrams
                 .Where(x => x.DiagramID == keyInt)
@@ -467,122 +317,21 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
             await SaveChanges(controllerContext.HttpContext.User, cancellationToken);
         }
 
-        public virtual async Task<int> CountAllElementsAsync(CancellationToken cancellationToken = default)
-        {
-            Logger.LogTrace("        {method}", "CountAllObjectsAsync");
-            var res = await Objects.CountAsync(cancellationToken: cancellationToken);
-            return res;
-        }
 
-        /// <inheritdoc />
-        public virtual async Task<IList<RepoTreeBranchElement>> LoadElementListAsync<ParKey, PckKey>(ParKey parKey, PckKey pckKey, 
-            RepoTreeBranch parent = null, CancellationToken cancellationToken = default)
-        {
-            cancellationToken.ThrowIfCancellationRequested();
-            ThrowIfDisposed();
-            // parent.Name is read before any null check, so a null parent throws here even though
-            // the parameter defaults to null.
-            Logger.LogTrace("        {method} for parent {parent}", "LoadElementList", parent.Name);
 
-            var packageID = parent is RepoTreeBranchElement element ? element.PackageID :
-                parent is RepoTreeBranchPackage package ? package.ID : 0;
-            // A nonzero parentID selects children of that element or diagram. A zero value selects
-            // the top level of the package, where ParentID may be stored as 0 or as null.
-            var parentID = parent is RepoTreeBranchElement treeBranchElement ? treeBranchElement.ID :
-                parent is RepoTreeBranchDiagram treeBranchDiagram ? treeBranchDiagram.ID : 0;
 
-            var filterSettings = await FilterStore.GetFilterSettingsAsync(RepositoryId, ElementType.Object);
-            
-            // This is DB scheme...
-            var list = Context.TObject
-                .AsNoTracking()
-                .Where(x => x.Type != "Package")
-                // Text
-                .Where(x => x.PackageID == packageID && (parentID == 0 ? (x.ParentID == 0 || x.ParentID == null) : x.ParentID == parentID))
-                
-                // ModelUp Factory
-                .Where(x => !(x.PackageID == 0 && (x.ParentID == 0 || x.ParentID == null)))
-
-                .Where(FilterStore.GetFilterPredicateByFlags<TObject>(RepositoryId, filterSettings))
-
-                // ORDER BY
-                .OrderBy(x => x.Tpos).ThenBy(x => x.Name).ThenBy(x => x.Stereotype).ThenBy(x => x.ObjectID)
-
-                // We project the object into the new class
-                .Select((elm) => new RepoTreeBranchElement(
-                    parent: parent,
-                    elementGUID: elm.ObjectGUID,
-                    id: elm.ObjectID,
-                    parentID: elm.ParentID,
-                    name: elm.Name + (elm.Classifier_guid != null && LoadElementItemAsync(elm.Classifier_guid).Result != null ? " :" + LoadElementItemAsync(elm.Classifier_guid).Result?.Name : ""),
-                    type: elm.Type,
-                    stereotype: elm.Stereotype,
-                    packageID: elm.PackageID,
-                    diagramID: elm.DiagramID,
-                    tpos: elm.Tpos,
-                    ntype: elm.Ntype
-                    ));
-
-            // The query runs synchronously through ToList even though the method is async.
-            return list.ToList();
-        }
-
-        /// <summary>
-        /// This method is for getting the elements in synchronized Mode.
-        /// </summary>
-        public virtual IList<RepoTreeBranchElement> LoadElementList<ParKey, PckKey>(ParKey parKey, PckKey pckKey, RepoTreeBranch parent = null, CancellationToken cancellationToken = default)
-        {
-            // This blocks on the async method under a shared lock, so only one synchronous list
-            // load runs at a time on this store.
-            lock (LockLoadList)
-            {
-                return LoadElementListAsync(parKey, pckKey, parent, cancellationToken).Result;
-            }
-        }
-
-        /// <inheritdoc />
-        public virtual async Task ReorderElementListAsync(List<string> ordered, ControllerContext controllerContext, 
-            RepoTreeBranch parent = null, CancellationToken cancellationToken = default)
-        {
-            // used tpos to get the order
-
-            var tpos = 1;
-            foreach (var item in ordered)
-            {
-                // Single throws for a GUID that matches no element or several, which stops the
-                // loop before SaveChanges, so a partial reorder is never written.
-                var element = Objects.Single(X => X.ObjectGUID == item);
-                element.Tpos = tpos;
-                tpos++;
-            }
-
-            await SaveChanges(controllerContext.HttpContext.User, cancellationToken);
-
-        }
 
         /// <inheritdoc />
         public virtual async Task<RepoTreeBranchElement> LoadElementItemAsync<Key>(Key key, RepoTreeBranch parent = null, 
             CancellationToken cancellationToken = default)
         {
-            var objectId = Convert.ToInt32(key);
+            var objectId = await ObjectIdOfAsync(key, cancellationToken);
             var elm = await Context.TObject
                 .AsNoTracking()
                 .Where(x => x.ObjectID == objectId)
                 .Select(elm =>
-                     new RepoTreeBranchElement(
-                     isOwned: elm.IsOwned,
-                     elementGUID: elm.ObjectGUID,
-                     id: elm.ObjectID,
-                     parentID: elm.ParentID,
-                     name: elm.Name,
-                     type: elm.Type,
-                     stereotype: elm.Stereotype,
-                     packageID: elm.PackageID,
-                     diagramID: elm.DiagramID,
-                     tpos: elm.Tpos,
-                     ntype: elm.Ntype,
-                     parent: parent
-                     )
+                     new RepoTreeBranchElement(parent, elm.ObjectGUID, elm.ObjectID, elm.ParentID, elm.Name, elm.Type,
+                         elm.Stereotype, elm.PackageID, elm.DiagramID, elm.Tpos, elm.Ntype)
                 )
                 .FirstOrDefaultAsync(cancellationToken);
 
@@ -591,7 +340,7 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
 
         public virtual async Task<IDictionary<string, object>> LoadElementPropAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default)
         {
-            var elementId = Convert.ToInt32(key);
+            var elementId = await ObjectIdOfAsync(key, cancellationToken);
 
             // Fetch the element, ensuring null handling
             var elm = await Context.TObject
@@ -604,7 +353,8 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
                     e.Name,
                     e.Type,
                     e.Stereotype,
-                    e.Notes,
+                    e.Note,
+                    e.PackageID,
                     e.ModifiedDate,
                     e.CreatedDate,
                     e.Version,
@@ -638,7 +388,8 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
 					{"Name", elm.Name ?? "" },
 					{"Type", elm.Type ?? "" },
 					{"Stereotype", elm.Stereotype ?? "" },
-					{"Notes", elm.Notes ?? "" },
+					{"Notes", elm.Note ?? "" },
+					{"_Package", elm.PackageID },
 					{"ModifiedDate", elm.ModifiedDate ?? default },
 					{"CreatedDate", elm.CreatedDate ?? default},
 					{"Version", elm.Version ?? "" },
@@ -652,13 +403,13 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
 					{"Persistence", elm.Persistence ?? "" },
 					{"Scope", elm.Scope ?? "" },
 					{"Visibility", elm.Visibility ?? "" },
-					{"Abstract", elm.Abstract ?? false },
+					{"Abstract", elm.Abstract == "1" },
 					{"Alias", elm.Alias ?? "" },
-					{"IsActive", elm.IsActive ?? false },
-					{"IsLeaf", elm.IsLeaf ?? false },
-					{"IsRoot", elm.IsRoot ?? false },
-					{"IsSpec", elm.IsSpec ?? false },
-					{"Classifier_guid", elm.Classifier_guid ?? ""}
+					{"IsActive", elm.IsActive == 1 },
+					{"IsLeaf", elm.IsLeaf == 1 },
+					{"IsRoot", elm.IsRoot == 1 },
+					{"IsSpec", elm.IsSpec == 1 },
+					{"ClassifierGuid", elm.Classifier_guid }
 				};
 
             return properties;
@@ -668,14 +419,14 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
         public virtual async Task SaveElementPropAsync<Key>(Key key, IDictionary<string, object> properties, 
             IObjectModelValidator objectValidator, ControllerContext controllerContext, CancellationToken cancellationToken = default)
         {
-            var stringKey = Convert.ToInt32(key);
+            var stringKey = await ObjectIdOfAsync(key, cancellationToken);
             var element = Objects
                 .Where(x => x.ObjectID == stringKey)
                 .Single();
 
             element.Name = (string)properties.Where(x => x.Key == "Name").Single().Value;
             element.Stereotype = (string)properties.Where(x => x.Key == "Stereotype").Single().Value;
-            element.Notes = (string)properties.Where(x => x.Key == "Notes").Single().Value;
+            element.Note = (string)properties.Where(x => x.Key == "Notes").Single().Value;
             // Abstract is cast to string, while LoadElementPropAsync returns it as a bool. A bool
             // value passed back unchanged makes this cast throw.
             element.Abstract = (string)properties.Where(x => x.Key == "Abstract").Single().Value;
@@ -689,7 +440,7 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
         public virtual async Task SaveElementStyleAsync<Key>(Key key, string style, ControllerContext controllerContext, 
             CancellationToken cancellationToken = default)
         {
-            var stringKey = Convert.ToInt32(key);
+            var stringKey = await ObjectIdOfAsync(key, cancellationToken);
             var element = Objects
                 .Where(x => x.ObjectID == stringKey)
                 .Single();

@@ -1,8 +1,15 @@
+using Calvovia.EA.Models.ProjectStore;
 using Calvovia.EA.Models.RepositoryNode;
+using Calvovia.Infoport.Forest.EnterpriseArchitect.Helper;
+using EaInfoportT3.Configuration;
 using EaInfoportT3.Data;
 using EaInfoportT3.Filters;
 using EaInfoportT3.Models;
+using EaInfoportT3.Models.EaNotifications;
+using EaInfoportT3.Models.History;
 using EaInfoportT3.Models.Repository;
+using EaInfoportT3.Models.User;
+using EaInfoportT3.Repository;
 using Interop.EA;
 using Microsoft.AspNetCore.Mvc.ModelBinding.Validation;
 using Microsoft.EntityFrameworkCore;
@@ -552,7 +559,7 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
             if (RepoItem == null) return new Dictionary<string, object>();
 #pragma warning restore S2583 // Conditionally executed code should be reachable
 
-            TPrimitives dParameter = await ((RepositoryDbContext)Context).TPrimitives.Where(X => X.Name == "Dparameter").SingleOrDefaultAsync(cancellationToken);
+            TPrimitives dParameter = await Context.TPrimitives.Where(X => X.Name == "Dparameter").SingleOrDefaultAsync(cancellationToken);
 
 #pragma warning disable IDE0028 // Simplify collection initialization
             IDictionary<string, object> Value = new Dictionary<string, object>
@@ -661,7 +668,7 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
             {
                 // The primitive is added only when no "Dparameter" exists yet, so repeated saves
                 // do not create duplicates.
-                IList<TPrimitives> DparamList = await ((RepositoryDbContext)Context).TPrimitives.Where(X => X.Name == "Dparameter").ToListAsync(cancellationToken);
+                IList<TPrimitives> DparamList = await Context.TPrimitives.Where(X => X.Name == "Dparameter").ToListAsync(cancellationToken);
                 if (DparamList.Count == 0)
                 {
                     TPrimitives dParameter = new TPrimitives
@@ -670,7 +677,7 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
                         Name = "Dparameter",
                         TaskName = "Datarequierment"
                     };
-                    ((RepositoryDbContext)Context).TPrimitives.Add(dParameter);
+                    Context.TPrimitives.Add(dParameter);
                 }
             }
 

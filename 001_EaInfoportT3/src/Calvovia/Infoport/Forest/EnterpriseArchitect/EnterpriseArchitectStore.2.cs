@@ -1,7 +1,6 @@
 using EaInfoportT3.Data;
 using EaInfoportT3.Filters;
 using EaInfoportT3.Models.Repository;
-using EaInfoportT3.Utilities;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.Localization;
 using Microsoft.AspNetCore.Mvc.ModelBinding.Validation;
@@ -92,6 +91,20 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
       await MoveObjectAsync(key, parKey, pckKey, objectValidator, controllerContext, cancellationToken);
    }
 
+   /// <summary>
+   /// Puts the element under the parent parKey (0 for none) in the package pckKey, with the
+   /// elements and diagrams below it.
+   /// </summary>
+   private async Task MoveObjectAsync<Key, ParKey>(Key key, ParKey parKey, ParKey pckKey, IObjectModelValidator objectValidator
+      , ControllerContext controllerContext, CancellationToken cancellationToken = default)
+   {
+      var element = await Objects.SingleAsync(o => o.ObjectGUID == Convert.ToString(key), cancellationToken);
+      element.ParentID = Convert.ToInt32(parKey);
+      element.PackageID = Convert.ToInt32(pckKey);
+      await MoveChildsRecursiveAsync(element.ObjectID, element.PackageID, controllerContext.HttpContext.User, cancellationToken);
+      await SaveChanges(controllerContext.HttpContext.User, cancellationToken);
+   }
+
    public virtual async Task<IList<RepoTreeBranchOperation>> LoadOperationListAsync<ParKey>(ParKey parKey, RepoTreeBranch? parent = null
       , CancellationToken cancellationToken = default)
    {
@@ -99,7 +112,7 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
       // throws before any query runs.
       await Task.Delay(0, cancellationToken: cancellationToken);
       // The key goes through Convert.ToInt32, so a non-numeric string throws FormatException.
-      var OperationObj = Operations.Where(X => X.ObjectID == Convert.ToInt32(parKey)).OrderBy(X => X.Pos).Select(Op => new RepoTreeBranchOperation(parent, Op.OperationGUID, Op.OperationID, Op.Name, "", Op.Scope.ToString(), Op.Type.ToString(), Op.Pos, true));
+      var OperationObj = Operations.Where(X => X.ObjectID == Convert.ToInt32(parKey)).OrderBy(X => X.Pos).Select(Op => new RepoTreeBranchOperation(parent, Op.OperationGUID, Op.OperationID, Op.ObjectID, Op.Name, Op.Type, Op.Stereotype));
       var result = await OperationObj.ToListAsync(cancellationToken);
       return result;
    }
@@ -126,7 +139,7 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
       // Returns null when no operation has this GUID. SingleOrDefaultAsync throws when more than
       // one does.
       var ComObj = await Operations.Where(X => X.OperationGUID == Convert.ToString(key))
-         .Select(Op => new RepoTreeBranchOperation(parent, Op.OperationGUID, Op.OperationID, Op.Name, "", Op.Scope.ToString(), Op.Type.ToString(), Op.Pos, true))
+         .Select(Op => new RepoTreeBranchOperation(parent, Op.OperationGUID, Op.OperationID, Op.ObjectID, Op.Name, Op.Type, Op.Stereotype))
          .SingleOrDefaultAsync(cancellationToken);
       return ComObj;
    }
@@ -134,27 +147,42 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
    public virtual async Task<IList<RepoTreeLeaf>?> LoadOperationPropListAsync<Key>(Key key, RepoTreeBranch? parent = null
       , CancellationToken cancellationToken = default)
    {
-      // ContinueWith runs after the delay whatever its outcome, so a token that is already
-      // cancelled still yields this list instead of throwing.
-      var result = await Task.Delay(0, cancellationToken: cancellationToken).ContinueWith(
-         t => new List<RepoTreeLeaf> {
-            new("Guid", Convert.ToString(key)!, ""),
-            new("Type","string","" )
-            }
-      );
-      return result;
+      // The operation's parameters in their order, one leaf each.
+      var guid = Convert.ToString(key);
+      var operationId = await Operations.Where(o => o.OperationGUID == guid).Select(o => o.OperationID).SingleAsync(cancellationToken);
+      var parameters = await OperationParams.Where(p => p.OperationID == operationId).OrderBy(p => p.Pos)
+         .Select(p => new RepoTreeLeafOperationProperty(parent, p.OperationID, p.Name, p.Type, p.Default, p.Kind))
+         .ToListAsync(cancellationToken);
+      return parameters.Cast<RepoTreeLeaf>().ToList();
    }
 
    public virtual async Task<IDictionary<string, object?>?> LoadOperationPropAsync<Key>(Key key
       , CancellationToken cancellationToken = default)
    {
-      var result = await Task.Delay(0, cancellationToken: cancellationToken).ContinueWith(
-         t => new Dictionary<string, object?>
-         {
-            {"Guid", Convert.ToString(key)}
-         }
-      );
-      return result;
+      var operation = await Operations.Where(o => o.OperationGUID == Convert.ToString(key)).SingleAsync(cancellationToken);
+      var parameters = await OperationParams.Where(p => p.OperationID == operation.OperationID).OrderBy(p => p.Pos).ToListAsync(cancellationToken);
+      return new Dictionary<string, object?>
+      {
+         {"Guid", operation.OperationGUID},
+         {"Name", operation.Name},
+         {"ReturnType", operation.Type},
+         {"Scope", operation.Scope},
+         {"Stereotype", operation.Stereotype},
+         {"Notes", operation.Notes},
+         {"BehaviorExpr", operation.Behaviour},
+         {"Concurrency", operation.Concurrency},
+         {"IsConst", operation.Const == 1},
+         {"IsStatic", operation.IsStatic},
+         {"IsQuery", operation.IsQuery == 1},
+         {"Abstract", operation.Abstract},
+         {"Properties", parameters.Select(p => new Dictionary<string, object>
+            {
+               {"Parameter", p.Name},
+               {"Type", p.Type},
+               {"Default", p.Default},
+               {"Kind", p.Kind}
+            }).ToList()}
+      };
    }
 
    public virtual async Task SaveOperationPropAsync<Key>(Key key, IDictionary<string, object?> properties, IObjectModelValidator objectValidator
@@ -222,7 +250,7 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
       // key lists the roots. A non-numeric string throws FormatException.
       var PackageObj = Packages.Where(Pck => Pck.ParentID == Convert.ToInt32(parKey)).OrderBy(Pck => Pck.Tpos)
          .Select(Pck => new RepoTreeBranchPackage(parent, Pck.PackageGUID, Pck.PackageID, Pck.ParentID
-         , Pck.Name, "Package", Pck.Notes, Pck.PackageFlags, Pck.IsControlled == 1, Pck.Tpos));
+         , Pck.Name, "Package", null, Pck.PackageFlags, Pck.IsControlled == 1));
       var result = await PackageObj.ToListAsync(cancellationToken);
       return result;
    }
@@ -249,20 +277,30 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
       // Returns null when no package has this GUID. It throws when more than one does.
       var ComObj = await Packages.Where(Pck => Pck.PackageGUID == Convert.ToString(key))
          .Select(Pck => new RepoTreeBranchPackage(parent, Pck.PackageGUID, Pck.PackageID, Pck.ParentID, Pck.Name, "Package"
-         , Pck.Notes, Pck.PackageFlags, Pck.IsControlled == 1, Pck.Tpos)).SingleOrDefaultAsync(cancellationToken);
+         , null, Pck.PackageFlags, Pck.IsControlled == 1)).SingleOrDefaultAsync(cancellationToken);
       return ComObj;
    }
 
    public virtual async Task<IDictionary<string, object?>?> LoadPackagePropAsync<Key>(Key key, RepoTreeBranch? parent = null
       , CancellationToken cancellationToken = default)
    {
-      var result = await Task.Delay(0, cancellationToken: cancellationToken).ContinueWith(
-         t => new Dictionary<string, object?>
-         {
-            {"Guid", Convert.ToString(key)}
-         }
-      );
-      return result;
+      var package = await Packages.Where(p => p.PackageGUID == Convert.ToString(key)).SingleAsync(cancellationToken);
+      return new Dictionary<string, object?>
+      {
+         {"Guid", package.PackageGUID},
+         {"Name", package.Name},
+         {"Version", package.Version},
+         {"Notes", package.Notes},
+         {"Flags", package.PackageFlags},
+         {"Isprotected", package.Protected},
+         {"Logxml", package.LogXml},
+         {"Codepath", package.CodePath},
+         {"Namespace", package.Namespace},
+         {"Iscontrolled", package.IsControlled == null ? null : package.IsControlled == 1},
+         {"Lastloaddate", package.LastLoadDate},
+         {"Lastsavedate", package.LastSaveDate},
+         {"KeepOpen", await Diagrams.AnyAsync(d => d.PackageID == package.PackageID && (d.ParentID == 0 || d.ParentID == null), cancellationToken)}
+      };
    }
 
    public virtual async Task SavePackagePropAsync<Key>(Key key, IDictionary<string, object?> properties, IObjectModelValidator objectValidator

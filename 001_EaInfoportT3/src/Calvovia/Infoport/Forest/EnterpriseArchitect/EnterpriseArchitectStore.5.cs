@@ -21,7 +21,7 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
         cancellationToken.ThrowIfCancellationRequested();
         ThrowIfDisposed();
 
-        return await Diagrams.AnyAsync(d => d.ObjDiagramGUID == diagramGuid, cancellationToken);
+        return await Diagrams.AnyAsync(d => d.DiagramGUID == diagramGuid, cancellationToken);
     }
 
     /// <inheritdoc />

@@ -1,4 +1,5 @@
 using Microsoft.EntityFrameworkCore;
+using static Calvovia.AspNetCore.Search.SearchItem;
 using EaInfoportT3.Models.Repository;
 
 namespace Calvovia.Infoport.Forest.EnterpriseArchitect;

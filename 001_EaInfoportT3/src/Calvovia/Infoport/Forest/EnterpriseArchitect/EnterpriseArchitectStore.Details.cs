@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Calvovia.EA.Models.RepositoryNode;
 using EaInfoportT3.Data;
+using EaInfoportT3.Models.Repository;
 using Microsoft.EntityFrameworkCore;
 
 namespace Calvovia.Infoport.Forest.EnterpriseArchitect
@@ -37,6 +38,31 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
             if (key is int id) return id;
             var guid = Convert.ToString(key);
             return await Operations.Where(o => o.OperationGUID == guid).Select(o => o.OperationID).FirstOrDefaultAsync(cancellationToken);
+        }
+
+        private async Task<int> DiagramIdOfAsync<Key>(Key key, CancellationToken cancellationToken)
+        {
+            if (key is int id) return id;
+            var guid = Convert.ToString(key);
+            return await Diagrams.Where(d => d.DiagramGUID == guid).Select(d => d.DiagramID).FirstOrDefaultAsync(cancellationToken);
+        }
+
+        /// <summary>
+        /// The tree node type that shows an object of the given EA type.
+        /// </summary>
+        private static Type GetInfoportType(string objectType)
+        {
+            return objectType == "Package" ? typeof(RepoTreeBranchPackage) : typeof(RepoTreeBranchElement);
+        }
+
+        public virtual async Task<IList<TSecUser>> LoadSecUserListAsync(CancellationToken cancellationToken = default)
+        {
+            return await SecUsers.AsNoTracking().ToListAsync(cancellationToken);
+        }
+
+        public virtual async Task<IList<TSecUserGroup>> LoadSecUserGroupListAsync(CancellationToken cancellationToken = default)
+        {
+            return await SecUserGroups.AsNoTracking().ToListAsync(cancellationToken);
         }
 
         public virtual async Task<IList<RepoTreeLeaf>> LoadAttributeConstraintPropListAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default)

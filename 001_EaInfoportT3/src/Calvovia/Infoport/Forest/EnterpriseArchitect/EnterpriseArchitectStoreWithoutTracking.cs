@@ -145,40 +145,23 @@ public class EnterpriseArchitectStoreWithoutTracking : IEnterpriseArchitectStore
     public async Task<IList<DiagramObjectDiagramConnector>> GetDiagramObjectsDiagramLinksByDiagramGuid(
         string guid)
     {
-        // Inner joins throughout, so a link whose from or to diagram object is missing, or whose
-        // diagram is missing, is dropped rather than returned with nulls. The first projection
-        // sets ToDiagramObject to null only as a placeholder filled by the second join.
-        return (await DiagramObjects
-            .Join(DiagramLinks,
-                diaObj => diaObj.DiagramObjectID,
-                diaLing => diaLing.DObjFromID,
-                (diagramObj, diagramLink) => new DiagramObjectDiagramConnector()
-                {
-                    FromDiagramObject = diagramObj, ToDiagramObject = null, DiagramLink = diagramLink
-                })
-            .Join(DiagramObjects,
-                dodcon => dodcon.DiagramLink.DObjToID,
-                diaObj => diaObj.DiagramObjectID,
-                (dodcon, diagramObj) => new DiagramObjectDiagramConnector()
-                {
-                    FromDiagramObject = dodcon.FromDiagramObject,
-                    ToDiagramObject = diagramObj,
-                    DiagramLink = dodcon.DiagramLink
-                } as DiagramObjectDiagramConnector)
-            .Join(Diagrams,
-                dodcon => dodcon.DiagramLink.DiagramId,
-                diagram => diagram.DiagramID,
-                (dodcon, diagram) => new DiagramObjectDiagramConnector()
-                {
-                    FromDiagramObject = dodcon.FromDiagramObject,
-                    ToDiagramObject = dodcon.ToDiagramObject,
-                    DiagramLink = dodcon.DiagramLink,
-                    Diagram = diagram
-                })
-            .Where(diaGui => diaGui.Diagram.DiagramGUID == guid)
-             .AsNoTracking()
-                .ToListAsync()
-            ).ToList()
-            ;
+        // One entry per link on the diagram: its connector, the connector's two end objects and,
+        // where they are placed on this diagram, their diagram objects.
+        var diagramId = await Diagrams.Where(d => d.DiagramGUID == guid).Select(d => d.DiagramID).FirstOrDefaultAsync();
+        return await (from diob in DiagramLinks.Where(l => l.DiagramId == diagramId)
+                      join con in Connectors on diob.ConnectorId equals con.ConnectorId
+                      join start in Objects on con.Start_ObjectID equals start.ObjectID
+                      join end in Objects on con.End_ObjectID equals end.ObjectID
+                      select new DiagramObjectDiagramConnector
+                      {
+                          con = con,
+                          start = start,
+                          end = end,
+                          diob = diob,
+                          startDO = DiagramObjects.FirstOrDefault(d => d.DiagramID == diagramId && d.ObjectID == start.ObjectID),
+                          endDO = DiagramObjects.FirstOrDefault(d => d.DiagramID == diagramId && d.ObjectID == end.ObjectID)
+                      })
+            .AsNoTracking()
+            .ToListAsync();
     }
 }

@@ -1,0 +1,17 @@
+using System;
+using System.Linq;
+using System.Reflection;
+
+namespace EaInfoportT3.Extensions
+{
+    public static class EnumExtension
+    {
+        /// <summary>
+        /// The attribute of the given type on an enum member, or null.
+        /// </summary>
+        public static TAttribute GetAttribute<TAttribute>(this Enum value) where TAttribute : Attribute
+        {
+            return value.GetType().GetMember(value.ToString()).FirstOrDefault()?.GetCustomAttribute<TAttribute>();
+        }
+    }
+}
