@@ -57,3 +57,10 @@ INSERT INTO t_diagramlinks (instance_id, diagramid, connectorid, hidden, path, s
 INSERT INTO t_glossary (term, type, meaning) VALUES
  ('Customer', 'Business', 'A person or company that buys goods'),
  ('Order', 'Business', 'A request to deliver goods');
+
+-- The rows above carry their ids (all below 100); the identity sequences continue from 100.
+SELECT setval(pg_get_serial_sequence(t, c), 100)
+FROM (VALUES ('t_package', 'package_id'), ('t_object', 'object_id'), ('t_attribute', 'id'), ('t_operation', 'operationid'),
+             ('t_connector', 'connector_id'), ('t_objectproperties', 'propertyid'), ('t_attributetag', 'propertyid'),
+             ('t_operationtag', 'propertyid'), ('t_connectortag', 'propertyid'), ('t_diagram', 'diagram_id'),
+             ('t_diagramobjects', 'instance_id'), ('t_diagramlinks', 'instance_id'), ('t_objectrequires', 'reqid')) AS s(t, c);
