@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using Calvovia.AspNetCore.Data;
 using Calvovia.AspNetCore.Identity;
 using Calvovia.AspNetCore.Publication;
 using Calvovia.AspNetCore.PublicationViewModels;
@@ -15,7 +14,6 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Section = Calvovia.Models.Publication.Section;
-using AdminClass = Calvovia.AspNetCore.PublicationViewModels.PublicationAdministrationClassViewModel;
 
 namespace EaInfoportT3.Controllers
 {
