@@ -70,7 +70,7 @@ namespace EaInfoportT3
 
                     kestrelOptions.ConfigureHttpsDefaults(httpsOptions =>
                     {
-                        var sslProtocols = ctx.Configuration.GetSection("Kestrel:Https:Ssl").Get<List<string>>();
+                        var sslProtocols = ctx.Configuration.GetSection("Kestrel:Https:Ssl:Tls").Get<List<string>>();
 
                         // With no list configured, Kestrel keeps its default protocol selection.
                         if (sslProtocols is null || sslProtocols.Count == 0)

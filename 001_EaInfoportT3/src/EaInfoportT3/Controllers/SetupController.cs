@@ -3,7 +3,6 @@ using Calvovia.Services.Scheduler;
 using EaInfoportT3.Extensions;
 using EaInfoportT3.Helpers;
 using EaInfoportT3.Models.Setup;
-using EaInfoportT3.Models.Setup.Data;
 using EaInfoportT3.enums;
 using EaInfoportT3.Services.Notification;
 using EaInfoportT3.Services.Scheduler;
@@ -828,7 +827,7 @@ namespace EaInfoportT3.Controllers
         [ValidateAntiForgeryToken]
         public IActionResult CheckDatabaseMaintenanceJob(SetupViewModel setupViewModel)
         {
-            SetupManager.CheckSynchronizeADUsersJob(setupViewModel);
+            SetupManager.CheckDatabaseMaintenanceJob(setupViewModel);
 
             return View("Index", setupViewModel);
         }
@@ -1228,7 +1227,7 @@ namespace EaInfoportT3.Controllers
                         Active = setupViewModel.HttpsRedirection,
                         HttpsPort = setupViewModel.HttpsRedirectionPort,
                     },
-                    MailKit = new MailKit
+                    MailKit = new Models.Setup.MailKit
                     {
                         SMTP = new SMTP
                         {

@@ -97,6 +97,7 @@ namespace EaInfoportT3.Models.Setup
         public string OpenIDSurNameContains { get; set; }
         public string OpenIDPortalAdminGroup { get; set; }
         public string OpenIDLogoutUri { get; set; }
+        public string OpenIDPushedAuthorizationBehavior { get; set; }
         /// <summary>
         /// Empty by default, so no scopes are listed until some are added.
         /// </summary>
