@@ -1,4 +1,5 @@
 #pragma warning disable 1591
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCoreGeneratedDocument.Views_Setup_SetupSections_Detail), @"mvc.1.0.view", @"/Views/Setup/SetupSections/Detail.cshtml")]
 
 namespace AspNetCoreGeneratedDocument
 {
