@@ -1,4 +1,5 @@
 #pragma warning disable 1591
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Views__ViewStart), @"mvc.1.0.view", @"/Views/_ViewStart.cshtml")]
 
 namespace AspNetCore
 {
@@ -10,8 +11,6 @@ namespace AspNetCore
     using Microsoft.Extensions.Configuration;
     using EaInfoportT3;
     using EaInfoportT3.Helpers;
-    using EaInfoportT3.Models.ViewModels;
-    using VALMEVIK.AspNetCore.TagHelpers;
     using Microsoft.AspNetCore.Mvc.Localization;
     using Microsoft.Extensions.Options;
 
