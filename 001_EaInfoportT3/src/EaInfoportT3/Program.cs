@@ -17,6 +17,7 @@ using System.Security.Authentication;
 using System.Threading.Tasks;
 using EaInfoportT3.Controllers;
 using EaInfoportT3.Data;
+using EaInfoportT3.AuditLog.Login;
 using EaInfoportT3.Middlewares;
 using EaInfoportT3.Services;
 using EaInfoportT3.Services.Scheduler;
@@ -24,7 +25,6 @@ using EaInfoportT3.StartupExtensions;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Configuration;
-using Permission = Infoport.Common.Permission;
 using Microsoft.AspNetCore.Diagnostics.HealthChecks;
 using Microsoft.AspNetCore.Http;
 using EaInfoportT3.Extensions.ServiceStartup;
@@ -226,6 +226,7 @@ namespace EaInfoportT3
             // Registered after Insights and before routing, so it wraps all the endpoint
             // middleware that follows.
             app.UseMiddleware<ExceptionMiddleware>();
+            app.UseMiddleware<AuditLogin>();
 
             app.UseRouting();
 

@@ -34,11 +34,13 @@ namespace EaInfoportT3.StartupExtensions
             });
             
             // Registry lookup order is IMG_SCALE_FACTOR3, then IMG_SCALE_FACTOR2, then
-            // IMG_SCALE_FACTOR, then 137; the first non-null value wins.
-            object? scaleFactorValue = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Sparx Systems\\EA400\\EA\\OPTIONS")?.GetValue("IMG_SCALE_FACTOR3");
+            // IMG_SCALE_FACTOR, then 137; the first non-null value wins. The registry exists on
+            // Windows only; elsewhere the lookup finds nothing.
+            var eaOptions = OperatingSystem.IsWindows() ? Registry.CurrentUser.OpenSubKey("SOFTWARE\\Sparx Systems\\EA400\\EA\\OPTIONS") : null;
+            object? scaleFactorValue = eaOptions?.GetValue("IMG_SCALE_FACTOR3");
             if (scaleFactorValue == null)
             {
-                scaleFactorValue = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Sparx Systems\\EA400\\EA\\OPTIONS")?.GetValue("IMG_SCALE_FACTOR2") ?? Registry.CurrentUser.OpenSubKey("SOFTWARE\\Sparx Systems\\EA400\\EA\\OPTIONS")?.GetValue("IMG_SCALE_FACTOR") ?? 137;
+                scaleFactorValue = eaOptions?.GetValue("IMG_SCALE_FACTOR2") ?? eaOptions?.GetValue("IMG_SCALE_FACTOR") ?? 137;
             }
             // Convert.ToInt32 throws if the stored registry value is not numeric, which stops
             // service registration.
