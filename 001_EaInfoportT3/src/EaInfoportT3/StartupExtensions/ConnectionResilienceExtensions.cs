@@ -1,6 +1,7 @@
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Storage;
 using Npgsql.EntityFrameworkCore.PostgreSQL.Infrastructure;
+using Oracle.EntityFrameworkCore;
 using Oracle.EntityFrameworkCore.Infrastructure;
 using Oracle.EntityFrameworkCore.Infrastructure.Internal;
 
@@ -59,7 +60,8 @@ namespace EaInfoportT3.StartupExtensions
                     new OracleRetryingExecutionStrategy(
                         dependencies,
                         options.MaxRetryCount,
-                        options.MaxRetryDelay));
+                        options.MaxRetryDelay,
+                        null));
             }
             return builder;
         }
