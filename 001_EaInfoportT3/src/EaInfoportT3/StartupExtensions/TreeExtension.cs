@@ -3,14 +3,12 @@ using Microsoft.Win32;
 
 namespace EaInfoportT3.StartupExtensions
 {
-    using Calvovia.EA.Services.Setting;
     using Calvovia.AspNetCore.Model;
     using Calvovia.AspNetCore.RepositoryViews;
     using Calvovia.EA.Services.Repository;
     using Calvovia.Infoport.Forest.EnterpriseArchitect;
     using Calvovia.VisitedDetailManage;
     using EaInfoportT3.Data;
-    using EaInfoportT3.Data.Models;
     using EaInfoportT3.Filters;
     using EaInfoportT3.Infoport.DiagramDetailKey;
     using EaInfoportT3.SearchFilter;
