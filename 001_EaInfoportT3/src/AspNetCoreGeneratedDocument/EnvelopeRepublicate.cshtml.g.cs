@@ -10,6 +10,7 @@ using Microsoft.AspNetCore.Mvc.Rendering;
 using Microsoft.AspNetCore.Mvc.ViewFeatures;
 using Microsoft.Extensions.Configuration;
 
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCoreGeneratedDocument.Views_Publication_EnvelopeRepublicate), @"mvc.1.0.view", @"/Views/Publication/EnvelopeRepublicate.cshtml")]
 namespace AspNetCoreGeneratedDocument
 {
     internal sealed class Views_Publication_EnvelopeRepublicate : RazorPage<PublicationEnvelopeCreate>

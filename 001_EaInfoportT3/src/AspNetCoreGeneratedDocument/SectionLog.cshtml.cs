@@ -1,5 +1,6 @@
 #pragma warning disable 1591
 
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCoreGeneratedDocument.Views_Publication_SectionLog), @"mvc.1.0.view", @"/Views/Publication/SectionLog.cshtml")]
 namespace AspNetCoreGeneratedDocument
 {
     #line hidden

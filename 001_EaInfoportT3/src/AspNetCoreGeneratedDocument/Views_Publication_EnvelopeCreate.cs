@@ -1,5 +1,6 @@
 #pragma warning disable 1591
 
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCoreGeneratedDocument.Views_Publication_EnvelopeCreate), @"mvc.1.0.view", @"/Views/Publication/EnvelopeCreate.cshtml")]
 namespace AspNetCoreGeneratedDocument
 {
     using System.Threading.Tasks;

@@ -1,5 +1,6 @@
 #pragma warning disable 1591
 
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCoreGeneratedDocument.Views_Publication_EnvelopeDelete), @"mvc.1.0.view", @"/Views/Publication/EnvelopeDelete.cshtml")]
 namespace AspNetCoreGeneratedDocument
 {
     using System.Threading.Tasks;

@@ -3,6 +3,7 @@ using Calvovia.AspNetCore.PublicationViewModels;
 using Microsoft.AspNetCore.Mvc.Rendering;
 using Microsoft.AspNetCore.Mvc.ViewFeatures;
 
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(EaInfoportT3.Views.Publication.Views_Publication_SectionEdit), @"mvc.1.0.view", @"/Views/Publication/SectionEdit.cshtml")]
 namespace EaInfoportT3.Views.Publication
 {
     internal sealed class Views_Publication_SectionEdit : ViewImportsPage<PublicationSectionViewModel>
