@@ -255,7 +255,7 @@ namespace Calvovia.AspNetCore.Publication
             var now = DateTime.Now;
             envelope.ID = 0;
             envelope.Artifact = artifact;
-            envelope.Section = section;
+            envelope.Section = null;
             envelope.SectionID = section.ID;
             envelope.RequestorUserId = user.Id;
             envelope.RequestTimestamp = now;
