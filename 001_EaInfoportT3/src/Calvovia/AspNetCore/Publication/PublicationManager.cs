@@ -5,12 +5,19 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Drawing;
 using Calvovia.AspNetCore.Identity;
+using Calvovia.AspNetCore.ObjectViewModels;
 using Calvovia.AspNetCore.PublicationViewModels;
+using Calvovia.AspNetCore.TabsViewModels;
+using Calvovia.EA.Models.RepositoryNode;
+using Calvovia.Models.Infoport;
 using Calvovia.Extensions.Publication.Core;
 using Calvovia.Models.Publication;
+using EaInfoportT3.Data;
 using EaInfoportT3.Services.Publication;
 using Microsoft.AspNetCore.Identity;
+using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Configuration;
 
 namespace Calvovia.AspNetCore.Publication
@@ -35,6 +42,7 @@ namespace Calvovia.AspNetCore.Publication
         private readonly RepositoryManager<Repository, ApplicationUser, ApplicationGroup> _repoManager;
         private readonly IDbmsPublication _dbmsPublication;
         private readonly IConfiguration _configuration;
+        private readonly InfoportDbContext _context;
         private bool _disposed;
 
         public PublicationManager(ISectionStore sectionStore, IEnvelopeStore envelopeStore, ISectionPermissionStore permissionStore,
@@ -42,7 +50,7 @@ namespace Calvovia.AspNetCore.Publication
             ApplicationUserManager<ApplicationUser, ApplicationGroup, Repository> userManager,
             ApplicationGroupManager<ApplicationGroup, ApplicationUser, Repository> groupManager,
             RepositoryManager<Repository, ApplicationUser, ApplicationGroup> repoManager,
-            IDbmsPublication dbmsPublication, IConfiguration configuration, PublicationErrorDescriber errors = null)
+            IDbmsPublication dbmsPublication, IConfiguration configuration, InfoportDbContext context, PublicationErrorDescriber errors = null)
         {
             _sectionStore = sectionStore;
             _envelopeStore = envelopeStore;
@@ -54,6 +62,7 @@ namespace Calvovia.AspNetCore.Publication
             _repoManager = repoManager;
             _dbmsPublication = dbmsPublication;
             _configuration = configuration;
+            _context = context;
             ErrorDescriber = errors ?? new PublicationErrorDescriber();
         }
 
@@ -362,6 +371,59 @@ namespace Calvovia.AspNetCore.Publication
             }
             return IdentityResult.Success;
         }
+
+        #endregion
+
+        #region Published diagram
+
+        /// <summary>
+        /// The copy of the envelope's diagram in the portal database, as the detail page reads it.
+        /// </summary>
+        public virtual async Task<IDictionary<string, object>> GetDiagramDataFromEnvelopeAsync(Envelope envelope)
+        {
+            var diagram = await _context.TDiagram.AsNoTracking().FirstOrDefaultAsync(d => d.DiagramID == envelope.Artifact.ExtID, CancellationToken);
+            return new Dictionary<string, object>
+            {
+                { "ID", diagram?.DiagramID ?? 0 }, { "Guid", diagram?.DiagramGUID }, { "Name", diagram?.Name }, { "Type", diagram?.Type },
+                { "Stereotype", diagram?.Stereotype }, { "Notes", diagram?.Notes }, { "Author", diagram?.Author }, { "Version", diagram?.Version }
+            };
+        }
+
+        /// <summary>
+        /// The copied diagram as a tree node, for choosing its detail page.
+        /// </summary>
+        public virtual async Task<RepoTreeBranch> LoadItemAsync<TKey>(TKey id, DetailKind kind)
+        {
+            var diagramId = Convert.ToInt32(id, CultureInfo.InvariantCulture);
+            var d = await _context.TDiagram.AsNoTracking().FirstOrDefaultAsync(x => x.DiagramID == diagramId, CancellationToken);
+            return d == null ? null : new RepoTreeBranchDiagram(null, d.DiagramGUID, d.DiagramID, d.ParentID ?? 0, d.Name, d.Type, d.Stereotype, d.PackageID, d.ModifiedDate, d.Notes);
+        }
+
+        /// <summary>
+        /// The elements placed on the copied diagram with their rectangles (EA stores the vertical
+        /// coordinates negative).
+        /// </summary>
+        public virtual async Task<List<PublicationEnvelopeObject>> GetEnvelopeObjectsAsync(int repoId, Envelope envelope)
+        {
+            var placements = await _context.TDiagramObjects.AsNoTracking().Where(o => o.DiagramID == envelope.Artifact.ExtID).ToListAsync(CancellationToken);
+            var ids = placements.Select(p => p.ObjectID).ToList();
+            var objects = await _context.TObject.AsNoTracking().Where(o => ids.Contains(o.ObjectID)).ToDictionaryAsync(o => o.ObjectID, CancellationToken);
+            return placements.Where(p => objects.ContainsKey(p.ObjectID)).Select(p => new PublicationEnvelopeObject
+            {
+                ObjectId = p.ObjectID,
+                Coords = Rectangle.FromLTRB(p.RectLeft ?? 0, -(p.RectTop ?? 0), p.RectRight ?? 0, -(p.RectBottom ?? 0)),
+                Envelope = envelope,
+                Tooltip = objects[p.ObjectID].Name,
+                Target = objects[p.ObjectID].ObjectGUID
+            }).ToList();
+        }
+
+        /// <summary>
+        /// A published diagram is read only, on the page and in each of its tabs.
+        /// </summary>
+        public virtual ObjectPermissionFlag GetObjectPermission(int diagramId) => ObjectPermissionFlag.Read;
+
+        public virtual TabPermissionFlag GetObjectTabPermission(int diagramId, DetailKind kind) => TabPermissionFlag.Read;
 
         #endregion
 
