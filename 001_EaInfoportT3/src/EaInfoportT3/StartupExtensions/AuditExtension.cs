@@ -2,13 +2,10 @@ using EaInfoportT3.AuditLog;
 using EaInfoportT3.AuditLog.AccessKeys;
 using EaInfoportT3.AuditLog.EaDb;
 using EaInfoportT3.AuditLog.HttpStatusCode;
-using EaInfoportT3.AuditLog.Login;
 using EaInfoportT3.AuditLog.PackageAccess;
 using EaInfoportT3.AuditLog.UserGroupRoleRepo;
 using EaInfoportT3.Identity.Audited;
 using EaInfoportT3.Managers.Audit;
-using Microsoft.AspNetCore.Builder;
-using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.Configuration;
 
 namespace EaInfoportT3.StartupExtensions
@@ -18,7 +15,7 @@ namespace EaInfoportT3.StartupExtensions
         /// <summary>
         /// The audit services (their lines go to the loggers of the EaInfoportT3.AuditLog
         /// namespaces, which the Serilog settings route to the audit CSV files), the audited
-        /// managers, the audit file list and the sign-in audit in front of the pipeline.
+        /// managers and the audit file list.
         /// </summary>
         public static IServiceCollection AddAudit(this IServiceCollection services, IConfiguration configuration)
         {
@@ -33,18 +30,7 @@ namespace EaInfoportT3.StartupExtensions
             services.AddScoped<AuditedFactoryApplicationGroupManager>();
             services.AddScoped<AuditedFactoryRepositoryManager>();
             services.AddScoped<AuditManager>();
-
-            services.AddTransient<IStartupFilter, AuditLoginStartupFilter>();
             return services;
-        }
-
-        private class AuditLoginStartupFilter : IStartupFilter
-        {
-            public Action<IApplicationBuilder> Configure(Action<IApplicationBuilder> next) => app =>
-            {
-                app.UseMiddleware<AuditLogin>();
-                next(app);
-            };
         }
     }
 }
