@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using EaInfoportT3.AuditLog.PackageAccess;
 using Calvovia.Models.Infoport;
+using EaInfoportT3.Models.Infoport;
 using Microsoft.Extensions.Logging;
 
 namespace EaInfoportT3.AuditLog.AccessKeys; 
