@@ -1,4 +1,4 @@
-using Calvovia.AspNetCore.EaInfoportT3Models;
+using Calvovia.AspNetCore.Model;
 using Calvovia.AspNetCore.Identity;
 using Calvovia.Models.Infoport;
 using EaInfoportT3.Models.Paging;
@@ -80,7 +80,7 @@ public class DynamicDetailMV
     public IList<DetailItem> UnsignedList { get; set; } = new List<DetailItem>();
     public Dictionary<int, Dictionary<int, DynamicDetailItem>> DetailBundleItems { get; set; } = new();
 
-    public Calvovia.AspNetCore.Model.CshtmlTableSetup TableSetupData { get; set; } = new();
+    public CshtmlTableSetup TableSetupData { get; set; } = new();
     public PagedResult<ApplicationUser> UserList { get; set; }
     public PagedResult<ApplicationGroup> GroupList { get; set; }
     public CshtmlMessages Message { get; set; }
