@@ -22,7 +22,7 @@ using Calvovia.EA.Models.RepositoryNode;
 namespace EaInfoportT3.Controllers
 {
     [Authorize(Policy = "RequireRepositoryTreeRole")]
-    public class RepositoryController : CalvoviaController
+    public partial class RepositoryController : CalvoviaController
     {
         private readonly TreeManager _treeManager;
 

@@ -29,7 +29,7 @@ using Utils = Calvovia.AspNetCore.Helper.Utils;
 namespace EaInfoportT3.Controllers
 {
     [Authorize(Policy = "RequireRepositoryTreeRole")]
-    public class RepositoryController : CalvoviaController
+    public partial class RepositoryController : CalvoviaController
     {
         #region IOC Dependency Injection Variables
         private readonly TreeManager _treeManager;

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Calvovia.AspNetCore.Identity;
 using Calvovia.AspNetCore.Model;
-using EaInfoportT3.ViewModels.Groups;
-using EaInfoportT3.ViewModels.Users;
 using Calvovia.AspNetCore.ModelViewModels;
 using Calvovia.Models.Audit;
 using Calvovia.EA.Models;
