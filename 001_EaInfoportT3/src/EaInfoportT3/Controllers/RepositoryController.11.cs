@@ -36,6 +36,29 @@ namespace EaInfoportT3.Controllers
         }
             
         /// <summary>
+        /// The user variant of Detail_Permission_Group: the package's user entries, the
+        /// non-deleted users of the caller's repository, the package guid, the package-level Access
+        /// flag and the group entries (whose users the view marks as inheriting).
+        /// </summary>
+        public IActionResult Detail_Permission_User(string guid = "")
+        {
+            var repositoryId = _userManager.GetUserAsync(User).Result.RepositoryId;
+            var packageAccess = _infoportDbContext.PackageAccess.FirstOrDefault(a => a.Package == guid && a.RepositoryId == repositoryId);
+            var users = _infoportDbContext.Users.Where(x => x.IsDeleted != true && x.RepositoryId == repositoryId).ToList();
+            var packageAccess_Users = new List<PackageAccess_User>();
+            var packageAccess_Groups = new List<PackageAccess_Group>();
+            if (packageAccess != null)
+            {
+                packageAccess_Users = _infoportDbContext.PackageAccess_User.Include(a => a.User)
+                    .Where(a => a.PackageAccess == packageAccess && a.RepositoryId == repositoryId).ToList();
+                packageAccess_Groups = _infoportDbContext.PackageAccess_Group.Include(a => a.Group)
+                    .Where(a => a.PackageAccess == packageAccess && a.RepositoryId == repositoryId).ToList();
+            }
+
+            return View(Tuple.Create(packageAccess_Users, users, guid, packageAccess?.Access, packageAccess_Groups));
+        }
+
+        /// <summary>
         /// Same add/change/remove rules as the group variant, but for a single user who must be
         /// non-deleted and belong to the caller's repository.
         /// </summary>
