@@ -1,4 +1,5 @@
 #pragma checksum "/Views/Repository/Detail_Permission.cshtml" "{95136c92-b9c0-489d-ba6d-45e6b3b1016b}" "47b5ae65e229f741a44af1d6d16c4c2d9983b8d0"
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Views_Repository_Detail_Permission), @"mvc.1.0.view", @"/Views/Repository/Detail_Permission.cshtml")]
 #pragma warning disable 1591
 
 namespace AspNetCore

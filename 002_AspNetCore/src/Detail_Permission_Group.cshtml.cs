@@ -1,4 +1,5 @@
 #pragma warning disable 1591
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Views_Repository_Detail_Permission_Group), @"mvc.1.0.view", @"/Views/Repository/Detail_Permission_Group.cshtml")]
 
 namespace AspNetCore
 {

@@ -1,4 +1,5 @@
 #pragma warning disable 1591
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCoreGeneratedDocument.Views_Repository_x_PackagePermissions), @"mvc.1.0.view", @"/Views/Repository/x_PackagePermissions.cshtml")]
 
 namespace AspNetCoreGeneratedDocument
 {
