@@ -9,6 +9,7 @@ using EaInfoportT3.Models.ManageUserModels;
 using Calvovia.AspNetCore.Identity;
 using RepositoryManager = Calvovia.AspNetCore.Identity.RepositoryManager<Calvovia.AspNetCore.Identity.Repository, Calvovia.AspNetCore.Identity.ApplicationUser, Calvovia.AspNetCore.Identity.ApplicationGroup>;
 using Calvovia.Models.Infoport;
+using EaInfoportT3.Models.Infoport;
 using Calvovia.AspNetCore.ModelViewModels;
 
 

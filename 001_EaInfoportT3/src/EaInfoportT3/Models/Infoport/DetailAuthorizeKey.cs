@@ -18,5 +18,9 @@ namespace EaInfoportT3.Models.Infoport
         public int RepositoryId { get; set; }
         public DateTime AuthorizeTimestamp { get; set; }
         public string UserId { get; set; }
+        public Calvovia.AspNetCore.Identity.ApplicationUser User { get; set; }
+
+        [NotMapped]
+        public string ArtefactName { get; set; }
     }
 }
