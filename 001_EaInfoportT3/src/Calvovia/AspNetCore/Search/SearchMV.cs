@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Calvovia.AspNetCore.EaInfoportT3Models;
 using Calvovia.AspNetCore.Model;
 using EaInfoportT3.Models.Paging;
 
