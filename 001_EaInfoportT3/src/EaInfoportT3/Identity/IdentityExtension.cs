@@ -27,11 +27,12 @@ namespace EaInfoportT3.StartupExtensions
                 .AddRoles<ApplicationRole>()
                 .AddUserStore<ApplicationUserStore<ApplicationUser, Repository, ApplicationRole, InfoportDbContext, string, ApplicationUserRole>>()
                 .AddRoleStore<RoleStore<ApplicationRole, InfoportDbContext, string, ApplicationUserRole, IdentityRoleClaim<string>>>()
-                .AddUserManager<ApplicationUserManager<ApplicationUser, ApplicationGroup, Repository>>()
+                .AddUserManager<ApplicationUserManager>()
                 .AddErrorDescriber<ApplicationUserErrorDescriber>()
                 .AddSignInManager()
                 .AddDefaultTokenProviders();
 
+            services.AddScoped<ApplicationUserManager<ApplicationUser, ApplicationGroup, Repository>>(sp => sp.GetRequiredService<ApplicationUserManager>());
             services.AddScoped<ApplicationUserErrorDescriber>();
             services.AddScoped<IApplicationUserValidator<ApplicationUser, ApplicationGroup, Repository>, ApplicationUserValidator<ApplicationUser, ApplicationGroup, Repository>>();
             services.AddScoped<AuditedFactoryApplicationUserManager>();

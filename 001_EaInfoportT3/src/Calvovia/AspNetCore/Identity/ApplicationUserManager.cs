@@ -1170,6 +1170,24 @@ namespace Calvovia.AspNetCore.Identity
     }
 
     /// <summary>
+    /// The user manager of the portal's own types, as the views inject it.
+    /// </summary>
+    public class ApplicationUserManager : ApplicationUserManager<ApplicationUser, ApplicationGroup, Repository>
+    {
+        public ApplicationUserManager(IUserStore<ApplicationUser> userStore, IApplicationGroupStore<ApplicationGroup, ApplicationUser, Repository> groupStore,
+            IRepositoryStore<Repository, ApplicationUser, ApplicationGroup> repositoryStore,
+            IOptions<IdentityOptions> optionsAccessor, IPasswordHasher<ApplicationUser> passwordHasher,
+            IEnumerable<IApplicationUserValidator<ApplicationUser, ApplicationGroup, Repository>> userValidators,
+            IEnumerable<IPasswordValidator<ApplicationUser>> passwordValidators, ILookupNormalizer keyNormalizer,
+            ApplicationUserErrorDescriber errors, IServiceProvider services, ILogger<UserManager<ApplicationUser>> logger,
+            ILogger<SynchronizeADUsersService> adLogger, IMemoryCache memoryCache, IRoleStore<ApplicationRole> roleStore)
+            : base(userStore, groupStore, repositoryStore, optionsAccessor, passwordHasher, userValidators, passwordValidators,
+                keyNormalizer, errors, services, logger, adLogger, memoryCache, roleStore)
+        {
+        }
+    }
+
+    /// <summary>
     /// Describes one role as seen for a user. HasUser is true when the user holds the role
     /// directly, and Groups lists the user's groups that also grant it. A role can therefore appear
     /// with HasUser false and a non-empty Groups when it comes only through groups.
