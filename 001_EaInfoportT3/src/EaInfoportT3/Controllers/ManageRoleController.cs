@@ -7,7 +7,6 @@ using Microsoft.AspNetCore.Identity;
 using Microsoft.AspNetCore.Mvc;
 using Calvovia.AspNetCore.Enumeration;
 using Calvovia.AspNetCore.Identity;
-using Calvovia.AspNetCore.Localization;
 using Microsoft.AspNetCore.Mvc.Localization;
 using Calvovia.AspNetCore.Model;
 using EaInfoportT3.Models.Paging;

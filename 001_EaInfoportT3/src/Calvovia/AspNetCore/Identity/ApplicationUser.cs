@@ -44,6 +44,17 @@ namespace Calvovia.AspNetCore.Identity
         [NotMapped]
         public bool IsRepositoryAdministrator { get; set; }
 
+        /// <summary>
+        /// The password typed in the user forms; never stored.
+        /// </summary>
+        [NotMapped]
+        public string Password { get; set; }
+
+        public string GetUserName()
+        {
+            return UserName;
+        }
+
         public string GetFullName()
         {
             return $"{FirstName} {SurName}".Trim();

@@ -57,4 +57,23 @@ namespace Calvovia.AspNetCore.Model
         /// </summary>
         public bool CanEditPassword { get; set; }
     }
+
+    /// <summary>
+    /// Where the back button of a user screen leads (ManageUserMV.BackButton).
+    /// </summary>
+    public enum CshtmlBackButton
+    {
+        None = 0,
+        UserUpdate = 1,
+        UserCreate = 2
+    }
+
+    /// <summary>
+    /// The back-button values as the user views compare them: the user list or the user's edit page.
+    /// </summary>
+    public static class BackButton
+    {
+        public const int Users = (int)CshtmlBackButton.None;
+        public const int UserUpdate = (int)CshtmlBackButton.UserUpdate;
+    }
 }
