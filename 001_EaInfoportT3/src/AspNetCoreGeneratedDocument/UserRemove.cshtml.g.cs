@@ -1,5 +1,6 @@
 #pragma warning disable 1591
 
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCoreGeneratedDocument.Views_ManageUser_UserRemove), @"mvc.1.0.view", @"/Views/ManageUser/UserRemove.cshtml")]
 namespace AspNetCoreGeneratedDocument
 {
     #line default
@@ -19,24 +20,13 @@ namespace AspNetCoreGeneratedDocument
     using AspNetCoreGeneratedDocument;
     using Calvovia.AspNetCore;
     using Calvovia.AspNetCore.Enumeration;
-    using Calvovia.AspNetCore.Chart.Model;
-    using Calvovia.AspNetCore.Corporate;
-    using Calvovia.AspNetCore.Extensions;
     using Calvovia.AspNetCore.Identity;
-    using Calvovia.AspNetCore.Lic;
     using Calvovia.AspNetCore.Model;
-    using Calvovia.AspNetCore.Multilingual;
-    using Calvovia.AspNetCore.Resources;
-    using Calvovia.AspNetCore.Webtemplate.Infrastructure;
-    using Calvovia.AspNetCore.Webtemplate.Resources;
     using EaInfoportT3;
     using EaInfoportT3.Controllers;
-    using EaInfoportT3.Model;
-    using EaInfoportT3.Views.Shared.Components;
     using Microsoft.AspNetCore.Identity;
     using Microsoft.AspNetCore.Mvc.Rendering;
     using Microsoft.Extensions.Configuration;
-    using Repository;
 #line hidden
     [global::Microsoft.AspNetCore.Razor.Hosting.RazorSourceChecksumAttribute(@"Sha256", @"f97a674a5773a5e93c1dcb15b8b1e11229e6ea08eaa025bf2b8eee6d7f732d42", @"/Views/ManageUser/UserRemove.cshtml")]
     [global::Microsoft.AspNetCore.Razor.Hosting.RazorSourceChecksumAttribute(@"Sha256", @"881ee2dcb384863ebbcfb274a1a2c327b8b7851ee57698425cacb64eb6f18491", @"/Views/_ViewImports.cshtml")]

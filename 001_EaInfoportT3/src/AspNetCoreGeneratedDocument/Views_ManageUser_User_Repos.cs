@@ -4,6 +4,7 @@
 #pragma warning disable 0649
 #pragma warning disable 0169
 
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCoreGeneratedDocument.Views_ManageUser_User_Repos), @"mvc.1.0.view", @"/Views/ManageUser/User_Repos.cshtml")]
 namespace AspNetCoreGeneratedDocument
 {
     #line default

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel.DataAnnotations.Schema;
 using Microsoft.AspNetCore.Identity;
 
 namespace Calvovia.AspNetCore.Identity
@@ -23,6 +24,12 @@ namespace Calvovia.AspNetCore.Identity
         {
             Id = Guid.NewGuid().ToString();
         }
+
+        /// <summary>
+        /// The role's name as the ApplicationRoles enumeration (and its localizer) names it.
+        /// </summary>
+        [NotMapped]
+        public string EnumName => Name;
 
         public ApplicationRole(string roleName) : this()
         {

@@ -24,7 +24,10 @@ namespace Calvovia.AspNetCore.Identity
                 var owner = await manager.FindByNameAsync(userName);
                 if (owner != null && owner.Id != user.Id)
                 {
-                    errors.Add(new IdentityError { Code = "DuplicateUserName", Description = Resources.FormatDuplicateUserName(userName) });
+                    // A deleted holder of the name is reported apart, so the screens can offer to restore it.
+                    errors.Add(owner.IsDeleted
+                        ? new IdentityError { Code = "UserHasDeleted", Description = Resources.FormatUserHasDeleted(userName) }
+                        : new IdentityError { Code = "DuplicateUserName", Description = Resources.FormatDuplicateUserName(userName) });
                 }
             }
             return errors.Count > 0 ? IdentityResult.Failed(errors.ToArray()) : IdentityResult.Success;
