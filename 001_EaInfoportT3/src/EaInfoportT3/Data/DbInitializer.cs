@@ -3,7 +3,6 @@ using Calvovia.Models.Infoport;
 using Calvovia.Models.Publication;
 using EaInfoportT3.Extensions;
 using EaInfoportT3.Models.Infoport;
-using EaInfoportT3.Models.Settings;
 using Microsoft.AspNetCore.Identity;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
