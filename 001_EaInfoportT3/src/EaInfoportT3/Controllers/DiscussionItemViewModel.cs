@@ -79,13 +79,13 @@ namespace EaInfoportT3.Controllers
                 ? DiscussionPriority.Low
                 : pri == "MEDIUM"
                     ? DiscussionPriority.Medium
-                    : pri == "HIGH" ? DiscussionPriority.High : DiscussionPriority.Unknown;
+                    : pri == "HIGH" ? DiscussionPriority.High : DiscussionPriority.None;
             // Only the codes RS_PEND and RS_CLSD are recognised; every other STATUS value,
             // including an absent one, maps to Unknown.
             string statusStr = Style.GetXmlTagValue("STATUS");
             Status = statusStr == "RS_PEND"
-                ? DiscussionStatus.Pending
-                : statusStr == "RS_CLSD" ? DiscussionStatus.Closed : DiscussionStatus.Unknown;
+                ? DiscussionStatus.RS_Pend
+                : statusStr == "RS_CLSD" ? DiscussionStatus.RS_Clsd : DiscussionStatus.None;
         }
 
     }

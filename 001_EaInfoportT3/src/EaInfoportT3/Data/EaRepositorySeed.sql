@@ -35,7 +35,7 @@ INSERT INTO t_objectproperties (propertyid, object_id, property, value, notes, e
  (2, 4, 'Retention', '10 years', '', '{00000000-0000-0000-0000-000000000502}');
 INSERT INTO t_attributetag (propertyid, elementid, property, value, notes) VALUES (1, 2, 'Personal', 'true', '');
 INSERT INTO t_operationtag (propertyid, elementid, property, value, notes) VALUES (1, 1, 'Cached', 'false', '');
-INSERT INTO t_connectortag (propertyid, property, value, notes, ea_guid) VALUES (1, 'Cardinality', '1..*', '', '{00000000-0000-0000-0000-000000000601}');
+INSERT INTO t_connectortag (propertyid, elementid, property, value, notes, ea_guid) VALUES (1, 1, 'Cardinality', '1..*', '', '{00000000-0000-0000-0000-000000000601}');
 
 INSERT INTO t_objectconstraint (object_id, "Constraint", constrainttype, notes, status, weight) VALUES (3, 'Email is unique', 'Invariant', '', 'Approved', 1);
 INSERT INTO t_attributeconstraints (id, object_id, "Constraint", type, notes) VALUES (2, 3, 'Contains @', 'Invariant', '');

@@ -23,6 +23,14 @@ namespace EaInfoportT3.Data
             RepoId = repoId;
             AuditService = auditService;
         }
+        /// <summary>
+        /// A context with no repository id and no audit, for work that saves through the base
+        /// SaveChanges.
+        /// </summary>
+        public RepositoryDbContext(DbContextOptions<RepositoryDbContext> options) : base(options)
+        {
+        }
+
         public int RepoId { get; set; }
         public IAuditServiceEADbChange AuditService { get; set; }
 

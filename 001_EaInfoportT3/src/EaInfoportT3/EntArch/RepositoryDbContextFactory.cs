@@ -1,3 +1,4 @@
+using EaInfoportT3.Data;
 using EaInfoportT3.StartupExtensions;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Configuration;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace EaInfoportT3.Extensions
 {
@@ -35,6 +36,25 @@ namespace EaInfoportT3.Extensions
             }
 
             return (T)Convert.ChangeType(value, Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T));
+        }
+    
+        /// <summary>
+        /// Sets the value of a key the dictionary already holds; other keys are left out.
+        /// </summary>
+        public static void SetValueIfExist(this IDictionary<string, string> dictionary, string key, string value)
+        {
+            if (dictionary.ContainsKey(key))
+            {
+                dictionary[key] = value;
+            }
+        }
+
+        /// <summary>
+        /// The ';'-separated key=value form SplitToDictionary reads; a key with no value stands alone.
+        /// </summary>
+        public static string DictionaryToString(this IDictionary<string, string> dictionary)
+        {
+            return string.Concat(dictionary.Select(p => (string.IsNullOrEmpty(p.Value) ? p.Key : p.Key + "=" + p.Value) + ";"));
         }
     }
 }

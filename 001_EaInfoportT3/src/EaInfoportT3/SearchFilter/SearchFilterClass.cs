@@ -50,7 +50,7 @@ public class SearchFilterClass
         }
 
         // Remove all notes regardless if items are filtered, as they were not allowed 
-        if (permission == Calvovia.AspNetCore.Model.SearchWithPermission.DoFilterRowsAllowNothing)
+        if (permission == Calvovia.AspNetCore.Model.SearchWithPermission.NoFilterRowsForbidNotes)
         {
             // Every Notes entry is set to null, which adds the key to rows that lacked it.
             for (int i = list.Count - 1; i >= 0; i--)

@@ -158,6 +158,16 @@ namespace EaInfoportT3.Services
             return path;
         }
 
+        /// <summary>
+        /// How many files the repository's cache holds and their size in bytes.
+        /// </summary>
+        public (int, long) GetCacheInfo(int repoId)
+        {
+            var root = RepoPath(repoId);
+            var files = Directory.Exists(root) ? new DirectoryInfo(root).GetFiles("*", SearchOption.AllDirectories) : Array.Empty<FileInfo>();
+            return (files.Length, files.Sum(f => f.Length));
+        }
+
         public void RemoveDiagramAccess(int repoId, string key)
         {
             foreach (var file in Files(RepoPath(repoId, "access"), FileKey(key) + "*")) file.Delete();

@@ -18,5 +18,11 @@ namespace EaInfoportT3.Models.Infoport
         public int RepositoryId { get; set; }
         public DateTime AuthorizeTimestamp { get; set; }
         public string UserId { get; set; }
+
+        /// <summary>
+        /// The name of the artefact the key opens, filled from the EA repository.
+        /// </summary>
+        [NotMapped]
+        public string Name { get; set; }
     }
 }

@@ -13,6 +13,9 @@ namespace EaInfoportT3.Models.Repository
         [Key]
         public int PropertyID { get; set; }
 
+        [Column("ElementID")]
+        public int ConnectorID { get; set; }
+
         [Column("ea_guid"), MaxLength(40)]
         public string Guid { get; set; }
 

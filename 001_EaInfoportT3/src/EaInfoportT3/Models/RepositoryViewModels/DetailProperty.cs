@@ -30,6 +30,8 @@ namespace EaInfoportT3.Models.RepositoryViewModels
         PublicationDiscussion = 0x40000,
         //Ovaj enum koristimo u pregledu u stablu
         ConnectorsDiagram = 0x80000,
+        Relations = 0x100000,
+        Notes = 0x200000,
         /// <summary>
         /// All is 0xFFFF, which covers sections up to Discussions only; the PublicationDetail,
         /// PublicationApprove, PublicationDiscussion and ConnectorsDiagram bits lie above it and

@@ -11,6 +11,7 @@ using EaInfoportT3.Models.DynamicDetail;
 using EaInfoportT3.Models.DynamicDetailDynamicItems;
 using EaInfoportT3.Models.Infoport;
 using EaInfoportT3.Models.Repository;
+using EaInfoportT3.Models.PublTreeNode;
 using EaInfoportT3.Models.RepoView;
 using EaInfoportT3.Services.Publication;
 using Microsoft.AspNetCore.Identity;
@@ -325,7 +326,7 @@ public class DbmsInfoport : DbmsDetail
     // single Main repository. Single throws unless exactly one Main repository exists.
     if (!_infoportDbContext.Repositories.Where(r => r.IsDeleted == false).Select(r => r.Id).Contains(repo))
     {
-      var main = _infoportDbContext.Repositories.Single(r => r.Kind == RepositoryKind.Main);
+      var main = _infoportDbContext.Repositories.Single(r => r.Kind == RepositoryDBType.PortalDB);
       user.RepositoryId = main.Id;
       // The tracked user row is loaded again so the new repository is saved even when the user
       // argument is not tracked by this context.

@@ -71,7 +71,7 @@ namespace EaInfoportT3.Services.Repository
                 }
 
                 // Check for child package in ROOT and give a special icon
-                if (package.Parent.Parent.Name == "Repository")
+                if ((package.Parent.Parent as RepoTreeBranch)?.Name == "Repository")
                 {
                     // Is it a VICON category?
                     var flagItems = package.Flags.SplitToDictionary(';');
@@ -424,7 +424,7 @@ namespace EaInfoportT3.Services.Repository
         }
 
 
-        public System.Collections.Generic.IList<(Calvovia.Models.Infoport.DetailKind kind, string guid)> GetViewArtefacts(int view)
+        public System.Collections.Generic.IList<(Calvovia.Models.Infoport.DetailKind Kind, string Artefact)> GetViewArtefacts(int view)
         {
             return _infoport.GetViewArtefacts(view);
         }

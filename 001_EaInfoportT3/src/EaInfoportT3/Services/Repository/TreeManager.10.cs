@@ -82,8 +82,8 @@ namespace EaInfoportT3.Services.Repository
                     .ToList()
                     .Union<RepoTreeBranch>(package.Diagrams.Where(d => d.Name.Replace("\r\n", " ") == name).ToList())
                     .Union(package.Elements.Where(d => d.Name.Replace("\r\n", " ") == name).ToList())
-                    .Union(package.Attributes?.Where(d => d.Name.Replace("\r\n", " ") == name).ToList() ?? new List<RepoTreeBranch>())
-                    .Union(package.Operations?.Where(d => d.Name.Replace("\r\n", " ") == name).ToList() ?? new List<RepoTreeBranch>())
+                    .Union(package.Attributes?.Where(d => d.Name.Replace("\r\n", " ") == name).ToList() ?? new List<RepoTreeBranchAttribute>())
+                    .Union(package.Operations?.Where(d => d.Name.Replace("\r\n", " ") == name).ToList() ?? new List<RepoTreeBranchOperation>())
                     .ToList(),
                 RepoTreeBranchElement element => element.Diagrams.Where(d => d.Name.Replace("\r\n", " ") == name)
                     .ToList()

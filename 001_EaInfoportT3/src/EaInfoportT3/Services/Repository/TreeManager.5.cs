@@ -71,7 +71,7 @@ namespace EaInfoportT3.Services.Repository
             int repo,
             Key key,
             DetailProperty property,
-            bool force,
+            bool force = false,
             bool edit = false,
             bool Element = false)
         {

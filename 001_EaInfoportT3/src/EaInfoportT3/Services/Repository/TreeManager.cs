@@ -140,7 +140,7 @@ namespace EaInfoportT3.Services.Repository
         /// Returns null when the leaf is the root itself. Otherwise the list runs from the root
         /// down to the leaf's parent and leaves out the leaf.
         /// </summary>
-        public List<RepoTreeBranch> PathNode(int repo, RepoTreeBranch leaf, string root, bool force = false)
+        public List<RepoTreeBranch> PathNode(int repo, RepoTreeBranch leaf, string root = "", bool force = false)
         {
             // An empty or null root stands for the Guid.Empty string.
             if (leaf.Guid == (String.IsNullOrEmpty(root) ? Guid.Empty.ToString() : root))
@@ -285,7 +285,7 @@ namespace EaInfoportT3.Services.Repository
                         Queue.QueueBackgroundWorkItem(async token =>
                         {
                             // The frame's node path is loaded into the tree before it is rendered.
-                            this.TraceRepository(repo, child);
+                            this.TraceRepository(repo, GetNode(repo, child));
 
                             try
                             {
@@ -329,7 +329,7 @@ namespace EaInfoportT3.Services.Repository
 
 
                 // The bitmap takes the diagram's own extent in pixels.
-                _size = new Size(d.Cx, d.Cy);
+                _size = new Size(d.Cx ?? 0, d.Cy ?? 0);
 
                 var Bmp = new Bitmap(_size.Width, _size.Height);
                 var Gfx = Graphics.FromImage(Bmp);
@@ -347,7 +347,7 @@ namespace EaInfoportT3.Services.Repository
                     Bmp.Save(entry, ImageFormat.Bmp);
                 }, startArchive );
 
-                _file = image.file;
+                _file = image.filename;
 
                 // Stripping the web root turns the disk path into a site-relative path, e.g.
                 // "<webroot>/img/a.bmp" becomes "/img/a.bmp".

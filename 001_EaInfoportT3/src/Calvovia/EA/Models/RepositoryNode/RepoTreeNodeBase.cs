@@ -102,4 +102,33 @@ namespace Calvovia.EA.Models.RepositoryNode
         {
         }
     }
+
+    /// <summary>
+    /// A connector, by its id, as the connector tagged values are loaded for it.
+    /// </summary>
+    public class RepoConnector : RepoTreeBranch
+    {
+        public RepoConnector(RepoTreeNode parent) : base(parent, null, 0, 0, null, null, null)
+        {
+        }
+
+        public new int ID { get; set; }
+
+        public override Calvovia.Models.Infoport.DetailKind GetDetailKind()
+        {
+            return Calvovia.Models.Infoport.DetailKind.Connector;
+        }
+
+        public override IEnumerator<RepoTreeBranch> GetEnumerator()
+        {
+            yield return this;
+        }
+
+        public override RepoTreeBranch Clone()
+        {
+            var clone = (RepoConnector)MemberwiseClone();
+            clone.Properties = PropertiesClone();
+            return clone;
+        }
+    }
 }

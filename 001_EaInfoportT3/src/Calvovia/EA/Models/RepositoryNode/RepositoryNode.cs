@@ -155,6 +155,7 @@ namespace Calvovia.EA.Models.RepositoryNode
         public readonly int DiagramID;
         public readonly int TPos;
         public readonly int NType;
+        public int Hash { get; set; }
 
         public IList<RepoTreeBranchDiagram> Diagrams { get; set; }
         public int HashDiagrams { get; set; }
@@ -298,6 +299,7 @@ namespace Calvovia.EA.Models.RepositoryNode
     {
         public readonly string Flags;
         public readonly bool IsControlled;
+        public int Hash { get; set; }
 
         public IList<RepoTreeBranchDiagram> Diagrams { get; set; }
         public int HashDiagrams { get; set; }

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using Calvovia.EA.Models.RepositoryNode;
 using EaInfoportT3.Data;
 using EaInfoportT3.Models.Repository;
+using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 
 namespace Calvovia.Infoport.Forest.EnterpriseArchitect
@@ -123,6 +124,109 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
         {
             var id = await OperationIdOfAsync(key, cancellationToken);
             return Context.PropertyLeavesRepoTreeLeaf(await OperationTags.Where(t => t.ElementID == id).ToListAsync(cancellationToken), parent);
+        }
+
+        public virtual async Task<IList<RepoTreeLeaf>> LoadConnectorTaggedValuesListAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default)
+        {
+            var id = Convert.ToInt32(key);
+            return Context.PropertyLeavesRepoTreeLeaf(await ConnectorTags.Where(t => t.ConnectorID == id).ToListAsync(cancellationToken), parent);
+        }
+
+        public async Task<(byte[] Content, string FileName)> DownloadDocument(string guid)
+        {
+            var document = await Documents.AsNoTracking().SingleOrDefaultAsync(d => d.DocId == guid);
+            return (document?.BinContent, document?.DocName);
+        }
+
+        public async Task<IList<string>> LoadStatusTypeListAsync(CancellationToken cancellationToken = default)
+        {
+            return await StatusTypes.Select(s => s.Status).ToListAsync(cancellationToken);
+        }
+
+        public async Task<IList<TPropertyTypes>> LoadAllPropertyTypesListAsync(CancellationToken cancellationToken = default)
+        {
+            return await PropertyTypes.AsNoTracking().ToListAsync(cancellationToken);
+        }
+
+        public async Task<string> GetElementStatusAsync(string guid)
+        {
+            return await Objects.Where(o => o.ObjectGUID == guid).Select(o => o.Status).SingleOrDefaultAsync();
+        }
+
+        public async Task<string> UpdateElementStatusAsync(string guid, string status, ControllerContext controllerContext)
+        {
+            var element = await Objects.SingleAsync(o => o.ObjectGUID == guid);
+            element.Status = status;
+            await SaveChanges(controllerContext?.HttpContext.User, default);
+            return guid;
+        }
+
+        /// <summary>
+        /// Shows or hides the connector's link on the diagram.
+        /// </summary>
+        public async Task<bool> UpdateConnectorHiddenStatusAsync(string diagramGuid, int diagLinkId, int connectorId, bool hidden, ControllerContext controllerContext)
+        {
+            var diagramId = await DiagramIdOfAsync(diagramGuid, default);
+            var link = await DiagramLinks.SingleOrDefaultAsync(l => l.InstanceId == diagLinkId && l.DiagramId == diagramId && l.ConnectorId == connectorId);
+            if (link == null) return false;
+            link.Hidden = hidden ? 1 : 0;
+            await SaveChanges(controllerContext.HttpContext.User, default);
+            return true;
+        }
+
+        /// <summary>
+        /// The diagrams that show the given diagram as a frame (an object of type UMLDiagram whose
+        /// PDATA1 holds the diagram's id).
+        /// </summary>
+        public IEnumerable<string> GetDiagramFrameGuidsWhereIsMyDiagramGuid(string diagramGuid)
+        {
+            var diagramId = Convert.ToString(Diagrams.Where(d => d.DiagramGUID == diagramGuid).Select(d => d.DiagramID).FirstOrDefault());
+            return (from frame in Objects.Where(o => o.Type == "UMLDiagram" && o.Pdata1 == diagramId)
+                    join placed in DiagramObjects on frame.ObjectID equals placed.ObjectID
+                    join diagram in Diagrams on placed.DiagramID equals diagram.DiagramID
+                    select diagram.DiagramGUID).Distinct().ToList();
+        }
+
+        /// <summary>
+        /// Stores the exported package file as a baseline document of the package.
+        /// </summary>
+        public async Task<bool> CreateBaselineAsync(string filePath, string name, string guid, string version, ControllerContext controllerContext)
+        {
+            Documents.Add(new TDocument
+            {
+                DocId = "{" + Guid.NewGuid().ToString().ToUpperInvariant() + "}",
+                DocName = name,
+                ElementId = guid,
+                ElementType = "Package",
+                DocType = "Baseline",
+                Version = version,
+                BinContent = await System.IO.File.ReadAllBytesAsync(filePath),
+                DocDate = DateTime.Now
+            });
+            await SaveChanges(controllerContext.HttpContext.User, default);
+            return true;
+        }
+
+        /// <summary>
+        /// The diagram set as the model's default (usys_system DefaultDiagram holds its GUID).
+        /// </summary>
+        public async Task<RepoTreeBranchDiagram> GetDefaultDiagram()
+        {
+            var guid = await UsysSystem.Where(p => p.Property == "DefaultDiagram").Select(p => p.Value).FirstOrDefaultAsync();
+            return string.IsNullOrEmpty(guid) ? null : await LoadDiagramItemAsync(guid);
+        }
+
+        /// <summary>
+        /// Puts the name of the package, element or diagram each key opens into the key.
+        /// </summary>
+        public void SearchAllKeyTables(IList<EaInfoportT3.Models.Infoport.DetailAuthorizeKey> keys)
+        {
+            foreach (var key in keys)
+            {
+                key.Name = Objects.Where(o => o.ObjectGUID == key.Guid).Select(o => o.Name).FirstOrDefault()
+                           ?? Diagrams.Where(d => d.DiagramGUID == key.Guid).Select(d => d.Name).FirstOrDefault()
+                           ?? Packages.Where(p => p.PackageGUID == key.Guid).Select(p => p.Name).FirstOrDefault();
+            }
         }
 
         /// <summary>

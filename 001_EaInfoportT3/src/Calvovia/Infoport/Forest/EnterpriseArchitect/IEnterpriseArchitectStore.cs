@@ -93,5 +93,16 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
         Task<IList<RepoTreeLeaf>> LoadObjectTaggedValuesPropListAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
         Task<IList<RepoTreeLeaf>> LoadAttributeTaggedValuesListAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
         Task<IList<RepoTreeLeaf>> LoadOperationTaggedValuesListAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task<IList<RepoTreeLeaf>> LoadConnectorTaggedValuesListAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default);
+        Task<IList<string>> LoadStatusTypeListAsync(CancellationToken cancellationToken = default);
+        Task<IList<TPropertyTypes>> LoadAllPropertyTypesListAsync(CancellationToken cancellationToken = default);
+        Task<string> GetElementStatusAsync(string guid);
+        Task<string> UpdateElementStatusAsync(string guid, string status, ControllerContext controllerContext);
+        Task<bool> UpdateConnectorHiddenStatusAsync(string diagramGuid, int diagLinkId, int connectorId, bool hidden, ControllerContext controllerContext);
+        IEnumerable<string> GetDiagramFrameGuidsWhereIsMyDiagramGuid(string diagramGuid);
+        Task<bool> CreateBaselineAsync(string filePath, string name, string guid, string version, ControllerContext controllerContext);
+        Task<RepoTreeBranchDiagram> GetDefaultDiagram();
+        void SearchAllKeyTables(IList<EaInfoportT3.Models.Infoport.DetailAuthorizeKey> keys);
+        Task<(byte[] Content, string FileName)> DownloadDocument(string guid);
     }
 }
