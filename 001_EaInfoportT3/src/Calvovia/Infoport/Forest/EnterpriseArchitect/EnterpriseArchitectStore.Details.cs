@@ -223,7 +223,7 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
         {
             foreach (var key in keys)
             {
-                key.Name = Objects.Where(o => o.ObjectGUID == key.Guid).Select(o => o.Name).FirstOrDefault()
+                key.ArtefactName = Objects.Where(o => o.ObjectGUID == key.Guid).Select(o => o.Name).FirstOrDefault()
                            ?? Diagrams.Where(d => d.DiagramGUID == key.Guid).Select(d => d.Name).FirstOrDefault()
                            ?? Packages.Where(p => p.PackageGUID == key.Guid).Select(p => p.Name).FirstOrDefault();
             }
