@@ -11,7 +11,6 @@ using Calvovia.EA.Models;
 using Microsoft.AspNetCore.Identity;
 using Calvovia.AspNetCore.Identity;
 using EaInfoportT3.Services.Repository;
-using Calvovia.AspNetCore.License;
 using Microsoft.Extensions.Internal;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
