@@ -35,6 +35,9 @@ namespace EaInfoportT3.Models.Repository
         [MaxLength(50)]
         public string Stereotype { get; set; }
 
+        [MaxLength(255)]
+        public string Alias { get; set; }
+
         public string StyleEx { get; set; }
 
         [MaxLength(1)]

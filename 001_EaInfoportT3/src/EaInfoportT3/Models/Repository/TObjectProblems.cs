@@ -32,6 +32,9 @@ namespace EaInfoportT3.Models.Repository
         [MaxLength(255)]
         public string ResolvedBy { get; set; }
 
+        [MaxLength(255)]
+        public string ReportedBy { get; set; }
+
         public string ResolverNotes { get; set; }
 
         [MaxLength(50)]

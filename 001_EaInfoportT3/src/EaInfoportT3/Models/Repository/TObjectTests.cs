@@ -32,6 +32,9 @@ namespace EaInfoportT3.Models.Repository
         [MaxLength(255)]
         public string RunBy { get; set; }
 
+        [MaxLength(255)]
+        public string CheckedBy { get; set; }
+
         [MaxLength(32)]
         public string Status { get; set; }
 

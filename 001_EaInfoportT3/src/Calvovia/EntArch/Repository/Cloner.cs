@@ -1,0 +1,111 @@
+using System.Linq;
+using Calvovia.EntArch.Repository;
+using Calvovia.EntArch.Repository.Entity;
+using Calvovia.EntArch.Repository.Entity.Element;
+using Calvovia.EntArch.Repository.Entity.Package;
+using EaInfoportT3.Data;
+using EaInfoportT3.Models.Repository;
+using Microsoft.EntityFrameworkCore;
+
+namespace Calvovia.EntArch.Repository
+{
+    /// <summary>Which children a copy takes along.</summary>
+    public enum EntityKind
+    {
+        All
+    }
+}
+
+namespace Calvovia.EntArch.Reconciliation.Clonners
+{
+    /// <summary>
+    /// Copies an element or a package beside the original (or into target), with new ids and
+    /// GUIDs: an element with its tagged values and child elements, a package with its element,
+    /// its elements, its diagrams and its packages, down to depth levels.
+    /// </summary>
+    public static class Cloner
+    {
+        public static EntArchElement CloneBranchChildren(EntArchElement element, EntityKind kind, int depth, EntArchPackage target)
+        {
+            var context = element.Context;
+            var source = context.TObject.AsNoTracking().Single(o => o.ObjectID == element.Id);
+            return new EntArchElement(context, CloneElement(context, source, target?.Id ?? source.PackageID, source.ParentID ?? 0, depth));
+        }
+
+        public static EntArchPackage CloneBranchChildren(EntArchPackage package, EntityKind kind, int depth, EntArchPackage target)
+        {
+            var context = package.Context;
+            var source = context.TPackage.AsNoTracking().Single(p => p.PackageID == package.Id);
+            return new EntArchPackage(context, ClonePackage(context, source, target?.Id ?? source.ParentID, depth));
+        }
+
+        private static TPackage ClonePackage(RepositoryDbContext context, TPackage source, int parentId, int depth)
+        {
+            var copy = (TPackage)source.Clone();
+            copy.ParentID = parentId;
+            copy.PackageGUID = EntArchRow.NewGuid();
+            EntArchRow.Insert(context, copy, r => r.PackageID, (r, id) => r.PackageID = id);
+
+            var packageElement = context.TObject.AsNoTracking().FirstOrDefault(o => o.ObjectGUID == source.PackageGUID);
+            if (packageElement != null)
+            {
+                var elementCopy = (TObject)packageElement.Clone();
+                elementCopy.ObjectGUID = copy.PackageGUID;
+                elementCopy.PackageID = parentId;
+                EntArchRow.Insert(context, elementCopy, r => r.ObjectID, (r, id) => r.ObjectID = id);
+            }
+
+            if (depth <= 0)
+            {
+                return copy;
+            }
+
+            foreach (var element in context.TObject.AsNoTracking().Where(o => o.PackageID == source.PackageID && (o.ParentID ?? 0) == 0 && o.Type != "Package").ToList())
+            {
+                CloneElement(context, element, copy.PackageID, 0, depth - 1);
+            }
+
+            foreach (var diagram in context.TDiagram.AsNoTracking().Where(d => d.PackageID == source.PackageID && (d.ParentID ?? 0) == 0).ToList())
+            {
+                var diagramCopy = (TDiagram)diagram.Clone();
+                diagramCopy.PackageID = copy.PackageID;
+                diagramCopy.DiagramGUID = EntArchRow.NewGuid();
+                EntArchRow.Insert(context, diagramCopy, r => r.DiagramID, (r, id) => r.DiagramID = id);
+            }
+
+            foreach (var child in context.TPackage.AsNoTracking().Where(p => p.ParentID == source.PackageID).ToList())
+            {
+                ClonePackage(context, child, copy.PackageID, depth - 1);
+            }
+
+            return copy;
+        }
+
+        private static TObject CloneElement(RepositoryDbContext context, TObject source, int packageId, int parentId, int depth)
+        {
+            var copy = (TObject)source.Clone();
+            copy.PackageID = packageId;
+            copy.ParentID = parentId;
+            copy.ObjectGUID = EntArchRow.NewGuid();
+            EntArchRow.Insert(context, copy, r => r.ObjectID, (r, id) => r.ObjectID = id);
+
+            foreach (var tag in context.TObjectProperties.AsNoTracking().Where(t => t.ObjectID == source.ObjectID).ToList())
+            {
+                var tagCopy = (TObjectProperties)tag.Clone();
+                tagCopy.ObjectID = copy.ObjectID;
+                tagCopy.PropertyGUID = EntArchRow.NewGuid();
+                EntArchRow.Insert(context, tagCopy, r => r.PropertyID, (r, id) => r.PropertyID = id);
+            }
+
+            if (depth > 0)
+            {
+                foreach (var child in context.TObject.AsNoTracking().Where(o => o.ParentID == source.ObjectID).ToList())
+                {
+                    CloneElement(context, child, packageId, copy.ObjectID, depth - 1);
+                }
+            }
+
+            return copy;
+        }
+    }
+}
