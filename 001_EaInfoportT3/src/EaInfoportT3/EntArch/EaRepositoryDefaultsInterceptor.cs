@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
 using Microsoft.EntityFrameworkCore.Diagnostics;
+using EaInfoportT3.Models.Repository;
 
 
 namespace EaInfoportT3.EntArch
@@ -126,7 +127,7 @@ namespace EaInfoportT3.EntArch
             diagram.ShowPackageContents ??= 1;
             diagram.ShowDetails ??= 0;
             diagram.Locked ??= 0;
-            diagram.ParentId ??= 0;
+            diagram.ParentID ??= 0;
 
             if (string.IsNullOrEmpty(diagram.Orientation)) diagram.Orientation = "P";
             // A zero or negative scale is treated as missing, as is null, so both become 100.
@@ -156,7 +157,7 @@ namespace EaInfoportT3.EntArch
         {
             // The element sits in the package's parent, not in the package itself; for example,
             // package 12 under parent 3 gives the element PackageID 3.
-            if (element.PackageID == 0) element.PackageID = package.ParentId;
+            if (element.PackageID == 0) element.PackageID = package.ParentID;
             // A date is copied only when the package has a valid one; otherwise it stays invalid
             // and the current time is used later.
             if (IsInvalidDate(element.CreatedDate) && !IsInvalidDate(package.CreatedDate)) element.CreatedDate = package.CreatedDate;
@@ -186,7 +187,7 @@ namespace EaInfoportT3.EntArch
             element.IsSpec ??= 0;
             element.IsActive ??= 0;
             element.Classifier ??= 0;
-            element.ParentId ??= 0;
+            element.ParentID ??= 0;
             element.DiagramID ??= 0;
 
             if (IsInvalidDate(element.CreatedDate)) element.CreatedDate = now;

@@ -1,5 +1,7 @@
 using Calvovia;
 using Calvovia.AspNetCore.Identity;
+using Calvovia.EntArch.Repository.Interfaces.EntArchRepo;
+using Calvovia.EntArch.Repository.Repository.EF;
 
 using EaInfoportT3.Data;
 using EaInfoportT3.Helpers;

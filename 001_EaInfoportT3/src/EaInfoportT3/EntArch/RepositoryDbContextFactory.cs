@@ -1,3 +1,4 @@
+using EaInfoportT3.Data;
 using EaInfoportT3.StartupExtensions;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Configuration;
@@ -36,7 +37,7 @@ namespace EaInfoportT3.EntArch
                         mySqlOptions => mySqlOptions.ApplyRetry(resilience))
                         .AddInterceptors(EaRepositoryDefaultsInterceptor.Instance);
 
-                    repositoryDb = new RepositoryDbContext(optionBuilder.Options);
+                    repositoryDb = new RepositoryDbContext(optionBuilder.Options, 0, null);
                     break;
                 }
                 case Calvovia.AspNetCore.Identity.Repository.DbmsEnum.SqlServer:
@@ -49,7 +50,7 @@ namespace EaInfoportT3.EntArch
                         .AddInterceptors(EaRepositoryDefaultsInterceptor.Instance)
                         .Options;
 
-                    repositoryDb = new RepositoryDbContext(optionBuilder);
+                    repositoryDb = new RepositoryDbContext(optionBuilder, 0, null);
                     break;
                 }
                 case Calvovia.AspNetCore.Identity.Repository.DbmsEnum.Oracle:
@@ -59,7 +60,7 @@ namespace EaInfoportT3.EntArch
                         .AddInterceptors(EaRepositoryDefaultsInterceptor.Instance)
                         .Options;
 
-                    repositoryDb = new RepositoryDbContext(optionBuilder);
+                    repositoryDb = new RepositoryDbContext(optionBuilder, 0, null);
                     break;
                 }
                 case Calvovia.AspNetCore.Identity.Repository.DbmsEnum.Npgsql:
@@ -69,7 +70,7 @@ namespace EaInfoportT3.EntArch
                         .AddInterceptors(EaRepositoryDefaultsInterceptor.Instance)
                         .Options;
 
-                    repositoryDb = new RepositoryDbContext(optionBuilder);
+                    repositoryDb = new RepositoryDbContext(optionBuilder, 0, null);
                     break;
                 }
             }
