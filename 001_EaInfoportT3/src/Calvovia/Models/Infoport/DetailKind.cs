@@ -50,6 +50,8 @@ namespace Calvovia.Models.Infoport
         PublicationApprove,
         _SearchType,
         PublicationDiscussion,
-        _SearchRecentProblems
+        _SearchRecentProblems,
+        EffortCategory,
+        RiskCategory
     }
 }

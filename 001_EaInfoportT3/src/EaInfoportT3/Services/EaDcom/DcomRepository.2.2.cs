@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 using System.Threading.Tasks;
 using Calvovia.AspNetCore.Model;
-using Calvovia.EntArch.Repository.Interfaces.EntArchRepo.IRead;
 using Calvovia.Models.Audit;
 using EaInfoportT3.Extensions;
 using Microsoft.AspNetCore.Mvc;

@@ -105,7 +105,7 @@ namespace EaInfoportT3.Services.EaDcom
                             // Single throws unless exactly one tagged value has this PropertyID,
                             // so a stale or duplicate id fails the whole delete before anything is
                             // audited.
-                            EntArchElementTaggedValue taggedValue = elementAsync.GetTaggedValuesAsync().Result.Where(x => x.PropertyID == Convert.ToInt32(keyTaggedValue))
+                            EntArchElementTaggedValue taggedValue = elementAsync.GetTaggedValuesAsync().Result.Where(x => x.Id == Convert.ToInt32(keyTaggedValue))
                                 .Single();
                             var resultTaggedValue = taggedValue.DeleteAsync();
                             _auditService.WriteAudit(kind, taggedValue, AuditType.Delete, user, repo);
@@ -118,7 +118,7 @@ namespace EaInfoportT3.Services.EaDcom
                         {
                             EntArchAttributeTaggedValue tv = attributeAsync
                                 .GetTaggedValuesAsync().Result
-                                .Where(x => x.PropertyID == Convert.ToInt32(keyTaggedValue))
+                                .Where(x => x.Id == Convert.ToInt32(keyTaggedValue))
                                 .Single();
                             var resultTaggedValue2 = tv.DeleteAsync();
                             _auditService.WriteAudit(kind, tv, AuditType.Delete, user, repo);
@@ -131,7 +131,7 @@ namespace EaInfoportT3.Services.EaDcom
                         {
                             EntArchOperationTaggedValue operationTv = operationAsync
                                 .GetTaggedValuesAsync().Result
-                                .Where(x => x.PropertyID == Convert.ToInt32(keyTaggedValue))
+                                .Where(x => x.Id == Convert.ToInt32(keyTaggedValue))
                                 .Single();
                             var resultTaggedValue3 = operationTv.DeleteAsync();
                             _auditService.WriteAudit(kind, operationTv, AuditType.Delete, user, repo);
@@ -227,10 +227,10 @@ namespace EaInfoportT3.Services.EaDcom
                         
                         var elementEffort = entArchContext.GetElementAsync(guid).Result;
                         
-                        // Efforts are matched on Description, using the value stored under the
-                        // Effort key.
+                        // Efforts are matched on their name, the value stored under the Effort
+                        // key.
                         var effort = elementEffort.GetEffortsAsync().Result
-                            .Where(x => x.Description == keyEffort).Single();
+                            .Where(x => x.Name == keyEffort).Single();
 
                         var resultEffortDelete = effort.DeleteAsync();
                         _auditService.WriteAudit(kind, effort, AuditType.Delete, user, repo, 
@@ -251,7 +251,7 @@ namespace EaInfoportT3.Services.EaDcom
                         // Only RequirementID picks the requirement. A missing RequirementID
                         // converts to 0.
                         var requirement = elementRequirement.GetRequirementsAsync().Result
-                            .Where(x => x.RequirementID == Convert.ToInt32(keyRequirement))
+                            .Where(x => x.Id == Convert.ToInt32(keyRequirement))
                             .Single();
 
                         var resultRequirementDelete = requirement.DeleteAsync();
@@ -275,10 +275,9 @@ namespace EaInfoportT3.Services.EaDcom
                         
                         var elementConstraint = entArchContext.GetElementAsync(guid).Result;
 
-                        // The key named Constraint is compared with Notes, and ConstraintType with
-                        // the Constraint column. Both must match exactly one row.
+                        // The constraint's name and type must match exactly one row.
                         var constraint = elementConstraint.GetConstraintsAsync().Result
-                            .Where(x => x.Notes == keyConstraint && x.Constraint == keyConstraintType)
+                            .Where(x => x.Name == keyConstraint && x.Type == keyConstraintType)
                             .Single();
 
                         var resultRequirementConstraint = constraint.DeleteAsync();
@@ -294,8 +293,8 @@ namespace EaInfoportT3.Services.EaDcom
 
                         var elementScenario = entArchContext.GetElementAsync(guid).Result;
 
-                        var scenario = elementScenario.GetConstraintsAsync().Result
-                            .Where(x => x.Notes == keyScenario)
+                        var scenario = elementScenario.GetScenariosAsync().Result
+                            .Where(x => x.Name == keyScenario)
                             .Single();
 
                         var resultScenarioDelete = scenario.DeleteAsync();
@@ -338,10 +337,10 @@ namespace EaInfoportT3.Services.EaDcom
 
                         var elementResource = entArchContext.GetElementAsync(guid).Result;
 
-                        // Resource is compared with Notes and Role with Qualifier. The Object_ID
+                        // Resource is compared with the name and Role with the role. The Object_ID
                         // key is read but plays no part in the match.
                         var resource = elementResource.GetResourcesAsync().Result
-                            .Where(x => x.Notes == keyResource && x.Qualifier == keyRole)
+                            .Where(x => x.Name == keyResource && x.Role == keyRole)
                             .Single();
 
                         var resultResourceDelete = resource.DeleteAsync();
@@ -365,9 +364,9 @@ namespace EaInfoportT3.Services.EaDcom
 
                         var elementTest = entArchContext.GetElementAsync(guid).Result;
 
-                        // Test is compared with Type and TestClass with Qualifier.
+                        // Test is compared with the name and TestClass with the class.
                         var test = elementTest.GetTestsAsync().Result
-                            .Where(x => x.Type == keyTest && x.Qualifier == keyTestClass)
+                            .Where(x => x.Name == keyTest && x.Class.ToString() == keyTestClass)
                             .Single();
 
                         var resultTestDelete = test.DeleteAsync();
@@ -393,7 +392,7 @@ namespace EaInfoportT3.Services.EaDcom
                         // Both Problem and ProblemType must match. A null key only matches rows
                         // whose column is also null.
                         var issue = elementIssue.GetIssuesAsync().Result
-                            .Where(x => x.Problem == keyProblem && x.ProblemType == keyProblemType)
+                            .Where(x => x.Name == keyProblem && x.Type == keyProblemType)
                             .Single();
 
                         var resultIssueDelete = issue.DeleteAsync();

@@ -4,17 +4,11 @@ using Calvovia.EntArch.Reconciliation.Clonners;
 using Calvovia.EntArch.Repository;
 using Calvovia.EntArch.Repository.Entity;
 using Calvovia.EntArch.Repository.Factories;
-using Calvovia.EntArch.Repository.Interfaces.DiagramRepo;
 using Calvovia.EntArch.Repository.Interfaces.EntArchRepo;
-using Calvovia.EntArch.Repository.Interfaces.ElementRepo;
-using Calvovia.EntArch.Repository.Interfaces.AttributeRepo;
-using Calvovia.EntArch.Repository.Interfaces.OperationRepo;
 using Calvovia.Models.Audit;
 using Calvovia.Models.Infoport;
-using Calvovia.Models.Storage;
 using EaInfoportT3.AuditLog;
 using EaInfoportT3.EntArch;
-using EaInfoportT3.Services.Infoport;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Identity;
@@ -29,7 +23,6 @@ using System.Data.Common;
 using System.Linq;
 using System.Security.Claims;
 using System.Threading.Tasks;
-using Term = Calvovia.AspNetCore.Model.Term;
 
 namespace EaInfoportT3.Services.EaDcom;
 
