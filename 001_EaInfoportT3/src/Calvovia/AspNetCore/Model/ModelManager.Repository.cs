@@ -7,7 +7,6 @@ using Calvovia.EA.Models.RepositoryNode;
 using Calvovia.Infoport.Forest.EnterpriseArchitect;
 using Calvovia.Models.Infoport;
 using Calvovia.Models.Model;
-using Calvovia.Models.Models;
 using EaInfoportT3.AspNetCore.Cache;
 using EaInfoportT3.Extensions;
 using EaInfoportT3.Models.Glossary;

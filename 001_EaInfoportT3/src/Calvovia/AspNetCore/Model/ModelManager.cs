@@ -12,14 +12,8 @@ using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using Calvovia.AspNetCore;
 using Calvovia.AspNetCore.Identity;
-using Calvovia.Controllers.Extensions;
-using Calvovia.EA.Models.Repository;
 using Calvovia.EA.Models.RepositoryNode;
-using Calvovia.EA.Models.ServiceInterface;
 using Calvovia.Infoport.Forest.EnterpriseArchitect;
-using Calvovia.Models.Entitas.Artifact.Core;
-using Calvovia.Models.Entitas.Artifact.Tabbed;
-using Calvovia.Models.Entitas.Artifact.Tabbed.Enum;
 using Calvovia.Models.Infoport;
 
 namespace Calvovia.AspNetCore.Model
