@@ -11,7 +11,7 @@ namespace EaInfoportT3.Extensions
         /// </summary>
         public static TAttribute GetAttribute<TAttribute>(this Enum value) where TAttribute : Attribute
         {
-            return value.GetType().GetMember(value.ToString()).First().GetCustomAttribute<TAttribute>();
+            return value.GetType().GetMember(value.ToString()).FirstOrDefault()?.GetCustomAttribute<TAttribute>();
         }
     }
 }
