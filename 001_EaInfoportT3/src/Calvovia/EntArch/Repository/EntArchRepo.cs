@@ -23,6 +23,8 @@ namespace Calvovia.EntArch.Repository.Interfaces.EntArchRepo
         Task<EntArchDiagram> GetDiagramAsync(string guid);
         Task<EntArchAttribute> GetAttributeAsync(string guid);
         Task<EntArchOperation> GetOperationAsync(string guid);
+        /// <summary>The versions of the baselines kept for the package.</summary>
+        Task<IList<string>> GetBaselineVersionsAsync(string packageGuid);
     }
 }
 
@@ -70,6 +72,9 @@ namespace Calvovia.EntArch.Repository.Repository.EF
             var row = await _context.TAttribute.AsNoTracking().FirstOrDefaultAsync(r => r.AttributeGUID == guid);
             return row == null ? null : new EntArchAttribute(_context, row);
         }
+
+        public async Task<IList<string>> GetBaselineVersionsAsync(string packageGuid) =>
+            await _context.TDocument.AsNoTracking().Where(d => d.ElementId == packageGuid && d.DocType == "Baseline").Select(d => d.Version).ToListAsync();
 
         public async Task<EntArchOperation> GetOperationAsync(string guid)
         {

@@ -102,6 +102,24 @@ public partial class DcomRepository
     }
 
     /// <summary>
+    /// The version of the next baseline of the package: one more than the baselines it has.
+    /// </summary>
+    public string GetNewBaselineVersion(int repo, string guid)
+    {
+        var entArchContext = _infoportEntArchDbService.GetEntArchRepositoryDbContext(repo).Result;
+        return (entArchContext.GetBaselineVersionsAsync(guid).Result.Count + 1).ToString();
+    }
+
+    /// <summary>
+    /// Turns the ids of an XMI 1.1 file written for other tools (MX_EAID_...) back into the
+    /// repository's own (EAID_...), in place.
+    /// </summary>
+    public void UnconvertXMI11(int repo, string filePath)
+    {
+        File.WriteAllText(filePath, File.ReadAllText(filePath).Replace("MX_EAID_", "EAID_"));
+    }
+
+    /// <summary>
     /// Imports the uploaded XMI into the package; true when the import reports no error.
     /// </summary>
     public bool Import(int repo, string guid, IFormFile file, bool diagrams, bool unique)
