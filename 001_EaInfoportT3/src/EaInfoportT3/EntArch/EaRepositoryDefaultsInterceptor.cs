@@ -7,6 +7,7 @@ using EaInfoportT3.Models.Repository;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
 using Microsoft.EntityFrameworkCore.Diagnostics;
+using EaInfoportT3.Models.Repository;
 
 
 namespace EaInfoportT3.EntArch

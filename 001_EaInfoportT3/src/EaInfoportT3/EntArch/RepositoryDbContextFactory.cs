@@ -37,7 +37,7 @@ namespace EaInfoportT3.EntArch
                         mySqlOptions => mySqlOptions.ApplyRetry(resilience))
                         .AddInterceptors(EaRepositoryDefaultsInterceptor.Instance);
 
-                    repositoryDb = new RepositoryDbContext(optionBuilder.Options);
+                    repositoryDb = new RepositoryDbContext(optionBuilder.Options, 0, null);
                     break;
                 }
                 case Calvovia.AspNetCore.Identity.Repository.DbmsEnum.SqlServer:
@@ -50,7 +50,7 @@ namespace EaInfoportT3.EntArch
                         .AddInterceptors(EaRepositoryDefaultsInterceptor.Instance)
                         .Options;
 
-                    repositoryDb = new RepositoryDbContext(optionBuilder);
+                    repositoryDb = new RepositoryDbContext(optionBuilder, 0, null);
                     break;
                 }
                 case Calvovia.AspNetCore.Identity.Repository.DbmsEnum.Oracle:
@@ -60,7 +60,7 @@ namespace EaInfoportT3.EntArch
                         .AddInterceptors(EaRepositoryDefaultsInterceptor.Instance)
                         .Options;
 
-                    repositoryDb = new RepositoryDbContext(optionBuilder);
+                    repositoryDb = new RepositoryDbContext(optionBuilder, 0, null);
                     break;
                 }
                 case Calvovia.AspNetCore.Identity.Repository.DbmsEnum.Npgsql:
@@ -70,7 +70,7 @@ namespace EaInfoportT3.EntArch
                         .AddInterceptors(EaRepositoryDefaultsInterceptor.Instance)
                         .Options;
 
-                    repositoryDb = new RepositoryDbContext(optionBuilder);
+                    repositoryDb = new RepositoryDbContext(optionBuilder, 0, null);
                     break;
                 }
             }
