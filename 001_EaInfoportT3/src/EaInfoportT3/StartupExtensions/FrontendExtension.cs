@@ -4,7 +4,8 @@ namespace EaInfoportT3.StartupExtensions
     {
         /// <summary>
         /// MVC with its views, the localizers the views inject (IViewLocalizer, IHtmlLocalizer),
-        /// the memory cache the cached datos wrap and the HTTP context accessor.
+        /// the memory cache the cached datos wrap, the store the session keeps its data in and the
+        /// HTTP context accessor.
         /// </summary>
         public static IServiceCollection AddFrontendExtensions(this IServiceCollection services, IConfiguration configuration)
         {
@@ -13,6 +14,7 @@ namespace EaInfoportT3.StartupExtensions
                 .AddViewLocalization()
                 .AddDataAnnotationsLocalization();
             services.AddMemoryCache();
+            services.AddDistributedMemoryCache();
             services.AddHttpContextAccessor();
             return services;
         }
