@@ -136,7 +136,7 @@ namespace EaInfoportT3.Services.Setup
                 {
                     error = "Every URL needs an address and a port between 1 and 65535.";
                 }
-                else if (url.Url.UrlProtocol == UrlProtocol.https && string.IsNullOrWhiteSpace(url.Certificate?.Path))
+                else if (url.Url.UrlProtocol == UrlProtocol.https && string.IsNullOrWhiteSpace(url.Certificate?.Path) && string.IsNullOrWhiteSpace(url.Certificate?.Subject))
                 {
                     error = $"The https URL {url.Url.IpAdress}:{url.Url.Port} needs a certificate.";
                 }
@@ -330,9 +330,18 @@ namespace EaInfoportT3.Services.Setup
                     ["Url"] = $"{http.Url.UrlProtocol}://{http.Url.IpAdress}:{http.Url.Port}",
                     ["Protocols"] = http.Url.Http1 && http.Url.Http2 ? "Http1AndHttp2" : http.Url.Http2 ? "Http2" : "Http1",
                 };
-                if (!string.IsNullOrWhiteSpace(http.Certificate?.Path))
+                if (http.Certificate != null)
                 {
-                    endPoint["Certificate"] = new JsonObject { ["Path"] = http.Certificate.Path, ["Password"] = http.Certificate.Password };
+                    var certificate = JsonSerializer.SerializeToNode(http.Certificate, options)!.AsObject();
+                    foreach (var empty in certificate.Where(field => string.IsNullOrEmpty((string)field.Value)).Select(field => field.Key).ToList())
+                    {
+                        certificate.Remove(empty);
+                    }
+
+                    if (certificate.Count > 0)
+                    {
+                        endPoint["Certificate"] = certificate;
+                    }
                 }
 
                 endPoints.Add(endPoint);
