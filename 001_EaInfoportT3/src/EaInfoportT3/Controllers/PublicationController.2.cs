@@ -24,7 +24,7 @@ namespace EaInfoportT3.Controllers
 	public partial class PublicationController : Controller
 	{
         [HttpGet]
-        public async Task<IActionResult> SectionPermissionsGroups(ManageUserModels.TableSetupData tableSetupData, int id, SectionClaimFlag permission = SectionClaimFlag.None, string message = "")
+        public async Task<IActionResult> SectionPermissionsGroups(Models.ManageUserModels.TableSetupData tableSetupData, int id, SectionClaimFlag permission = SectionClaimFlag.None, string message = "")
 		{
 			var dicTableName = "Publication_PackagePermissionsGroups";
 
