@@ -35,7 +35,8 @@ namespace EaInfoportT3.Models.Repository
         [MaxLength(50)]
         public string Stereotype { get; set; }
 
-        [MaxLength(255)]
+        // t_connector has no alias column: the alias lives only on the loaded row
+        [NotMapped]
         public string Alias { get; set; }
 
         public string StyleEx { get; set; }

@@ -33,6 +33,7 @@ namespace EaInfoportT3.Models.Repository
         public string RunBy { get; set; }
 
         [MaxLength(255)]
+        [Column("CheckBy")]
         public string CheckedBy { get; set; }
 
         [MaxLength(32)]
