@@ -29,8 +29,7 @@ namespace EaInfoportT3.StartupExtensions
                 .AddRoleStore<RoleStore<ApplicationRole, InfoportDbContext, string, ApplicationUserRole, IdentityRoleClaim<string>>>()
                 .AddUserManager<ApplicationUserManager>()
                 .AddErrorDescriber<ApplicationUserErrorDescriber>()
-                .AddSignInManager()
-                .AddDefaultTokenProviders();
+                .AddSignInManager();
 
             services.AddScoped<ApplicationUserManager<ApplicationUser, ApplicationGroup, Repository>>(sp => sp.GetRequiredService<ApplicationUserManager>());
             services.AddScoped<ApplicationUserErrorDescriber>();

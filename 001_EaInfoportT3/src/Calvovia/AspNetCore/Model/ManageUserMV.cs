@@ -59,6 +59,13 @@ namespace Calvovia.AspNetCore.Model
     }
 
     /// <summary>
+    /// A role of the user with the groups it comes through, for a localized list (ManageUserMV.Localize).
+    /// </summary>
+    public class LocalizeUserGroupRole : UserGroupRole<ApplicationUser, ApplicationGroup>
+    {
+    }
+
+    /// <summary>
     /// Where the back button of a user screen leads (ManageUserMV.BackButton).
     /// </summary>
     public enum CshtmlBackButton
