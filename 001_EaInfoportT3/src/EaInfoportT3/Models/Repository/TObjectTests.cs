@@ -32,6 +32,10 @@ namespace EaInfoportT3.Models.Repository
         [MaxLength(255)]
         public string RunBy { get; set; }
 
+        [MaxLength(255)]
+        [Column("CheckBy")]
+        public string CheckedBy { get; set; }
+
         [MaxLength(32)]
         public string Status { get; set; }
 
