@@ -3,7 +3,7 @@
 // the diagram image keeps its background; the diagram image then comes from the EA automation
 // stand-in where that path is taken.
 using System.Drawing;
-using EaInfoportT3.Models.Repository;
+using Calvovia.EntArch.Repository.Entity.Diagram;
 
 namespace Calvovia.EntArch.Canvas.Gdi
 {
@@ -26,7 +26,7 @@ namespace Calvovia.EntArch.Canvas.EntArch.Wrappers
 
     public class DiagramCanvas
     {
-        public DiagramCanvas(TDiagram diagram, Gdi.GdiDrawer drawer, Theme theme)
+        public DiagramCanvas(EntArchDiagram diagram, Gdi.GdiDrawer drawer, Theme theme)
         {
         }
 

@@ -78,6 +78,7 @@ namespace Calvovia.EntArch.Repository.Entity.Diagram
         public string Version { get => Row.Version; set => Row.Version = value; }
         public string Author { get => Row.Author; set => Row.Author = value; }
         public int Cx => Row.Cx ?? 0;
+        public int Cy => Row.Cy ?? 0;
 
         public async Task<IList<EntArchDiagramObject>> GetDiagramObjectsAsync() =>
             (await Context.TDiagramObjects.AsNoTracking().Where(r => r.DiagramID == Id).ToListAsync()).Select(r => new EntArchDiagramObject(Context, r)).ToList();

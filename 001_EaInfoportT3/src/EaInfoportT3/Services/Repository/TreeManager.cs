@@ -329,7 +329,7 @@ namespace EaInfoportT3.Services.Repository
 
 
                 // The bitmap takes the diagram's own extent in pixels.
-                _size = new Size(d.Cx ?? 0, d.Cy ?? 0);
+                _size = new Size(d.Cx, d.Cy);
 
                 var Bmp = new Bitmap(_size.Width, _size.Height);
                 var Gfx = Graphics.FromImage(Bmp);
