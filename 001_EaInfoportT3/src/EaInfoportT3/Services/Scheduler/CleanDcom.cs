@@ -1,6 +1,7 @@
 using CronScheduler.Extensions.Scheduler;
 using EaInfoportT3.Data;
 using EaInfoportT3.Services.EaDcom;
+using Microsoft.Extensions.Options;
 
 namespace EaInfoportT3.Services.Scheduler;
 
