@@ -1,0 +1,88 @@
+using System.Xml.Linq;
+using Calvovia.AspNetCore.Identity;
+using Calvovia.Models.Audit;
+using Calvovia.Models.Infoport;
+using Microsoft.AspNetCore.Http;
+using Microsoft.EntityFrameworkCore;
+
+using Xunit;
+
+namespace EaInfoportT3.Tests.Model;
+
+/// <summary>
+/// Model changes through DcomRepository against the seeded EA repository: package XMI export and
+/// import, connector tags through the automation interface, and element details through the
+/// EntArch layer.
+/// </summary>
+public class DcomRepositoryTests : IClassFixture<ModelRepositoryFixture>
+{
+    private const string DataPackage = "{00000000-0000-0000-0000-000000000003}";
+    private const string Customer = "{00000000-0000-0000-0000-000000000103}";
+    private readonly ModelRepositoryFixture _fixture;
+
+    public DcomRepositoryTests(ModelRepositoryFixture fixture) => _fixture = fixture;
+
+    [Fact]
+    public void ExportedPackageImportsBack()
+    {
+        var file = _fixture.DcomRepository.Export(1, DataPackage, true);
+
+        var model = XDocument.Load(file).Descendants().Single(e => e.Name.LocalName == "Model");
+        Assert.Equal("MX_EAID_00000000_0000_0000_0000_000000000003", model.Attributes().ElementAt(1).Value);
+        using var stream = File.OpenRead(file);
+        Assert.True(_fixture.DcomRepository.Import(1, DataPackage, new FormFile(stream, 0, stream.Length, "file", "data.xmi"), true, false));
+    }
+
+    [Fact]
+    public void ImportOfAFileThatIsNoXmlFails()
+    {
+        using var stream = new MemoryStream("not xml"u8.ToArray());
+        Assert.False(_fixture.DcomRepository.Import(1, DataPackage, new FormFile(stream, 0, stream.Length, "file", "broken.xmi"), false, false));
+    }
+
+    [Fact]
+    public async Task ConnectorTagIsAddedThroughTheAutomationInterface()
+    {
+        var keys = await _fixture.DcomRepository.CreateArtefact(1, "1", DetailKind.Connector, DetailKind.TaggedValue, "Cardinality", "0..1",
+            new ApplicationUser { Id = "u1" });
+
+        Assert.True(int.Parse(keys["PropertyID"]) > 0);
+        Assert.Contains(_fixture.Audit.Entries, e => e.Item is EA.ConnectorTag { Name: "Cardinality", Value: "0..1" } && e.Type == AuditType.Create);
+    }
+
+    [Fact]
+    public async Task RenamedConstraintReplacesItsRow()
+    {
+        await _fixture.DcomRepository.UpdateArtefact(1, Customer,
+            new Dictionary<string, string> { { "Constraint", "Email is unique" }, { "ConstraintType", "Invariant" } },
+            new Dictionary<string, object> { { "Constraint", "Email is unique per customer" }, { "Weight", "5" } },
+            DetailKind.Constraint, ModelRepositoryFixture.Request());
+
+        using var context = _fixture.NewRepositoryContext();
+        var constraint = await context.TObjectConstraint.SingleAsync(c => c.ObjectID == 3);
+        Assert.Equal("Email is unique per customer", constraint.Constraint);
+        Assert.Equal(5, constraint.Weight);
+    }
+
+    [Fact]
+    public async Task DeletedRiskIsGone()
+    {
+        await _fixture.DcomRepository.DeleteArtefact(1, Customer, new Dictionary<string, string> { { "Risk", "Data leak" } },
+            DetailKind.Risk, ModelRepositoryFixture.Request());
+
+        using var context = _fixture.NewRepositoryContext();
+        Assert.False(await context.TObjectRisks.AnyAsync(r => r.ObjectID == 3));
+    }
+
+    [Fact]
+    public async Task ElementCreatedInAPackageHasItsAuthorAndDefaultVersion()
+    {
+        var keys = await _fixture.DcomRepository.CreateArtefact(1, DataPackage, DetailKind.Package, DetailKind.Element, "Invoice", "Class",
+            new ApplicationUser { Id = "u1", FirstName = "Ada", SurName = "Lovelace" });
+
+        using var context = _fixture.NewRepositoryContext();
+        var element = await context.TObject.SingleAsync(o => o.ObjectGUID == keys["GUID"]);
+        Assert.Equal(("Invoice", "Class", 3, "1.0"), (element.Name, element.Type, element.PackageID, element.Version));
+        Assert.True(await context.TAuthors.AnyAsync(a => a.AuthorName == element.Author));
+    }
+}
