@@ -99,6 +99,18 @@ namespace Calvovia.EntArch.Repository.Factories
             return Task.FromResult(new EntArchAttribute(element.Context, row));
         }
 
+        /// <summary>A new operation; type is its return type.</summary>
+        public static Task<EntArchOperation> InsertOperationAsync(EntArchElement element, string name, string type, string stereotype, string notes, string behaviour, Visibility visibility)
+        {
+            var row = new TOperation
+            {
+                ObjectID = element.Id, Name = name, Type = type, Stereotype = stereotype, Notes = notes, Behaviour = behaviour,
+                Scope = visibility.EaName(), OperationGUID = EntArchRow.NewGuid()
+            };
+            EntArchRow.Insert(element.Context, row, r => r.OperationID, (r, id) => r.OperationID = id);
+            return Task.FromResult(new EntArchOperation(element.Context, row));
+        }
+
         public static Task<EntArchTest> InsertTestAsync(EntArchElement element, string name, TestClass testClass, TestResult result, TestType type, string notes, string acceptanceCriteria)
         {
             var row = new TObjectTests

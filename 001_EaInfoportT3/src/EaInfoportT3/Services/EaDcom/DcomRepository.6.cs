@@ -142,7 +142,7 @@ public partial class DcomRepository
                             properties.Add(ModelEntity.GUID, attribute.Guid);
                             break;
                         case DetailKind.Operation:
-                            var operation = EntArchFactoryElementLeafs.InsertAttributeAsync(parentElement, name, type, "", "", "",
+                            var operation = EntArchFactoryElementLeafs.InsertOperationAsync(parentElement, name, type, "", "", "",
                                     Calvovia.EntArch.Repository.Entity._Extensions.Visibility.VisibilityPrivate)
                                 .Result;
                             operation.UpdateAsync();
