@@ -3,6 +3,8 @@ using Calvovia.AspNetCore.Identity;
 using Calvovia.EntArch.Repository.Interfaces.EntArchRepo;
 using Calvovia.EntArch.Repository.Repository.EF;
 
+using Calvovia.EntArch.Repository.Interfaces.EntArchRepo;
+using Calvovia.EntArch.Repository.Repository.EF;
 using EaInfoportT3.Data;
 using EaInfoportT3.Helpers;
 
