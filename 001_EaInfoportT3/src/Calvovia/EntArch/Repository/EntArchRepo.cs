@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -8,6 +9,7 @@ using Calvovia.EntArch.Repository.Entity.Operation;
 using Calvovia.EntArch.Repository.Entity.Package;
 using Calvovia.EntArch.Repository.Interfaces.EntArchRepo;
 using EaInfoportT3.Data;
+using EaInfoportT3.Models.Repository;
 using Microsoft.EntityFrameworkCore;
 
 namespace Calvovia.EntArch.Repository.Interfaces.EntArchRepo
@@ -25,6 +27,8 @@ namespace Calvovia.EntArch.Repository.Interfaces.EntArchRepo
         Task<EntArchOperation> GetOperationAsync(string guid);
         /// <summary>The versions of the baselines kept for the package.</summary>
         Task<IList<string>> GetBaselineVersionsAsync(string packageGuid);
+        /// <summary>Keeps the file as the item's document (t_document, under the item's GUID), replacing the one it had.</summary>
+        Task SaveDocumentAsync(string guid, string fileName, byte[] content, string docType);
     }
 }
 
@@ -75,6 +79,17 @@ namespace Calvovia.EntArch.Repository.Repository.EF
 
         public async Task<IList<string>> GetBaselineVersionsAsync(string packageGuid) =>
             await _context.TDocument.AsNoTracking().Where(d => d.ElementId == packageGuid && d.DocType == "Baseline").Select(d => d.Version).ToListAsync();
+
+        public async Task SaveDocumentAsync(string guid, string fileName, byte[] content, string docType)
+        {
+            await _context.TDocument.Where(d => d.DocId == guid).ExecuteDeleteAsync();
+            _context.TDocument.Add(new TDocument
+            {
+                DocId = guid, ElementId = guid, DocName = fileName, BinContent = content, DocType = docType, DocDate = DateTime.Now
+            });
+            await _context.SaveChangesAsync();
+            _context.ChangeTracker.Clear();
+        }
 
         public async Task<EntArchOperation> GetOperationAsync(string guid)
         {
