@@ -119,7 +119,7 @@ namespace EaInfoportT3.Controllers
                     // prefix, digits and extension reach the path. A 12-digit stem is written back
                     // with the same 12-digit pattern.
                     string myName = "audit-" + parsedDate.ToString(format) + ".csv";
-                    byte[] FileBytes = await _auditManager.GetFileBytes("audit\\" + myName);
+                    byte[] FileBytes = await _auditManager.GetFileBytes(Path.Combine("audit", myName));
                     return File(FileBytes, "application/force-download", myName);
                 }
             }
