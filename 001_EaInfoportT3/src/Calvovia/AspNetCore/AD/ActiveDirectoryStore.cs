@@ -244,7 +244,7 @@ namespace Calvovia.AspNetCore.AD
         {
             // FindAsync checks tracked entities first, so a link added but not yet saved is also
             // found.
-            return IdentityDirectoryGroups.FindAsync(new object[] { activeDirectoryGroupId, groupId }, cancellationToken);
+            return IdentityDirectoryGroups.FindAsync(new object[] { activeDirectoryGroupId, groupId }, cancellationToken).AsTask();
         }
 
         public virtual Task<ActiveDirectory> FindActiveDirectoryByNameAsync(string name, CancellationToken cancellationToken = default(CancellationToken))
