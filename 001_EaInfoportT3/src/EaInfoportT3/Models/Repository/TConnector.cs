@@ -35,6 +35,10 @@ namespace EaInfoportT3.Models.Repository
         [MaxLength(50)]
         public string Stereotype { get; set; }
 
+        // t_connector has no alias column: the alias lives only on the loaded row
+        [NotMapped]
+        public string Alias { get; set; }
+
         public string StyleEx { get; set; }
 
         [MaxLength(1)]
