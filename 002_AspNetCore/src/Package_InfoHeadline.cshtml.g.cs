@@ -20,13 +20,10 @@ namespace AspNetCore
     using Microsoft.AspNetCore.Mvc.TagHelpers;
     using Microsoft.AspNetCore.Authorization;
     using Calvovia.EA;
-    using Calvovia.AspNetCore.ManageModel;
     using EaInfoportT3.Services;
     using X.PagedList;
     using X.PagedList.Mvc.Core;
     using System.Web;
-    #line 4 "/Users/devuser/Documents/dev/EA_Questionnaire_ENG-master_22052018/EA_Questionnaire_ENG-master/EaInfoportT3/Views/Repository/x_Shared/Package_InfoHeadline.cshtml"
-    using Calvovia.EA.Services.RepositoryQuery;
 
     #line default
     #line hidden
