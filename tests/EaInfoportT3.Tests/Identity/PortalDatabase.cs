@@ -9,6 +9,8 @@ using Npgsql;
 
 namespace EaInfoportT3.Tests.Identity
 {
+    using Repository = Calvovia.AspNetCore.Identity.Repository;
+
     /// <summary>
     /// A portal database of its own on the test PostgreSQL server (127.0.0.1:5432), built by the
     /// program's migrations, with the identity stores and managers joined as the program joins them.

@@ -5,7 +5,7 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging.Abstractions;
 using Npgsql;
 
-namespace EaInfoportT3.Tests.Repository;
+namespace EaInfoportT3.Tests.EaRepository;
 
 /// <summary>
 /// A small EA repository on PostgreSQL: created from the RepositoryDbContext model and filled by

@@ -5,7 +5,7 @@ using Microsoft.Extensions.Caching.Memory;
 using Microsoft.Extensions.Logging.Abstractions;
 using Xunit;
 
-namespace EaInfoportT3.Tests.Repository;
+namespace EaInfoportT3.Tests.EaRepository;
 
 public class EnterpriseArchitectStoreTests : IClassFixture<EaRepositoryFixture>
 {

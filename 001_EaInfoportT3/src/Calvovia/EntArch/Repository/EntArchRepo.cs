@@ -87,7 +87,7 @@ namespace Calvovia.EntArch.Repository.Repository.EF
             {
                 DocId = guid, ElementId = guid, DocName = fileName, BinContent = content, DocType = docType, DocDate = DateTime.Now
             });
-            await _context.SaveChangesAsync();
+            await _context.SaveChangesAsync(CancellationToken.None);
             _context.ChangeTracker.Clear();
         }
 
