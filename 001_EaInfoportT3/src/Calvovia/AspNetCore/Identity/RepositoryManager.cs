@@ -12,7 +12,6 @@ using Microsoft.Win32;
 using Calvovia.AspNetCore.Model;
 using Calvovia.AspNetCore.Publication;
 using Calvovia.EA.Models.RepositoryNode;
-using Calvovia.EA.Services;
 using Calvovia.Extensions.Identity.Core;
 using Calvovia.Infoport.Forest.EnterpriseArchitect;
 using Calvovia.Models.Audit;
