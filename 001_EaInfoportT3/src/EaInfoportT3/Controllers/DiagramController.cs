@@ -2,7 +2,6 @@ using Calvovia.AspNetCore.Identity;
 using Calvovia.AspNetCore.ModelViewModels;
 using Calvovia.EA.Models.RepositoryNode;
 using Calvovia.Models.Infoport;
-using EaInfoportT3.Helpers.Controllers;
 using EaInfoportT3.Infoport.DiagramDetailKey;
 using EaInfoportT3.Models.ManageUserModels;
 using EaInfoportT3.Models.Paging;

@@ -7,7 +7,6 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Identity;
 using Microsoft.AspNetCore.Mvc;
 using Calvovia.AspNetCore.Model;
-using EaInfoportT3.Components;
 using EaInfoportT3.SearchFilter;
 using Calvovia.AspNetCore.Search;
 using Calvovia.EA.Models.RepositoryNode;

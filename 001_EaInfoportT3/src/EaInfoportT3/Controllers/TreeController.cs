@@ -3,7 +3,6 @@ using System.Security.Claims;
 using System.Threading.Tasks;
 using Calvovia.AspNetCore.Enumeration;
 using Calvovia.AspNetCore.Identity;
-using Calvovia.AspNetCore.Validation.Attributes;
 using Calvovia.EA.Models.RepositoryNode;
 using EaInfoportT3.Models.RepositoryViewModels;
 using EaInfoportT3.Models.RepositoryViewModels7;

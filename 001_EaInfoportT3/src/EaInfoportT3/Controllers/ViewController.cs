@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using Calvovia.AspNetCore.Enumeration;
 using Calvovia.AspNetCore.Identity;
 using Calvovia.AspNetCore.Model;
+using AuthorizePolicies = Calvovia.AspNetCore.EaInfoportT3Models.AuthorizePolicies;
 using Calvovia.AspNetCore.RepositoryViews;
 using EaInfoportT3.Services.Repository;
 using Calvovia.Models.Infoport;

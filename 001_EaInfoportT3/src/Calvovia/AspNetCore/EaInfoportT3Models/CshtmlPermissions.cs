@@ -1,13 +1,16 @@
 namespace Calvovia.AspNetCore.EaInfoportT3Models
 {
     /// <summary>
-    /// Enumeration of permissions relevant for permissions management.
+    /// Enumeration of permissions relevant for permissions management: the names of the
+    /// authorization policies.
     /// </summary>
-    public enum CshtmlPermissions
+    public enum AuthorizePolicies
     {
         /// <summary>
         /// Role for accessing all repositories and models
         /// </summary>
         RequireRepositoryTreeRole,
+
+        RequireRepositoryViewRole,
     }
 }

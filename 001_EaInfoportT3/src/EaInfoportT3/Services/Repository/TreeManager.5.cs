@@ -70,7 +70,7 @@ namespace EaInfoportT3.Services.Repository
         public RepoTreeBranch GetDetail<Key>(
             int repo,
             Key key,
-            DetailProperty property,
+            DetailProperty property = DetailProperty.None,
             bool force = false,
             bool edit = false,
             bool Element = false)
