@@ -104,5 +104,11 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
         Task<RepoTreeBranchDiagram> GetDefaultDiagram();
         void SearchAllKeyTables(IList<EaInfoportT3.Models.Infoport.DetailAuthorizeKey> keys);
         Task<(byte[] Content, string FileName)> DownloadDocument(string guid);
+        Task<IList<EnterpriseArchitectStore.PackageRecord>> GetPackageDescendantsAttributesByPackage(CancellationToken cancellationToken = default);
+        Task SaveObjectTaggedValuePropAsync<Key>(Key key, int propertyId, IDictionary<string, object> properties, IObjectModelValidator objectValidator, ControllerContext controllerContext, CancellationToken cancellationToken = default);
+        Task SaveAttributeTaggedValuePropAsync<Key>(Key key, int propertyId, IDictionary<string, object> properties, IObjectModelValidator objectValidator, ControllerContext controllerContext, CancellationToken cancellationToken = default);
+        Task SaveOperationTaggedValuePropAsync<Key>(Key key, int propertyId, IDictionary<string, object> properties, IObjectModelValidator objectValidator, ControllerContext controllerContext, CancellationToken cancellationToken = default);
+        Task SaveConnectorTaggedValuePropAsync<Key>(Key key, int propertyId, IDictionary<string, object> properties, IObjectModelValidator objectValidator, ControllerContext controllerContext, CancellationToken cancellationToken = default);
+        Task SaveObjectRequirementPropAsync<Key>(Key key, int requirementId, IDictionary<string, object> properties, IObjectModelValidator objectValidator, ControllerContext controllerContext, CancellationToken cancellationToken = default);
     }
 }
