@@ -59,7 +59,7 @@ namespace EaInfoportT3.Identity
         /// <summary>
         /// Key = _role-{RoleId}_{SelectedPackID}_
         /// </summary>
-        public static object PackageAccessDefaults { get { return "_PackageAccessDefaults_"; } }
+        public static string PackageAccessDefaults { get { return "_PackageAccessDefaults_"; } }
 
         /// <summary>
         /// Key = _person-{userId}_{SelectedPackID}_AccessTypeGet
