@@ -1127,20 +1127,20 @@ namespace EaInfoportT3.Controllers
                     },
                     SchedulerJobs = new SchedulerJobs
                     {
-                        CleanDcomJob = new CleanDcomJob()
+                        CleanDcomJob = new Models.Setup.CleanDcomJob()
                         {
                             CronSchedule = setupViewModel.CDJCronSchedule,
                             RunImmediately = setupViewModel.CleanDcomJobRunImmediately,
                             MaxDcomPerRepository = setupViewModel.MaxDcomPerRepository,
                         },
-                        CleanDiskCacheJob = new CleanDiskCacheJob()
+                        CleanDiskCacheJob = new Models.Setup.CleanDiskCacheJob()
                         {
                             CronSchedule = setupViewModel.CDCJCronSchedule,
                             RunImmediately = setupViewModel.CleanDiskCacheJobRunImmediately,
                             SafetyGapSeconds = setupViewModel.SafetyGapSeconds,
                             DiskSizeLimitBytes = setupViewModel.DiskSizeLimitBytes,
                         },
-                        RegenerateExistingImageJob = new RegenerateExistingImageJob()
+                        RegenerateExistingImageJob = new Models.Setup.RegenerateExistingImageJob()
                         {
                             CronSchedule = setupViewModel.REIJCronSchedule,
                             RunImmediately = setupViewModel.RegenerateExistingImageJobRunImmediately,
@@ -1149,19 +1149,19 @@ namespace EaInfoportT3.Controllers
                             CheckModifiedDate = setupViewModel.RegenerateExistingImageJobCheckModifiedDate,
                             CheckHashMatching = setupViewModel.RegenerateExistingImageJobCheckHashMatching,
                         },
-                        RegenerateMissingImageJob = new RegenerateMissingImageJob()
+                        RegenerateMissingImageJob = new Models.Setup.RegenerateMissingImageJob()
                         {
                             CronSchedule = setupViewModel.RMIJCronSchedule,
                             RunImmediately = setupViewModel.RegenerateMissingImageJobRunImmediately,
                             OnlyByTreeCache = setupViewModel.RegenerateMissingImageJobOnlyByTreeCache,
                             GapMiliseconds = setupViewModel.RegenerateMissingImageJobGapMiliseconds,
                         },
-                        RegenerateRepositoryTreeJob = new RegenerateRepositoryTreeJob()
+                        RegenerateRepositoryTreeJob = new Models.Setup.RegenerateRepositoryTreeJob()
                         {
                             CronSchedule = setupViewModel.RRTJCronSchedule,
                             RunImmediately = setupViewModel.RegenerateRepositoryTreeJobRunImmediately,
                         },
-                        SynchronizeADUsersJob = new SynchronizeADUsersJob()
+                        SynchronizeADUsersJob = new Models.Setup.SynchronizeADUsersJob()
                         {
                             Active = setupViewModel.SynchronizeADUsersJobActive,
                             CronSchedule = setupViewModel.SADUJCronSchedule,
@@ -1172,22 +1172,22 @@ namespace EaInfoportT3.Controllers
                             RemoveUserFromGroup = setupViewModel.SynchronizeADUsersJobRemoveUserFromGroup,
                             DeleteUser = setupViewModel.SynchronizeADUsersJobDeleteUser,
                         },
-                        NotificationHourJob = new NotificationHourJob()
+                        NotificationHourJob = new Models.Setup.NotificationHourJob()
                         {
                             CronSchedule = setupViewModel.NHCronSchedule,
                             RunImmediately = setupViewModel.NotificationHourJobRunImmediately,
                         },
-                        NotificationDayJob = new NotificationDayJob()
+                        NotificationDayJob = new Models.Setup.NotificationDayJob()
                         {
                             CronSchedule = setupViewModel.NDCronSchedule,
                             RunImmediately = setupViewModel.NotificationDayJobRunImmediately,
                         },
-                        NotificationWeekJob = new NotificationWeekJob()
+                        NotificationWeekJob = new Models.Setup.NotificationWeekJob()
                         {
                             CronSchedule = setupViewModel.NWCronSchedule,
                             RunImmediately = setupViewModel.NotificationWeekJobRunImmediately,
                         },
-                        DatabaseMaintenanceJob = new DatabaseMaintenanceJob()
+                        DatabaseMaintenanceJob = new Models.Setup.DatabaseMaintenanceJob()
                         {
                             CronSchedule = setupViewModel.DatabaseMaintenanceCronSchedule,
                             RunImmediately = setupViewModel.DatabaseMaintenanceJobRunImmediately,
