@@ -18,8 +18,6 @@ namespace Calvovia.AspNetCore.Publication
         public virtual IdentityError DateSinceCannotBeChange() => new IdentityError { Code = nameof(DateSinceCannotBeChange), Description = PublicationResources.DateSinceCannotBeChange };
         public virtual IdentityError DateToMustBeHigher() => new IdentityError { Code = nameof(DateToMustBeHigher), Description = PublicationResources.DateToMustBeHigher };
         public virtual IdentityError WrongState() => new IdentityError { Code = nameof(WrongState), Description = PublicationResources.WrongState };
-        public virtual IdentityError MaximumLength() => new IdentityError { Code = nameof(MaximumLength), Description = PublicationResources.MaximumLength };
-        public virtual IdentityError RootCannotChangeDefaults() => new IdentityError { Code = nameof(RootCannotChangeDefaults), Description = PublicationResources.RootCannotChangeDefaults };
         public virtual IdentityError VersionExist() => new IdentityError { Code = nameof(VersionExist), Description = PublicationResources.VersionExist };
     }
 }

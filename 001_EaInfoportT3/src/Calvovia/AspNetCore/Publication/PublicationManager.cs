@@ -145,7 +145,6 @@ namespace Calvovia.AspNetCore.Publication
             ThrowIfDisposed();
             var stored = await _sectionStore.FindByIdAsync(section.ID, CancellationToken);
             if (stored == null) return IdentityResult.Failed(ErrorDescriber.WrongState());
-            if (stored.ParentId == null) return IdentityResult.Failed(ErrorDescriber.RootCannotChangeDefaults());
             var sections = new List<Section> { stored };
             for (var i = 0; i < sections.Count; i++)
             {
