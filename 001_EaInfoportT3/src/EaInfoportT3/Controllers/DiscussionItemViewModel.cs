@@ -73,7 +73,7 @@ namespace EaInfoportT3.Controllers
             Sequence = tdocument.Sequence;
             DocDate = tdocument.DocDate;
             // Matching is exact and case-sensitive, so "low", a missing PRI tag or any other text
-            // all give Unknown rather than failing.
+            // all give None rather than failing.
             string pri = Style.GetXmlTagValue("PRI");
             Priority = pri == "LOW"
                 ? DiscussionPriority.Low
@@ -81,7 +81,7 @@ namespace EaInfoportT3.Controllers
                     ? DiscussionPriority.Medium
                     : pri == "HIGH" ? DiscussionPriority.High : DiscussionPriority.None;
             // Only the codes RS_PEND and RS_CLSD are recognised; every other STATUS value,
-            // including an absent one, maps to Unknown.
+            // including an absent one, maps to None.
             string statusStr = Style.GetXmlTagValue("STATUS");
             Status = statusStr == "RS_PEND"
                 ? DiscussionStatus.RS_Pend
