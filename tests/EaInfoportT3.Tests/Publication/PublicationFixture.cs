@@ -6,6 +6,7 @@ using Calvovia.Models.Publication;
 using EaInfoportT3.Controllers;
 using EaInfoportT3.Data;
 using EaInfoportT3.Discussions;
+using EaInfoportT3.Services;
 using EaInfoportT3.Services.Repository;
 using EaInfoportT3.StartupExtensions;
 using Microsoft.AspNetCore.Http;
