@@ -54,11 +54,6 @@ namespace AspNetCore
 
 #line default
 #line hidden
-#line 6 "/Views/_ViewImports.cshtml"
-    using Calvovia.Models.EA;
-
-#line default
-#line hidden
 #line 5 "/Views/DynamicDetail/SetDynamicDetail.cshtml"
     using Calvovia.AspNetCore.DynamicDetail;
 
