@@ -124,7 +124,7 @@ public class RepositoryDbContextList
                         Id = r.Id,
                         Connection = r.Connection,
                         Kind = r.Kind,
-                        ArchiveDiagramCount = r.ArchiveDiagramCount,
+                        ArchiveDiagramCount = r.Archive ? int.MaxValue : 0,
                         Encryption = r.Encryption
                     })
                     .ToList();

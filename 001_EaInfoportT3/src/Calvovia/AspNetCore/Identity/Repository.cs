@@ -38,6 +38,12 @@ namespace Calvovia.AspNetCore.Identity
         public bool Encryption { get; set; }
         public bool Archive { get; set; }
         /// <summary>
+        /// How many archived images of a diagram are kept: every one while Archive is set, none
+        /// otherwise (the migrations hold no column for a count).
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public int ArchiveDiagramCount => Archive ? int.MaxValue : 0;
+        /// <summary>
         /// A SearchWithPermission value; the column stores it as a boolean.
         /// </summary>
         public int SearchWithPermission { get; set; }

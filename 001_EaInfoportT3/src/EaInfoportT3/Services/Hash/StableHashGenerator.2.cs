@@ -3,7 +3,6 @@ using Calvovia.EA.Models.RepositoryNode;
 using Calvovia.Infoport.Forest.EnterpriseArchitect;
 using EA;
 using EaInfoportT3.Services.EaDcom;
-using ContentType = Calvovia.EA.Models.RepositoryNode.ContentType;
 using Image = System.Drawing.Image;
 
 namespace EaInfoportT3.Services.Hash;

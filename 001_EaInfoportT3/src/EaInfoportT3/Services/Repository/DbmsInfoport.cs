@@ -372,24 +372,6 @@ public class DbmsInfoport : DbmsDetail
     return _infoportDbContext.TDiagram.SingleOrDefault(d => d.DiagramID == obj.DiagramID)!.DiagramGUID;
   }
 
-  public PublTreeArtifact? LoadArtifact(PublTreeNode parent, int? artifactId)
-  {
-    _logger.LogDebug($"LoadArtifact with id {artifactId}");
-    var q = _infoportDbContext.Artifacts
-      .Where(a => a.ID == artifactId)
-      .Select(a => new PublTreeArtifact
-      {
-        ID = a.ID,
-        Guid = a.Guid,
-        Version = a.Version,
-        Filename = a.Filename,
-        DiagramId = a.ExtID
-      });
-
-    var result = q.SingleOrDefault();
-    return result;
-  }
-
   public List<DetailPageWrap> GetDetailPagesByUser(ApplicationUser user, bool hierarchy, DetailKind kind = DetailKind.Unknown, string? type = null, string? stereotype = null)
   {
     var result = _infoportDbContext.User_DetailPages
