@@ -6,7 +6,7 @@ namespace Calvovia.AspNetCore.Identity
     /// <summary>
     /// Group of users in one repository (AspNetGroups); its roles pass to its members.
     /// </summary>
-    public class ApplicationGroup
+    public class ApplicationGroup : EaInfoportT3.Identity.IApplicationEntity<string>
     {
         public ApplicationGroup()
         {

@@ -9,7 +9,7 @@ namespace Calvovia.AspNetCore.Identity
     /// <summary>
     /// Portal user (AspNetUsers): belongs to one repository and is soft-deleted through IsDeleted.
     /// </summary>
-    public class ApplicationUser<TKey> : IdentityUser<TKey> where TKey : IEquatable<TKey>
+    public class ApplicationUser<TKey> : IdentityUser<TKey>, EaInfoportT3.Identity.IApplicationEntity<TKey> where TKey : IEquatable<TKey>
     {
         [PersonalData] public string FirstName { get; set; }
         [PersonalData] public string SurName { get; set; }

@@ -92,4 +92,33 @@ namespace Calvovia.AspNetCore.Model
         /// </summary>
         All = User | Confirmed
     }
+
+    /// <summary>
+    /// The relation types of package accesses by their ids, in the order the migrations insert
+    /// them (Owner, Approver, ReadAllowed, ReadDenied, then Read, Edit, Public, Review, Moderator,
+    /// then Delete).
+    /// </summary>
+    public enum AccessFlags
+    {
+        Owner = 1,
+        Approver = 2,
+        Read = 5,
+        Edit = 6,
+        Public = 7,
+        Review = 8,
+        Delete = 10
+    }
+
+    public static class ModelClaimFlagExtensions
+    {
+        /// <summary>
+        /// The names of the single claims set in the flags, which are the names of their relation
+        /// types: Read | Edit gives ["Read", "Edit"].
+        /// </summary>
+        public static string[] ToStringArray(this ModelClaimFlag flags) =>
+            Enumerable.Range(0, 31).Select(bit => (ModelClaimFlag)(1 << bit))
+                .Where(flag => flags.HasFlag(flag) && Enum.IsDefined(flag))
+                .Select(flag => flag.ToString())
+                .ToArray();
+    }
 }

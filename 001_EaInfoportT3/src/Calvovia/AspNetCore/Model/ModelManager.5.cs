@@ -192,7 +192,7 @@ namespace Calvovia.AspNetCore.Model
             if (user != null)
             {
                 //Reset For Inherited Users Access
-                List<string> tmpGuids = GetAffectedPackagesByUser(repoId, selectedGuid, user, packageAccess).Result;
+                List<string> tmpGuids = GetAffectedPackagesByUser(repoId, selectedGuid, user, packageAccess).Result.ToList();
                 foreach (string guid in tmpGuids)
                 {
                     ModelClaimStore.RemoveFromAccessToUserInPackageAsync(user, guid, packageAccess, repoId, actionLog, CancellationToken).Wait();
@@ -208,7 +208,7 @@ namespace Calvovia.AspNetCore.Model
                 ApplicationGroup group = entity as ApplicationGroup;
                 if (group != null)
                 {
-                    List<string> tmpGuids = GetAffectedPackagesByGroup(repoId, selectedGuid, group, packageAccess).Result;
+                    List<string> tmpGuids = GetAffectedPackagesByGroup(repoId, selectedGuid, group, packageAccess).Result.ToList();
                     foreach (string guid in tmpGuids)
                     {
                         ModelClaimStore.RemoveFromAccessToGroupInPackageAsync(group, guid, packageAccess, actionLog, CancellationToken).Wait();

@@ -360,7 +360,7 @@ namespace Calvovia.AspNetCore.Model
         /// <summary>
         /// Same admin shortcuts as the overload above, but it takes the tree node directly.
         /// </summary>
-        public async Task<ModelClaimFlag> SolvePackageClaims<ApplicationEntity>(int repoId, ApplicationEntity entity, RepoTreeBranchPackage package, TreeManager TreeManager, bool doStructure, List<ModelClaimFlagPackage> trace = null)
+        public async Task<ModelClaimFlag> SolvePackageClaims<ApplicationEntity>(int repoId, ApplicationEntity entity, RepoTreeBranchPackage package, TreeManager TreeManager, bool doStructure = true, List<ModelClaimFlagPackage> trace = null)
             where ApplicationEntity : EaInfoportT3.Identity.IApplicationEntity<string>
         {
             _logger.LogInformation("SolvePackageClaims starting");

@@ -188,5 +188,22 @@ namespace Calvovia.EntArch.Repository.Entity.Connector
         public string Alias { get => Row.Alias; set => Row.Alias = value; }
         public string Stereotype { get => Row.Stereotype; set => Row.Stereotype = value; }
         public string Notes { get => Row.Notes; set => Row.Notes = value; }
+
+        /// <summary>
+        /// Removes the connector with its places on diagrams; null when it is gone, else why not.
+        /// </summary>
+        public new async Task<string> DeleteAsync()
+        {
+            try
+            {
+                await base.DeleteAsync();
+                await Context.TDiagramLinks.Where(l => l.ConnectorId == Id).ExecuteDeleteAsync();
+                return null;
+            }
+            catch (DbUpdateException e)
+            {
+                return e.InnerException?.Message ?? e.Message;
+            }
+        }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Calvovia.EntArch.Repository.Entity.Attribute;
+using Calvovia.EntArch.Repository.Entity.Connector;
 using Calvovia.EntArch.Repository.Entity.Diagram;
 using Calvovia.EntArch.Repository.Entity.Element;
 using Calvovia.EntArch.Repository.Entity.Operation;
@@ -25,6 +26,7 @@ namespace Calvovia.EntArch.Repository.Interfaces.EntArchRepo
         Task<EntArchDiagram> GetDiagramAsync(string guid);
         Task<EntArchAttribute> GetAttributeAsync(string guid);
         Task<EntArchOperation> GetOperationAsync(string guid);
+        Task<EntArchConnector> GetConnectorAsync(int id);
         /// <summary>The versions of the baselines kept for the package.</summary>
         Task<IList<string>> GetBaselineVersionsAsync(string packageGuid);
         /// <summary>Keeps the file as the item's document (t_document, under the item's GUID), replacing the one it had.</summary>
@@ -89,6 +91,12 @@ namespace Calvovia.EntArch.Repository.Repository.EF
             });
             await _context.SaveChangesAsync(CancellationToken.None);
             _context.ChangeTracker.Clear();
+        }
+
+        public async Task<EntArchConnector> GetConnectorAsync(int id)
+        {
+            var row = await _context.TConnectors.AsNoTracking().FirstOrDefaultAsync(r => r.ConnectorId == id);
+            return row == null ? null : new EntArchConnector(_context, row);
         }
 
         public async Task<EntArchOperation> GetOperationAsync(string guid)
