@@ -412,7 +412,7 @@ public partial class ModelController : CalvoviaController
 
             // The lock is checked only after the permission check passes. A closed lock yields the
             // same Unauthorized view as missing rights, with no separate status code.
-            if (TreeManager.GetLock(repository.Id, artefact, applicationUser) == NodeLock.Close)
+            if (TreeManager.GetLock(repository.Id, artefact, applicationUser) == Calvovia.EA.Models.RepositoryNode.NodeLock.Close)
             {
                 return View(GlobalCshtmlCodes.Unauthorized);
             }

@@ -392,7 +392,7 @@ namespace EaInfoportT3.Controllers
 
             int left = int.Parse(hyperlinkModel.LeftPosition);
             int top = int.Parse(hyperlinkModel.TopPosition);
-            EaInfoportT3.EAInfoport.SizedObject.SizedObject sizedObject = EaInfoportT3.EAInfoport.SizedObject.SizedObject.GetSizedObjectByEaType("Text");
+            EaInfoportT3.EAInfoport.SizedObject.SizedObject sizedObject = EaInfoportT3.EAInfoport.SizedObject.SizedObject.GetSizedObjectByEaType("Text", null);
          
             IdentityResult result = await _modelManager.AddElementOnDiagram(repository.Id, hyperlinkModel.DiagramGuid,
                                                                             createdKeys[ModelEntity.GUID],

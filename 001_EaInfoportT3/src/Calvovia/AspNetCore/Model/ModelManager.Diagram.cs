@@ -88,6 +88,22 @@ namespace Calvovia.AspNetCore.Model
         }
 
         /// <summary>
+        /// The places of the diagram's elements, in diagram coordinates.
+        /// </summary>
+        public async Task<IList<EaInfoportT3.Services.Repository.DiagramPosition>> GetDiagramPositionsAsync(int repoId, string diagramGuid)
+        {
+            var repo = await _infoportEntArchDbService.GetEntArchRepositoryDbContext(repoId);
+            var positions = new List<EaInfoportT3.Services.Repository.DiagramPosition>();
+            foreach (var diagramObject in await (await repo.GetDiagramAsync(diagramGuid)).GetDiagramObjectsAsync())
+            {
+                var element = await repo.GetElementAsync(diagramObject.ObjectID);
+                positions.Add(new EaInfoportT3.Services.Repository.DiagramPosition { ObjectGUID = element?.Guid, Rectangle = diagramObject.Rectangle });
+            }
+
+            return positions;
+        }
+
+        /// <summary>
         /// Makes the diagram the element's composite diagram; without a diagram, a new one named
         /// after the element is made in its package.
         /// </summary>

@@ -102,6 +102,8 @@ namespace Calvovia.EntArch.Repository.Entity.Diagram
         private TDiagramObjects Row => (TDiagramObjects)RowObject;
 
         public int ObjectID => Row.ObjectID;
+        /// <summary>The place on the diagram, in diagram coordinates (the y axis grows downwards as negative numbers).</summary>
+        public System.Drawing.Rectangle Rectangle => System.Drawing.Rectangle.FromLTRB(Row.RectLeft ?? 0, Row.RectTop ?? 0, Row.RectRight ?? 0, Row.RectBottom ?? 0);
         /// <summary>The style string of the element on the diagram ("Key=value;" pairs).</summary>
         public string Style { get => Row.ObjectStyle; set => Row.ObjectStyle = value; }
     }
