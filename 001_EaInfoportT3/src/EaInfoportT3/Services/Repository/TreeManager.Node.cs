@@ -41,7 +41,7 @@ namespace EaInfoportT3.Services.Repository
         /// <summary>
         /// A hash of the diagram's properties, to tell whether its image is still current.
         /// </summary>
-        private string GetDiagramWithPropertiesHash(int repo, string diagramGuid)
+        internal string GetDiagramWithPropertiesHash(int repo, string diagramGuid)
         {
             var properties = _eaStoreFactory.Resolve(repo).LoadDiagramPropAsync(diagramGuid).Result;
             var text = string.Join(";", properties.OrderBy(p => p.Key).Select(p => p.Key + "=" + p.Value));

@@ -1,4 +1,6 @@
 using CronScheduler.Extensions.Scheduler;
+using Microsoft.Extensions.Caching.Memory;
+using Microsoft.Extensions.Options;
 using Calvovia.EA.Models.RepositoryNode;
 using EaInfoportT3.Data;
 using EaInfoportT3.Services.EaDcom;

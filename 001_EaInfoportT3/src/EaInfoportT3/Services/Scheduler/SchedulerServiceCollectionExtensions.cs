@@ -35,6 +35,7 @@ namespace EaInfoportT3.Services.Scheduler
                 // This will use the provider from ConfigurationBuilder
                 ctx.AddJob<DatabaseMaintenanceJob, DatabaseMaintenanceJobOptions>(configuration: "SchedulerJobs");
                 ctx.Services.AddSingleton<RegenerateMissingImageService>();
+                ctx.Services.AddSingleton<TaskManager>();
                 // This will use the provider from ConfigurationBuilder
                 ctx.AddJob<RegenerateMissingImageJob, RegenerateMissingImageJobOptions>(configuration:  "SchedulerJobs");
                 ctx.Services.AddSingleton<RegenerateExistingImageService>();
