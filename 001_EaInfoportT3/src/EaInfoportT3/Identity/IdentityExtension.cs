@@ -1,7 +1,6 @@
 using Calvovia.AspNetCore.Identity;
 using EaInfoportT3.Data;
 using EaInfoportT3.Identity.Audited;
-using EaInfoportT3.Managers.RepositoryId;
 using Microsoft.AspNetCore.Identity;
 using Microsoft.AspNetCore.Identity.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
@@ -12,7 +11,7 @@ namespace EaInfoportT3.StartupExtensions
     /// Registers the portal's users, groups and repositories with their stores and managers over
     /// InfoportDbContext. The authentication cookies come from AddCalvoviaAuthenticationCollection.
     /// </summary>
-    public static class IdentityExtension
+    public static partial class IdentityExtension
     {
         public static IServiceCollection AddInfoportUserIdentity(this IServiceCollection services)
         {
@@ -46,17 +45,6 @@ namespace EaInfoportT3.StartupExtensions
             services.AddScoped<IdentityGroupErrorDescriber>();
             services.AddScoped<ApplicationGroupManager<ApplicationGroup, ApplicationUser, Repository>>();
             services.AddScoped<AuditedFactoryApplicationGroupManager>();
-            return services;
-        }
-
-        public static IServiceCollection AddInfoportRepositoryIdentity(this IServiceCollection services)
-        {
-            services.AddScoped<IRepositoryStore<Repository, ApplicationUser, ApplicationGroup>, RepositoryStore<Repository, ApplicationUser, ApplicationGroup, InfoportDbContext>>();
-            services.AddScoped<IRepositoryValidator<Repository, ApplicationUser, ApplicationGroup>, RepositoryValidator<Repository, ApplicationUser, ApplicationGroup>>();
-            services.AddScoped<RepositoryErrorDescriber>();
-            services.AddScoped<RepositoryManager<Repository, ApplicationUser, ApplicationGroup>>();
-            services.AddScoped<AuditedFactoryRepositoryManager>();
-            services.AddScoped<IRepositoryIdManager, RepositoryIdManager>();
             return services;
         }
     }
