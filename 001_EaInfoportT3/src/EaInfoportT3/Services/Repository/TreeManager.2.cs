@@ -309,7 +309,7 @@ namespace EaInfoportT3.Services.Repository
                     // on an earlier call is not processed twice.
                     if (node.Properties["Notes"] != null && !edit)
                     {
-                        node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"]);
+                        node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"].ToString());
                     }
                 }
                 // A Basic request loads only the diagram properties and never the connector list.
@@ -328,7 +328,7 @@ namespace EaInfoportT3.Services.Repository
                     // non-forced call leaves the notes as they are.
                     if (node.Properties["Notes"] != null && (force && node.Properties["Notes"] != null) && !edit)
                     {
-                        node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"]);
+                        node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"].ToString());
                     }
                     // Every non-Basic property, whatever its value, loads the diagram connector
                     // list. It is stored under ConnectorsDiagram, not under the requested

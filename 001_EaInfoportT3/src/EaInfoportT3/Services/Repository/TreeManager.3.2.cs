@@ -227,7 +227,7 @@ namespace EaInfoportT3.Services.Repository
                         // links.
                         if (node.Properties["Notes"]!= null && !edit)   //< edit is opening for working flatform
                         {
-                            node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"]);
+                            node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"].ToString());
                         }
                     }
 
@@ -246,7 +246,7 @@ namespace EaInfoportT3.Services.Repository
                     // them again would link text twice.
                     if (force && node.Properties["Notes"] != null && !edit)
                     {
-                        node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"]);
+                        node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"].ToString());
                     }
 
                     // Every sub tab of a diagram loads its connector list, whatever property was

@@ -31,7 +31,7 @@ namespace EaInfoportT3.Services.Repository
                         // Glossary conversion is skipped while editing so the editor gets the raw
                         // notes.
                         if (node.Properties["Notes"] != null && !edit)
-                            node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"]);
+                            node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"].ToString());
 
                         // An element with a containing package gets a link to it and never the
                         // classifier suffix.
@@ -66,7 +66,7 @@ namespace EaInfoportT3.Services.Repository
                     // Notes are converted only when force is set, not when properties were loaded
                     // because none were cached.
                     if (force && node.Properties["Notes"] != null && !edit)
-                        node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"]);
+                        node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"].ToString());
 
                     // Runs on every call, including when cached properties are reused.
                     if (node.Properties["ClassifierGuid"] != null)

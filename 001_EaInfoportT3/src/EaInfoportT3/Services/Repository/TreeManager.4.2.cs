@@ -28,7 +28,7 @@ namespace EaInfoportT3.Services.Repository
                     // back into the editor.
                     if (node.Properties["Notes"] != null && !edit)
                         node.Properties["Notes"] =
-                            ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"]);
+                            ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"].ToString());
                     // A package link takes precedence, and the classifier name is added only when
                     // the element has no package.
                     if (node.Properties["_Package"] != null)
@@ -65,7 +65,7 @@ namespace EaInfoportT3.Services.Repository
                 node.Properties = _eaStoreFactory.Resolve(repo).LoadElementPropAsync(key).Result;
         
             if (node.Properties["Notes"] != null && (force || node.Properties["Notes"] == null) && !edit)
-                node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"]);
+                node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"].ToString());
             
             if (node.Properties["ClassifierGuid"] != null)
             {

@@ -23,7 +23,7 @@ namespace EaInfoportT3.Services.Repository
                 node.Properties = _eaStoreFactory.Resolve(repo).LoadPackagePropAsync(key).Result;
                 // In edit mode the notes are left as loaded, without glossary analysis.
                 if(node.Properties["Notes"] != null && !edit)
-                  node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"]);
+                  node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"].ToString());
                 // A missing _Package value becomes 0, which means no parent link is added.
                 // Otherwise the value must be a boxed int for this cast.
                 int packageId = (int)(node.Properties["_Package"] ?? 0);
@@ -46,7 +46,7 @@ namespace EaInfoportT3.Services.Repository
             }
               // On this path, glossary analysis of the notes runs only on a forced reload.
               if(force && node.Properties["Notes"] != null  && !edit)
-                  node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"]);
+                  node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"].ToString());
             // Leaf lists are loaded only for packages whose properties carry an ObjectID.
             if(node.Properties?["ObjectID"] != null)
             {
@@ -67,7 +67,7 @@ namespace EaInfoportT3.Services.Repository
             {
                 node.Properties = _eaStoreFactory.Resolve(repo).LoadAttributePropAsync(key).Result;
                 if(node.Properties["Notes"] != null && !edit)
-                  node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"]);
+                  node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"].ToString());
             }
         }
         if(property != DetailProperty.Basic)
@@ -77,7 +77,7 @@ namespace EaInfoportT3.Services.Repository
                 node.Properties = _eaStoreFactory.Resolve(repo).LoadAttributePropAsync(key).Result;
             }
             if(force && node.Properties["Notes"] != null && !edit)
-              node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"]);
+              node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"].ToString());
             LoadDetailLeaf(repo, key, node, DetailProperty.TaggedValues, force);
             LoadDetailLeaf(repo, key, node, DetailProperty.Constraints, force);
           }

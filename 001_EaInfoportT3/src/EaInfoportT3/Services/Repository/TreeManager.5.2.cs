@@ -18,7 +18,7 @@ namespace EaInfoportT3.Services.Repository
                     node.Properties = _eaStoreFactory.Resolve(repo).LoadPackagePropAsync<Key>(key).Result;
                     if (node.Properties["Notes"] != null && !edit)
                     {
-                        node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"]);
+                        node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"].ToString());
                     }
 
                     // A missing "_Package" value becomes 0, which means no parent link is added.
@@ -49,7 +49,7 @@ namespace EaInfoportT3.Services.Repository
                 // analysis is repeated. In edit mode the raw notes are kept for editing.
                 if (force && node.Properties["Notes"] != null && !edit)
                 {
-                    node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"]);
+                    node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"].ToString());
                 }
 
                 // The leaf details are loaded only when the properties carry an "ObjectID".
@@ -73,7 +73,7 @@ namespace EaInfoportT3.Services.Repository
                     node.Properties = _eaStoreFactory.Resolve(repo).LoadAttributePropAsync<Key>(key).Result;
                     if (node.Properties["Notes"] != null && !edit)
                     {
-                        node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"]);
+                        node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"].ToString());
                     }
                 }
             }
@@ -87,7 +87,7 @@ namespace EaInfoportT3.Services.Repository
 
                 if (force && node.Properties["Notes"] != null && !edit)
                 {
-                    node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"]);
+                    node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"].ToString());
                 }
 
                 // Attributes get only tagged values and constraints, and there is no "ObjectID"

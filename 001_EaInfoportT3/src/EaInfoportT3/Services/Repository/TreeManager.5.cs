@@ -41,7 +41,7 @@ namespace EaInfoportT3.Services.Repository
                     // Glossary links are added only outside edit mode, so an editor gets the raw
                     // notes text.
                     if (node.Properties["Notes"] != null && !edit)
-                        node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"]);
+                        node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"].ToString());
                 }
             }
 
@@ -55,7 +55,7 @@ namespace EaInfoportT3.Services.Repository
                 // Notes are relinked here only on a forced reload. Properties already cached on
                 // the node keep the notes as they were stored.
                 if (force && node.Properties["Notes"] != null && !edit)
-                    node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"]);
+                    node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"].ToString());
 
                 // Every non-default property request also loads tagged values, whatever property
                 // was asked for.

@@ -37,7 +37,7 @@ public partial class TreeManager
                         // text rather than glossary markup.
                         if (node.Properties["Notes"] != null && !edit)
                         {
-                            node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"]);
+                            node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"].ToString());
                         }
                     }
                     break;
@@ -54,7 +54,7 @@ public partial class TreeManager
                     // properties were loaded just because they were missing.
                     if ((force && node.Properties["Notes"] != null) && !edit)
                     {
-                        node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"]);
+                        node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"].ToString());
                     }
                     // Tagged values are loaded on every call in this branch, passing the same
                     // force flag.
