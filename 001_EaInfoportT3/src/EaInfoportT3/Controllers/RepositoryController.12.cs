@@ -13,7 +13,6 @@ using EaInfoportT3.Identity;
 using EaInfoportT3.Models.ManageUserModels;
 using EaInfoportT3.Models.Paging;
 using EaInfoportT3.Models.RepositoryViewModels;
-using EaInfoportT3.Models.RepositoryViewModels.Packages;
 using MailKit;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;

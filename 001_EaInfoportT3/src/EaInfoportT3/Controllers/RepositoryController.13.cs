@@ -24,15 +24,6 @@ namespace EaInfoportT3.Controllers
     [Authorize(Policy = "RequireRepositoryTreeRole")]
     public partial class RepositoryController : CalvoviaController
     {
-        private readonly TreeManager _treeManager;
-
-        private readonly ApplicationGroupManager<ApplicationGroup, ApplicationUser, Repository> _groupManager;
-
-        private readonly RepositoryManager<Repository, ApplicationUser, ApplicationGroup> _repositoryManager;
-        private readonly ModelManager _modelManager;
-        private readonly ILogger _logger;
-        private readonly IHtmlLocalizer<SharedResource> _sharedLocalizer;
-
         [HttpGet]
         public async Task<IActionResult> x_PackagePermissionsGroups(TableSetupData tableSetupData, string guid, string key = "", int view = 0, ModelClaimFlag permission = ModelClaimFlag.None, string message = "")
         {

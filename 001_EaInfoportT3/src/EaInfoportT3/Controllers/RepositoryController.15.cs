@@ -1,42 +1,25 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using Calvovia.AspNetCore.Helper;
 using Calvovia.AspNetCore.Identity;
 using Calvovia.AspNetCore.Model;
 using Calvovia.AspNetCore.ModelViewModels;
 using Calvovia.EA.Models.RepositoryNode;
 using EaInfoportT3.Extensions;
 using EaInfoportT3.Models.ManageUserModels;
-using EaInfoportT3.Models.Notification;
 using EaInfoportT3.Models.Paging;
-using EaInfoportT3.Models.RepositoryDatabaseModels;
 using EaInfoportT3.Models.RepositoryViewModels;
-using EaInfoportT3.Services.Email;
 using EaInfoportT3.Services.Repository;
-using EaInfoportT3.Services.RepositoryDatabase;
-using EaInfoportT3.Services.TableSetup;
-using EaInfoportT3.ViewComponents.ManageUser.Models;
-using EaInfoportT3.ViewComponents.TreeView.Models;
-using Interop.EA;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
-using Package = Calvovia.EA.Models.RepositoryNode.Package;
-using Utils = Calvovia.AspNetCore.Helper.Utils;
 
 namespace EaInfoportT3.Controllers
 {
     [Authorize(Policy = "RequireRepositoryTreeRole")]
     public partial class RepositoryController : CalvoviaController
     {
-        #region IOC Dependency Injection Variables
-        private readonly TreeManager _treeManager;
-        private readonly ApplicationUserManager<ApplicationUser, ApplicationGroup, Repository> _userManager;
-        private readonly RepositoryManager<Repository, ApplicationUser, ApplicationGroup> _repositoryManager;
-        private readonly ModelManager _modelManager;
-        #endregion
         
         #region Controller Methods - Package Permission
         

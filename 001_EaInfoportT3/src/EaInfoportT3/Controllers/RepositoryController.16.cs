@@ -10,7 +10,6 @@ using Calvovia.AspNetCore;
 using Calvovia.AspNetCore.Identity;
 using Calvovia.AspNetCore.Model;
 using Calvovia.AspNetCore.ModelViewModels;
-using Calvovia.EA.Controllers;
 using Calvovia.EA.Models.RepositoryNode;
 using EaInfoportT3.Models.RepositoryViewModels;
 using EaInfoportT3.Services.Repository;

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using Calvovia.AspNetCore.Identity;
 using Calvovia.AspNetCore.ModelViewModels;
 using Calvovia.AspNetCore.Model;
-using Calvovia.EA.Controllers;
 using Calvovia.EA.Models.RepositoryNode;
 using EaInfoportT3.Models.Paging;
 
@@ -19,7 +18,6 @@ using EaInfoportT3.AuditLog;
 using EaInfoportT3.Models.ManageUserModels;
 using EaInfoportT3.Models.RepositoryViewModels;
 using EaInfoportT3.Services.Repository;
-using CommandStatus = EaInfoportT3.Models.RepositoryViewModels.CommandStatus;
 using Calvovia.Models.Infoport;
 using EaInfoportT3.Identity.Audited;
 using Calvovia.Models.Audit;
@@ -46,12 +44,12 @@ public partial class RepositoryController : CalvoviaController
     {
         var user = GetUser(guid, key, view);
 
-        if (user.User == null)
+        if (user.user == null)
         {
             return Unauthorized();
         }
 
-        var repo = _repositoryManager.FindByIdAsync(user.User.RepositoryId).Result;
+        var repo = _repositoryManager.FindByIdAsync(user.user.RepositoryId).Result;
         var package = (RepoTreeBranchPackage)_treeManager.GetDetail(repo.Id, guid);
 
         if (package == null)
@@ -60,7 +58,7 @@ public partial class RepositoryController : CalvoviaController
         }
 
         // Check permission
-        var userPermissionFlag = await _modelManager.ConvertPackageClaimFlagToPermissionFlag(repo.Id, user.User, package, _treeManager);
+        var userPermissionFlag = await _modelManager.ConvertPackageClaimFlagToPermissionFlag(repo.Id, user.user, package, _treeManager);
         if (!userPermissionFlag.HasFlag(ModelAccessFlag.Permission))
         {
             return Unauthorized();
@@ -148,7 +146,7 @@ public partial class RepositoryController : CalvoviaController
         var repositoryPackageViewModel = new RepositoryPackageViewModel
         {
             Package = package,
-            Permission = await _modelManager.ConvertPackageClaimFlagToPermissionFlag(repo.Id, user.User, package, _treeManager),
+            Permission = await _modelManager.ConvertPackageClaimFlagToPermissionFlag(repo.Id, user.user, package, _treeManager),
             Repository = repo,
             Key = key,
             ViewId = view
@@ -161,7 +159,7 @@ public partial class RepositoryController : CalvoviaController
             repositoryPackageViewModel.PackagePath.Add(new RepositoryPackageViewModel
             {
                 Package = packageInPath,
-                Permission = await _modelManager.ConvertPackageClaimFlagToPermissionFlag(repo.Id, user.User, packageInPath, _treeManager),
+                Permission = await _modelManager.ConvertPackageClaimFlagToPermissionFlag(repo.Id, user.user, packageInPath, _treeManager),
                 Repository = repo,
                 Key = key,
                 ViewId = view
@@ -196,12 +194,12 @@ public partial class RepositoryController : CalvoviaController
     {
         var user = GetUser(guid, key, view);
 
-        if (user.User == null)
+        if (user.user == null)
         {
             return Unauthorized();
         }
 
-        var repo = _repositoryManager.FindByIdAsync(user.User.RepositoryId).Result;
+        var repo = _repositoryManager.FindByIdAsync(user.user.RepositoryId).Result;
         var package = (RepoTreeBranchPackage)_treeManager.GetDetail(repo.Id, guid);
 
         if (package == null)
@@ -210,7 +208,7 @@ public partial class RepositoryController : CalvoviaController
         }
 
         // Check permission
-        var userPermissionFlag = await _modelManager.ConvertPackageClaimFlagToPermissionFlag(repo.Id, user.User, package, _treeManager);
+        var userPermissionFlag = await _modelManager.ConvertPackageClaimFlagToPermissionFlag(repo.Id, user.user, package, _treeManager);
         if (!userPermissionFlag.HasFlag(ModelAccessFlag.Permission))
         {
             return Unauthorized();
@@ -391,7 +389,7 @@ public partial class RepositoryController : CalvoviaController
             _infoportManager.IsPackageByFlag(ModelClaimFlag.Review, path, user, User, _treeManager))
         {
             var locked = TreeManager.GetLock(user.RepositoryId, element, user);
-            if (locked != NodeLock.Close)
+            if (locked != Calvovia.EA.Models.RepositoryNode.NodeLock.Close)
             {
                 _treeManager.SetElementStatus(user.RepositoryId, elementGuid, status, ControllerContext).Wait();
             }

@@ -18,17 +18,11 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
-using SecurityDataAccess.Audit;
 using EaInfoportT3.AuditLog;
-using EaInfoportT3.Data.Seed;
-using EaInfoportT3.Data.Extensions;
 using EaInfoportT3.Models.DynamicDetailDynamicItems;
-using EaInfoportT3.Models.Email;
 using EaInfoportT3.Models.RepositoryViewModels;
-using EaInfoportT3.Services.Email;
 using EaInfoportT3.Services.Notification;
 using EaInfoportT3.Services.Repository;
-using EaInfoportT3.ViewComponents;
 using Repository = Calvovia.AspNetCore.Identity.Repository;
 using RepoTreeNode = EaInfoportT3.Models.RepositoryViewModels.RepoTreeNode;
 

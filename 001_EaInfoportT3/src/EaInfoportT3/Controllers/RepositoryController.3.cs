@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Calvovia.AspNetCore.Identity;
 using Calvovia.Models.Infoport;
 using EaInfoportT3.AuditLog;
-using EaInfoportT3.Helpers.Controllers;
 using EaInfoportT3.Identity.Audited;
 using EaInfoportT3.Models;
 using EaInfoportT3.Models.Repository;
@@ -24,7 +23,6 @@ using Microsoft.Extensions.Logging;
 using Microsoft.Win32;
 using Calvovia.AspNetCore.Model;
 using Calvovia.EA.Models.RepositoryNode;
-using Calvovia.Models.RepositoryViewModels;
 using EaInfoportT3.Models.DynamicDetailDynamicItems;
 
 namespace EaInfoportT3.Controllers

@@ -14,14 +14,13 @@ using Calvovia.AspNetCore.Model;
 using Calvovia.AspNetCore.Enumeration;
 using Calvovia.EA.Models.RepositoryNode;
 using Calvovia.Models.Infoport;
+using EaInfoportT3.Models.Infoport;
 using EaInfoportT3.AuditLog;
-using EaInfoportT3.Helpers.Controllers;
 using EaInfoportT3.Models.ManageUserModels;
 using EaInfoportT3.Models.Paging;
 using EaInfoportT3.Models.RepositoryViewModels;
 using EaInfoportT3.Extensions;
 using EaInfoportT3.Services.Repository;
-using EaInfoportT3.Services.SearchService;
 using Microsoft.AspNetCore.Mvc.Localization;
 
 namespace EaInfoportT3.Controllers

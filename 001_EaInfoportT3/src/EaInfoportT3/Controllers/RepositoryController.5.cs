@@ -1,9 +1,7 @@
 using Calvovia.AspNetCore.Identity;
-using Calvovia.AspNetCore.Utilities;
 using EaInfoportT3.AuditLog;
 using EaInfoportT3.Services;
 using EaInfoportT3.Services.Repository;
-using Interop.EA;
 
 namespace EaInfoportT3.Controllers;
 
@@ -14,6 +12,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Calvovia.AspNetCore.ModelViewModels;
 using Calvovia.Models.Infoport;
+using EaInfoportT3.Models.Infoport;
 using Helpers;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc;
@@ -21,7 +20,6 @@ using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
 using Models;
 using Models.Paging;
-using Calvovia.AspNetCore.Identity.Models;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc.Localization;
 using Microsoft.EntityFrameworkCore;

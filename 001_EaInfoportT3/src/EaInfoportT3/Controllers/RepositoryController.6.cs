@@ -1,19 +1,12 @@
-using Calvovia.AspNetCore.Contollers;
-using Calvovia.AspNetCore.Custom;
-using Calvovia.AspNetCore.Extensions;
 using Calvovia.AspNetCore.Identity;
-using Calvovia.AspNetCore.Initializers;
 using Calvovia.AspNetCore.Model;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Identity;
 using Microsoft.AspNetCore.Mvc;
-using Repository;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Claims;
-using EaInfoportT3.Areas.Calvovia.Helpers.Export.Abstraction;
-using EaInfoportT3.Areas.Calvovia.Helpers.Export.Implementation;
 
 namespace EaInfoportT3.Controllers
 {

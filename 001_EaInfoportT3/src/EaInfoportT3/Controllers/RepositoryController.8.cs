@@ -10,7 +10,6 @@ using EaInfoportT3.Forest.EnterpriseArchitect;
 using EaInfoportT3.Models.RepositoryViewModels;
 using Calvovia.EA.Models.RepositoryNode;
 using EaInfoportT3.Services.Repository;
-using EaInfoportT3.Models.RepoConnect;
 using Calvovia.AspNetCore.Identity;
 using Microsoft.AspNetCore.Authorization;
 using Calvovia.AspNetCore.Model;

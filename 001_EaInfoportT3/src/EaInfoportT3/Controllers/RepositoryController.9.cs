@@ -11,7 +11,6 @@ using EaInfoportT3.Services.Repository;
 using EaInfoportT3.Models.DynamicDetailDynamicItems;
 using EaInfoportT3.Models.RepositoryViewModels;
 using Calvovia.Models.DynamicDetailDynamicItems;
-using EaInfoportT3.Models.RepoConnect;
 
 namespace EaInfoportT3.Controllers
 {

@@ -8,29 +8,24 @@ using Microsoft.Extensions.Logging;
 using Calvovia.AspNetCore.Identity;
 using Calvovia.AspNetCore.Model;
 using Calvovia.AspNetCore.RepositoryViews;
-using Calvovia.Models.EA;
 using Calvovia.Models.Infoport;
 using Microsoft.AspNetCore.Identity;
 using EaInfoportT3.Services;
 using System.Drawing;
-using Calvovia.AspNetCore.Diagrams;
 using Calvovia.AspNetCore.ModelViewModels;
 using EaInfoportT3.Data;
 using Calvovia.VisitedDetailManage;
-using Calvovia.VisitedDetailManage.VisitedViewModels;
 using EaInfoportT3.Identity.Audited;
+using EaInfoportT3.Models.RepositoryViewModels;
 using EaInfoportT3.Models.RepositoryViewModels7;
 using EaInfoportT3.Services.Notification;
 using EaInfoportT3.Services.Repository;
 using Microsoft.Extensions.Caching.Memory;
 using Microsoft.Extensions.Configuration;
-using Models.Settings;
 using Calvovia.AspNetCore.Enumeration;
 using Calvovia.Infoport.Forest.EnterpriseArchitect;
 using Calvovia.Models.Audit;
-using Calvovia.Models.Dynamic.Item;
 using EaInfoportT3.AuditLog;
-using OrderModel = Calvovia.AspNetCore.ModelViewModels.OrderModel;
 using Microsoft.AspNetCore.Mvc.Localization;
 using EaInfoportT3.DynamicDetail.DynamicItemsGet;
 using Microsoft.AspNetCore.WebUtilities;
@@ -65,6 +60,31 @@ namespace EaInfoportT3.Controllers
         EnterpriseArchitectStoreFactoryRepositories eaStoreFactory) : CalvoviaController
     {
         private readonly object treeLock = new object();
+
+        // The other pieces of the controller reach the constructor's services through these fields.
+        private readonly InfoportDbContext _infoportDbContext = infoportDbContext;
+        private readonly IConfiguration _configuration = configuration;
+        private readonly IMemoryCache _memoryCache = memoryCache;
+        private readonly TreeManager _treeManager = treeManager;
+        private readonly InfoportManager _infoportManager = infoportManager;
+        private readonly ILogger<RepositoryController> _logger = logger;
+        private readonly ApplicationUserManager<ApplicationUser, ApplicationGroup, Calvovia.AspNetCore.Identity.Repository> _userManager = userManager;
+        private readonly SignInManager<ApplicationUser> _signInManager = signInManager;
+        private readonly ModelManager _modelManager = modelManager;
+        private readonly ApplicationGroupManager<ApplicationGroup, ApplicationUser, Calvovia.AspNetCore.Identity.Repository> _groupManager = groupManager;
+        private readonly RepositoryManager<Calvovia.AspNetCore.Identity.Repository, ApplicationUser, ApplicationGroup> _repositoryManager = repositoryManager;
+        private readonly IAuthorizationService _authorizationService = authorizationService;
+        private readonly IHtmlLocalizer<SharedResource> _sharedLocalizer = sharedLocalizer;
+        private readonly IHtmlLocalizer<PublicationController> _localizer = localizer;
+        private readonly RepositoryViewManager _repositoryViewManager = repositoryViewManager;
+        private readonly Services.Licence _licence = licence;
+        private readonly VisitedDetailManager _visitedDetailManager = visitedDetailManager;
+        private readonly NotificationManager _notificationManager = notificationManager;
+        private readonly IAuditServiceHTTPStatusCode _auditServiceHTTPStatusCode = auditServiceHTTPStatusCode;
+        private readonly IAuditServicePackageAccess _auditServicePackageAccess = auditServicePackageAccess;
+        private readonly IDynamicItemsManager _dynamicItemsManager = dynamicItemsManager;
+        private readonly IHtmlLocalizer<ApplicationRoles> _applicationRolesLocalizer = applicationRolesLocalizer;
+        private readonly EnterpriseArchitectStoreFactoryRepositories _eaStoreFactory = eaStoreFactory;
 
         public IActionResult PackageAccessCreate(
             [Bind("Package, Access, RepositoryId, DefaultReadAllowed, DefaultEditAllowed, ApproveRequired, DefaultPublicAllowed, DefaultReviewAllowed")] PackageAccess packageAccess)

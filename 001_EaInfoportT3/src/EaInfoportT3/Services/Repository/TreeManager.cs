@@ -205,7 +205,7 @@ namespace EaInfoportT3.Services.Repository
             return _child;
         }
 
-        public (string file, Size bmp, Size scale) GetDiagramImage(
+        public (string image, Size size, Size scaleSize) GetDiagramImage(
             int repo,
             string diagramGUID,
             int archiveDiagramCount, DateTime timeStamp = default, bool force = false, List<string> stack = null)
