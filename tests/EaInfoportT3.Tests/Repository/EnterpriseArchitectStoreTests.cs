@@ -58,4 +58,11 @@ public class EnterpriseArchitectStoreTests : IClassFixture<EaRepositoryFixture>
         Assert.True(created.Succeeded);
         Assert.Contains(await Store().LoadGlossariesListAsync(), g => g.term == "Invoice");
     }
+
+    [Fact]
+    public async Task Connector_start_element_is_found_and_unknown_connector_gives_zero()
+    {
+        Assert.Equal(3, await Store().LoadConnectorStartObjectIdAsync(1));
+        Assert.Equal(0, await Store().LoadConnectorStartObjectIdAsync(999));
+    }
 }

@@ -27,6 +27,16 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
             return await Objects.Where(o => o.ObjectGUID == guid).Select(o => o.ObjectID).FirstOrDefaultAsync(cancellationToken);
         }
 
+        /// <summary>
+        /// The object id of a connector's source (start) element, 0 when there is no such connector.
+        /// </summary>
+        public virtual async Task<int> LoadConnectorStartObjectIdAsync(int connectorId, CancellationToken cancellationToken = default)
+        {
+            ThrowIfDisposed();
+            return await Connectors.AsNoTracking().Where(c => c.ConnectorId == connectorId)
+                .Select(c => c.Start_ObjectID).FirstOrDefaultAsync(cancellationToken);
+        }
+
         private async Task<int> AttributeIdOfAsync<Key>(Key key, CancellationToken cancellationToken)
         {
             if (key is int id) return id;

@@ -52,6 +52,7 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
         Task MoveOperationAsync<Key, ParKey>(Key key, ParKey parKey, ParKey pckKey, IObjectModelValidator objectValidator , ControllerContext controllerContext, CancellationToken cancellationToken = default);
         IQueryable<IDictionary<string, object?>> LoadOperationParametersProp(string guid);
         Task<int> CountAllPackagesAsync(CancellationToken cancellationToken = default);
+        Task<int> LoadConnectorStartObjectIdAsync(int connectorId, CancellationToken cancellationToken = default);
         Task<IList<RepoTreeBranchPackage>?> LoadPackageListAsync<ParKey>(ParKey parKey, RepoTreeBranch? parent = null , CancellationToken cancellationToken = default);
         Task ReorderPackageListAsync(List<string> ordered, ControllerContext controllerContext, RepoTreeBranch? parent = null , CancellationToken cancellationToken = default);
         Task<RepoTreeBranchPackage?> LoadPackageItemAsync<Key>(Key key, RepoTreeBranch? parent = null , CancellationToken cancellationToken = default);
