@@ -131,4 +131,12 @@ namespace EaInfoportT3.Models.RepositoryViewModels
     public class ElementPropertyViewModel : ElementPropertyViewModel<string>
     {
     }
+
+    /// <summary>
+    /// The model of the detail pages of one kind of row (tagged values, attributes, operations,
+    /// connector tags): the rows in Detail and what the user may do with them.
+    /// </summary>
+    public class ElementPropertyOperationViewModel : ElementPropertyViewModel
+    {
+    }
 }
