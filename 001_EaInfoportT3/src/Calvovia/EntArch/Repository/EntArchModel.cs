@@ -102,6 +102,8 @@ namespace Calvovia.EntArch.Repository.Entity.Diagram
         private TDiagramObjects Row => (TDiagramObjects)RowObject;
 
         public int ObjectID => Row.ObjectID;
+        /// <summary>The place on the diagram, in diagram coordinates (the y axis grows downwards as negative numbers).</summary>
+        public System.Drawing.Rectangle Rectangle => System.Drawing.Rectangle.FromLTRB(Row.RectLeft ?? 0, Row.RectTop ?? 0, Row.RectRight ?? 0, Row.RectBottom ?? 0);
         /// <summary>The style string of the element on the diagram ("Key=value;" pairs).</summary>
         public string Style { get => Row.ObjectStyle; set => Row.ObjectStyle = value; }
     }
@@ -188,5 +190,22 @@ namespace Calvovia.EntArch.Repository.Entity.Connector
         public string Alias { get => Row.Alias; set => Row.Alias = value; }
         public string Stereotype { get => Row.Stereotype; set => Row.Stereotype = value; }
         public string Notes { get => Row.Notes; set => Row.Notes = value; }
+
+        /// <summary>
+        /// Removes the connector with its places on diagrams; null when it is gone, else why not.
+        /// </summary>
+        public new async Task<string> DeleteAsync()
+        {
+            try
+            {
+                await base.DeleteAsync();
+                await Context.TDiagramLinks.Where(l => l.ConnectorId == Id).ExecuteDeleteAsync();
+                return null;
+            }
+            catch (DbUpdateException e)
+            {
+                return e.InnerException?.Message ?? e.Message;
+            }
+        }
     }
 }
