@@ -39,7 +39,6 @@ namespace Calvovia.AspNetCore.Publication
         private readonly IEnvelopeStatusValidator _statusValidator;
         private readonly ApplicationUserManager<ApplicationUser, ApplicationGroup, Repository> _userManager;
         private readonly ApplicationGroupManager<ApplicationGroup, ApplicationUser, Repository> _groupManager;
-        private readonly RepositoryManager<Repository, ApplicationUser, ApplicationGroup> _repoManager;
         private readonly IDbmsPublication _dbmsPublication;
         private readonly IConfiguration _configuration;
         private readonly InfoportDbContext _context;
@@ -49,7 +48,6 @@ namespace Calvovia.AspNetCore.Publication
             IPublicationChangeLogStore changeLogStore, IEnvelopeStatusValidator statusValidator,
             ApplicationUserManager<ApplicationUser, ApplicationGroup, Repository> userManager,
             ApplicationGroupManager<ApplicationGroup, ApplicationUser, Repository> groupManager,
-            RepositoryManager<Repository, ApplicationUser, ApplicationGroup> repoManager,
             IDbmsPublication dbmsPublication, IConfiguration configuration, InfoportDbContext context, PublicationErrorDescriber errors = null)
         {
             _sectionStore = sectionStore;
@@ -59,7 +57,6 @@ namespace Calvovia.AspNetCore.Publication
             _statusValidator = statusValidator;
             _userManager = userManager;
             _groupManager = groupManager;
-            _repoManager = repoManager;
             _dbmsPublication = dbmsPublication;
             _configuration = configuration;
             _context = context;
@@ -603,7 +600,7 @@ namespace Calvovia.AspNetCore.Publication
             {
                 if (claims != SectionClaimFlag.None) sources.Add(new(claims, new(from, new(type, name))));
             }
-            var repository = await _repoManager.FindByIdAsync(section.RepositoryId);
+            var repository = await _context.Repositories.FindAsync(new object[] { section.RepositoryId }, CancellationToken);
             if (repository != null && await _userManager.IsInRoleRepoWithGroupsAsync(user, repository, RepositoryRoles.AdminRepository))
             {
                 Add(SectionClaimFlag.User, section, ClaimTypeUser, nameof(PublicationClaimName.Owner));
