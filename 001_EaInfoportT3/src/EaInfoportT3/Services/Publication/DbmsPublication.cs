@@ -34,7 +34,7 @@ namespace EaInfoportT3.Services.Publication
 
             List<TDiagramObjects> repoDiagramObjects = _repositoryDbContextList[repo].TDiagramObjects.Where(o => o.DiagramID == repoDiagram.DiagramID).ToList();
 
-            List<TObject> repoObjects = _repositoryDbContextList[repo].TObject.Where(o => repoDiagramObjects.Any(d => d.ObjectID == o.ObjectID)).ToList();
+            List<TObject> repoObjects = _repositoryDbContextList[repo].TObject.Where(o => repoDiagramObjects.Select(d => d.ObjectID).Contains(o.ObjectID)).ToList();
 
 
             TDiagram ipDiagram = (TDiagram)repoDiagram.Clone();
