@@ -36,10 +36,10 @@ namespace EaInfoportT3.DynamicDetail.DynamicItemsGet
             {
                 // A missing tagged value leaves tgv null, so the entry is stored with a null
                 // value.
-                var tgv = tgvs.FirstOrDefault(tgv => tgv.Properties["Name"] == dynamicItem.Name);
+                var tgv = tgvs.FirstOrDefault(tgv => tgv.Properties["Name"] as string == dynamicItem.Name);
                 // The key joins name and kind, e.g. "Owner" with TgvNotes gives "OwnerTgvNotes".
                 // Add throws if two items share both name and kind.
-                result.Add(dynamicItem.Name + dynamicItem.DynamicKind.ToString(), dynamicItem.DynamicKind != Calvovia.Models.DynamicDetailDynamicItems.DetailDynamicKind.TgvNotes ? tgv?.Properties["Value"] : tgv?.Properties["Notes"]);
+                result.Add(dynamicItem.Name + dynamicItem.DynamicKind.ToString(), dynamicItem.DynamicKind != Calvovia.Models.DynamicDetailDynamicItems.DetailDynamicKind.TgvNotes ? tgv?.Properties["Value"] as string : tgv?.Properties["Notes"] as string);
             }
 
             return result;
