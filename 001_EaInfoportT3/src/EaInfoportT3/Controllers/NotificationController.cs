@@ -172,7 +172,7 @@ namespace EaInfoportT3.Controllers
                 RepoTreeBranch objectNeeded = TreeManager.GetDetail<string>(subscribe.RepositoryId, subscribe.GUID, DetailProperty.Basic, true);
 
                 // Gets the path to final element
-                List<RepoTreeBranch> path = TreeManager.PathNode(user.RepositoryId, objectNeeded, showImportantDataProtectionInformation: false);
+                List<RepoTreeBranch> path = TreeManager.PathNode(user.RepositoryId, objectNeeded);
 
                 path.Add(objectNeeded);
                 path.RemoveAt(0);

@@ -77,10 +77,10 @@ namespace EaInfoportT3.Services.Scheduler
 											_logger.LogDebug("Repo {repo} is archive and regeneration will be skipped",repository.Key);
 											continue;
 										}
-										// refresh: true forces the tree to be rebuilt rather than
+										// force: true makes the tree be rebuilt rather than
 										// served from cache; the result is discarded because only
 										// the cache refresh matters.
-										var _ = treeManager.GetRepository(repository.Key, refresh: true);
+										var _ = treeManager.GetRepository(repository.Key, force: true);
 									}
 									catch (Exception e)
 									{
