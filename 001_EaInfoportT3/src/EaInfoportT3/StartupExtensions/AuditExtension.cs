@@ -4,7 +4,6 @@ using EaInfoportT3.AuditLog.EaDb;
 using EaInfoportT3.AuditLog.HttpStatusCode;
 using EaInfoportT3.AuditLog.PackageAccess;
 using EaInfoportT3.AuditLog.UserGroupRoleRepo;
-using EaInfoportT3.Identity.Audited;
 using EaInfoportT3.Managers.Audit;
 using Microsoft.Extensions.Configuration;
 
@@ -14,8 +13,8 @@ namespace EaInfoportT3.StartupExtensions
     {
         /// <summary>
         /// The audit services (their lines go to the loggers of the EaInfoportT3.AuditLog
-        /// namespaces, which the Serilog settings route to the audit CSV files), the audited
-        /// managers and the audit file list.
+        /// namespaces, which the Serilog settings route to the audit CSV files) and the audit
+        /// file list; the audited managers come with the identity registrations.
         /// </summary>
         public static IServiceCollection AddAudit(this IServiceCollection services, IConfiguration configuration)
         {
@@ -25,10 +24,6 @@ namespace EaInfoportT3.StartupExtensions
             services.AddSingleton<IAuditServiceUserGroupRoleRepoChange, AuditServiceUserGroupRoleRepoChange>();
             services.AddSingleton<AuditServiceAccessKeys>();
             services.AddScoped<IAuditServicePackageAccess, AuditServicePackageAccess>();
-
-            services.AddScoped<AuditedFactoryApplicationUserManager>();
-            services.AddScoped<AuditedFactoryApplicationGroupManager>();
-            services.AddScoped<AuditedFactoryRepositoryManager>();
             services.AddScoped<AuditManager>();
             return services;
         }
