@@ -311,7 +311,7 @@ namespace EaInfoportT3.Controllers
             var node = (DetailKind)(item is RepoTreeBranchPackage && item.ParentID == 0
                              ? DetailKind.Model
                              : item is RepoTreeBranchPackage
-                                 ? DetailKind.Organization
+                                 ? DetailKind.Package
                                  : item is RepoTreeBranchDiagram
                                      ? DetailKind.Diagram
                                      : item is RepoTreeBranchElement

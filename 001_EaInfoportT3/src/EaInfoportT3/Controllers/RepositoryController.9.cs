@@ -1,3 +1,4 @@
+using Calvovia.EA.Models.RepositoryNode;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -13,5 +13,11 @@ namespace EaInfoportT3.Extensions
         {
             return value.GetType().GetMember(value.ToString()).FirstOrDefault()?.GetCustomAttribute<TAttribute>();
         }
+
+        /// <summary>
+        /// The text of the member's Description attribute, else the member's name.
+        /// </summary>
+        public static string GetDescription(this Enum value) =>
+            value.GetAttribute<System.ComponentModel.DescriptionAttribute>()?.Description ?? value.ToString();
     }
 }

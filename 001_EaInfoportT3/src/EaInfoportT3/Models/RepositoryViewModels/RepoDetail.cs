@@ -139,4 +139,15 @@ namespace EaInfoportT3.Models.RepositoryViewModels
     public class ElementPropertyOperationViewModel : ElementPropertyViewModel
     {
     }
+
+    /// <summary>
+    /// One element of a diagram as Repository/DiagramElements lists it: its properties, the
+    /// detail bundles of its type and its icon.
+    /// </summary>
+    public class DiagramViewModel
+    {
+        public RepoDetailElement Element { get; set; }
+        public List<List<DynamicItem>> RepoDetailBundle { get; set; }
+        public string Icon { get; set; }
+    }
 }

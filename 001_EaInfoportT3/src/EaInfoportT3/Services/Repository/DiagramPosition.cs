@@ -9,6 +9,11 @@ namespace EaInfoportT3.Services.Repository
     {
         public string ObjectGUID { get; set; }
 
+        /// <summary>
+        /// The GUID a click on the position opens: the element's own.
+        /// </summary>
+        public string TargetGUID { get; set; }
+
         public Rectangle Rectangle { get; set; }
     }
 }

@@ -11,7 +11,7 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
     /// </summary>
     /// <param name="guid">The GUID value of the diagram.</param>
     /// <param name="cancellationToken">Optional token to be used to signal cancellation.</param>
-    private async Task<IList<RepoTreeBranchElement>> LoadDiagramElementList(string guid, CancellationToken cancellationToken = default)
+    public async Task<IList<RepoTreeBranchElement>> LoadDiagramElementList(string guid, CancellationToken cancellationToken = default)
     {
         // Checks cancellation and disposal before any logging or database work, so a cancelled or
         // disposed store never starts the query.

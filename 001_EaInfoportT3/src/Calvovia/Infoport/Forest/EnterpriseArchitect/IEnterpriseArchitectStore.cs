@@ -68,6 +68,9 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
         Task<IList<IDictionary<string, object>>> GetRecentlyUpdatedElements(CancellationToken cancellationToken = default, int age = 7);
         Task<IList<IDictionary<string, object>>> GetDecisionsAfterDateAsync( int age, CancellationToken cancellationToken);
         Task<IList<RepoTreeBranchDiagram>> LoadElementDiagramList(string guid, CancellationToken cancellationToken);
+        Task<IList<RepoTreeBranchElement>> LoadDiagramElementList(string guid, CancellationToken cancellationToken = default);
+        Task UpdateDiagramObjectPositionsAsync(string diagramGuid, IDictionary<int, Dictionary<string, string>> positions, string userId, CancellationToken cancellationToken = default);
+        Task DeleteDiagramObjectAsync(string diagramGuid, string elementGuid, string userId, CancellationToken cancellationToken = default);
         Task<IList<RepoTreeLeaf>> LoadConnectorPropListAsync<Key>(Key key, RepoTreeBranch? parent = null, CancellationToken cancellationToken = default);
         Task<IList<RepoTreeLeaf>> LoadDiagramConnectorPropListAsync<Key>(Key key , RepoTreeBranch? parent = null, CancellationToken cancellationToken = default);
         Task<IList<RepoTreeLeaf>> LoadObjectConstraintPropListAsync<Key>(Key key, RepoTreeBranch? parent = null, CancellationToken cancellationToken = default);

@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using System.Linq;
+using Calvovia.EA.Models.RepositoryNode;
+using EaInfoportT3.Models.RepositoryViewModels;
+
+namespace EaInfoportT3.Services.Repository
+{
+    public partial class TreeManager
+    {
+        /// <summary>
+        /// Whether the cached image of the diagram is not older than the diagram (false for no such
+        /// diagram or no image yet).
+        /// </summary>
+        public bool IsDiagramImageValid(int repo, string diagramGuid)
+        {
+            var diagram = _eaStoreFactory.Resolve(repo).LoadDiagramItemAsync(diagramGuid).Result;
+            return diagram != null && _diskCache.TryGetValue(repo, diagramGuid, diagram.ModifiedDate, out string _);
+        }
+
+        /// <summary>The elements placed on the diagram (an element placed twice comes twice).</summary>
+        public IEnumerable<RepoTreeBranchElement> DiagramElements(int repo, string diagramGuid) =>
+            _eaStoreFactory.Resolve(repo).LoadDiagramElementList(diagramGuid).Result;
+
+        /// <summary>The diagrams the element is placed on.</summary>
+        public IEnumerable<RepoTreeBranchDiagram> ElementDiagrams(int repo, string elementGuid) =>
+            _eaStoreFactory.Resolve(repo).LoadElementDiagramList(elementGuid, default).Result;
+
+        /// <summary>
+        /// For each kind of row the node has loaded (tagged values, constraints, ...), whether it has
+        /// any; the detail page hides the empty tabs.
+        /// </summary>
+        public IDictionary<DetailProperty, bool> HasNodeAnyLeafs(Calvovia.EA.Models.RepositoryNode.RepoTreeNode node) =>
+            node is IRepoTreeNodeContainsLeafs withLeafs
+                ? withLeafs.Leafs.ToDictionary(kv => kv.Key, kv => kv.Value != null && kv.Value.Count > 0)
+                : new Dictionary<DetailProperty, bool>();
+
+        /// <summary>Moves elements on the diagram (object id to its new Left/Right/Top/Bottom).</summary>
+        public void UpdateDiagramPosition(int repo, string diagramGuid, Dictionary<int, Dictionary<string, string>> positions, string userId) =>
+            _eaStoreFactory.Resolve(repo).UpdateDiagramObjectPositionsAsync(diagramGuid, positions, userId).Wait();
+
+        /// <summary>Takes the element off the diagram.</summary>
+        public void DeleteElementFromDiagram(int repo, string diagramGuid, string elementGuid, string userId) =>
+            _eaStoreFactory.Resolve(repo).DeleteDiagramObjectAsync(diagramGuid, elementGuid, userId).Wait();
+    }
+}
