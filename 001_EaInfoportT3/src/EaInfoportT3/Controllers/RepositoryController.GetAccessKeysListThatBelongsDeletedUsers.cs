@@ -37,7 +37,7 @@ namespace EaInfoportT3.Controllers
             {
                 // A signed-in user whose repository cannot be found gets the forbidden view rather
                 // than a 401.
-                return base.ForbiddenViewMessageShowWithLog();
+                return ForbiddenViewMessageShowWithLog();
             }
             // Only holders of the "RequireRepositoryTreeRole" policy reach the listing; everyone
             // else falls through to the unauthorized log at the end.
@@ -55,7 +55,7 @@ namespace EaInfoportT3.Controllers
                 // The sort and filter delegates get the newest-first list; a sort on an unknown
                 // column, or no sort, keeps that timestamp-descending order, and a filter with an
                 // unknown column or type returns the list unchanged.
-                var tableSetup = base.NewGetTableSetup<DetailAuthorizeKey>(tableName, list, tableSetupData, delegate (TableSetup inTableSetup, IList<DetailAuthorizeKey> inList, string tableName)
+                var tableSetup = NewGetTableSetup<DetailAuthorizeKey>(tableName, list, tableSetupData, delegate (TableSetup inTableSetup, IList<DetailAuthorizeKey> inList, string tableName)
                 {
                     string name = inTableSetup.Sorting.Name;
                     if (!(name == "UserName"))
