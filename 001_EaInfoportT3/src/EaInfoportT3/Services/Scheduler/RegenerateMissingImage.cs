@@ -1,3 +1,4 @@
+using Microsoft.Extensions.Options;
 using CronScheduler.Extensions.Scheduler;
 using Calvovia.EA.Models.RepositoryNode;
 using EaInfoportT3.Data;
