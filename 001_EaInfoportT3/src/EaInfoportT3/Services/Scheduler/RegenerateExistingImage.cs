@@ -1,5 +1,7 @@
 using Microsoft.Extensions.Options;
 using CronScheduler.Extensions.Scheduler;
+using Microsoft.Extensions.Caching.Memory;
+using Microsoft.Extensions.Options;
 using Calvovia.EA.Models.RepositoryNode;
 using EaInfoportT3.Data;
 using EaInfoportT3.Services.EaDcom;
