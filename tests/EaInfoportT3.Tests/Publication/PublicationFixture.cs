@@ -1,5 +1,4 @@
 using System.Security.Claims;
-using Calvovia.AspNetCore.DynamicDetail;
 using Calvovia.AspNetCore.Identity;
 using Calvovia.AspNetCore.Publication;
 using Calvovia.Models.Publication;
@@ -7,35 +6,39 @@ using EaInfoportT3.Controllers;
 using EaInfoportT3.Data;
 using EaInfoportT3.Discussions;
 using EaInfoportT3.Services;
-using EaInfoportT3.Services.Repository;
 using EaInfoportT3.StartupExtensions;
+using EaInfoportT3.Tests.EaRepository;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Identity;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.Localization;
 using Microsoft.AspNetCore.Mvc.ViewFeatures;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.Caching.Memory;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
-using Microsoft.Extensions.Logging;
-using EaInfoportT3.Tests.EaRepository;
+using Xunit;
+using Microsoft.Extensions.Logging.Abstractions;
 using Npgsql;
 
 namespace EaInfoportT3.Tests.Publication
 {
+    using Repository = Calvovia.AspNetCore.Identity.Repository;
+
     /// <summary>
-    /// A portal database and an EA repository database on the local PostgreSQL, seeded the way the
-    /// program seeds them, with the services the program registers; the tree services that the
-    /// licence keeps out are added here. Users: the portal administrator, a reader, an approver
-    /// (in a group) and a user without rights.
+    /// A migrated portal database whose model repository points at the seeded EA repository, with
+    /// the identity and publication services the program registers; the root section is created as
+    /// RepositoryManager creates it. Users: an administrator of the repository, a reader, an
+    /// approver (through a group) and a user without rights, all publication users.
     /// </summary>
     public sealed class PublicationFixture : IDisposable
     {
         private const string Server = "Host=127.0.0.1;Port=5432;Username=infoport;Password=infoport";
-        private readonly string _portalDb = "publication_" + Guid.NewGuid().ToString("N");
-        private readonly EaRepositoryFixture _ea = new();
-
         public const string DiagramGuid = "{00000000-0000-0000-0000-000000000701}";
+        private readonly string _portalDb = "publication_" + Guid.NewGuid().ToString("N");
+        private readonly EaRepositoryFixture _ea;
+        private readonly IConfiguration _configuration = new ConfigurationBuilder().Build();
+
         public ServiceProvider Services { get; }
         public ApplicationUser Admin, Reader, Approver, Stranger;
         public ApplicationGroup Approvers;
@@ -43,70 +46,77 @@ namespace EaInfoportT3.Tests.Publication
 
         public PublicationFixture()
         {
-            var configuration = new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string>
-            {
-                ["ConnectionStrings:InfoportConnection_Npgsql"] = $"{Server};Database={_portalDb}",
-                ["ConnectionStrings:RepositoryConnection_Npgsql"] = _ea.ConnectionString,
-            }).Build();
+            AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
+            _ea = new EaRepositoryFixture();
             var services = new ServiceCollection();
-            services.AddSingleton<IConfiguration>(configuration);
+            services.AddSingleton(_configuration);
             services.AddLogging();
             services.AddMemoryCache();
-            services.AddHttpContextAccessor();
-            services.AddLocalization();
             services.AddMvc().AddViewLocalization();
             services.AddLicenseAndCheck(false);
-            services.AddCalvoviaEntArch(configuration);
-            services.AddDbContextByConfig(configuration);
+            services.AddDbContext<InfoportDbContext>(o => o.UseNpgsql($"{Server};Database={_portalDb}"), ServiceLifetime.Transient, ServiceLifetime.Scoped);
             services.AddInfoportUserIdentity();
             services.AddInfoportGroupIdentity();
-            services.AddInfoportRepositoryIdentity();
+            services.AddScoped<IRepositoryStore<Repository, ApplicationUser, ApplicationGroup>, RepositoryStore<Repository, ApplicationUser, ApplicationGroup, InfoportDbContext>>();
+            services.AddScoped(sp => new RepositoryDbContextList(sp.GetRequiredService<InfoportDbContext>(), _configuration, sp.GetRequiredService<Licence>(),
+                NullLogger<RepositoryDbContextList>.Instance, sp.GetRequiredService<IMemoryCache>(), null));
             services.AddPublication();
-            services.AddDynamicDetail();
-            services.AddTreeDependencies(configuration);
-            services.AddAudit(configuration);
-            services.AddScoped<TreeManager>();
             Services = services.BuildServiceProvider();
 
             using var scope = Services.CreateScope();
             var sp = scope.ServiceProvider;
-            var userManager = sp.GetRequiredService<ApplicationUserManager<ApplicationUser, ApplicationGroup, Repository>>();
-            var groupManager = sp.GetRequiredService<ApplicationGroupManager<ApplicationGroup, ApplicationUser, Repository>>();
-            DbInitializer.Initialize(sp.GetRequiredService<InfoportDbContext>(), sp.GetRequiredService<RepositoryDbContextList>(), userManager, groupManager,
-                sp.GetRequiredService<RoleManager<ApplicationRole>>(), sp.GetRequiredService<RepositoryManager<Repository, ApplicationUser, ApplicationGroup>>(),
-                configuration, sp.GetRequiredService<ILoggerFactory>().CreateLogger(typeof(DbInitializer)));
-
             var context = sp.GetRequiredService<InfoportDbContext>();
-            Repository = context.Repositories.Single(r => r.Kind == 2);
-            Admin = userManager.FindByNameAsync("admin").Result;
-            Admin.RepositoryId = Repository.Id;
-            userManager.UpdateAsync(Admin).Wait();
-            Reader = NewUser(userManager, "reader");
-            Approver = NewUser(userManager, "approver");
-            Stranger = NewUser(userManager, "stranger");
+            context.Database.Migrate();
+            Repository = context.Repositories.Single(r => r.Name == "SingleRepositoryMigration");
+            Repository.Kind = 2;
+            Repository.Dbms = Repository.DbmsEnum.Npgsql;
+            Repository.Connection = _ea.ConnectionString;
+            Repository.IsDeleted = false;
+            context.SaveChanges();
+            var roles = sp.GetRequiredService<RoleManager<ApplicationRole>>();
+            foreach (var role in new[] { "Repository", "AdminRepository", "Publication" }) roles.CreateAsync(new ApplicationRole(role)).Wait();
+            sp.GetRequiredService<ISectionStore>().CreateAsync(new Section { Name = "Root" + Repository.Name, RepositoryId = Repository.Id, DefaultReadAllowed = true, ApproveRequired = false }, default).Wait();
+
+            var userManager = sp.GetRequiredService<ApplicationUserManager<ApplicationUser, ApplicationGroup, Repository>>();
+            Admin = NewUser(sp, userManager, "admin", "AdminRepository");
+            Reader = NewUser(sp, userManager, "reader", "Publication");
+            Approver = NewUser(sp, userManager, "approver", "Publication");
+            Stranger = NewUser(sp, userManager, "stranger", "Publication");
+            var groupManager = sp.GetRequiredService<ApplicationGroupManager<ApplicationGroup, ApplicationUser, Repository>>();
             Approvers = new ApplicationGroup("Approvers") { RepositoryId = Repository.Id };
             groupManager.CreateAsync(Approvers).Wait();
             groupManager.AddToRoleAsync(Approvers, "Publication").Wait();
             userManager.AddToGroupAsync(Approver, Approvers).Wait();
         }
 
-        private ApplicationUser NewUser(ApplicationUserManager<ApplicationUser, ApplicationGroup, Repository> userManager, string name)
+        private ApplicationUser NewUser(IServiceProvider sp, ApplicationUserManager<ApplicationUser, ApplicationGroup, Repository> userManager, string name, string role)
         {
-            var user = new ApplicationUser { UserName = name, Email = name + "@infoport.example", RepositoryId = Repository.Id };
-            userManager.CreateAsync(user, "secret1").Wait();
-            userManager.AddToRoleRepoAsync(user, Repository, "Publication").Wait();
+            var user = new ApplicationUser { UserName = name, NormalizedUserName = name.ToUpperInvariant(), Email = name + "@infoport.example", RepositoryId = Repository.Id };
+            sp.GetRequiredService<IUserStore<ApplicationUser>>().CreateAsync(user, default).Wait();
+            Assert.True(userManager.AddToRoleRepoAsync(user, Repository, role).Result.Succeeded);
             return user;
         }
 
         /// <summary>
-        /// The controller as a request of the user gets it, in its own scope.
+        /// The controller as a request of the user gets it, in a scope of its own; the dynamic
+        /// detail and tree services only the envelope page and the artifact lookup use are left out.
         /// </summary>
         public PublicationController Controller(ApplicationUser user)
         {
             var sp = Services.CreateScope().ServiceProvider;
-            var http = new DefaultHttpContext { RequestServices = sp, User = new ClaimsPrincipal(new ClaimsIdentity(new[] { new Claim(ClaimTypes.NameIdentifier, user.Id), new Claim(ClaimTypes.Name, user.UserName) }, "test")) };
-            var controller = ActivatorUtilities.CreateInstance<PublicationController>(sp);
-            controller.ControllerContext = new ControllerContext { HttpContext = http };
+            var userManager = sp.GetRequiredService<ApplicationUserManager<ApplicationUser, ApplicationGroup, Repository>>();
+            var repoManager = new RepositoryManager<Repository, ApplicationUser, ApplicationGroup>(sp.GetRequiredService<IRepositoryStore<Repository, ApplicationUser, ApplicationGroup>>(),
+                sp.GetRequiredService<IUserStore<ApplicationUser>>(), sp.GetRequiredService<IApplicationGroupStore<ApplicationGroup, ApplicationUser, Repository>>(), null, null,
+                new RepositoryErrorDescriber(), NullLogger<RepositoryManager<Repository, ApplicationUser, ApplicationGroup>>.Instance, null, sp.GetRequiredService<ISectionStore>(),
+                userManager, null, null, _configuration, null);
+            var controller = new PublicationController(sp.GetRequiredService<PublicationManager>(), sp.GetRequiredService<ApplicationGroupManager<ApplicationGroup, ApplicationUser, Repository>>(),
+                userManager, repoManager, null, null, sp.GetRequiredService<DiscussionManager>(), sp.GetRequiredService<IHtmlLocalizer<SharedResource>>(), _configuration);
+            var http = new DefaultHttpContext
+            {
+                RequestServices = sp,
+                User = new ClaimsPrincipal(new ClaimsIdentity(new[] { new Claim(ClaimTypes.NameIdentifier, user.Id), new Claim(ClaimTypes.Name, user.UserName) }, "test"))
+            };
+            controller.ControllerContext = new ControllerContext(new ActionContext(http, new Microsoft.AspNetCore.Routing.RouteData(), new Microsoft.AspNetCore.Mvc.Controllers.ControllerActionDescriptor()));
             controller.TempData = new TempDataDictionary(http, sp.GetRequiredService<ITempDataProvider>());
             return controller;
         }
@@ -117,10 +127,12 @@ namespace EaInfoportT3.Tests.Publication
         {
             Services.Dispose();
             NpgsqlConnection.ClearAllPools();
-            using var connection = new NpgsqlConnection($"{Server};Database=postgres");
-            connection.Open();
-            using var command = new NpgsqlCommand($"DROP DATABASE IF EXISTS {_portalDb} WITH (FORCE)", connection);
-            command.ExecuteNonQuery();
+            using (var connection = new NpgsqlConnection($"{Server};Database=postgres"))
+            {
+                connection.Open();
+                using var command = new NpgsqlCommand($"DROP DATABASE IF EXISTS \"{_portalDb}\" WITH (FORCE)", connection);
+                command.ExecuteNonQuery();
+            }
             _ea.Dispose();
         }
     }

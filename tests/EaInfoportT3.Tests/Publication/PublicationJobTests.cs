@@ -27,11 +27,16 @@ namespace EaInfoportT3.Tests.Publication
             return await _f.Manager().FindSectionByIdAsync(id);
         }
 
-        private async Task<Envelope> Publish(Section section, string version)
+        /// <summary>
+        /// Publishes the diagram in the section under the next version number, as the create form
+        /// offers it.
+        /// </summary>
+        private async Task<Envelope> Publish(Section section)
         {
-            var envelope = new Envelope { Name = "Domain model", Section = new Section { ID = section.ID }, Artifact = new Artifact { Guid = PublicationFixture.DiagramGuid, Version = version } };
+            var artifact = await _f.Manager().ArtifactVersionCounterAsync(new Artifact { Guid = PublicationFixture.DiagramGuid });
+            var envelope = new Envelope { Name = "Domain model", Section = new Section { ID = section.ID }, Artifact = artifact };
             Assert.IsType<RedirectToActionResult>(await _f.Controller(_f.Admin).EnvelopeCreate(envelope, true));
-            return (await _f.Manager().GetActiveEnvelopesAsync(section, false)).Single(e => e.Artifact.Version == version);
+            return (await _f.Manager().GetActiveEnvelopesAsync(section, false)).Single(e => e.Artifact.Version == artifact.Version);
         }
 
         private async Task<IActionResult> MoveStatus(Envelope envelope, EnvelopeStatusEnum status, int fromDays = 0) =>
@@ -75,8 +80,8 @@ namespace EaInfoportT3.Tests.Publication
         {
             var section = await NewSection("Models", true);
 
-            var first = await Publish(section, "1");
-            var second = await Publish(section, "2");
+            var first = await Publish(section);
+            var second = await Publish(section);
 
             Assert.Equal((int)EnvelopeStatusEnum.InApproval, first.StatusID);
             Assert.NotEqual(0, second.Artifact.ExtID);
@@ -88,7 +93,7 @@ namespace EaInfoportT3.Tests.Publication
         {
             var section = await NewSection("Approval", true);
             await GrantApprovers(section);
-            var envelope = await Publish(section, "1");
+            var envelope = await Publish(section);
 
             Assert.IsType<RedirectToActionResult>(await MoveStatus(envelope, EnvelopeStatusEnum.Approved));
             Assert.Equal((int)EnvelopeStatusEnum.Approved, (await _f.Manager().FindEnvelopeByIdAsync(envelope.ID)).StatusID);
@@ -101,7 +106,7 @@ namespace EaInfoportT3.Tests.Publication
         {
             var section = await NewSection("Refused", true);
             await GrantApprovers(section);
-            var envelope = await Publish(section, "1");
+            var envelope = await Publish(section);
             var controller = _f.Controller(_f.Approver);
 
             Assert.IsType<ViewResult>(await controller.EnvelopeStatus(new Envelope { ID = envelope.ID, DecissionReason = "old", PublishedFrom = DateTime.Today }, (int)EnvelopeStatusEnum.Historized));
@@ -114,12 +119,13 @@ namespace EaInfoportT3.Tests.Publication
         public async Task Republish()
         {
             var section = await NewSection("Republish", false);
-            var envelope = await Publish(section, "1");
+            var envelope = await Publish(section);
 
-            var again = new Envelope { ID = envelope.ID, Name = envelope.Name, Section = new Section { ID = section.ID }, Artifact = new Artifact { Guid = PublicationFixture.DiagramGuid, Version = "7" } };
+            var artifact = await _f.Manager().ArtifactVersionCounterAsync(new Artifact { Guid = PublicationFixture.DiagramGuid });
+            var again = new Envelope { ID = envelope.ID, Name = envelope.Name, Section = new Section { ID = section.ID }, Artifact = artifact };
             Assert.IsType<RedirectToActionResult>(await _f.Controller(_f.Admin).EnvelopeRepublicate(again, true));
 
-            var republished = (await _f.Manager().GetActiveEnvelopesAsync(section, false)).Single(e => e.Artifact.Version == "7");
+            var republished = (await _f.Manager().GetActiveEnvelopesAsync(section, false)).Single(e => e.Artifact.Version == artifact.Version);
             Assert.Equal((int)EnvelopeStatusEnum.Approved, republished.StatusID);
             Assert.Contains(await _f.Manager().GetEnvelopeAnotherVersionsAsync(republished), e => e.ID == envelope.ID);
         }
@@ -129,15 +135,14 @@ namespace EaInfoportT3.Tests.Publication
         {
             var section = await NewSection("Logged", true);
             await GrantApprovers(section);
-            var envelope = await Publish(section, "1");
+            var envelope = await Publish(section);
             await MoveStatus(envelope, EnvelopeStatusEnum.Approved, 1);
 
             var envelopeLog = Assert.IsType<PublicationEnvelopeLogViewModel>(Assert.IsType<ViewResult>(await _f.Controller(_f.Admin).EnvelopeLog(new TableSetupData(), envelope.ID)).Model);
             Assert.Contains(envelopeLog.Logs, l => l.ChangeType.Type == "Status" && l.OldValue == "InApproval" && l.NewValue == "Approved");
             Assert.Contains(envelopeLog.Logs, l => l.ChangeType.Type == "From");
 
-            var root = await _f.Manager().FindSectionRootAsync(_f.Repository.Id);
-            var sectionLog = Assert.IsType<PublicationEnvelopeLogViewModel>(Assert.IsType<ViewResult>(await _f.Controller(_f.Admin).SectionLog(new TableSetupData(), root.ID, true)).Model);
+            var sectionLog = Assert.IsType<PublicationEnvelopeLogViewModel>(Assert.IsType<ViewResult>(await _f.Controller(_f.Admin).SectionLog(new TableSetupData(), section.ID, true)).Model);
             Assert.Contains(sectionLog.Logs, l => l.EnvelopeId == envelope.ID && l.NewValue == "Approved");
         }
 
@@ -145,8 +150,8 @@ namespace EaInfoportT3.Tests.Publication
         public async Task ChangeOrder()
         {
             var section = await NewSection("Ordered", false);
-            var first = await Publish(section, "1");
-            var second = await Publish(section, "2");
+            var first = await Publish(section);
+            var second = await Publish(section);
 
             Assert.IsType<RedirectToActionResult>(await _f.Controller(_f.Admin).PublicationOrder(section.ID, second.ID, false));
 
@@ -157,7 +162,7 @@ namespace EaInfoportT3.Tests.Publication
         public async Task DeleteEnvelope()
         {
             var section = await NewSection("Deleting", false);
-            var envelope = await Publish(section, "1");
+            var envelope = await Publish(section);
 
             Assert.IsType<RedirectToActionResult>(await _f.Controller(_f.Admin).EnvelopeDelete(new Envelope { ID = envelope.ID }));
 
@@ -169,7 +174,7 @@ namespace EaInfoportT3.Tests.Publication
         public async Task DiscussionGetsAPost()
         {
             var section = await NewSection("Discussed", false);
-            var envelope = await Publish(section, "1");
+            var envelope = await Publish(section);
 
             var topicId = (int)Assert.IsType<OkObjectResult>(_f.Controller(_f.Reader).DiscussionCreate(envelope.ID.ToString(), "Is the order total gross?")).Value;
             Assert.IsType<OkResult>(await _f.Controller(_f.Admin).DiscussionPostCreate(topicId.ToString(), "Yes, gross."));
