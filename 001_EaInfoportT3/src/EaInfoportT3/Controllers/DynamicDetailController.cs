@@ -1,11 +1,10 @@
-using Microsoft.AspNetCore.Mvc;
-
 namespace EaInfoportT3.Controllers
 {
     /// <summary>
-    /// Named by the views only as the key of their localizer (IHtmlLocalizer&lt;DynamicDetailController&gt;).
+    /// The views name it as the key of their localizer (IHtmlLocalizer&lt;DynamicDetailController&gt;);
+    /// its actions, with the controller base, are in DynamicDetailController.Actions.cs.
     /// </summary>
-    public class DynamicDetailController : Controller
+    public partial class DynamicDetailController
     {
     }
 }
