@@ -7,6 +7,7 @@ using Calvovia.AspNetCore.Identity;
 using Calvovia.AspNetCore.Model;
 using EaInfoportT3.Extensions;
 using EaInfoportT3.Identity.Audited;
+using EaInfoportT3.Extensions.CompareExtension;
 using EaInfoportT3.Models.Paging;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Identity;

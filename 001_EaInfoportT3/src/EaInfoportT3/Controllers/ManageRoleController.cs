@@ -9,6 +9,7 @@ using Calvovia.AspNetCore.Enumeration;
 using Calvovia.AspNetCore.Identity;
 using Microsoft.AspNetCore.Mvc.Localization;
 using Calvovia.AspNetCore.Model;
+using EaInfoportT3.Identity;
 using EaInfoportT3.Models.Paging;
 using static Calvovia.AspNetCore.Enumeration.ApplicationRoles;
 
@@ -77,7 +78,7 @@ namespace EaInfoportT3.Controllers
             // The portal repository becomes the current repository before the role list is shown.
             // After switching, the Account controller is sent on to ManageRole/Roles.
             return RedirectToAction(nameof(AccountController.SwitchRepository), "Account",
-                new { RepositoryId = RepositoryMVHelper.PortalId, Action = nameof(Roles), Controller = "ManageRole" });
+                new { id = RepositoryMVHelper.PortalId, returnAction = nameof(Roles), returnController = "ManageRole" });
         }
 
         [HttpGet]

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
 
 namespace Calvovia.AspNetCore.Identity
 {
@@ -48,6 +50,12 @@ namespace Calvovia.AspNetCore.Identity
         /// </summary>
         public int SearchWithPermission { get; set; }
         [MaxLength(40)] public string ConcurrencyStamp { get; set; } = Guid.NewGuid().ToString();
+
+        /// <summary>
+        /// For the user screens: whether the user holds each role of this repository.
+        /// </summary>
+        [NotMapped]
+        public IDictionary<ApplicationRole, bool> IsAssignedRole { get; } = new Dictionary<ApplicationRole, bool>();
     }
 
     /// <summary>

@@ -56,6 +56,21 @@ namespace Calvovia.AspNetCore.Model
         /// Whether the password may be edited; false by default.
         /// </summary>
         public bool CanEditPassword { get; set; }
+
+        /// <summary>
+        /// The role checkbox of the user's repository table (posted to User_RepoRole).
+        /// </summary>
+        public bool IsAssignedRole { get; set; }
+    }
+
+    /// <summary>
+    /// The repository and role a claim of the user's repository table is about (the names of its
+    /// form fields).
+    /// </summary>
+    public class ClaimForEntityMV
+    {
+        public Repository Repository { get; set; }
+        public ApplicationRole ApplicationRole { get; set; }
     }
 
     /// <summary>
