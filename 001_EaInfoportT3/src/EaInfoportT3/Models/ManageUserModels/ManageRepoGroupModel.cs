@@ -8,7 +8,7 @@ namespace EaInfoportT3.Models.ManageUserModels
     /// </summary>
     public class ManageRepoGroupModel
     {
-        public Repository Repo { get; set; }
+        public Calvovia.AspNetCore.Identity.Repository Repo { get; set; }
         public PagedResult<ApplicationGroup> Groups { get; set; }
     }
 }

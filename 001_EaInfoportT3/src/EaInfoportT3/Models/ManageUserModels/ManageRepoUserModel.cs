@@ -8,7 +8,7 @@ namespace EaInfoportT3.Models.ManageUserModels
     /// </summary>
     public class ManageRepoUserModel
     {
-        public Repository Repo { get; set; }
+        public Calvovia.AspNetCore.Identity.Repository Repo { get; set; }
         public PagedResult<ApplicationUser> Users { get; set; }
     }
 }

@@ -12,12 +12,12 @@ namespace EaInfoportT3.Models.ManageUserModels
     public class ManageUserRepoModel
     {
         public ApplicationUser User { get; set; }
-        public IList<Repository> Repos { get; set; }
+        public IList<Calvovia.AspNetCore.Identity.Repository> Repos { get; set; }
         public IList<ApplicationRole> Roles { get; set; }
         /// <summary>
         /// Keyed by Repository instance, so lookups need the same object or an equality override on
         /// Repository.
         /// </summary>
-        public Dictionary<Repository, List<ApplicationRole>> SignedRoles { get; set; }
+        public Dictionary<Calvovia.AspNetCore.Identity.Repository, List<ApplicationRole>> SignedRoles { get; set; }
     }
 }

@@ -9,6 +9,6 @@ namespace EaInfoportT3.Models.ManageUserModels
     public class ManageUserRepoOldModel
     {
         public ApplicationUser User { get; set; }
-        public PagedResult<Repository> Repos { get; set; }
+        public PagedResult<Calvovia.AspNetCore.Identity.Repository> Repos { get; set; }
     }
 }
