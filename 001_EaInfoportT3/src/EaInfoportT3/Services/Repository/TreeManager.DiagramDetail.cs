@@ -41,5 +41,18 @@ namespace EaInfoportT3.Services.Repository
         /// <summary>Takes the element off the diagram.</summary>
         public void DeleteElementFromDiagram(int repo, string diagramGuid, string elementGuid, string userId) =>
             _eaStoreFactory.Resolve(repo).DeleteDiagramObjectAsync(diagramGuid, elementGuid, userId).Wait();
+    
+        /// <summary>
+        /// The diagram's image as a file to download, named after the diagram. detail asks for the
+        /// element details beside the image, which this rendering does not add.
+        /// </summary>
+        public (byte[] buffer, string filename) PrintDiagram(Calvovia.AspNetCore.Identity.ApplicationUser user,
+            Calvovia.AspNetCore.Identity.Repository repository, string diagramGuid, bool detail)
+        {
+            var diagram = _eaStoreFactory.Resolve(repository.Id).LoadDiagramItemAsync(diagramGuid).Result;
+            var image = GetDiagramImage(repository.Id, diagramGuid, repository.ArchiveDiagramCount, diagram?.ModifiedDate ?? default);
+            var buffer = image.image != null && System.IO.File.Exists(image.image) ? System.IO.File.ReadAllBytes(image.image) : System.Array.Empty<byte>();
+            return (buffer, (diagram?.Name ?? diagramGuid) + ".png");
+        }
     }
 }
