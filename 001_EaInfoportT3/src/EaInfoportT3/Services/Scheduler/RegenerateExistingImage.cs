@@ -1,4 +1,3 @@
-using Microsoft.Extensions.Options;
 using CronScheduler.Extensions.Scheduler;
 using Microsoft.Extensions.Caching.Memory;
 using Microsoft.Extensions.Options;
