@@ -2,6 +2,7 @@ using Calvovia.AspNetCore.Identity;
 using Calvovia.AspNetCore.Model;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Identity;
+using EaInfoportT3.Services.Repository;
 using Microsoft.AspNetCore.Mvc;
 
 namespace EaInfoportT3.Controllers
@@ -46,6 +47,25 @@ namespace EaInfoportT3.Controllers
             }
 
             return View(model);
+        }
+
+        /// <summary>
+        /// Makes repository id (or RepositoryId) the signed-in user's current one and goes on to
+        /// returnAction of returnController, the home page when none is given.
+        /// </summary>
+        [HttpGet]
+        public async Task<IActionResult> SwitchRepository(int? id, int? repositoryId, string returnAction, string returnController,
+            [FromServices] InfoportManager infoportManager)
+        {
+            var user = await _signInManager.UserManager.GetUserAsync(User);
+            if (user == null)
+            {
+                return Challenge();
+            }
+
+            infoportManager.SwitchRepository(user, id ?? repositoryId ?? 0);
+            await _signInManager.RefreshSignInAsync(user);
+            return RedirectToAction(returnAction ?? "Index", returnController ?? "Home");
         }
 
         [HttpGet]
