@@ -13,6 +13,7 @@ namespace AspNetCore
     using Microsoft.AspNetCore.Mvc.Rendering;
     using Microsoft.AspNetCore.Mvc.ViewFeatures;
     using Microsoft.AspNetCore.Razor;
+    using Microsoft.AspNetCore.Identity;
     #line 2 "/Views/_ViewImports.cshtml"
     using System.Web;
     #line 3 "/Views/_ViewImports.cshtml"
