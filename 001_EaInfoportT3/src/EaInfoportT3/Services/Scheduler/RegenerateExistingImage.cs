@@ -1,3 +1,4 @@
+using Microsoft.Extensions.Options;
 using CronScheduler.Extensions.Scheduler;
 using Microsoft.Extensions.Caching.Memory;
 using Microsoft.Extensions.Options;
