@@ -41,7 +41,7 @@ namespace EaInfoportT3.Controllers
             Repository repo = _repositoryManager.FindByIdAsync(applicationUser.RepositoryId).Result;
 
             RepoTreeBranchPackage package =
-                (RepoTreeBranchPackage)_treeManager.GetDetail<string>(repo.Id, guid, DetailProperty.None, true, xmlExists: false, testCache: false);
+                (RepoTreeBranchPackage)_treeManager.GetDetail<string>(repo.Id, guid, DetailProperty.None, true, false, false);
 
             if (package == null)
             {
@@ -67,7 +67,7 @@ namespace EaInfoportT3.Controllers
                 // The first claim of the first flag group is taken as the source that grants the
                 // permission on this path element; First() throws if GrepPackageClaims returns no
                 // groups or an empty list.
-                Dictionary<ModelClaimFlag, List<KeyValuePair<RepoTreeBranchPackage, KeyValuePair<string, string>>>> packageClaims = await _modelManager.GrepPackageClaims<ApplicationUser>(repo.Id, actualUser, artefactForPath,
+                Dictionary<ModelClaimFlag, List<KeyValuePair<RepoTreeBranchPackage, KeyValuePair<string, string>>>> packageClaims = await _modelManager.GrepPackageClaims(repo.Id, actualUser, artefactForPath,
                     permission, _treeManager);
 
                 repositoryPermissionRowDetail.Add(new RepositoryPermissionDetailRow()
@@ -95,7 +95,7 @@ namespace EaInfoportT3.Controllers
                 });
             }
             // The target package gets its own row after the rows for its path elements.
-            Dictionary<ModelClaimFlag, List<KeyValuePair<RepoTreeBranchPackage, KeyValuePair<string, string>>>> packageClaimsRoot = await _modelManager.GrepPackageClaims<ApplicationUser>(repo.Id, actualUser, package,
+            Dictionary<ModelClaimFlag, List<KeyValuePair<RepoTreeBranchPackage, KeyValuePair<string, string>>>> packageClaimsRoot = await _modelManager.GrepPackageClaims(repo.Id, actualUser, package,
                 permission, _treeManager);
 
             repositoryPermissionRowDetail.Add(new RepositoryPermissionDetailRow()
@@ -158,7 +158,7 @@ namespace EaInfoportT3.Controllers
             Repository repo = _repositoryManager.FindByIdAsync(applicationUser.RepositoryId).Result;
 
             RepoTreeBranchPackage package =
-                (RepoTreeBranchPackage)_treeManager.GetDetail<string>(repo.Id, guid, DetailProperty.None, true, xmlExists: false, testCache: false);
+                (RepoTreeBranchPackage)_treeManager.GetDetail<string>(repo.Id, guid, DetailProperty.None, true, false, false);
 
             if (package == null)
             {
@@ -223,7 +223,7 @@ namespace EaInfoportT3.Controllers
             Repository repo = _repositoryManager.FindByIdAsync(applicationUser.RepositoryId).Result;
 
             RepoTreeBranchPackage package =
-                (RepoTreeBranchPackage)_treeManager.GetDetail<string>(repo.Id, guid, DetailProperty.None, true, xmlExists: false, testCache: false);
+                (RepoTreeBranchPackage)_treeManager.GetDetail<string>(repo.Id, guid, DetailProperty.None, true, false, false);
 
             if (package == null)
             {
