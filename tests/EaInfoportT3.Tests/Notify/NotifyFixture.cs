@@ -49,6 +49,10 @@ public sealed class NotifyFixture : IAsyncDisposable
         builder.Services.AddDbContextByConfig(builder.Configuration);
         builder.Services.AddInfoportUserIdentity();
         builder.Services.AddInfoportGroupIdentity();
+        builder.Services.AddInfoportRepositoryIdentity();
+        builder.Services.AddPublication();
+        builder.Services.AddDynamicDetail();
+        builder.Services.AddActiveDirectory(builder.Configuration);
         builder.Services.AddTreeDependencies(builder.Configuration);
         builder.Services.AddAudit(builder.Configuration);
         builder.Services.AddNotifications(builder.Configuration, setup: settings == null);
