@@ -1,0 +1,97 @@
+using System.Net;
+using Npgsql;
+using Xunit;
+
+namespace EaInfoportT3.Tests.Start
+{
+    /// <summary>
+    /// The program started with a settings file on a database of its own on PostgreSQL, which
+    /// the start migrates and seeds.
+    /// </summary>
+    public sealed class FullModeHost : IDisposable
+    {
+        private const string Server = "Server=127.0.0.1;Port=5432;Uid=infoport;Pwd=infoport";
+
+        public FullModeHost()
+        {
+            Database = "infoport_start_" + Guid.NewGuid().ToString("N")[..12];
+            Host = new StartHost($$"""
+                {
+                  "ConnectionStrings": { "InfoportConnection_Npgsql": "{{Server}};Database={{Database}}" },
+                  "Serilog": { "MinimumLevel": { "Default": "Warning" }, "WriteTo": [ { "Name": "Console" } ] }
+                }
+                """).Start();
+        }
+
+        public string Database { get; }
+
+        public StartHost Host { get; }
+
+        public void Dispose()
+        {
+            Host.Dispose();
+            NpgsqlConnection.ClearAllPools();
+            using var connection = new NpgsqlConnection(Server + ";Database=postgres");
+            connection.Open();
+            using var drop = new NpgsqlCommand($"DROP DATABASE IF EXISTS \"{Database}\" WITH (FORCE)", connection);
+            drop.ExecuteNonQuery();
+        }
+    }
+
+    [Collection("Start")]
+    public class FullModeTests : IClassFixture<FullModeHost>
+    {
+        private readonly StartHost _host;
+
+        public FullModeTests(FullModeHost fullMode)
+        {
+            _host = fullMode.Host;
+        }
+
+        private static async Task<HttpResponseMessage> SignIn(HttpClient browser, string password)
+        {
+            var form = Form.Fields(await browser.GetStringAsync("/Account/Login"));
+            return await browser.PostAsync("/Account/Login", form.With("UserName", "admin").With("Password", password));
+        }
+
+        [Fact]
+        public async Task TheSeededAdministratorSignsInSeesHomeAndSignsOut()
+        {
+            var browser = _host.Browser();
+
+            var signIn = await SignIn(browser, "admin123");
+            Assert.Equal(HttpStatusCode.Redirect, signIn.StatusCode);
+
+            var home = await browser.GetAsync(signIn.Headers.Location);
+            Assert.Equal(HttpStatusCode.OK, home.StatusCode);
+            Assert.Contains("Signed in as admin", await home.Content.ReadAsStringAsync());
+
+            var signOut = await browser.GetAsync("/Account/Logout");
+            Assert.Equal(HttpStatusCode.Redirect, signOut.StatusCode);
+            var afterwards = await browser.GetAsync("/");
+            Assert.Equal(HttpStatusCode.Redirect, afterwards.StatusCode);
+            Assert.Contains("/Account/Login", afterwards.Headers.Location.ToString());
+        }
+
+        [Fact]
+        public async Task AWrongPasswordIsRefusedWithTheFormsMessage()
+        {
+            var browser = _host.Browser();
+
+            var signIn = await SignIn(browser, "not-the-password");
+
+            Assert.Equal(HttpStatusCode.OK, signIn.StatusCode);
+            Assert.Contains("Invalid user name or password.", await signIn.Content.ReadAsStringAsync());
+            Assert.Equal(HttpStatusCode.Redirect, (await browser.GetAsync("/")).StatusCode);
+        }
+
+        [Fact]
+        public async Task AnUnknownAddressGetsTheStatusPage()
+        {
+            var response = await _host.Browser().GetAsync("/No/Such/Page");
+
+            Assert.Equal(HttpStatusCode.NotFound, response.StatusCode);
+            Assert.Contains("Status 404", await response.Content.ReadAsStringAsync());
+        }
+    }
+}
