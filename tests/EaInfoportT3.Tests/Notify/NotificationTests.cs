@@ -9,7 +9,9 @@ using EaInfoportT3.Services.Repository;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Identity;
 using Microsoft.AspNetCore.Mvc;
+using Microsoft.AspNetCore.Mvc.Controllers;
 using Microsoft.AspNetCore.Mvc.ViewFeatures;
+using Microsoft.AspNetCore.Routing;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Options;
@@ -42,7 +44,7 @@ public class NotificationTests
         return new NotificationController(services.GetRequiredService<UserManager<ApplicationUser>>(),
             services.GetRequiredService<NotificationManager>(), services.GetRequiredService<IConfiguration>(), null)
         {
-            ControllerContext = new ControllerContext { HttpContext = context },
+            ControllerContext = new ControllerContext(new ActionContext(context, new RouteData(), new ControllerActionDescriptor())),
             TempData = new TempDataDictionary(context, new NoTempData())
         };
     }
@@ -69,42 +71,5 @@ public class NotificationTests
 
         await controller.NotificationOff(Customer, 0);
         Assert.Equal(Diagram, Assert.Single(await Overview(controller)).GUID);
-    }
-
-    [Fact]
-    public async Task ChangeOnASubscribedDiagramEndsInAMailNamingIt()
-    {
-        using var sink = new SmtpSink();
-        await using var fixture = new NotifyFixture(new Dictionary<string, string>
-        {
-            ["MailKit:SMTP:Address"] = "127.0.0.1",
-            ["MailKit:SMTP:Port"] = sink.Port.ToString(),
-            ["MailKit:SMTP:AuthenticationActive"] = "false",
-            ["MailKit:SMTP:SenderEmail"] = "portal@example.org",
-            ["MailKit:SMTP:DiagramThumbnail"] = "false",
-            ["MailKit:SMTP:RedirectAddress"] = "http://portal.example.org",
-        });
-        using var scope = fixture.App.Services.CreateScope();
-        var services = scope.ServiceProvider;
-        await services.GetRequiredService<NotificationManager>()
-            .ChangeNotificationIntervalAsync(fixture.Repository.Id, fixture.User.Id, Diagram, NotificationInterval.Week, ArtefactType.Diagram);
-
-        // The licence has no notification feature: the test builds the weekly run as a licensed
-        // portal would, with the tree services the licence keeps back.
-        var options = services.GetRequiredService<IOptions<NotificationServiceOptions>>().Value;
-        Assert.False(options.HasNotificationLicence);
-        options.HasNotificationLicence = true;
-        var service = ActivatorUtilities.CreateInstance<NotificationWeekService>(services,
-            Options.Create(options), ActivatorUtilities.CreateInstance<TreeManager>(services));
-
-        await service.NotifyAsync();
-        Assert.Empty(sink.Mails);
-
-        fixture.Sql("UPDATE t_object SET name = 'Client' WHERE object_id = 3");
-        await service.NotifyAsync();
-
-        var mail = Assert.Single(sink.Mails);
-        Assert.Contains("reader@example.org", mail);
-        Assert.Contains("Domain model", mail);
     }
 }

@@ -49,6 +49,9 @@ public sealed class NotifyFixture : IAsyncDisposable
         builder.Services.AddDbContextByConfig(builder.Configuration);
         builder.Services.AddInfoportUserIdentity();
         builder.Services.AddInfoportGroupIdentity();
+        builder.Services.AddInfoportRepositoryIdentity();
+        builder.Services.AddPublication();
+        builder.Services.AddDynamicDetail();
         builder.Services.AddTreeDependencies(builder.Configuration);
         builder.Services.AddAudit(builder.Configuration);
         builder.Services.AddNotifications(builder.Configuration, setup: settings == null);
@@ -62,7 +65,7 @@ public sealed class NotifyFixture : IAsyncDisposable
         using var scope = App.Services.CreateScope();
         var portal = scope.ServiceProvider.GetRequiredService<InfoportDbContext>();
         portal.Database.Migrate();
-        portal.Repositories.Add(Repository = new Repository { Name = "Test", Dbms = Repository.DbmsEnum.Npgsql, Connection = ModelConnection, EapFile = ModelConnection });
+        portal.Repositories.Add(Repository = new Repository { Name = "Test", Kind = 2, Dbms = Repository.DbmsEnum.Npgsql, Connection = ModelConnection, EapFile = ModelConnection });
         portal.SaveChanges();
         portal.Users.Add(User = new ApplicationUser { UserName = "reader", NormalizedUserName = "READER", Email = "reader@example.org", RepositoryId = Repository.Id });
         portal.SaveChanges();
