@@ -8,6 +8,7 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Npgsql;
+using Serilog;
 
 namespace EaInfoportT3.Tests.Notify;
 
@@ -44,6 +45,8 @@ public sealed class NotifyFixture : IAsyncDisposable
             ["ConnectionStrings:InfoportConnection_Npgsql"] = $"{Server};Database={_portal}",
         });
         if (settings != null) builder.Configuration.AddInMemoryCollection(settings);
+        if (settings?.ContainsKey("Serilog:WriteTo:0:Name") == true)
+            builder.Host.UseSerilog((ctx, cfg) => cfg.ReadFrom.Configuration(ctx.Configuration));
         builder.Services.AddLicenseAndCheck(false);
         builder.Services.AddCalvoviaEntArch(builder.Configuration);
         builder.Services.AddDbContextByConfig(builder.Configuration);
