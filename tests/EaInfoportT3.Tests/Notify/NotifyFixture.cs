@@ -55,6 +55,7 @@ public sealed class NotifyFixture : IAsyncDisposable
         builder.Services.AddInfoportRepositoryIdentity();
         builder.Services.AddPublication();
         builder.Services.AddDynamicDetail();
+        builder.Services.AddActiveDirectory(builder.Configuration);
         builder.Services.AddTreeDependencies(builder.Configuration);
         builder.Services.AddAudit(builder.Configuration);
         builder.Services.AddNotifications(builder.Configuration, setup: settings == null);
