@@ -1,0 +1,72 @@
+using System.Security.Claims;
+using Calvovia.AspNetCore.Model;
+using Calvovia.Models.Infoport;
+using EaInfoportT3.Controllers;
+using EaInfoportT3.Identity.Audited;
+using EaInfoportT3.Models.RepositoryViewModels;
+using EaInfoportT3.Services.Repository;
+using EaInfoportT3.Tests.Publication;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.AspNetCore.Mvc.ViewFeatures;
+using Microsoft.Extensions.DependencyInjection;
+using Xunit;
+
+namespace EaInfoportT3.Tests.Permissions
+{
+    /// <summary>
+    /// Package permissions and access keys through RepositoryController, on the portal and EA
+    /// repository databases the program seeds (the fixture of the publication tests).
+    /// </summary>
+    public sealed class PackagePermissionTests : IClassFixture<PublicationFixture>
+    {
+        private const string Business = "{00000000-0000-0000-0000-000000000002}";
+        private readonly PublicationFixture _f;
+
+        public PackagePermissionTests(PublicationFixture fixture) => _f = fixture;
+
+        [Fact]
+        public async Task ReadGivenToOneUserShowsThePackageToHimAndHidesItFromAnother()
+        {
+            var (admin, sp) = Controller(_f.Admin);
+            Assert.IsType<RedirectToActionResult>(await admin.x_PackageEditPermissions(Business, "", ModelClaimFlag.None,
+                new PackageAccess { DefaultReadAllowed = false }));
+            Assert.IsType<RedirectToActionResult>(await admin.x_PackagePermissions_UsersAdd(Business, "", ModelClaimFlag.Read,
+                nameof(RepositoryController.x_PackagePermissions), new[] { _f.Reader.Id }));
+
+            var tree = sp.GetRequiredService<TreeManager>();
+            Assert.True(await tree.IsArtefactReadable(_f.Reader, Business));
+            Assert.False(await tree.IsArtefactReadable(_f.Stranger, Business));
+        }
+
+        [Fact]
+        public async Task AccessKeyIsListedCheckedAndConvertedToAnotherUser()
+        {
+            var (admin, sp) = Controller(_f.Admin);
+            sp.GetRequiredService<InfoportManager>().GetUserAuthorizeKey(Business, _f.Reader, new BasicAuditInformation(new DefaultHttpContext()));
+            var tree = sp.GetRequiredService<TreeManager>();
+            var listed = tree.GetAccessKeysListIDUsernameGuidNameofdiagram(_f.Repository.Id).Single(k => k.Guid == Business);
+            Assert.Equal(("reader", "Business"), (listed.UserName, listed.ArtefactName));
+
+            var check = Assert.IsType<PartialViewResult>(await admin.CheckKeys(new[] { listed.ID.ToString() }, _f.Admin.Id, false));
+            var keys = Assert.IsType<ConvertAccessKeys>(check.Model);
+            Assert.Equal(listed.ID, keys.ConvertableAccessKeys.Single().ID);
+
+            await admin.ConvertKeys(keys);
+            Assert.Equal(_f.Admin.UserName, tree.GetAccessKeysListIDUsernameGuidNameofdiagram(_f.Repository.Id).Single(k => k.ID == listed.ID).UserName);
+        }
+
+        /// <summary>
+        /// RepositoryController as a request of the user gets it, in its own scope.
+        /// </summary>
+        private (RepositoryController, IServiceProvider) Controller(Calvovia.AspNetCore.Identity.ApplicationUser user)
+        {
+            var sp = _f.Services.CreateScope().ServiceProvider;
+            var http = new DefaultHttpContext { RequestServices = sp, User = new ClaimsPrincipal(new ClaimsIdentity(new[] { new Claim(ClaimTypes.NameIdentifier, user.Id), new Claim(ClaimTypes.Name, user.UserName) }, "test")) };
+            var controller = ActivatorUtilities.CreateInstance<RepositoryController>(sp);
+            controller.ControllerContext = new ControllerContext { HttpContext = http };
+            controller.TempData = new TempDataDictionary(http, sp.GetRequiredService<ITempDataProvider>());
+            return (controller, sp);
+        }
+    }
+}
