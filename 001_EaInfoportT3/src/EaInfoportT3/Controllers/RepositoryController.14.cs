@@ -41,7 +41,7 @@ namespace EaInfoportT3.Controllers
             Repository repo = _repositoryManager.FindByIdAsync(applicationUser.RepositoryId).Result;
 
             RepoTreeBranchPackage package =
-                (RepoTreeBranchPackage)_treeManager.GetDetail<string>(repo.Id, guid, DetailProperty.None, true, false, false);
+                (RepoTreeBranchPackage)_treeManager.GetDetail<string>(repo.Id, guid, DetailProperty.None, true);
 
             if (package == null)
             {
@@ -158,7 +158,7 @@ namespace EaInfoportT3.Controllers
             Repository repo = _repositoryManager.FindByIdAsync(applicationUser.RepositoryId).Result;
 
             RepoTreeBranchPackage package =
-                (RepoTreeBranchPackage)_treeManager.GetDetail<string>(repo.Id, guid, DetailProperty.None, true, false, false);
+                (RepoTreeBranchPackage)_treeManager.GetDetail<string>(repo.Id, guid, DetailProperty.None, true);
 
             if (package == null)
             {
@@ -223,7 +223,7 @@ namespace EaInfoportT3.Controllers
             Repository repo = _repositoryManager.FindByIdAsync(applicationUser.RepositoryId).Result;
 
             RepoTreeBranchPackage package =
-                (RepoTreeBranchPackage)_treeManager.GetDetail<string>(repo.Id, guid, DetailProperty.None, true, false, false);
+                (RepoTreeBranchPackage)_treeManager.GetDetail<string>(repo.Id, guid, DetailProperty.None, true);
 
             if (package == null)
             {
