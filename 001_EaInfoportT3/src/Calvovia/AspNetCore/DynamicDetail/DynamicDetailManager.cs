@@ -908,6 +908,16 @@ namespace Calvovia.AspNetCore.DynamicDetail
         }
 
         /// <summary>
+        /// The header bundles of the user's page of a kind that has no type or stereotype (the
+        /// search kinds); none when the user has no such page.
+        /// </summary>
+        public virtual async Task<DetailBundleDetailItem_CollectionWrapper> GetValidHeaderForUser(ApplicationUser user, DetailKind kind)
+        {
+            var detailPage = await GetValidHeaderForUser(user, kind, null, null);
+            return new DetailBundleDetailItem_CollectionWrapper { DetailBundles = detailPage?.DetailBundles?.ToList() ?? new List<DetailBundle>() };
+        }
+
+        /// <summary>
         /// Returns a marked with header DetailPage, with filter based on kind, type and stereotype, based on user
         /// </summary>
         /// <param name="user">ApplicationUser</param>

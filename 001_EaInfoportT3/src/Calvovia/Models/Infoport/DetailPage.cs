@@ -100,3 +100,14 @@ namespace Calvovia.Models.Infoport
         public DetailPage DetailPage { get; set; }
     }
 }
+
+namespace Calvovia.Models.Infoport
+{
+    /// <summary>
+    /// The header bundles (with their items) of the page a user gets for a kind.
+    /// </summary>
+    public class DetailBundleDetailItem_CollectionWrapper
+    {
+        public IList<DetailBundle> DetailBundles { get; set; } = new List<DetailBundle>();
+    }
+}
