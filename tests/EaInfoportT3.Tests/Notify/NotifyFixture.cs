@@ -22,7 +22,7 @@ public sealed class NotifyFixture : IAsyncDisposable
     private readonly string _portal = "notify_" + Guid.NewGuid().ToString("N");
     private readonly string _model = "notifyea_" + Guid.NewGuid().ToString("N");
 
-    public NotifyFixture(IDictionary<string, string> settings = null)
+    public NotifyFixture(IDictionary<string, string> settings = null, bool treeServices = false)
     {
         AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
         using (var admin = new NpgsqlConnection(Server + ";Database=postgres"))
@@ -57,6 +57,9 @@ public sealed class NotifyFixture : IAsyncDisposable
         builder.Services.AddDynamicDetail();
         builder.Services.AddActiveDirectory(builder.Configuration);
         builder.Services.AddTreeDependencies(builder.Configuration);
+        // The licence keeps the tree services back; a test of what stands behind them adds them
+        // as TreeExtension does for a licensed Repository module.
+        if (treeServices) builder.Services.AddScoped<EaInfoportT3.Services.Repository.TreeManager>();
         builder.Services.AddAudit(builder.Configuration);
         builder.Services.AddNotifications(builder.Configuration, setup: settings == null);
         builder.Services.AddCachedDatos(builder.Configuration);

@@ -1,9 +1,12 @@
 using EaInfoportT3.Services;
-using EaInfoportT3.Services.Scheduler;
+using EaInfoportT3.StartupExtensions;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
+using Calvovia.Models.Infoport;
+using EaInfoportT3.Data;
+using EaInfoportT3.Models.Infoport;
 using Xunit;
 
 namespace EaInfoportT3.Tests.Notify;
@@ -28,11 +31,8 @@ public class SchedulerJobTests
             ["SchedulerJobs:CleanDiskCacheJob:SafetyGapSeconds"] = "600",
         });
         builder.Services.AddDiskCacheService(options => options.RelativeCachePath = "cache");
-        builder.Services.AddScheduler(ctx =>
-        {
-            ctx.Services.AddSingleton<CleanDiskCacheService>();
-            ctx.AddJob<CleanDiskCacheJob, CleanDiskCacheJobOptions>(configuration: "SchedulerJobs");
-        });
+        builder.Services.AddLicenseAndCheck(false);
+        builder.Services.AddNotifications(builder.Configuration, setup: false);
 
         var folder = Directory.CreateDirectory(Path.Combine(root, "cache", "1")).FullName;
         var stale = Path.Combine(folder, "00000000-0000-0000-0000-000000000701.png");
@@ -50,5 +50,32 @@ public class SchedulerJobTests
             await app.StopAsync();
         }
         Directory.Delete(root, true);
+    }
+
+    [Fact]
+    public async Task DatabaseMaintenanceJobDeletesOldVisitsOnTheScheduleOfTheSettings()
+    {
+        await using var fixture = new NotifyFixture(new Dictionary<string, string>
+        {
+            ["SchedulerJobs:DatabaseMaintenanceJob:CronSchedule"] = "* * * * * *",
+            ["SchedulerJobs:DatabaseMaintenanceJob:RunImmediately"] = "false",
+            ["SchedulerJobs:DatabaseMaintenanceJob:CleanAfterXDays"] = "30",
+        }, treeServices: true);
+        using (var scope = fixture.App.Services.CreateScope())
+        {
+            var portal = scope.ServiceProvider.GetRequiredService<InfoportDbContext>();
+            foreach (var days in new[] { 40, 1 })
+                portal.Add(new VisitedDetail { UserId = fixture.User.Id, RepositoryId = fixture.Repository.Id, Guid = "{00000000-0000-0000-0000-000000000701}", DetailKind = DetailKind.Diagram, VisitTimestamp = DateTime.Now.AddDays(-days) });
+            portal.SaveChanges();
+        }
+
+        await fixture.App.StartAsync();
+        int Visits()
+        {
+            using var scope = fixture.App.Services.CreateScope();
+            return scope.ServiceProvider.GetRequiredService<InfoportDbContext>().Set<VisitedDetail>().Count();
+        }
+        Assert.True(await WaitFor(() => Visits() == 1));
+        await fixture.App.StopAsync();
     }
 }
