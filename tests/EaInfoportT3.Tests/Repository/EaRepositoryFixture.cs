@@ -8,8 +8,8 @@ using Npgsql;
 namespace EaInfoportT3.Tests.EaRepository;
 
 /// <summary>
-/// A small EA repository on PostgreSQL: created from the RepositoryDbContext model and filled by
-/// the seed script the start uses. One database per test class.
+/// A small EA repository on PostgreSQL, created and filled by the scripts the README's start
+/// uses (the schema is the RepositoryDbContext model's). One database per test class.
 /// </summary>
 public sealed class EaRepositoryFixture : IDisposable
 {
@@ -20,14 +20,17 @@ public sealed class EaRepositoryFixture : IDisposable
 
     public EaRepositoryFixture()
     {
-        using var context = NewContext();
-        context.Database.EnsureCreated();
+        using (var admin = new NpgsqlConnection($"{Server};Database=postgres"))
+        {
+            admin.Open();
+            new NpgsqlCommand($"CREATE DATABASE {_database}", admin).ExecuteNonQuery();
+        }
         var root = AppContext.BaseDirectory;
         while (!File.Exists(Path.Combine(root, "EaInfoportT3.csproj"))) root = Path.GetDirectoryName(root);
         using var connection = new NpgsqlConnection(ConnectionString);
         connection.Open();
-        using var seed = new NpgsqlCommand(File.ReadAllText(Path.Combine(root, "001_EaInfoportT3/src/EaInfoportT3/Data/EaRepositorySeed.sql")), connection);
-        seed.ExecuteNonQuery();
+        foreach (var script in new[] { "EaRepositorySchema.sql", "EaRepositorySeed.sql" })
+            new NpgsqlCommand(File.ReadAllText(Path.Combine(root, "001_EaInfoportT3/src/EaInfoportT3/Data", script)), connection).ExecuteNonQuery();
     }
 
     public RepositoryDbContext NewContext()

@@ -1,5 +1,5 @@
 -- A small EA repository for the start and the tests (PostgreSQL). The tables are created from
--- the RepositoryDbContext model (Database.EnsureCreated); this script fills them.
+-- the RepositoryDbContext model (EaRepositorySchema.sql, or Database.EnsureCreated); this script fills them.
 INSERT INTO t_package (package_id, name, parent_id, ea_guid, notes, tpos, iscontrolled, packageflags, version, createddate, modifieddate) VALUES
  (1, 'Model', 0, '{00000000-0000-0000-0000-000000000001}', 'Root of the model', 0, 0, '', '1.0', now(), now()),
  (2, 'Business', 1, '{00000000-0000-0000-0000-000000000002}', 'Business processes', 1, 0, '', '1.0', now(), now()),
