@@ -18,6 +18,8 @@ using Microsoft.AspNetCore.Mvc.ViewFeatures;
 using Microsoft.AspNetCore.Razor.Hosting;
 using Microsoft.Extensions.Configuration;
 
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCoreGeneratedDocument.Views_View_Glossary), @"mvc.1.0.view", @"/Views/View/Glossary.cshtml")]
+
 namespace AspNetCoreGeneratedDocument {
   [RazorCompiledItemMetadata("Identifier", "/Views/View/Glossary.cshtml")]
   internal sealed class Views_View_Glossary : RazorPage<ViewMV> {
@@ -63,11 +65,11 @@ namespace AspNetCoreGeneratedDocument {
 
         if (Model.IsRepositoryAdmin) {
           WriteLiteral("                            <td>\r\n                                <a");
-          WriteHrefAttribute(Url.Action("GlossaryEdit", new { id = item.GlossaryID }));
+          WriteHrefAttribute(Url.Action("GlossaryEdit", new { glossaryID = item.GlossaryID }));
           WriteLiteral(" class=\"btn btn-sm btn-warning\" data-btn=\"Edit\">\r\n                                    <i class=\"fad fa-edit\"></i> ");
           Write(CalvoviaLocalizer["btn_Edit"]);
           WriteLiteral("\r\n                                </a>\r\n                                <a");
-          WriteHrefAttribute(Url.Action("GlossaryDelete", new { id = item.GlossaryID }));
+          WriteHrefAttribute(Url.Action("GlossaryDelete", new { glossaryID = item.GlossaryID }));
           WriteLiteral(" class=\"btn btn-sm btn-danger\" data-btn=\"Delete\">\r\n                                    <i class=\"fad fa-trash-alt\"></i> ");
           Write(CalvoviaLocalizer["btn_Delete"]);
           WriteLiteral("\r\n                                </a>\r\n                            </td>\r\n");

@@ -18,8 +18,13 @@ namespace EaInfoportT3.Services.Repository
         }
 
         /// <summary>The elements placed on the diagram (an element placed twice comes twice).</summary>
-        public IEnumerable<RepoTreeBranchElement> DiagramElements(int repo, string diagramGuid) =>
-            _eaStoreFactory.Resolve(repo).LoadDiagramElementList(diagramGuid).Result;
+        public IEnumerable<RepoTreeBranchElement> DiagramElements(int repo, string diagramGuid)
+        {
+            var store = _eaStoreFactory.Resolve(repo);
+            var elements = store.LoadDiagramElementList(diagramGuid).Result;
+            foreach (var element in elements) element.Properties = store.LoadElementPropAsync(element.Guid).Result;
+            return elements;
+        }
 
         /// <summary>The diagrams the element is placed on.</summary>
         public IEnumerable<RepoTreeBranchDiagram> ElementDiagrams(int repo, string elementGuid) =>

@@ -96,17 +96,6 @@ namespace Calvovia.EA.Models.RepositoryNode
     }
 
     /// <summary>
-    /// One parameter of an operation.
-    /// </summary>
-    public class RepoTreeLeafOperationProperty : RepoTreeLeafOthers
-    {
-        public RepoTreeLeafOperationProperty(RepoTreeNode parent, int operationID, string name, string type, string @default, string kind)
-            : base(parent, new Dictionary<string, object> { { "OperationID", operationID }, { "Name", name }, { "Type", type }, { "Default", @default }, { "Kind", kind } })
-        {
-        }
-    }
-
-    /// <summary>
     /// A connector, by its id, as the connector tagged values are loaded for it.
     /// </summary>
     public class RepoConnector : RepoTreeBranch

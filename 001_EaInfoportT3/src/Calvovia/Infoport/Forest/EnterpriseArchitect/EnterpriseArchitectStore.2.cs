@@ -147,13 +147,10 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
    public virtual async Task<IList<RepoTreeLeaf>?> LoadOperationPropListAsync<Key>(Key key, RepoTreeBranch? parent = null
       , CancellationToken cancellationToken = default)
    {
-      // The operation's parameters in their order, one leaf each.
-      var guid = Convert.ToString(key);
-      var operationId = await Operations.Where(o => o.OperationGUID == guid).Select(o => o.OperationID).SingleAsync(cancellationToken);
-      var parameters = await OperationParams.Where(p => p.OperationID == operationId).OrderBy(p => p.Pos)
-         .Select(p => new RepoTreeLeafOperationProperty(parent, p.OperationID, p.Name, p.Type, p.Default, p.Kind))
-         .ToListAsync(cancellationToken);
-      return parameters.Cast<RepoTreeLeaf>().ToList();
+      // The element's operations in their order, one leaf each (the element's Operations tab;
+      // an operation's parameters come from LoadOperationParametersProp).
+      var objectId = await ObjectIdOfAsync(key, cancellationToken);
+      return Context.PropertyLeavesRepoTreeLeaf(await Operations.Where(o => o.ObjectID == objectId).OrderBy(o => o.Pos).ToListAsync(cancellationToken), parent);
    }
 
    public virtual async Task<IDictionary<string, object?>?> LoadOperationPropAsync<Key>(Key key

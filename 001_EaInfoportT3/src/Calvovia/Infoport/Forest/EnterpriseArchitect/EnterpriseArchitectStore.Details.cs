@@ -59,6 +59,21 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
         }
 
         /// <summary>
+        /// Tagged values as their readers take them: the tag's name (its Property), its Value
+        /// (TagValue on attribute and operation tags) and a Type that the tag's notes may set.
+        /// </summary>
+        private static IList<RepoTreeLeaf> TagLeaves(IList<RepoTreeLeaf> leaves)
+        {
+            foreach (var tag in leaves)
+            {
+                tag.Properties["Name"] = tag.Properties["Property"];
+                if (tag.Properties.TryGetValue("TagValue", out var value)) tag.Properties["Value"] = value;
+                tag.Properties.TryAdd("Type", null);
+            }
+            return leaves;
+        }
+
+        /// <summary>
         /// The tree node type that shows an object of the given EA type.
         /// </summary>
         private static Type GetInfoportType(string objectType)
@@ -121,25 +136,25 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
         public virtual async Task<IList<RepoTreeLeaf>> LoadObjectTaggedValuesPropListAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default)
         {
             var id = await ObjectIdOfAsync(key, cancellationToken);
-            return Context.PropertyLeavesRepoTreeLeaf(await ObjectProperties.Where(p => p.ObjectID == id).ToListAsync(cancellationToken), parent);
+            return TagLeaves(Context.PropertyLeavesRepoTreeLeaf(await ObjectProperties.Where(p => p.ObjectID == id).ToListAsync(cancellationToken), parent));
         }
 
         public virtual async Task<IList<RepoTreeLeaf>> LoadAttributeTaggedValuesListAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default)
         {
             var id = await AttributeIdOfAsync(key, cancellationToken);
-            return Context.PropertyLeavesRepoTreeLeaf(await AttributeTags.Where(t => t.ElementID == id).ToListAsync(cancellationToken), parent);
+            return TagLeaves(Context.PropertyLeavesRepoTreeLeaf(await AttributeTags.Where(t => t.ElementID == id).ToListAsync(cancellationToken), parent));
         }
 
         public virtual async Task<IList<RepoTreeLeaf>> LoadOperationTaggedValuesListAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default)
         {
             var id = await OperationIdOfAsync(key, cancellationToken);
-            return Context.PropertyLeavesRepoTreeLeaf(await OperationTags.Where(t => t.ElementID == id).ToListAsync(cancellationToken), parent);
+            return TagLeaves(Context.PropertyLeavesRepoTreeLeaf(await OperationTags.Where(t => t.ElementID == id).ToListAsync(cancellationToken), parent));
         }
 
         public virtual async Task<IList<RepoTreeLeaf>> LoadConnectorTaggedValuesListAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default)
         {
             var id = Convert.ToInt32(key);
-            return Context.PropertyLeavesRepoTreeLeaf(await ConnectorTags.Where(t => t.ConnectorID == id).ToListAsync(cancellationToken), parent);
+            return TagLeaves(Context.PropertyLeavesRepoTreeLeaf(await ConnectorTags.Where(t => t.ConnectorID == id).ToListAsync(cancellationToken), parent));
         }
 
         public async Task<(byte[] Content, string FileName)> DownloadDocument(string guid)

@@ -1,0 +1,88 @@
+using EaInfoportT3.Models.RepositoryViewModels;
+using EaInfoportT3.Services.Repository;
+using EaInfoportT3.Tests.Start;
+using Microsoft.Extensions.DependencyInjection;
+using Xunit;
+
+namespace EaInfoportT3.Tests.EaRepository;
+
+/// <summary>
+/// The browsing jobs on the sample repository, as the signed-in admin meets them (the screens'
+/// own actions) or, where the screen's view is not in the build, through the service it calls.
+/// </summary>
+[Collection("Start")]
+public class BrowsingTests : IClassFixture<BrowsingHost>
+{
+    private const int Repository = 2;
+    private const string Customer = "{00000000-0000-0000-0000-000000000103}";
+    private readonly BrowsingHost _host;
+
+    public BrowsingTests(BrowsingHost host) => _host = host;
+
+    private T Service<T>(IServiceScope scope) => scope.ServiceProvider.GetRequiredService<T>();
+
+    [Fact]
+    public async Task The_tree_lists_the_seeded_packages_and_elements()
+    {
+        var tree = await (await _host.AdminAsync()).GetStringAsync("/Repository/TreeData");
+        Assert.All(new[] { "\"Model\"", "\"Business\"", "\"Data\"", "\"Customer\"", "\"Order\"", "\"Clerk\"" }, name => Assert.Contains(name, tree));
+    }
+
+    [Fact]
+    public void The_element_detail_holds_the_seeded_values_in_its_tabs()
+    {
+        using var scope = _host.Host.Services.CreateScope();
+        var node = (Calvovia.EA.Models.RepositoryNode.RepoTreeBranchElement)Service<TreeManager>(scope).GetDetail(Repository, Customer);
+        Assert.Equal("Customer", node.Properties["Name"]);
+        Assert.Equal("GetName", node.Leafs[DetailProperty.Operations].Single().Properties["Name"]);
+        Assert.Equal("Sales", node.Leafs[DetailProperty.TaggedValues].Single().Properties["Value"]);
+        Assert.Equal("Order", node.Leafs[DetailProperty.Connectors].Single().Properties["SupplierName"]);
+        Assert.Single(node.Leafs[DetailProperty.Constraints]);
+        Assert.Single(node.Leafs[DetailProperty.Risks]);
+    }
+
+    [Fact]
+    public void The_diagram_shows_its_elements()
+    {
+        using var scope = _host.Host.Services.CreateScope();
+        var elements = Service<TreeManager>(scope).DiagramElements(Repository, "{00000000-0000-0000-0000-000000000701}");
+        Assert.Equal(new[] { "Customer", "Order" }, elements.Select(e => e.Properties["Name"]).OrderBy(n => n));
+    }
+
+    [Fact]
+    public void Search_finds_an_element_by_part_of_its_name_and_nothing_for_an_unknown_name()
+    {
+        using var scope = _host.Host.Services.CreateScope();
+        var search = Service<SearchManager>(scope);
+        Assert.Contains(search.SearchSimple(Repository, "ustom", false, false), row => row.Values.Contains("Customer"));
+        Assert.Empty(search.SearchSimple(Repository, "Warehouse", false, false));
+    }
+
+    [Fact]
+    public async Task The_glossary_lists_adds_edits_and_deletes_a_term_and_refuses_an_empty_one()
+    {
+        var browser = await _host.AdminAsync();
+        Assert.Contains("A person or company that buys goods", await browser.GetStringAsync("/View/Glossary"));
+        var form = Form.Fields(await browser.GetStringAsync("/View/GlossaryCreate"));
+
+        await browser.PostAsync("/View/GlossaryCreate", form.With("Term", " ").With("Type", "Business"));
+        await browser.PostAsync("/View/GlossaryCreate", form.With("Term", "Invoice").With("Meaning", "A bill"));
+        var list = await browser.GetStringAsync("/View/Glossary");
+        Assert.Contains("Invoice", list);
+        Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(list, @"GlossaryEdit\?glossaryID=").Count);
+
+        var id = System.Text.RegularExpressions.Regex.Matches(list, @"GlossaryEdit\?glossaryID=(\d+)").Max(m => int.Parse(m.Groups[1].Value)).ToString();
+        await browser.PostAsync("/View/GlossaryEdit", form.With("ID", id).With("Term", "Invoice").With("Meaning", "A request to pay"));
+        Assert.Contains("A request to pay", await browser.GetStringAsync("/View/Glossary"));
+        await browser.PostAsync("/View/GlossaryDelete", form.With("ID", id));
+        Assert.DoesNotContain("Invoice", await browser.GetStringAsync("/View/Glossary"));
+    }
+
+    [Fact]
+    public async Task History_lists_what_was_visited()
+    {
+        var browser = await _host.AdminAsync();
+        await browser.GetAsync("/Repository/Detail?guid=" + Customer);
+        Assert.Contains("Customer", await browser.GetStringAsync("/History/Get"));
+    }
+}
