@@ -555,7 +555,7 @@ namespace EaInfoportT3.Controllers
                     {
                         var authorizedByPolicyDuplicateMessage = (await _authorizationService.AuthorizeAsync(User, "RequireAdministratorRepositoryRole")).Succeeded;
 
-                        if (authorizedByPolicyDuplicateMessage)
+                        if (authorizedByPolicyDuplicateMessage && actualRepository.Kind == (int)Calvovia.AspNetCore.Identity.Enumerations.RepositoryKind.standard)
                         {
                             var userForRestore = await _userManager.FindByNameAsync(ApplicationUserData.UserName);
 
@@ -575,7 +575,7 @@ namespace EaInfoportT3.Controllers
                     {
                         var authorizedByPolicyDuplicateMessage = (await _authorizationService.AuthorizeAsync(User, "RequireAdministratorRepositoryRole")).Succeeded;
 
-                        if (authorizedByPolicyDuplicateMessage)
+                        if (authorizedByPolicyDuplicateMessage && actualRepository.Kind == (int)Calvovia.AspNetCore.Identity.Enumerations.RepositoryKind.standard)
                         {
                             var userForRestore = await _userManager.FindByEmailAsync(ApplicationUserData.Email);
 
