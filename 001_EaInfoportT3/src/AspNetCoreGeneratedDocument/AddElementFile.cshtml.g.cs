@@ -1,4 +1,5 @@
 #pragma warning disable 1591
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCoreGeneratedDocument.Views_Model_AddElementFile), @"mvc.1.0.view", @"/Views/Model/AddElementFile.cshtml")]
 
 namespace AspNetCoreGeneratedDocument
 {
@@ -13,7 +14,6 @@ namespace AspNetCoreGeneratedDocument
     using global::Microsoft.AspNetCore.Mvc.ViewFeatures;
     #nullable restore
 #line 1 "Views\_ViewImports.cshtml"
-using AngleSharp.Html;
 
 #line default
 #line hidden
@@ -27,14 +27,12 @@ using CsvHelper;
 #nullable disable
 #nullable restore
 #line 3 "Views\_ViewImports.cshtml"
-using CsvHelper.Configuration;
 
 #line default
 #line hidden
 #nullable disable
 #nullable restore
 #line 4 "Views\_ViewImports.cshtml"
-using CsvHelper.Configuration.Attributes;
 
 #line default
 #line hidden
@@ -61,14 +59,12 @@ using System.Xml.Serialization;
 #nullable disable
 #nullable restore
 #line 8 "Views\_ViewImports.cshtml"
-using CsvHelper.TypeConversion;
 
 #line default
 #line hidden
 #nullable disable
 #nullable restore
 #line 9 "Views\_ViewImports.cshtml"
-using ClosedXML.Excel;
 
 #line default
 #line hidden
@@ -82,14 +78,12 @@ using DocumentFormat.OpenXml.InkML;
 #nullable disable
 #nullable restore
 #line 11 "Views\_ViewImports.cshtml"
-using Markdig.Extensions.TaskLists;
 
 #line default
 #line hidden
 #nullable disable
 #nullable restore
 #line 12 "Views\_ViewImports.cshtml"
-using rdl;
 
 #line default
 #line hidden
@@ -100,48 +94,23 @@ using EaInfoportT3;
 using EaInfoportT3.Controllers;
 using EaInfoportT3.Services;
 using EaInfoportT3.Filters;
-using EaInfoportT3.HelperFunctions;
-using EaInfoportT3.SsrsReportModels;
-using EaInfoportT3.Views.Gr;
-using ClosedXML;
 using Calvovia.AspNetCore.Enumeration;
 using Calvovia.AspNetCore.Identity;
 using Calvovia.AspNetCore.Model;
-using Calvovia.AspNetCore.Model.History;
-using Calvovia.AspNetCore.Model.Workflow;
 using Calvovia.EA;
-using Calvovia.EA.Applet;
-using Calvovia.EA.Expressions;
-using Calvovia.EA.Ifml.Navigation;
-using Calvovia.EA.Ifml.Structural;
-using Calvovia.EA.MDG.Bpmn;
-using Calvovia.EA.MDG.BPMN;
-using Calvovia.EA.Model;
-using Calvovia.EA.Model.Codes;
-using Calvovia.EA.Model.Enumeration;
-using Calvovia.EA.Tracking;
-using Interop.EA;
 using DocumentFormat;
 using DocumentFormat.OpenXml.Drawing;
 using DocumentFormat.OpenXml.Office.CustomUI;
 using DocumentFormat.OpenXml.Office.Word;
 using DocumentFormat.OpenXml.Office2016.Excel;
 using DocumentFormat.OpenXml.Spreadsheet;
-using IconFontAwesome;
 using MailKit.Net.Imap;
 using Microsoft.Extensions.Configuration;
 using System.Security.Policy;
 using Microsoft.AspNetCore.Html;
 using Microsoft.AspNetCore.Http.Extensions;
-using Microting.eFormApi.BasePn.Abstractions;
-using Microting.eFormApi.BasePn;
-using Microsoft.Build.Logging.StructuredLogger;
-using CsvHelper.Configuration.Attributes;
-using CsvHelper.TypeConversion;
 using CsvHelper;
 using System.Xml.Linq;
-using EaInfoportT3.ExportHelpers;
-using Calvovia.AspNetCore.Model.Sync;
 
 #line default
 #line hidden

@@ -1,8 +1,9 @@
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCoreGeneratedDocument.Views_Model_Add), @"mvc.1.0.view", @"/Views/Model/Add.cshtml")]
+
 namespace AspNetCoreGeneratedDocument
 {
     using System.Threading.Tasks;
     using Calvovia.AspNetCore.Enumeration;
-    using Calvovia.AspNetCore.Extensions;
     using Calvovia.AspNetCore.Identity;
     using Calvovia.AspNetCore.Model;
     using EaInfoportT3;

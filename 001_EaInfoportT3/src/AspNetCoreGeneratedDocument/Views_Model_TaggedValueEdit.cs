@@ -206,7 +206,7 @@ namespace AspNetCoreGeneratedDocument
                                 Dictionary<string, IDictionary<string, string>> newLists = new Dictionary<string, IDictionary<string, string>>();
                                 // Lists is keyed by the field name, the same string passed as
                                 // Name, so the options belong to this field alone.
-                                newLists.Add(detail.Value.Name, Model.InputData[Calvovia.AspNetCore.Model.ModelEntityTaggedValue.EnumValues]);
+                                newLists.Add(detail.Value.Name, (IDictionary<string, string>)Model.InputData[Calvovia.AspNetCore.Model.ModelEntityTaggedValue.EnumValues]);
 
                                 Write(await Html.PartialAsync(Calvovia.AspNetCore.Model.GlobalCshtmlPages.TextEdit, new Calvovia.AspNetCore.Model.CshtmlTextEdit()
                                 {
@@ -267,12 +267,12 @@ namespace AspNetCoreGeneratedDocument
                                         TranslateLabel = structuralCsHtml.TranslateLabel
                                     };
                                     Dictionary<string, IDictionary<string, string>> structuralLists = new Dictionary<string, IDictionary<string, string>>();
-                                    structuralLists.Add(Calvovia.AspNetCore.Model.ModelEntityTaggedValue.StructuralValue, Model.InputData[Calvovia.AspNetCore.Model.ModelEntityTaggedValue.EnumValues]);
+                                    structuralLists.Add(Calvovia.AspNetCore.Model.ModelEntityTaggedValue.StructuralValue, (IDictionary<string, string>)Model.InputData[Calvovia.AspNetCore.Model.ModelEntityTaggedValue.EnumValues]);
 
                                     Write(await Html.PartialAsync(Calvovia.AspNetCore.Model.GlobalCshtmlPages.TextEdit, new Calvovia.AspNetCore.Model.CshtmlTextEdit()
                                     {
                                         Informations = newStructuralCsHtml,
-                                        Value = string.IsNullOrEmpty(Model.InputData[detail.Value.Name]) ? Model.InputData[Calvovia.AspNetCore.Model.ModelEntityTaggedValue.EnumValuesDefault] : Model.InputData[detail.Value.Name],
+                                        Value = string.IsNullOrEmpty(Model.InputData[detail.Value.Name] as string) ? Model.InputData[Calvovia.AspNetCore.Model.ModelEntityTaggedValue.EnumValuesDefault] : Model.InputData[detail.Value.Name],
                                         Name = Calvovia.AspNetCore.Model.ModelEntityTaggedValue.StructuralValue,
                                         Lists = structuralLists
                                     }
