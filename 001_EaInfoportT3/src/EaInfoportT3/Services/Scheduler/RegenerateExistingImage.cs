@@ -201,9 +201,9 @@ public class RegenerateExistingImageService
                                             {
                                                 Thread.Sleep(1000);
                                             }
-                                            // The returned result is not awaited or inspected
-                                            // here.
-                                            var imageResult = treeManager.GetDiagramImage(repo.Key, diagram.guid, repoInfo.ArchiveDiagramCount);
+                                            // Forced: without it the cache hands back the stale
+                                            // image. The returned result is not inspected here.
+                                            var imageResult = treeManager.GetDiagramImage(repo.Key, diagram.guid, repoInfo.ArchiveDiagramCount, force: true);
                                         }
                                     }
                                 }
