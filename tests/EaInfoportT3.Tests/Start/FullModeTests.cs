@@ -64,7 +64,10 @@ namespace EaInfoportT3.Tests.Start
 
             var home = await browser.GetAsync(signIn.Headers.Location);
             Assert.Equal(HttpStatusCode.OK, home.StatusCode);
-            Assert.Contains("Signed in as admin", await home.Content.ReadAsStringAsync());
+            var page = await home.Content.ReadAsStringAsync();
+            Assert.Contains("Signed in as admin", page);
+            Assert.Contains("<title>Home - Infoport</title>", page);
+            Assert.Contains("var CalvoviaLocalizer", page);
 
             var signOut = await browser.GetAsync("/Account/Logout");
             Assert.Equal(HttpStatusCode.Redirect, signOut.StatusCode);
@@ -81,7 +84,9 @@ namespace EaInfoportT3.Tests.Start
             var signIn = await SignIn(browser, "not-the-password");
 
             Assert.Equal(HttpStatusCode.OK, signIn.StatusCode);
-            Assert.Contains("Invalid user name or password.", await signIn.Content.ReadAsStringAsync());
+            var page = await signIn.Content.ReadAsStringAsync();
+            Assert.Contains("Invalid user name or password.", page);
+            Assert.Contains("<a href=\"/Account/Login\">Log in</a>", page);
             Assert.Equal(HttpStatusCode.Redirect, (await browser.GetAsync("/")).StatusCode);
         }
 

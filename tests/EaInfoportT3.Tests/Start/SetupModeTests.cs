@@ -21,6 +21,7 @@ namespace EaInfoportT3.Tests.Start
 
             var page = await host.Browser().GetStringAsync("/");
 
+            Assert.Contains("<title>Setup - Infoport</title>", page);
             Assert.Contains("Infoport database", page);
             Assert.Contains("name=\"IpServer\"", page);
             Assert.Contains("Prefetch Repository Cache Job", page);
