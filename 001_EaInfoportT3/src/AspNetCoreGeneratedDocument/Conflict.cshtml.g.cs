@@ -15,6 +15,7 @@ using Microsoft.AspNetCore.Mvc.Rendering;
 using Microsoft.AspNetCore.Mvc.ViewFeatures;
 using Microsoft.AspNetCore.Razor.Hosting;
 using Microsoft.Extensions.Configuration;
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCoreGeneratedDocument.Views_Shared_Conflict), @"mvc.1.0.view", @"/Views/Shared/Conflict.cshtml")]
 
 namespace AspNetCoreGeneratedDocument
 {

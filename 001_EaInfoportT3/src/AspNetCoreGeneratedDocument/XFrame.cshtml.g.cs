@@ -20,6 +20,7 @@ using Microsoft.AspNetCore.Razor.Hosting;
 using Microsoft.AspNetCore.Razor.Runtime.TagHelpers;
 using Microsoft.AspNetCore.Razor.TagHelpers;
 using Microsoft.Extensions.Configuration;
+using Licence = EaInfoportT3.Services.Licence;
 [assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCoreGeneratedDocument.Views_Setup_SetupSections_XFrame), @"mvc.1.0.view", @"/Views/Setup/SetupSections/XFrame.cshtml")]
 
 namespace AspNetCoreGeneratedDocument

@@ -25,6 +25,7 @@ namespace EaInfoportT3.Tests.Start
             Assert.Contains("Infoport database", page);
             Assert.Contains("name=\"IpServer\"", page);
             Assert.Contains("Prefetch Repository Cache Job", page);
+            Assert.Contains("XFrame Settings", page);
         }
 
         [Fact]
