@@ -63,7 +63,7 @@ namespace CronScheduler.Extensions.Scheduler
 
     internal record ScheduledJobRegistration(string Name, Type JobType, Func<IServiceProvider, SchedulerOptions> Options);
 
-    /// <summary>Runs each registered job at the times its cron schedule names, each in its own scope.</summary>
+    /// <summary>Runs each registered job at the times its cron schedule names, each run in a scope of its own.</summary>
     internal class SchedulerHostedService : BackgroundService
     {
         private readonly IServiceProvider _services;
@@ -119,7 +119,10 @@ namespace CronScheduler.Extensions.Scheduler
         {
             try
             {
-                using var scope = _services.CreateScope();
+                // Not disposed at the end of the run: work the job queues (the notification runs
+                // go to the background queue) goes on with this scope's services after the job
+                // returns; the scope is left to the garbage collector.
+                var scope = _services.CreateScope();
                 var instance = (IScheduledJob)scope.ServiceProvider.GetRequiredService(job.JobType);
                 await instance.ExecuteAsync(stoppingToken);
             }
