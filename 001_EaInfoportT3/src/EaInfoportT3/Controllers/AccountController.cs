@@ -2,6 +2,7 @@ using Calvovia.AspNetCore.Identity;
 using Calvovia.AspNetCore.Model;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Identity;
+using EaInfoportT3.Managers.UserActiveDirectory;
 using EaInfoportT3.Services.Repository;
 using Microsoft.AspNetCore.Mvc;
 
@@ -33,11 +34,14 @@ namespace EaInfoportT3.Controllers
         [AllowAnonymous]
         [HttpPost]
         [ValidateAntiForgeryToken]
-        public async Task<IActionResult> Login(AccountMV model)
+        public async Task<IActionResult> Login(AccountMV model, [FromServices] IUserActiveDirectoryManager userActiveDirectoryManager)
         {
             if (ModelState.IsValid)
             {
-                var result = await _signInManager.PasswordSignInAsync(model.UserName, model.Password, false, false);
+                // A directory account signs in against the directory (its portal user created or synced); others against the portal database.
+                var directoryUser = userActiveDirectoryManager.CheckAndSyncLoginAgainstActiveDirectory(new ActiveDirectoryLoginInfo { UserName = model.UserName, Password = model.Password });
+                if (directoryUser != null) await _signInManager.SignInAsync(directoryUser, false);
+                var result = directoryUser != null ? Microsoft.AspNetCore.Identity.SignInResult.Success : await _signInManager.PasswordSignInAsync(model.UserName, model.Password, false, false);
                 if (result.Succeeded)
                 {
                     return LocalRedirect(Url.IsLocalUrl(model.ReturnURL) ? model.ReturnURL : "/");

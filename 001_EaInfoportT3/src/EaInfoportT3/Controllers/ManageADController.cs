@@ -63,9 +63,9 @@ public class ManageADController : CalvoviaController
         return SharedNotFoundView();
       }
 
-      // Sends the administrator through Account/SwitchRepository to the portal repository. The
-      // controller and action values in the route object are passed along with the portal id.
-      return RedirectToAction("SwitchRepository", "Account", new { id = RepositoryMVHelper.PortalId, controller = "ActiveDirectories", action = "ManageAD" });
+      // Sends the administrator through Account/SwitchRepository to the portal repository, and on
+      // to the directories' list.
+      return RedirectToAction("SwitchRepository", "Account", new { id = RepositoryMVHelper.PortalId, returnAction = "ActiveDirectories", returnController = "ManageAD" });
 
     }
 
