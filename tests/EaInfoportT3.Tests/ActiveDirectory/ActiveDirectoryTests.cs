@@ -112,31 +112,6 @@ namespace EaInfoportT3.Tests.ActiveDirectory
         }
     }
 
-    public class DirectorySignInTests : IClassFixture<DirectoryPortal>
-    {
-        private readonly DirectoryPortal _portal;
-
-        public DirectorySignInTests(DirectoryPortal portal)
-        {
-            _portal = portal;
-        }
-
-        [Fact]
-        public async Task DirectoryUserSignsInWithTheDirectoryPasswordOnlyAndGetsAPortalUser()
-        {
-            using var scope = _portal.Services.CreateScope();
-            await scope.ServiceProvider.GetRequiredService<ActiveDirectoryManager>().CreateActiveDirectoryAsync(
-                new ActiveDirectory { Name = "SignIn", Path = DirectoryPortal.DirectoryPath, UserName = "svc", Password = "svc-secret" });
-            var signIn = scope.ServiceProvider.GetRequiredService<IUserActiveDirectoryManager>();
-
-            Assert.Null(signIn.CheckAndSyncLoginAgainstActiveDirectory(new ActiveDirectoryLoginInfo { UserName = "jnovak", Password = "wrong" }));
-            var user = signIn.CheckAndSyncLoginAgainstActiveDirectory(new ActiveDirectoryLoginInfo { UserName = "jnovak", Password = "novak-secret" });
-
-            Assert.Equal("jnovak@example.org", user.Email);
-            Assert.Equal(user.Id, (await scope.ServiceProvider.GetRequiredService<ApplicationUserManager<ApplicationUser, ApplicationGroup, Calvovia.AspNetCore.Identity.Repository>>().FindByNameAsync("jnovak")).Id);
-        }
-    }
-
     public class ActiveDirectoryOffTests : IClassFixture<DirectoryPortalLdapOff>
     {
         private readonly DirectoryPortalLdapOff _portal;

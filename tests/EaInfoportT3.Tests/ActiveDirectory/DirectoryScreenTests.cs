@@ -1,0 +1,61 @@
+using System.DirectoryServices;
+using System.Net;
+using EaInfoportT3.Tests.Start;
+using Npgsql;
+using Xunit;
+
+namespace EaInfoportT3.Tests.ActiveDirectory
+{
+    /// <summary>
+    /// The running program with LDAP on and the stand-in directory: the administrator's AD screens
+    /// and the sign-in page as a browser uses them.
+    /// </summary>
+    [Collection("Start")]
+    public class DirectoryScreenTests
+    {
+        private const string Server = "Server=127.0.0.1;Port=5432;Uid=infoport;Pwd=infoport";
+
+        private static async Task<HttpResponseMessage> SignIn(HttpClient browser, string userName, string password)
+        {
+            var form = Form.Fields(await browser.GetStringAsync("/Account/Login"));
+            return await browser.PostAsync("/Account/Login", form.With("UserName", userName).With("Password", password));
+        }
+
+        [Fact]
+        public async Task TheAdministratorRegistersADirectoryWhoseUserThenSignsIn()
+        {
+            var database = "infoport_ad_" + Guid.NewGuid().ToString("N")[..12];
+            StandInDirectory.Configuration = DirectoryPortal.Settings(ldap: true, openId: false, connection: "");
+            using (var host = new StartHost($$"""
+                {
+                  "ConnectionStrings": { "InfoportConnection_Npgsql": "{{Server}};Database={{database}}" },
+                  "LDAP": { "active": true },
+                  "Serilog": { "MinimumLevel": { "Default": "Warning" }, "WriteTo": [ { "Name": "Console" } ] }
+                }
+                """).Start())
+            {
+                var admin = host.Browser();
+                await SignIn(admin, "admin", "admin123");
+
+                var toPortal = await admin.GetAsync("/ManageAD/ActiveDirectoryFromRepository");
+                var toList = await admin.GetAsync(toPortal.Headers.Location);
+                Assert.Equal("/ManageAD/ActiveDirectories", toList.Headers.Location.ToString());
+                var form = Form.Fields(await admin.GetStringAsync("/ManageAD/ActiveDirectoryCreate"))
+                    .With("Name", "Corp").With("Path", DirectoryPortal.DirectoryPath).With("UserName", "svc").With("Password", "svc-secret");
+                Assert.Equal(HttpStatusCode.Redirect, (await admin.PostAsync("/ManageAD/ActiveDirectoryCreate", form)).StatusCode);
+                Assert.Contains(DirectoryPortal.DirectoryPath, await admin.GetStringAsync("/ManageAD/ActiveDirectories"));
+
+                var refused = await SignIn(host.Browser(), "jnovak", "wrong");
+                var signedIn = await SignIn(host.Browser(), "jnovak", "novak-secret");
+                Assert.Equal(HttpStatusCode.OK, refused.StatusCode);
+                Assert.Equal(HttpStatusCode.Redirect, signedIn.StatusCode);
+            }
+
+            NpgsqlConnection.ClearAllPools();
+            using var connection = new NpgsqlConnection(Server + ";Database=postgres");
+            connection.Open();
+            using var drop = new NpgsqlCommand($"DROP DATABASE IF EXISTS \"{database}\" WITH (FORCE)", connection);
+            drop.ExecuteNonQuery();
+        }
+    }
+}
