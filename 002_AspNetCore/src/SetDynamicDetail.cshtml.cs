@@ -195,7 +195,7 @@ Write(await Html.PartialAsync("../Calvovia/Messages", Model.Message));
                             {
                                 // When Enum_For is Group, ApplicationGroup is used without a null
                                 // check.
-                                IdentityGroup group = Model.ApplicationGroup;
+                                ApplicationGroup group = Model.ApplicationGroup;
 
 #line default
 #line hidden

@@ -62,6 +62,7 @@ public sealed class NotifyFixture : IAsyncDisposable
         if (treeServices) builder.Services.AddScoped<EaInfoportT3.Services.Repository.TreeManager>();
         builder.Services.AddAudit(builder.Configuration);
         builder.Services.AddNotifications(builder.Configuration, setup: settings == null);
+        builder.Services.AddInfoportAuthorization();
         builder.Services.AddCachedDatos(builder.Configuration);
         builder.Services.AddCalvoviaExtensions(builder.Configuration);
         builder.Services.AddFrontendExtensions(builder.Configuration);

@@ -5,7 +5,6 @@ using EaInfoportT3.Controllers;
 using EaInfoportT3.Identity.Audited;
 using EaInfoportT3.Models.RepositoryViewModels;
 using EaInfoportT3.Services.Repository;
-using EaInfoportT3.Tests.Publication;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.ViewFeatures;
@@ -15,15 +14,15 @@ using Xunit;
 namespace EaInfoportT3.Tests.Permissions
 {
     /// <summary>
-    /// Package permissions and access keys through RepositoryController, on the portal and EA
-    /// repository databases the program seeds (the fixture of the publication tests).
+    /// Package permissions and access keys through RepositoryController, over the program's
+    /// services, its portal database and a seeded EA repository.
     /// </summary>
-    public sealed class PackagePermissionTests : IClassFixture<PublicationFixture>
+    public sealed class PackagePermissionTests : IClassFixture<PermissionsFixture>
     {
         private const string Business = "{00000000-0000-0000-0000-000000000002}";
-        private readonly PublicationFixture _f;
+        private readonly PermissionsFixture _f;
 
-        public PackagePermissionTests(PublicationFixture fixture) => _f = fixture;
+        public PackagePermissionTests(PermissionsFixture fixture) => _f = fixture;
 
         [Fact]
         public async Task ReadGivenToOneUserShowsThePackageToHimAndHidesItFromAnother()
@@ -64,7 +63,7 @@ namespace EaInfoportT3.Tests.Permissions
             var sp = _f.Services.CreateScope().ServiceProvider;
             var http = new DefaultHttpContext { RequestServices = sp, User = new ClaimsPrincipal(new ClaimsIdentity(new[] { new Claim(ClaimTypes.NameIdentifier, user.Id), new Claim(ClaimTypes.Name, user.UserName) }, "test")) };
             var controller = ActivatorUtilities.CreateInstance<RepositoryController>(sp);
-            controller.ControllerContext = new ControllerContext { HttpContext = http };
+            controller.ControllerContext = new ControllerContext(new ActionContext(http, new Microsoft.AspNetCore.Routing.RouteData(), new Microsoft.AspNetCore.Mvc.Controllers.ControllerActionDescriptor()));
             controller.TempData = new TempDataDictionary(http, sp.GetRequiredService<ITempDataProvider>());
             return (controller, sp);
         }

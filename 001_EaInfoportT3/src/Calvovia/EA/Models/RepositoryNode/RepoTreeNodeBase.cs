@@ -9,7 +9,7 @@ namespace Calvovia.EA.Models.RepositoryNode
     {
         public RepoTreeNode Parent { get; set; }
 
-        public IDictionary<string, object> Properties { get; set; } = new Dictionary<string, object>();
+        public IDictionary<string, object> Properties { get; set; }
 
         protected RepoTreeNode(RepoTreeNode parent)
         {
@@ -18,7 +18,7 @@ namespace Calvovia.EA.Models.RepositoryNode
 
         public IDictionary<string, object> PropertiesClone()
         {
-            return new Dictionary<string, object>(Properties);
+            return Properties == null ? null : new Dictionary<string, object>(Properties);
         }
     }
 

@@ -246,9 +246,10 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
    {
       // Throws through the awaited delay if the token is already cancelled.
       await Task.Delay(0, cancellationToken: cancellationToken);
-      // Convert.ToInt32 on a null key gives 0, which is the ParentID of root packages, so a null
-      // key lists the roots. A non-numeric string throws FormatException.
-      var PackageObj = Packages.Where(Pck => Pck.ParentID == Convert.ToInt32(parKey)).OrderBy(Pck => Pck.Tpos)
+      // A null key lists the children of the parent package (the tree passes its node), the roots
+      // for the tree's root (ID 0) or no parent. A non-numeric string throws FormatException.
+      var parentId = parKey == null ? (parent as RepoTreeBranchPackage)?.ID ?? 0 : Convert.ToInt32(parKey);
+      var PackageObj = Packages.Where(Pck => Pck.ParentID == parentId).OrderBy(Pck => Pck.Tpos)
          .Select(Pck => new RepoTreeBranchPackage(parent, Pck.PackageGUID, Pck.PackageID, Pck.ParentID
          , Pck.Name, "Package", null, Pck.PackageFlags, Pck.IsControlled == 1));
       var result = await PackageObj.ToListAsync(cancellationToken);
@@ -288,6 +289,7 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
       return new Dictionary<string, object?>
       {
          {"Guid", package.PackageGUID},
+         {"ObjectID", await Objects.Where(o => o.ObjectGUID == package.PackageGUID).Select(o => (int?)o.ObjectID).FirstOrDefaultAsync(cancellationToken)},
          {"Name", package.Name},
          {"Version", package.Version},
          {"Notes", package.Notes},
