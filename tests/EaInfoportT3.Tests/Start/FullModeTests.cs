@@ -18,6 +18,7 @@ namespace EaInfoportT3.Tests.Start
             Host = new StartHost($$"""
                 {
                   "ConnectionStrings": { "InfoportConnection_Npgsql": "{{Server}};Database={{Database}}" },
+                  "Licence": { "Key": "any-key" },
                   "Serilog": { "MinimumLevel": { "Default": "Warning" }, "WriteTo": [ { "Name": "Console" } ] }
                 }
                 """).Start();
@@ -90,6 +91,22 @@ namespace EaInfoportT3.Tests.Start
             Assert.Equal(HttpStatusCode.Redirect, (await browser.GetAsync("/")).StatusCode);
         }
 
+        /// <summary>
+        /// No key passes the licence: the Repository module stays off, so the screens that need the
+        /// tree services fail, and the exception ends in the status page.
+        /// </summary>
+        [Fact]
+        public async Task AScreenBehindTheLicenceGetsTheErrorStatusPageWhateverTheKey()
+        {
+            var browser = _host.Browser();
+            await SignIn(browser, "admin123");
+
+            var response = await browser.GetAsync("/Search");
+
+            Assert.Equal(HttpStatusCode.InternalServerError, response.StatusCode);
+            Assert.Contains("Status 500", await response.Content.ReadAsStringAsync());
+        }
+
         [Fact]
         public async Task AnUnknownAddressGetsTheStatusPage()
         {
@@ -97,6 +114,21 @@ namespace EaInfoportT3.Tests.Start
 
             Assert.Equal(HttpStatusCode.NotFound, response.StatusCode);
             Assert.Contains("Status 404", await response.Content.ReadAsStringAsync());
+        }
+    }
+
+    [Collection("Start")]
+    public class XFrameTests
+    {
+        [Fact]
+        public async Task WithXFrameOnThePortalMayBeFramedAndItsCookiesCrossSites()
+        {
+            using var host = new StartHost("""{ "XFrame": { "Active": true } }""").Start();
+
+            var response = await host.Browser().GetAsync("/Account/Login");
+
+            Assert.False(response.Headers.Contains("X-Frame-Options"));
+            Assert.All(response.Headers.GetValues("Set-Cookie"), cookie => Assert.EndsWith("; secure; samesite=none", cookie));
         }
     }
 }
