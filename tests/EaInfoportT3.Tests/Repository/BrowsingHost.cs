@@ -40,6 +40,9 @@ public sealed class BrowsingHost : IDisposable
                 """, connection).ExecuteNonQuery();
         }
         Host = new TreeHost(settings).Start();
+        // StartUpJob loads the tree on its own thread; the screens wait for it as its first reader.
+        using var scope = Host.Services.CreateScope();
+        scope.ServiceProvider.GetRequiredService<TreeManager>().GetRepository(2);
     }
 
     public StartHost Host { get; }

@@ -42,6 +42,14 @@ public class BrowsingTests : IClassFixture<BrowsingHost>
     }
 
     [Fact]
+    public void The_package_detail_names_its_parent_package()
+    {
+        using var scope = _host.Host.Services.CreateScope();
+        var node = Service<TreeManager>(scope).GetDetail(Repository, "{00000000-0000-0000-0000-000000000003}", DetailProperty.Basic);
+        Assert.Equal("Model", ((Calvovia.AspNetCore.Model.CshtmlInformationHref)node.Properties["Package"]).Label);
+    }
+
+    [Fact]
     public void The_diagram_shows_its_elements()
     {
         using var scope = _host.Host.Services.CreateScope();
