@@ -29,8 +29,10 @@ public class BrowsingTests : IClassFixture<BrowsingHost>
     }
 
     [Fact]
-    public void The_element_detail_holds_the_seeded_values_in_its_tabs()
+    public async Task The_element_detail_holds_the_seeded_values_in_its_tabs()
     {
+        Assert.Contains("Data leak", await (await _host.AdminAsync()).GetStringAsync("/Repository/Detail_Risk?guid=" + Customer));
+
         using var scope = _host.Host.Services.CreateScope();
         var node = (Calvovia.EA.Models.RepositoryNode.RepoTreeBranchElement)Service<TreeManager>(scope).GetDetail(Repository, Customer);
         Assert.Equal("Customer", node.Properties["Name"]);

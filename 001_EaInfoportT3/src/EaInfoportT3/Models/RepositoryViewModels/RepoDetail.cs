@@ -41,7 +41,8 @@ namespace EaInfoportT3.Models.RepositoryViewModels
         public IEnumerable<IDictionary<string, string>> Scenarios { get; set; }
         public IEnumerable<IDictionary<string, string>> Constraints { get; set; }
         public IEnumerable<IDictionary<string, string>> Files { get; set; }
-        public IEnumerable<IDictionary<string, string>> Risks { get; set; }
+        /// <summary>Read by the risk tab as object values.</summary>
+        public IEnumerable<IDictionary<string, object>> Risks { get; set; }
         public IEnumerable<IDictionary<string, string>> Efforts { get; set; }
         public IEnumerable<IDictionary<string, string>> TaggedValues { get; set; }
         public IEnumerable<IDictionary<string, string>> Resources { get; set; }

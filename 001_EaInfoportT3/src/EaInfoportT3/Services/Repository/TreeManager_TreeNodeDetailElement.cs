@@ -142,7 +142,7 @@ namespace EaInfoportT3.Services.Repository
                 case DetailProperty.Risks:
                     detailElementModel.Detail = new RepoDetailElement<Key>(key)
                     {
-                        Risks = (node as IRepoTreeNodeContainsLeafs).Leafs[detailProperty].Select(x => x.Properties.ToDictionary(y => y.Key, y => y.Value?.ToString() ?? string.Empty))
+                        Risks = (node as IRepoTreeNodeContainsLeafs).Leafs[detailProperty].Select(x => x.Properties.ToDictionary(y => y.Key, y => (object)(y.Value?.ToString() ?? string.Empty)))
                     };
                     break;
                 case DetailProperty.Efforts:

@@ -124,7 +124,9 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
         public virtual async Task<IList<RepoTreeLeaf>> LoadObjectRiskPropListAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default)
         {
             var id = await ObjectIdOfAsync(key, cancellationToken);
-            return Context.PropertyLeavesRepoTreeLeaf(await ObjectRisks.Where(r => r.ObjectID == id).ToListAsync(cancellationToken), parent);
+            // Under the names the risk tab and its edit links read (ModelEntityRisk, the Risk bundle).
+            var risks = await ObjectRisks.Where(r => r.ObjectID == id).ToListAsync(cancellationToken);
+            return Context.PropertyLeavesRepoTreeLeaf(risks.Select(r => new { Object_ID = r.ObjectID, r.Risk, Name = r.Risk, Type = r.RiskType, Weight = r.Evalue, r.Notes }), parent);
         }
 
         public virtual async Task<IList<RepoTreeLeaf>> LoadObjectResourcePropListAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default)
