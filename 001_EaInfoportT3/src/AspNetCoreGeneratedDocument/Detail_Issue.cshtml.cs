@@ -1,5 +1,6 @@
 #pragma warning disable 1591
 
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCoreGeneratedDocument.Views_Repository_Detail_Issue), @"mvc.1.0.view", @"/Views/Repository/Detail_Issue.cshtml")]
 namespace AspNetCoreGeneratedDocument
 {
     #line default
@@ -29,7 +30,6 @@ namespace AspNetCoreGeneratedDocument
     #line default
     #line hidden
     #line 8 "D:\Repository\Eainfoportt3\Views\_ViewImports.cshtml"
-    using EaInfoportT3.Models.CalvoviaModels;
     
     #line default
     #line hidden
@@ -59,7 +59,6 @@ namespace AspNetCoreGeneratedDocument
     #line default
     #line hidden
     #line 7 "D:\Repository\Eainfoportt3\Views\_ViewImports.cshtml"
-    using EaInfoportT3.Services.Interface;
     
     #line default
     #line hidden

@@ -31,7 +31,9 @@ public class BrowsingTests : IClassFixture<BrowsingHost>
     [Fact]
     public async Task The_element_detail_holds_the_seeded_values_in_its_tabs()
     {
-        Assert.Contains("Data leak", await (await _host.AdminAsync()).GetStringAsync("/Repository/Detail_Risk?guid=" + Customer));
+        var browser = await _host.AdminAsync();
+        Assert.Contains("Data leak", await browser.GetStringAsync("/Repository/Detail_Risk?guid=" + Customer));
+        Assert.Contains("Total can be negative", await browser.GetStringAsync("/Repository/Detail_Issue?guid={00000000-0000-0000-0000-000000000104}"));
 
         using var scope = _host.Host.Services.CreateScope();
         var node = (Calvovia.EA.Models.RepositoryNode.RepoTreeBranchElement)Service<TreeManager>(scope).GetDetail(Repository, Customer);

@@ -45,5 +45,12 @@ namespace EaInfoportT3.Models.Repository
 
         [MaxLength(50)]
         public string Version { get; set; }
+
+        // The names the issue tab and its bundle read (the issue leaves hold each property).
+        [NotMapped] public string Name => Problem;
+        [NotMapped] public string Type => ProblemType;
+        [NotMapped] public string Notes => ProblemNotes;
+        [NotMapped] public string Reporter => ReportedBy;
+        [NotMapped] public string Resolver => ResolvedBy;
     }
 }
