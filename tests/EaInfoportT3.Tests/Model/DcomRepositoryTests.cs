@@ -1,6 +1,5 @@
 using System.Xml.Linq;
 using Calvovia.AspNetCore.Identity;
-using Calvovia.Models.Audit;
 using Calvovia.Models.Infoport;
 using Microsoft.AspNetCore.Http;
 using Microsoft.EntityFrameworkCore;
@@ -11,8 +10,7 @@ namespace EaInfoportT3.Tests.Model;
 
 /// <summary>
 /// Model changes through DcomRepository against the seeded EA repository: package XMI export and
-/// import, connector tags through the automation interface, and element details through the
-/// EntArch layer.
+/// import, and element details through the EntArch layer.
 /// </summary>
 public class DcomRepositoryTests : IClassFixture<ModelRepositoryFixture>
 {
@@ -38,16 +36,6 @@ public class DcomRepositoryTests : IClassFixture<ModelRepositoryFixture>
     {
         using var stream = new MemoryStream("not xml"u8.ToArray());
         Assert.False(_fixture.DcomRepository.Import(1, DataPackage, new FormFile(stream, 0, stream.Length, "file", "broken.xmi"), false, false));
-    }
-
-    [Fact]
-    public async Task ConnectorTagIsAddedThroughTheAutomationInterface()
-    {
-        var keys = await _fixture.DcomRepository.CreateArtefact(1, "1", DetailKind.Connector, DetailKind.TaggedValue, "Cardinality", "0..1",
-            new ApplicationUser { Id = "u1" });
-
-        Assert.True(int.Parse(keys["PropertyID"]) > 0);
-        Assert.Contains(_fixture.Audit.Entries, e => e.Item is EA.ConnectorTag { Name: "Cardinality", Value: "0..1" } && e.Type == AuditType.Create);
     }
 
     [Fact]

@@ -14,8 +14,8 @@ namespace EaInfoportT3.Controllers
 {
     /// <summary>
     /// Adding a model item under a node: the form (Model/Add, reached from the repository tree
-    /// and the detail pages) and its post (Model/AddData). Creating needs the Create right on the
-    /// package that holds the node.
+    /// and the detail pages) and its post (Model/AddData), and an element from a file
+    /// (Model/AddElementFile). Creating needs the Create right on the package that holds the node.
     /// </summary>
     public partial class ModelController
     {
@@ -80,6 +80,46 @@ namespace EaInfoportT3.Controllers
                 Logger.LogError(e, "Controller: {Name}, Action: {Action}, Type: POST", GetType().Name, "AddData");
                 return StatusCode(500);
             }
+        }
+
+        /// <summary>
+        /// The element files page (Model/AddElementFile, from the package menu of the repository
+        /// tree): the uploaded file becomes an Artifact element of the package, named after the
+        /// file and holding it as its document.
+        /// </summary>
+        [HttpGet]
+        public async Task<IActionResult> AddElementFile(string parentGuid)
+        {
+            var (_, _, _, refusal) = await GetParentForCreateAsync(parentGuid);
+            return refusal ?? View("/Views/Model/AddElementFile.cshtml", new ElementFileModel { ParentGuid = parentGuid });
+        }
+
+        [HttpPost]
+        [ValidateAntiForgeryToken]
+        public async Task<IActionResult> AddElementFilePost(ElementFileModel elementFile)
+        {
+            var (user, repository, parent, refusal) = await GetParentForCreateAsync(elementFile.ParentGuid);
+            if (refusal != null)
+            {
+                return refusal;
+            }
+
+            if (elementFile.File == null || elementFile.File.Length == 0)
+            {
+                return Content("file not selected");
+            }
+
+            var createdKeys = await _modelManager.CreateArtifactAsync(repository.Id, elementFile.ParentGuid, KindOf(parent), DetailKind.Element,
+                new Dictionary<string, string> { { ModelEntity.Name, System.IO.Path.GetFileName(elementFile.File.FileName) }, { ModelEntityArtefact.Type, "Artifact" } },
+                user, ObjectValidator, ControllerContext);
+            if (createdKeys == null)
+            {
+                return View("/Views/Model/AddElementFile.cshtml", elementFile);
+            }
+
+            await _modelManager.UploadDocument(repository.Id, createdKeys[ModelEntity.GUID], elementFile.File, false, false);
+            _treeManager.RefreshArtefactChilds(repository.Id, parent);
+            return RedirectToAction("Index", "Repository", new { guid = createdKeys[ModelEntity.GUID] });
         }
 
         /// <summary>
