@@ -289,6 +289,7 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
       return new Dictionary<string, object?>
       {
          {"Guid", package.PackageGUID},
+         {"ObjectID", await Objects.Where(o => o.ObjectGUID == package.PackageGUID).Select(o => (int?)o.ObjectID).FirstOrDefaultAsync(cancellationToken)},
          {"Name", package.Name},
          {"Version", package.Version},
          {"Notes", package.Notes},
