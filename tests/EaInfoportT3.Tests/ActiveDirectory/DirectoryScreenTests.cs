@@ -1,5 +1,9 @@
 using System.DirectoryServices;
 using System.Net;
+using Calvovia.AspNetCore.AD;
+using Calvovia.AspNetCore.Identity;
+using Calvovia.AspNetCore.Model;
+using Microsoft.Extensions.DependencyInjection;
 using EaInfoportT3.Tests.Start;
 using Npgsql;
 using Xunit;
@@ -22,7 +26,7 @@ namespace EaInfoportT3.Tests.ActiveDirectory
         }
 
         [Fact]
-        public async Task TheAdministratorRegistersADirectoryWhoseUserThenSignsIn()
+        public async Task TheAdministratorRegistersADirectoryLinksItsGroupToAPortalGroupAndItsUserSignsIn()
         {
             var database = "infoport_ad_" + Guid.NewGuid().ToString("N")[..12];
             StandInDirectory.Configuration = DirectoryPortal.Settings(ldap: true, openId: false, connection: "");
@@ -44,6 +48,19 @@ namespace EaInfoportT3.Tests.ActiveDirectory
                     .With("Name", "Corp").With("Path", DirectoryPortal.DirectoryPath).With("UserName", "svc").With("Password", "svc-secret");
                 Assert.Equal(HttpStatusCode.Redirect, (await admin.PostAsync("/ManageAD/ActiveDirectoryCreate", form)).StatusCode);
                 Assert.Contains(DirectoryPortal.DirectoryPath, await admin.GetStringAsync("/ManageAD/ActiveDirectories"));
+
+                // A portal group's screens link a directory group to it and unlink it again.
+                using var scope = host.Services.CreateScope();
+                var portalGroup = new ApplicationGroup("Corp readers", RepositoryMVHelper.PortalId);
+                await scope.ServiceProvider.GetRequiredService<ApplicationGroupManager<ApplicationGroup, ApplicationUser, Calvovia.AspNetCore.Identity.Repository>>().CreateAsync(portalGroup);
+                var links = "/ManageAD/ActiveDirectory_Groups_ActiveDirectoryGroups{0}/1?ApplicationGroupId=" + portalGroup.Id;
+                var add = Form.Fields(await admin.GetStringAsync(string.Format(links, "Add"))).With("ActiveDirectoryGroups", "Readers");
+                Assert.Equal(HttpStatusCode.Redirect, (await admin.PostAsync("/ManageAD/ActiveDirectory_Groups_ActiveDirectoryGroupsAdd/1", add)).StatusCode);
+                var manager = scope.ServiceProvider.GetRequiredService<ActiveDirectoryManager>();
+                var linked = Assert.Single(await manager.GetActiveDirectoryGroupsInAD(manager.ActiveDirectories.Single()));
+                var remove = Form.Fields(await admin.GetStringAsync(string.Format(links, "Remove"))).With("ActiveDirectoryGroups", linked.Id.ToString());
+                var removed = await admin.PostAsync("/ManageAD/ActiveDirectory_Groups_ActiveDirectoryGroupsRemove/1", remove);
+                Assert.Contains("SuccessfullyRemoved", removed.Headers.Location.ToString());
 
                 var refused = await SignIn(host.Browser(), "jnovak", "wrong");
                 var signedIn = await SignIn(host.Browser(), "jnovak", "novak-secret");

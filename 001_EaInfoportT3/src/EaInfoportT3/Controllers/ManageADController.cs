@@ -1760,8 +1760,10 @@ public class ManageADController : CalvoviaController
             return SharedNotFoundView();
           }
 
+          // The deleted directory group took its link along: the store answers null for a link
+          // that is no longer there.
           identityResult = await _activeDirectory.RemoveIdentityDirectoryGroupAsync(adGroup, appGroup);
-          if (!identityResult.Succeeded)
+          if (identityResult is { Succeeded: false })
           {
             AddErrorsOld(identityResult, "ManageADMV");
             continue;
