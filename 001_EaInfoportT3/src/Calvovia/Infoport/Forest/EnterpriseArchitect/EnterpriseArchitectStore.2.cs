@@ -275,8 +275,10 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
    public virtual async Task<RepoTreeBranchPackage?> LoadPackageItemAsync<Key>(Key key, RepoTreeBranch? parent = null
       , CancellationToken cancellationToken = default)
    {
-      // Returns null when no package has this GUID. It throws when more than one does.
-      var ComObj = await Packages.Where(Pck => Pck.PackageGUID == Convert.ToString(key))
+      // Returns null when no package has this GUID (or id, for an int key). It throws when more
+      // than one does.
+      var id = key is int number ? number : (int?)null;
+      var ComObj = await Packages.Where(Pck => id == null ? Pck.PackageGUID == Convert.ToString(key) : Pck.PackageID == id)
          .Select(Pck => new RepoTreeBranchPackage(parent, Pck.PackageGUID, Pck.PackageID, Pck.ParentID, Pck.Name, "Package"
          , null, Pck.PackageFlags, Pck.IsControlled == 1)).SingleOrDefaultAsync(cancellationToken);
       return ComObj;
@@ -289,6 +291,7 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
       return new Dictionary<string, object?>
       {
          {"Guid", package.PackageGUID},
+         {"_Package", package.ParentID},
          {"ObjectID", await Objects.Where(o => o.ObjectGUID == package.PackageGUID).Select(o => (int?)o.ObjectID).FirstOrDefaultAsync(cancellationToken)},
          {"Name", package.Name},
          {"Version", package.Version},
