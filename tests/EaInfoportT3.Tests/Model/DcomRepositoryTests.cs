@@ -1,4 +1,3 @@
-using System.Xml.Linq;
 using Calvovia.AspNetCore.Identity;
 using Calvovia.Models.Infoport;
 using Microsoft.AspNetCore.Http;
@@ -9,8 +8,8 @@ using Xunit;
 namespace EaInfoportT3.Tests.Model;
 
 /// <summary>
-/// Model changes through DcomRepository against the seeded EA repository: package XMI export and
-/// import, and element details through the EntArch layer.
+/// Model changes through DcomRepository against the seeded EA repository: a package XMI import that
+/// fails, and element details through the EntArch layer.
 /// </summary>
 public class DcomRepositoryTests : IClassFixture<ModelRepositoryFixture>
 {
@@ -19,17 +18,6 @@ public class DcomRepositoryTests : IClassFixture<ModelRepositoryFixture>
     private readonly ModelRepositoryFixture _fixture;
 
     public DcomRepositoryTests(ModelRepositoryFixture fixture) => _fixture = fixture;
-
-    [Fact]
-    public void ExportedPackageImportsBack()
-    {
-        var file = _fixture.DcomRepository.Export(1, DataPackage, true);
-
-        var model = XDocument.Load(file).Descendants().Single(e => e.Name.LocalName == "Model");
-        Assert.Equal("MX_EAID_00000000_0000_0000_0000_000000000003", model.Attributes().ElementAt(1).Value);
-        using var stream = File.OpenRead(file);
-        Assert.True(_fixture.DcomRepository.Import(1, DataPackage, new FormFile(stream, 0, stream.Length, "file", "data.xmi"), true, false));
-    }
 
     [Fact]
     public void ImportOfAFileThatIsNoXmlFails()

@@ -43,4 +43,20 @@ public class RepositoryWritingTests
         Assert.Equal("rules.rtf", name);
         Assert.Equal(content.ToArray(), document);
     }
+
+    [Theory]
+    [InlineData("{00000000-0000-0000-0000-000000000003}", ImportResults.Success)]
+    [InlineData("{00000000-0000-0000-0000-000000000002}", ImportResults.GuidsAreNotEqual)]
+    public async Task ExportedPackageImportsBackIntoItselfOnly(string target, ImportResults expected)
+    {
+        await using var fixture = new NotifyFixture(treeServices: true);
+        using var scope = fixture.App.Services.CreateScope();
+        var tree = scope.ServiceProvider.GetRequiredService<TreeManager>();
+        tree.GetRepository(fixture.Repository.Id); // as the startup job loads the tree
+        var file = tree.Export(fixture.Repository.Id, "{00000000-0000-0000-0000-000000000003}", true);
+
+        using var stream = File.OpenRead(file);
+        Assert.Equal(expected, tree.Import(fixture.Repository.Id, target, new FormFile(stream, 0, stream.Length, "file", "data.xml"),
+            true, false, false, ModelRepositoryFixture.Request()));
+    }
 }
