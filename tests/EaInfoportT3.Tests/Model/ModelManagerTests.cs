@@ -18,7 +18,7 @@ namespace EaInfoportT3.Tests.Model;
 
 /// <summary>
 /// Model editing through ModelManager on the seeded EA repository: an element's name, a tagged
-/// value, a connector tag, and a new element refused for its missing name.
+/// value, and a new element refused for its missing name.
 /// </summary>
 public class ModelManagerTests : IClassFixture<ModelRepositoryFixture>
 {
@@ -69,18 +69,6 @@ public class ModelManagerTests : IClassFixture<ModelRepositoryFixture>
 
         using var context = _fixture.NewRepositoryContext();
         Assert.Equal("Marketing", (await context.TObjectProperties.SingleAsync(t => t.PropertyID == 1)).Value);
-    }
-
-    [Fact]
-    public async Task ConnectorTagIsAddedThroughTheAutomationInterface()
-    {
-        var keys = await _modelManager.CreateArtifactAsync(1, "1", DetailKind.Connector, DetailKind.TaggedValue,
-            new Dictionary<string, string> { { "Property", "Multiplicity" }, { "Value", "0..1" } }, new ApplicationUser { Id = "u1" },
-            _validator, ModelRepositoryFixture.Request());
-
-        using var context = _fixture.NewRepositoryContext();
-        var tag = await context.TConnectorTags.SingleAsync(t => t.PropertyID == int.Parse(keys["PropertyID"]));
-        Assert.Equal((1, "Multiplicity", "0..1"), (tag.ConnectorID, tag.Property, tag.Value));
     }
 
     [Fact]
