@@ -6,7 +6,7 @@ namespace EaInfoportT3.Tests.Start
 {
     /// <summary>
     /// The program started with a settings file on a database of its own on PostgreSQL, which
-    /// the start migrates and seeds.
+    /// the start migrates and seeds; the request logging is on, so each posted form passes it.
     /// </summary>
     public sealed class FullModeHost : IDisposable
     {
@@ -19,6 +19,7 @@ namespace EaInfoportT3.Tests.Start
                 {
                   "ConnectionStrings": { "InfoportConnection_Npgsql": "{{Server}};Database={{Database}}" },
                   "Licence": { "Key": "any-key" },
+                  "Insights": { "Request": true },
                   "Serilog": { "MinimumLevel": { "Default": "Warning" }, "WriteTo": [ { "Name": "Console" } ] }
                 }
                 """).Start();
