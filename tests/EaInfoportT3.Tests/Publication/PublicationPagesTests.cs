@@ -1,0 +1,83 @@
+using System.Net;
+using System.Text.RegularExpressions;
+using EaInfoportT3.Tests.EaRepository;
+using EaInfoportT3.Tests.Start;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.TestHost;
+using Microsoft.Extensions.DependencyInjection;
+using Npgsql;
+using Xunit;
+
+namespace EaInfoportT3.Tests.Publication
+{
+    /// <summary>
+    /// The program with the tree services the licence keeps back, added as TreeExtension adds them
+    /// for a licensed Repository module.
+    /// </summary>
+    public class TreeServicesHost : StartHost
+    {
+        public TreeServicesHost(string appsettingsJson) : base(appsettingsJson)
+        {
+        }
+
+        protected override void ConfigureWebHost(IWebHostBuilder builder)
+        {
+            base.ConfigureWebHost(builder);
+            builder.ConfigureTestServices(services => services.AddScoped<EaInfoportT3.Services.Repository.TreeManager>());
+        }
+    }
+
+    /// <summary>
+    /// The publication pages render as a browser gets them: the seeded administrator, in the model
+    /// repository of the settings, creates a section and publishes a diagram in it.
+    /// </summary>
+    [Collection("Start")]
+    public class PublicationPagesTests
+    {
+        private const string Server = "Server=127.0.0.1;Port=5432;Uid=infoport;Pwd=infoport";
+
+        [Fact]
+        public async Task TheSectionAndEnvelopePagesRender()
+        {
+            // The program's timestamp mode, set before the EA repository is made in this process.
+            AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
+            using var repository = new EaRepositoryFixture();
+            var database = "infoport_publ_" + Guid.NewGuid().ToString("N")[..12];
+            var settings = $$"""
+                {
+                  "ConnectionStrings": { "InfoportConnection_Npgsql": "{{Server}};Database={{database}}", "RepositoryConnection_Npgsql": "{{repository.ConnectionString}}" },
+                  "Serilog": { "MinimumLevel": { "Default": "Warning" }, "WriteTo": [ { "Name": "Console" } ] }
+                }
+                """;
+            try
+            {
+                // The first start registers the repository of the settings; the next one attaches it.
+                new StartHost(settings).Start().Dispose();
+                using var host = (TreeServicesHost)new TreeServicesHost(settings).Start();
+                var browser = host.Browser();
+                var login = Form.Fields(await browser.GetStringAsync("/Account/Login"));
+                await browser.PostAsync("/Account/Login", login.With("UserName", "admin").With("Password", "admin123"));
+                await browser.GetAsync("/Account/SwitchRepository?id=2");
+
+                var created = await browser.PostAsync("/Publication/SectionCreate/1", Form.Fields(await browser.GetStringAsync("/Publication/SectionCreate/1"))
+                    .With("Name", "Processes").With("DefaultReadAllowed", "true").With("ApproveRequired", "false"));
+                var section = Regex.Match(created.Headers.Location.ToString(), @"/Section/(\d+)").Groups[1].Value;
+                var create = $"/Publication/EnvelopeCreate?guid={WebUtility.UrlEncode(PublicationFixture.DiagramGuid)}&id={section}";
+                Assert.Equal(HttpStatusCode.Redirect, (await browser.PostAsync("/Publication/EnvelopeCreate", Form.Fields(await browser.GetStringAsync(create)).With("save", "true"))).StatusCode);
+                var envelope = Regex.Match(await browser.GetStringAsync($"/Publication/Section/{section}"), @"/Publication/Envelope/(\d+)").Groups[1].Value;
+
+                foreach (var page in new[] { $"SectionEdit?ID={section}", $"SectionDelete/{section}", $"SectionLog/{section}" })
+                    Assert.Contains("Processes", await browser.GetStringAsync("/Publication/" + page));
+                foreach (var page in new[] { "EnvelopeStatus", "EnvelopeRepublicate", "EnvelopeDelete", "EnvelopeLog" })
+                    Assert.Contains("Domain model", await browser.GetStringAsync($"/Publication/{page}/{envelope}"));
+            }
+            finally
+            {
+                NpgsqlConnection.ClearAllPools();
+                using var connection = new NpgsqlConnection(Server + ";Database=postgres");
+                connection.Open();
+                new NpgsqlCommand($"DROP DATABASE IF EXISTS \"{database}\" WITH (FORCE)", connection).ExecuteNonQuery();
+            }
+        }
+    }
+}
