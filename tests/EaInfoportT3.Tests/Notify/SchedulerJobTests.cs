@@ -7,6 +7,8 @@ using Microsoft.Extensions.DependencyInjection;
 using Calvovia.Models.Infoport;
 using EaInfoportT3.Data;
 using EaInfoportT3.Models.Infoport;
+using EaInfoportT3.Services.Repository;
+using EaInfoportT3.Services.Scheduler;
 using Xunit;
 
 namespace EaInfoportT3.Tests.Notify;
@@ -76,6 +78,29 @@ public class SchedulerJobTests
             return scope.ServiceProvider.GetRequiredService<InfoportDbContext>().Set<VisitedDetail>().Count();
         }
         Assert.True(await WaitFor(() => Visits() == 1));
+        await fixture.App.StopAsync();
+    }
+
+    [Fact]
+    public async Task RegenerateRepositoryTreeJobRebuildsTheCachedTreeOnTheScheduleOfTheSettings()
+    {
+        await using var fixture = new NotifyFixture(new Dictionary<string, string>
+        {
+            ["SchedulerJobs:RegenerateRepositoryTreeJob:CronSchedule"] = "* * * * * *",
+        }, treeServices: true);
+        await ActivatorUtilities.CreateInstance<StartUpJob>(fixture.App.Services).ExecuteAsync();
+        string Package()
+        {
+            using var scope = fixture.App.Services.CreateScope();
+            return scope.ServiceProvider.GetRequiredService<TreeManager>().GetRepository(fixture.Repository.Id)
+                .Single(node => node.Guid == "{00000000-0000-0000-0000-000000000003}").Name;
+        }
+        Assert.Equal("Data", Package());
+
+        fixture.Sql("UPDATE t_package SET name = 'Storage' WHERE package_id = 3");
+        Assert.Equal("Data", Package());
+        await fixture.App.StartAsync();
+        Assert.True(await WaitFor(() => Package() == "Storage"));
         await fixture.App.StopAsync();
     }
 }
