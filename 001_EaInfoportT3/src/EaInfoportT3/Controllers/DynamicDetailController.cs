@@ -68,7 +68,6 @@ namespace EaInfoportT3.Controllers
         /// time), replacing the rows stored before.
         /// </summary>
         [HttpPost]
-        [ValidateAntiForgeryToken]
         public async Task<IActionResult> SaveDynamicDetail(DynamicDetailMV model)
         {
             var page = await FindDetailPageAsync(model);
@@ -104,7 +103,6 @@ namespace EaInfoportT3.Controllers
         /// applies again.
         /// </summary>
         [HttpPost]
-        [ValidateAntiForgeryToken]
         public async Task<IActionResult> DeleteDynamicDetail(DynamicDetailMV model)
         {
             var page = await FindDetailPageAsync(model);

@@ -54,11 +54,10 @@ namespace EaInfoportT3.Controllers {
             licenseViewModel.Booleans = booleans;
             string valTo =  Licence.GetSection("Validity").GetValue<string>("To", "");
             string supTo = Licence.GetSection("Support").GetValue<string>("To", "");
-            // DateTime.Parse uses the current culture and throws on the empty default, so a
-            // licence without Validity:To or Support:To makes this page fail. For example,
-            // "2030-01-31" is shown as 31/01/2030.
-            licenseViewModel.ValidityTo = DateTime.Parse( valTo).ToString("dd/MM/yyyy") ;
-            licenseViewModel.SupportTo = DateTime.Parse(supTo).ToString("dd/MM/yyyy");
+            // DateTime.Parse uses the current culture; a date the licence does not give stays
+            // empty. For example, "2030-01-31" is shown as 31/01/2030.
+            licenseViewModel.ValidityTo = valTo == "" ? "" : DateTime.Parse( valTo).ToString("dd/MM/yyyy") ;
+            licenseViewModel.SupportTo = supTo == "" ? "" : DateTime.Parse(supTo).ToString("dd/MM/yyyy");
             // The repository limit is 0 when it is not set in the licence.
             licenseViewModel.Repositories = Licence.GetSection("Limits").GetValue<int>("Repositories", 0);
             licenseViewModel.Name = Licence.GetSection("Customer").GetValue<string>("Name", "");

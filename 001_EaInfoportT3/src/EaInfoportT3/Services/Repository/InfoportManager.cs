@@ -355,16 +355,16 @@ namespace EaInfoportT3.Services.Repository
         /// repository stored with the key, so later calls act on that repository. Both parts are
         /// null when the key is unknown.
         /// </summary>
-        public (ApplicationUser user, string authorFromKey) UserAuthorizedByKey(string key)
+        public (ApplicationUser user, string guid) UserAuthorizedByKey(string key)
         {
-            var (userName, repoId, authorFromKey) =  _infoport.GetUserNameAuthorizedByKey(key);
+            var (userName, repoId, guid) =  _infoport.GetUserNameAuthorizedByKey(key);
             if (userName != null)
             {
                 var user = _userManager.FindByNameAsync(userName).Result;
                 // FindByNameAsync returns null when the stored name no longer exists. This line
                 // then throws.
                 user.RepositoryId = repoId;
-                return (user, authorFromKey);
+                return (user, guid);
             }
             return (null, null);
         }
