@@ -66,9 +66,9 @@ namespace EaInfoportT3.Tests.Publication
                 Assert.Equal(HttpStatusCode.Redirect, (await browser.PostAsync("/Publication/EnvelopeCreate", Form.Fields(await browser.GetStringAsync(create)).With("save", "true"))).StatusCode);
                 var envelope = Regex.Match(await browser.GetStringAsync($"/Publication/Section/{section}"), @"/Publication/Envelope/(\d+)").Groups[1].Value;
 
-                foreach (var page in new[] { $"SectionEdit?ID={section}", $"SectionDelete/{section}", $"SectionLog/{section}" })
+                foreach (var page in new[] { $"SectionEdit?ID={section}", $"SectionDelete/{section}", $"SectionLog/{section}", $"SectionHistoricalPubliaction/{section}" })
                     Assert.Contains("Processes", await browser.GetStringAsync("/Publication/" + page));
-                foreach (var page in new[] { "EnvelopeStatus", "EnvelopeRepublicate", "EnvelopeDelete", "EnvelopeLog" })
+                foreach (var page in new[] { "EnvelopeEdit", "EnvelopeStatus", "EnvelopeRepublicate", "EnvelopeDelete", "EnvelopeLog" })
                     Assert.Contains("Domain model", await browser.GetStringAsync($"/Publication/{page}/{envelope}"));
             }
             finally
