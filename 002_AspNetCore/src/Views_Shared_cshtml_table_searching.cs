@@ -104,13 +104,13 @@ var tableSetup = (ViewData["TableSetupName"] == null) ? ViewBag.tableSetup : Vie
                      // The button label appears only when a saved search exists for this column.
                      // With no saved search the label stays empty, even though the hidden
                      // searching_type below still gets a type-based default.
-                     if (tableSetup["Searching"].ContainsKey((string)ViewData["input_name"]))
+                     if (tableSetup.Searching.ContainsKey((string)ViewData["input_name"]))
                     {
                         // These Type strings must match the href values in the menu below exactly,
                         // "greather_than" included. The script copies the href into
                         // searching_type, and that value comes back here on the next request. Any
                         // Type not listed here shows the "All" label.
-                        switch (tableSetup["Searching"][(string)ViewData["input_name"]].Type)
+                        switch (tableSetup.Searching[(string)ViewData["input_name"]].Type)
                         {
                             case "equals":
 
@@ -436,7 +436,7 @@ WriteAttributeValue("", 5588, ViewData["input_name"], 5588, 25, false);
 // The saved type wins. Otherwise a "string" column defaults to contains, an "int" column to
 // equals, and every other column, "bool" included, to all. For example, an int column with no
 // saved search submits searching_type=equals until a menu item is clicked.
-WriteAttributeValue("", 5679, (tableSetup["Searching"].ContainsKey((string)ViewData["input_name"])) ? tableSetup["Searching"][(string)ViewData["input_name"]].Type : ((string)ViewData["input_type"] == "string") ? "contains" : ((string)ViewData["input_type"] == "int") ? "equals" : "all", 5679, 248, false);
+WriteAttributeValue("", 5679, (tableSetup.Searching.ContainsKey((string)ViewData["input_name"])) ? tableSetup.Searching[(string)ViewData["input_name"]].Type : ((string)ViewData["input_type"] == "string") ? "contains" : ((string)ViewData["input_type"] == "int") ? "equals" : "all", 5679, 248, false);
 
 #line default
 #line hidden
@@ -466,7 +466,7 @@ WriteAttributeValue("", 6157, Localizer["Search term..."], 6157, 30, false);
 #line 75 "/Views/Shared/cshtml/table_searching.cshtml"
 // The text box is prefilled with the saved term for this column. It is empty when no search is
 // saved.
-WriteAttributeValue("", 6196, (tableSetup["Searching"].ContainsKey((string)ViewData["input_name"])) ? tableSetup["Searching"][(string)ViewData["input_name"]].Value : "", 6196, 133, false);
+WriteAttributeValue("", 6196, (tableSetup.Searching.ContainsKey((string)ViewData["input_name"])) ? tableSetup.Searching[(string)ViewData["input_name"]].Value : "", 6196, 133, false);
 
 #line default
 #line hidden
