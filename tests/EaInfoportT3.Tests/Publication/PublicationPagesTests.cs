@@ -66,7 +66,10 @@ namespace EaInfoportT3.Tests.Publication
                 Assert.Equal(HttpStatusCode.Redirect, (await browser.PostAsync("/Publication/EnvelopeCreate", Form.Fields(await browser.GetStringAsync(create)).With("save", "true"))).StatusCode);
                 var envelope = Regex.Match(await browser.GetStringAsync($"/Publication/Section/{section}"), @"/Publication/Envelope/(\d+)").Groups[1].Value;
 
-                foreach (var page in new[] { $"SectionEdit?ID={section}", $"SectionDelete/{section}", $"SectionLog/{section}", $"SectionHistoricalPubliaction/{section}" })
+                foreach (var page in new[] { $"SectionEdit?ID={section}", $"SectionDelete/{section}", $"SectionLog/{section}", $"SectionHistoricalPubliaction/{section}",
+                    $"SectionPermissions?id={section}&permission=Read", $"SectionPermissionsGroups?id={section}&permission=Approver",
+                    $"SectionPermissions_UsersAdd?id={section}&permission=Read&returnBack=SectionPermissions", $"SectionPermissions_UsersRemove?id={section}&permission=Read&returnBack=SectionPermissions",
+                    $"SectionPermissions_GroupsAdd?id={section}&permission=Approver&returnBack=SectionPermissionsGroups", $"SectionPermissions_GroupsRemove?id={section}&permission=Approver&returnBack=SectionPermissionsGroups" })
                     Assert.Contains("Processes", await browser.GetStringAsync("/Publication/" + page));
                 foreach (var page in new[] { "EnvelopeEdit", "EnvelopeStatus", "EnvelopeRepublicate", "EnvelopeDelete", "EnvelopeLog" })
                     Assert.Contains("Domain model", await browser.GetStringAsync($"/Publication/{page}/{envelope}"));
