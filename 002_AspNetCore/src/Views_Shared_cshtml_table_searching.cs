@@ -36,6 +36,10 @@ namespace AspNetCore
     
     #line default
     #line hidden
+    #line 8 "/Views/_ViewImports.cshtml"
+
+    #line default
+    #line hidden
     #line 2 "/Views/Shared/cshtml/table_searching.cshtml"
 using Microsoft.AspNetCore.Http.Features;
 
