@@ -70,4 +70,10 @@ public class AuditTests
         }
         Directory.Delete("audit", true);
     }
+
+    [Fact]
+    public async Task AFileOutsideTheAuditFolderIsNotServed()
+    {
+        await Assert.ThrowsAsync<UnauthorizedAccessException>(() => new AuditManager().GetFileBytes("audit/../audit2/audit-20260101.csv"));
+    }
 }
