@@ -1,4 +1,5 @@
 #pragma checksum "/Views/Shared/cshtml/table_searching.cshtml" "{ff1816ec-aa5e-4d10-87f7-6f4963833460}" "07952c0560de82644615fb8029f759c1613442e8"
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Views_Shared_cshtml_table_searching), @"mvc.1.0.view", @"/Views/Shared/cshtml/table_searching.cshtml")]
 namespace AspNetCore
 {
     using global::System;
@@ -36,7 +37,6 @@ namespace AspNetCore
     #line default
     #line hidden
     #line 8 "/Views/_ViewImports.cshtml"
-    using Calvovia.AspNetCore.Helpers;
 
     #line default
     #line hidden

@@ -1,3 +1,4 @@
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Views_Shared_cshtml_table_paging), @"mvc.1.0.view", @"/Views/Shared/cshtml/table_paging.cshtml")]
 namespace AspNetCore
 {
     #line hidden
@@ -7,6 +8,7 @@ namespace AspNetCore
     using Microsoft.AspNetCore.Mvc;
     using Microsoft.AspNetCore.Mvc.Rendering;
     using Microsoft.AspNetCore.Mvc.ViewFeatures;
+    using X.PagedList.Mvc.Core;
 #nullable restore
 #line 1 "C:\CalvoVia\Bitbucket-Repos\EA-2277\www-root\dotnet\Views\_ViewImports.cshtml"
 using Microsoft.AspNetCore.Identity;

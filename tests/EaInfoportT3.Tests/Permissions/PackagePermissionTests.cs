@@ -4,6 +4,8 @@ using Calvovia.Models.Infoport;
 using EaInfoportT3.Controllers;
 using EaInfoportT3.Identity.Audited;
 using EaInfoportT3.Models.RepositoryViewModels;
+using EaInfoportT3.Models.ManageUserModels;
+using EaInfoportT3.Models.RepositoryViewModels7;
 using EaInfoportT3.Services.Repository;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
@@ -19,7 +21,7 @@ namespace EaInfoportT3.Tests.Permissions
     /// </summary>
     public sealed class PackagePermissionTests : IClassFixture<PermissionsFixture>
     {
-        private const string Business = "{00000000-0000-0000-0000-000000000002}";
+        private const string Business = "{00000000-0000-0000-0000-000000000002}", Data = "{00000000-0000-0000-0000-000000000003}";
         private readonly PermissionsFixture _f;
 
         public PackagePermissionTests(PermissionsFixture fixture) => _f = fixture;
@@ -27,15 +29,40 @@ namespace EaInfoportT3.Tests.Permissions
         [Fact]
         public async Task ReadGivenToOneUserShowsThePackageToHimAndHidesItFromAnother()
         {
-            var (admin, sp) = Controller(_f.Admin);
+            var (admin, _) = Controller(_f.Admin);
             Assert.IsType<RedirectToActionResult>(await admin.x_PackageEditPermissions(Business, "", ModelClaimFlag.None,
                 new PackageAccess { DefaultReadAllowed = false }));
             Assert.IsType<RedirectToActionResult>(await admin.x_PackagePermissions_UsersAdd(Business, "", ModelClaimFlag.Read,
                 nameof(RepositoryController.x_PackagePermissions), new[] { _f.Reader.Id }));
 
-            var tree = sp.GetRequiredService<TreeManager>();
-            Assert.True(await tree.IsArtefactReadable(_f.Reader, Business));
-            Assert.False(await tree.IsArtefactReadable(_f.Stranger, Business));
+            var page = await Render(admin, nameof(RepositoryController.x_PackagePermissions), await admin.x_PackagePermissions(new TableSetupData(), Business, permission: ModelClaimFlag.Read));
+            Assert.Contains("reader", page);
+
+            // The read is for that package alone: the package beside it stays hidden from the reader.
+            Assert.Equal((true, false, false), (InTree(_f.Reader, Business), InTree(_f.Stranger, Business), InTree(_f.Reader, Data)));
+        }
+
+        /// <summary>
+        /// The page the action's view renders.
+        /// </summary>
+        private static async Task<string> Render(Controller controller, string action, IActionResult result)
+        {
+            controller.RouteData.Values["controller"] = "Repository";
+            controller.RouteData.Values["action"] = action;
+            var body = new MemoryStream();
+            controller.HttpContext.Response.Body = body;
+            await result.ExecuteResultAsync(controller.ControllerContext);
+            return System.Text.Encoding.UTF8.GetString(body.ToArray());
+        }
+
+        /// <summary>
+        /// Whether the package is among the nodes of the tree the repository page loads for the user.
+        /// </summary>
+        private bool InTree(Calvovia.AspNetCore.Identity.ApplicationUser user, string guid)
+        {
+            var nodes = (IEnumerable<TreeViewNodeJson>)Assert.IsType<JsonResult>(Controller(user).Item1.TreeData()).Value;
+            while (nodes.Any() && nodes.All(n => n.Guid != guid)) nodes = nodes.SelectMany(n => n.Nodes ?? new List<TreeViewNodeJson>()).ToList();
+            return nodes.Any();
         }
 
         [Fact]
@@ -62,6 +89,7 @@ namespace EaInfoportT3.Tests.Permissions
         {
             var sp = _f.Services.CreateScope().ServiceProvider;
             var http = new DefaultHttpContext { RequestServices = sp, User = new ClaimsPrincipal(new ClaimsIdentity(new[] { new Claim(ClaimTypes.NameIdentifier, user.Id), new Claim(ClaimTypes.Name, user.UserName) }, "test")) };
+            http.SetEndpoint(new Endpoint(null, null, "test")); // links as endpoint routing gives them
             var controller = ActivatorUtilities.CreateInstance<RepositoryController>(sp);
             controller.ControllerContext = new ControllerContext(new ActionContext(http, new Microsoft.AspNetCore.Routing.RouteData(), new Microsoft.AspNetCore.Mvc.Controllers.ControllerActionDescriptor()));
             controller.TempData = new TempDataDictionary(http, sp.GetRequiredService<ITempDataProvider>());

@@ -2,6 +2,7 @@ using Calvovia.AspNetCore.Identity;
 using EaInfoportT3.Services.Repository;
 using EaInfoportT3.Tests.Notify;
 using Microsoft.AspNetCore.Identity;
+using Microsoft.AspNetCore.Mvc.ApplicationParts;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
@@ -22,6 +23,8 @@ public sealed class PermissionsFixture : IAsyncLifetime
 
     public async Task InitializeAsync()
     {
+        // The views are compiled into the program's assembly, which is not the test run's entry.
+        Services.GetRequiredService<ApplicationPartManager>().ApplicationParts.Add(new CompiledRazorAssemblyPart(typeof(EaInfoportT3.Controllers.RepositoryController).Assembly));
         using var scope = Services.CreateScope();
         var sp = scope.ServiceProvider;
         foreach (var role in new[] { "Repository", "AdminRepository", "Tree" })

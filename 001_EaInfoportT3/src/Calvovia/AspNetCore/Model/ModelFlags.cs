@@ -25,6 +25,10 @@ namespace Calvovia.AspNetCore.Model
         Review = 1 << 7,
         Baseline = 1 << 8,
         /// <summary>
+        /// Opening the package (the package path links to it): the read right.
+        /// </summary>
+        Access = Read,
+        /// <summary>
         /// All is the OR of bits 0 to 8, which is 511. A new right added as a further bit stays
         /// outside All until it is listed here.
         /// </summary>

@@ -17,6 +17,11 @@ namespace EaInfoportT3.Models.ManageUserModels
         /// </summary>
         public Dictionary<string,TableSearching> Searching { get; set; } = new Dictionary<string,TableSearching>();
         public TableSorting Sorting { get; set; } = new TableSorting();
+
+        /// <summary>
+        /// A part by its name, as the table partials read it (e.g. setup["Searching"]).
+        /// </summary>
+        public object this[string part] => GetType().GetProperty(part).GetValue(this);
     }
 
     public class TableSearching

@@ -11,7 +11,7 @@ namespace EaInfoportT3.Models.Paging
     /// et sideindeks og en sidestørrelse samt til slut en total itemCount for hele faggruppen.
     /// </summary>
     /// <typeparam name="T">Indholdstype</typeparam>
-    public class PagedResult<T> : IPagedResult, IReadOnlyList<T>
+    public class PagedResult<T> : IPagedResult, IReadOnlyList<T>, X.PagedList.IPagedList<T>
     {
         /// <summary>
         /// Holds one page only, never the whole result set.
