@@ -36,10 +36,6 @@ namespace AspNetCore
     
     #line default
     #line hidden
-    #line 8 "/Views/_ViewImports.cshtml"
-
-    #line default
-    #line hidden
     #line 2 "/Views/Shared/cshtml/table_searching.cshtml"
 using Microsoft.AspNetCore.Http.Features;
 

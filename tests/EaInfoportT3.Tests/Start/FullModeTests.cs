@@ -6,7 +6,7 @@ namespace EaInfoportT3.Tests.Start
 {
     /// <summary>
     /// The program started with a settings file on a database of its own on PostgreSQL, which
-    /// the start migrates and seeds.
+    /// the start migrates and seeds; the request logging is on, so each posted form passes it.
     /// </summary>
     public sealed class FullModeHost : IDisposable
     {
@@ -18,6 +18,8 @@ namespace EaInfoportT3.Tests.Start
             Host = new StartHost($$"""
                 {
                   "ConnectionStrings": { "InfoportConnection_Npgsql": "{{Server}};Database={{Database}}" },
+                  "Licence": { "Key": "any-key" },
+                  "Insights": { "Request": true },
                   "Serilog": { "MinimumLevel": { "Default": "Warning" }, "WriteTo": [ { "Name": "Console" } ] }
                 }
                 """).Start();
@@ -64,7 +66,10 @@ namespace EaInfoportT3.Tests.Start
 
             var home = await browser.GetAsync(signIn.Headers.Location);
             Assert.Equal(HttpStatusCode.OK, home.StatusCode);
-            Assert.Contains("Signed in as admin", await home.Content.ReadAsStringAsync());
+            var page = await home.Content.ReadAsStringAsync();
+            Assert.Contains("Signed in as admin", page);
+            Assert.Contains("<title>Home - Infoport</title>", page);
+            Assert.Contains("var CalvoviaLocalizer", page);
 
             var signOut = await browser.GetAsync("/Account/Logout");
             Assert.Equal(HttpStatusCode.Redirect, signOut.StatusCode);
@@ -81,8 +86,26 @@ namespace EaInfoportT3.Tests.Start
             var signIn = await SignIn(browser, "not-the-password");
 
             Assert.Equal(HttpStatusCode.OK, signIn.StatusCode);
-            Assert.Contains("Invalid user name or password.", await signIn.Content.ReadAsStringAsync());
+            var page = await signIn.Content.ReadAsStringAsync();
+            Assert.Contains("Invalid user name or password.", page);
+            Assert.Contains("<a href=\"/Account/Login\">Log in</a>", page);
             Assert.Equal(HttpStatusCode.Redirect, (await browser.GetAsync("/")).StatusCode);
+        }
+
+        /// <summary>
+        /// No key passes the licence: the Repository module stays off, so the screens that need the
+        /// tree services fail, and the exception ends in the status page.
+        /// </summary>
+        [Fact]
+        public async Task AScreenBehindTheLicenceGetsTheErrorStatusPageWhateverTheKey()
+        {
+            var browser = _host.Browser();
+            await SignIn(browser, "admin123");
+
+            var response = await browser.GetAsync("/Search");
+
+            Assert.Equal(HttpStatusCode.InternalServerError, response.StatusCode);
+            Assert.Contains("Status 500", await response.Content.ReadAsStringAsync());
         }
 
         [Fact]
@@ -92,6 +115,21 @@ namespace EaInfoportT3.Tests.Start
 
             Assert.Equal(HttpStatusCode.NotFound, response.StatusCode);
             Assert.Contains("Status 404", await response.Content.ReadAsStringAsync());
+        }
+    }
+
+    [Collection("Start")]
+    public class XFrameTests
+    {
+        [Fact]
+        public async Task WithXFrameOnThePortalMayBeFramedAndItsCookiesCrossSites()
+        {
+            using var host = new StartHost("""{ "XFrame": { "Active": true } }""").Start();
+
+            var response = await host.Browser().GetAsync("/Account/Login");
+
+            Assert.False(response.Headers.Contains("X-Frame-Options"));
+            Assert.All(response.Headers.GetValues("Set-Cookie"), cookie => Assert.EndsWith("; secure; samesite=none", cookie));
         }
     }
 }

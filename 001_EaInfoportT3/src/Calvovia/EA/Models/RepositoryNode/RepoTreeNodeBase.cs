@@ -9,6 +9,9 @@ namespace Calvovia.EA.Models.RepositoryNode
     {
         public RepoTreeNode Parent { get; set; }
 
+        /// <summary>
+        /// Null until the node's details are loaded (TreeManager loads them on first use).
+        /// </summary>
         public IDictionary<string, object> Properties { get; set; }
 
         protected RepoTreeNode(RepoTreeNode parent)
@@ -88,17 +91,6 @@ namespace Calvovia.EA.Models.RepositoryNode
     {
         public RepoTreeLeafAttributeRef(RepoTreeNode parent, string name, object value, string label, string source, string htmlAttributes = null)
             : base(parent, new Dictionary<string, object> { { "Name", name }, { "Value", value }, { "Label", label }, { "Source", source }, { "HtmlAttributes", htmlAttributes } })
-        {
-        }
-    }
-
-    /// <summary>
-    /// One parameter of an operation.
-    /// </summary>
-    public class RepoTreeLeafOperationProperty : RepoTreeLeafOthers
-    {
-        public RepoTreeLeafOperationProperty(RepoTreeNode parent, int operationID, string name, string type, string @default, string kind)
-            : base(parent, new Dictionary<string, object> { { "OperationID", operationID }, { "Name", name }, { "Type", type }, { "Default", @default }, { "Kind", kind } })
         {
         }
     }

@@ -147,13 +147,10 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
    public virtual async Task<IList<RepoTreeLeaf>?> LoadOperationPropListAsync<Key>(Key key, RepoTreeBranch? parent = null
       , CancellationToken cancellationToken = default)
    {
-      // The operation's parameters in their order, one leaf each.
-      var guid = Convert.ToString(key);
-      var operationId = await Operations.Where(o => o.OperationGUID == guid).Select(o => o.OperationID).SingleAsync(cancellationToken);
-      var parameters = await OperationParams.Where(p => p.OperationID == operationId).OrderBy(p => p.Pos)
-         .Select(p => new RepoTreeLeafOperationProperty(parent, p.OperationID, p.Name, p.Type, p.Default, p.Kind))
-         .ToListAsync(cancellationToken);
-      return parameters.Cast<RepoTreeLeaf>().ToList();
+      // The element's operations in their order, one leaf each (the element's Operations tab;
+      // an operation's parameters come from LoadOperationParametersProp).
+      var objectId = await ObjectIdOfAsync(key, cancellationToken);
+      return Context.PropertyLeavesRepoTreeLeaf(await Operations.Where(o => o.ObjectID == objectId).OrderBy(o => o.Pos).ToListAsync(cancellationToken), parent);
    }
 
    public virtual async Task<IDictionary<string, object?>?> LoadOperationPropAsync<Key>(Key key
@@ -246,9 +243,9 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
    {
       // Throws through the awaited delay if the token is already cancelled.
       await Task.Delay(0, cancellationToken: cancellationToken);
-      // A null key lists the children of the parent package (the tree passes its node), the roots
-      // for the tree's root (ID 0) or no parent. A non-numeric string throws FormatException.
-      var parentId = parKey == null ? (parent as RepoTreeBranchPackage)?.ID ?? 0 : Convert.ToInt32(parKey);
+      // A null key lists the packages of the given parent (the tree's root, ID 0, gives the root
+      // packages). A non-numeric string throws FormatException.
+      var parentId = parKey == null ? parent?.ID ?? 0 : Convert.ToInt32(parKey);
       var PackageObj = Packages.Where(Pck => Pck.ParentID == parentId).OrderBy(Pck => Pck.Tpos)
          .Select(Pck => new RepoTreeBranchPackage(parent, Pck.PackageGUID, Pck.PackageID, Pck.ParentID
          , Pck.Name, "Package", null, Pck.PackageFlags, Pck.IsControlled == 1));
@@ -275,8 +272,10 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
    public virtual async Task<RepoTreeBranchPackage?> LoadPackageItemAsync<Key>(Key key, RepoTreeBranch? parent = null
       , CancellationToken cancellationToken = default)
    {
-      // Returns null when no package has this GUID. It throws when more than one does.
-      var ComObj = await Packages.Where(Pck => Pck.PackageGUID == Convert.ToString(key))
+      // Returns null when no package has this GUID (or id, for an int key). It throws when more
+      // than one does.
+      var id = key is int packageId ? packageId : -1;
+      var ComObj = await Packages.Where(Pck => Pck.PackageID == id || Pck.PackageGUID == Convert.ToString(key))
          .Select(Pck => new RepoTreeBranchPackage(parent, Pck.PackageGUID, Pck.PackageID, Pck.ParentID, Pck.Name, "Package"
          , null, Pck.PackageFlags, Pck.IsControlled == 1)).SingleOrDefaultAsync(cancellationToken);
       return ComObj;
@@ -289,7 +288,9 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
       return new Dictionary<string, object?>
       {
          {"Guid", package.PackageGUID},
+         // The package's own element (same GUID), whose tabs the package shows, and its parent.
          {"ObjectID", await Objects.Where(o => o.ObjectGUID == package.PackageGUID).Select(o => (int?)o.ObjectID).FirstOrDefaultAsync(cancellationToken)},
+         {"_Package", package.ParentID},
          {"Name", package.Name},
          {"Version", package.Version},
          {"Notes", package.Notes},
