@@ -73,6 +73,8 @@ namespace EaInfoportT3.Tests.Permissions
             var tree = sp.GetRequiredService<TreeManager>();
             var listed = tree.GetAccessKeysListIDUsernameGuidNameofdiagram(_f.Repository.Id).Single(k => k.Guid == Business);
             Assert.Equal(("reader", "Business"), (listed.UserName, listed.ArtefactName));
+            var page = await Render(admin, nameof(RepositoryController.GetAccessKeysList), await admin.GetAccessKeysList(new TableSetupData()));
+            Assert.Contains($"value=\"{listed.ID}\" /></td><td>reader</td><td>Business</td>", page);
 
             var check = Assert.IsType<PartialViewResult>(await admin.CheckKeys(new[] { listed.ID.ToString() }, _f.Admin.Id, false));
             var keys = Assert.IsType<ConvertAccessKeys>(check.Model);
