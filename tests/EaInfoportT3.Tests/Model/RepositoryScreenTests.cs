@@ -1,0 +1,92 @@
+using System.Security.Claims;
+using Calvovia.AspNetCore.Model;
+using Calvovia.Models.Infoport;
+using EaInfoportT3.Controllers;
+using EaInfoportT3.Services.Repository;
+using EaInfoportT3.Tests.Permissions;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.AspNetCore.Mvc.Controllers;
+using Microsoft.AspNetCore.Routing;
+using Microsoft.Extensions.DependencyInjection;
+using Xunit;
+
+namespace EaInfoportT3.Tests.Model;
+
+/// <summary>
+/// RepositoryController's writing screens as a repository administrator's requests reach them,
+/// over the program's services (with the tree services the licence keeps back) and a seeded EA
+/// repository.
+/// </summary>
+public class RepositoryScreenTests : IClassFixture<PermissionsFixture>
+{
+    private const string Order = "{00000000-0000-0000-0000-000000000104}";
+    private readonly PermissionsFixture _f;
+
+    public RepositoryScreenTests(PermissionsFixture fixture) => _f = fixture;
+
+    private RepositoryController Controller()
+    {
+        var sp = _f.Services.CreateScope().ServiceProvider;
+        var http = new DefaultHttpContext
+        {
+            RequestServices = sp,
+            User = new ClaimsPrincipal(new ClaimsIdentity(new[] { new Claim(ClaimTypes.NameIdentifier, _f.Admin.Id) }, "test"))
+        };
+        var controller = ActivatorUtilities.CreateInstance<RepositoryController>(sp);
+        controller.ControllerContext = new ControllerContext(new ActionContext(http, new RouteData(), new ControllerActionDescriptor()));
+        return controller;
+    }
+
+    [Fact]
+    public async Task AddedConnectorTagOpensInItsEditForm()
+    {
+        var controller = Controller();
+
+        var added = Assert.IsType<RedirectToActionResult>(await controller.AddConnectorTagData(new ModelMV
+        {
+            Guid = "1", Type = ModelType.ConnectorTag, Kind = DetailKind.TaggedValue,
+            OutputData = new Dictionary<string, string> { { "Property", "Multiplicity" }, { "Value", "0..1" } }
+        }));
+
+        Assert.Equal(nameof(RepositoryController.EditConnectorTag), added.ActionName);
+        var form = Assert.IsType<ViewResult>(await controller.EditConnectorTag(1, 0, (int)added.RouteValues!["propertyId"]));
+        Assert.Equal("/Views/Model/ConnectorTagEdit.cshtml", form.ViewName);
+        Assert.Equal("0..1", ((ModelMV)form.Model).InputData["Value"]);
+    }
+
+    [Fact]
+    public async Task StatusSetOnTheTreeIsTheElementsStatus()
+    {
+        Assert.IsType<OkResult>(Controller().SetElementStatus(0, Order, "Implemented"));
+
+        Assert.Equal("Implemented", await _f.Services.CreateScope().ServiceProvider.GetRequiredService<TreeManager>()
+            .GetElementStatusAsync(_f.Repository.Id, Order));
+    }
+
+    [Fact]
+    public void UploadedDocumentDownloadsAgain()
+    {
+        var content = @"{\rtf1 Order rules}"u8.ToArray();
+        using var stream = new MemoryStream(content);
+        Assert.IsType<OkResult>(Controller().UploadDocument(Order, new FormFile(stream, 0, stream.Length, "file", "rules.rtf")));
+
+        var download = Assert.IsType<FileContentResult>(Controller().DownloadDocument(Order));
+        Assert.Equal("rules.rtf", download.FileDownloadName);
+        Assert.Equal(content, download.FileContents);
+    }
+
+    /// <summary>The export and import that ExportPackageToXML and ImportPackageFromXML call.</summary>
+    [Theory]
+    [InlineData("{00000000-0000-0000-0000-000000000003}", ImportResults.Success)]
+    [InlineData("{00000000-0000-0000-0000-000000000002}", ImportResults.GuidsAreNotEqual)]
+    public void ExportedPackageImportsBackIntoItselfOnly(string target, ImportResults expected)
+    {
+        var tree = _f.Services.CreateScope().ServiceProvider.GetRequiredService<TreeManager>();
+        var file = tree.Export(_f.Repository.Id, "{00000000-0000-0000-0000-000000000003}", true);
+
+        using var stream = File.OpenRead(file);
+        Assert.Equal(expected, tree.Import(_f.Repository.Id, target, new FormFile(stream, 0, stream.Length, "file", "data.xml"),
+            true, false, false, ModelRepositoryFixture.Request()));
+    }
+}
