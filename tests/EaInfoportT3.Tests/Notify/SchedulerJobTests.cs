@@ -8,6 +8,7 @@ using Calvovia.Models.Infoport;
 using EaInfoportT3.Data;
 using EaInfoportT3.Models.Infoport;
 using EaInfoportT3.Services.Repository;
+using Calvovia.Infoport.Forest.EnterpriseArchitect;
 using EaInfoportT3.Services.Scheduler;
 using Xunit;
 
@@ -101,6 +102,29 @@ public class SchedulerJobTests
         Assert.Equal("Data", Package());
         await fixture.App.StartAsync();
         Assert.True(await WaitFor(() => Package() == "Storage"));
+        await fixture.App.StopAsync();
+    }
+
+    [Fact]
+    public async Task RefreshLocksJobReloadsTheCachedSecurityGroupsOnTheScheduleOfTheSettings()
+    {
+        await using var fixture = new NotifyFixture(new Dictionary<string, string>
+        {
+            ["SchedulerJobs:RefreshLocksJob:CronSchedule"] = "* * * * * *",
+            ["SchedulerJobs:RefreshLocksJob:RunImmediately"] = "false",
+        }, treeServices: true);
+        IList<string> Groups()
+        {
+            using var scope = fixture.App.Services.CreateScope();
+            return scope.ServiceProvider.GetRequiredService<EnterpriseArchitectCacheFactoryRepositories>().Resolve(fixture.Repository.Id)
+                .FindSecUserGroupListAsync(fixture.Repository.Id, "{U1}").Result;
+        }
+        Assert.Empty(Groups());
+
+        fixture.Sql("INSERT INTO t_secusergroup (userid, groupid) VALUES ('{U1}', '{G1}')");
+        Assert.Empty(Groups());
+        await fixture.App.StartAsync();
+        Assert.True(await WaitFor(() => Groups().SequenceEqual(new[] { "{G1}" })));
         await fixture.App.StopAsync();
     }
 }
