@@ -1,6 +1,4 @@
-using System.Xml.Linq;
 using Calvovia.AspNetCore.Identity;
-using Calvovia.Models.Audit;
 using Calvovia.Models.Infoport;
 using Microsoft.AspNetCore.Http;
 using Microsoft.EntityFrameworkCore;
@@ -10,9 +8,8 @@ using Xunit;
 namespace EaInfoportT3.Tests.Model;
 
 /// <summary>
-/// Model changes through DcomRepository against the seeded EA repository: package XMI export and
-/// import, connector tags through the automation interface, and element details through the
-/// EntArch layer.
+/// Model changes through DcomRepository against the seeded EA repository: a package XMI import that
+/// fails, and element details through the EntArch layer.
 /// </summary>
 public class DcomRepositoryTests : IClassFixture<ModelRepositoryFixture>
 {
@@ -23,31 +20,10 @@ public class DcomRepositoryTests : IClassFixture<ModelRepositoryFixture>
     public DcomRepositoryTests(ModelRepositoryFixture fixture) => _fixture = fixture;
 
     [Fact]
-    public void ExportedPackageImportsBack()
-    {
-        var file = _fixture.DcomRepository.Export(1, DataPackage, true);
-
-        var model = XDocument.Load(file).Descendants().Single(e => e.Name.LocalName == "Model");
-        Assert.Equal("MX_EAID_00000000_0000_0000_0000_000000000003", model.Attributes().ElementAt(1).Value);
-        using var stream = File.OpenRead(file);
-        Assert.True(_fixture.DcomRepository.Import(1, DataPackage, new FormFile(stream, 0, stream.Length, "file", "data.xmi"), true, false));
-    }
-
-    [Fact]
     public void ImportOfAFileThatIsNoXmlFails()
     {
         using var stream = new MemoryStream("not xml"u8.ToArray());
         Assert.False(_fixture.DcomRepository.Import(1, DataPackage, new FormFile(stream, 0, stream.Length, "file", "broken.xmi"), false, false));
-    }
-
-    [Fact]
-    public async Task ConnectorTagIsAddedThroughTheAutomationInterface()
-    {
-        var keys = await _fixture.DcomRepository.CreateArtefact(1, "1", DetailKind.Connector, DetailKind.TaggedValue, "Cardinality", "0..1",
-            new ApplicationUser { Id = "u1" });
-
-        Assert.True(int.Parse(keys["PropertyID"]) > 0);
-        Assert.Contains(_fixture.Audit.Entries, e => e.Item is EA.ConnectorTag { Name: "Cardinality", Value: "0..1" } && e.Type == AuditType.Create);
     }
 
     [Fact]

@@ -7,6 +7,9 @@ using Microsoft.Extensions.DependencyInjection;
 using Calvovia.Models.Infoport;
 using EaInfoportT3.Data;
 using EaInfoportT3.Models.Infoport;
+using EaInfoportT3.Services.Repository;
+using Calvovia.Infoport.Forest.EnterpriseArchitect;
+using EaInfoportT3.Services.Scheduler;
 using Xunit;
 
 namespace EaInfoportT3.Tests.Notify;
@@ -76,6 +79,52 @@ public class SchedulerJobTests
             return scope.ServiceProvider.GetRequiredService<InfoportDbContext>().Set<VisitedDetail>().Count();
         }
         Assert.True(await WaitFor(() => Visits() == 1));
+        await fixture.App.StopAsync();
+    }
+
+    [Fact]
+    public async Task RegenerateRepositoryTreeJobRebuildsTheCachedTreeOnTheScheduleOfTheSettings()
+    {
+        await using var fixture = new NotifyFixture(new Dictionary<string, string>
+        {
+            ["SchedulerJobs:RegenerateRepositoryTreeJob:CronSchedule"] = "* * * * * *",
+        }, treeServices: true);
+        await ActivatorUtilities.CreateInstance<StartUpJob>(fixture.App.Services).ExecuteAsync();
+        string Package()
+        {
+            using var scope = fixture.App.Services.CreateScope();
+            return scope.ServiceProvider.GetRequiredService<TreeManager>().GetRepository(fixture.Repository.Id)
+                .Single(node => node.Guid == "{00000000-0000-0000-0000-000000000003}").Name;
+        }
+        Assert.Equal("Data", Package());
+
+        fixture.Sql("UPDATE t_package SET name = 'Storage' WHERE package_id = 3");
+        Assert.Equal("Data", Package());
+        await fixture.App.StartAsync();
+        Assert.True(await WaitFor(() => Package() == "Storage"));
+        await fixture.App.StopAsync();
+    }
+
+    [Fact]
+    public async Task RefreshLocksJobReloadsTheCachedSecurityGroupsOnTheScheduleOfTheSettings()
+    {
+        await using var fixture = new NotifyFixture(new Dictionary<string, string>
+        {
+            ["SchedulerJobs:RefreshLocksJob:CronSchedule"] = "* * * * * *",
+            ["SchedulerJobs:RefreshLocksJob:RunImmediately"] = "false",
+        }, treeServices: true);
+        IList<string> Groups()
+        {
+            using var scope = fixture.App.Services.CreateScope();
+            return scope.ServiceProvider.GetRequiredService<EnterpriseArchitectCacheFactoryRepositories>().Resolve(fixture.Repository.Id)
+                .FindSecUserGroupListAsync(fixture.Repository.Id, "{U1}").Result;
+        }
+        Assert.Empty(Groups());
+
+        fixture.Sql("INSERT INTO t_secusergroup (userid, groupid) VALUES ('{U1}', '{G1}')");
+        Assert.Empty(Groups());
+        await fixture.App.StartAsync();
+        Assert.True(await WaitFor(() => Groups().SequenceEqual(new[] { "{G1}" })));
         await fixture.App.StopAsync();
     }
 }
