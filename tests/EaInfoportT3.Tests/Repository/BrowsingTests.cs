@@ -84,7 +84,9 @@ public class BrowsingTests : IClassFixture<BrowsingHost>
         Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(list, @"GlossaryEdit\?glossaryID=").Count);
 
         var id = System.Text.RegularExpressions.Regex.Matches(list, @"GlossaryEdit\?glossaryID=(\d+)").Max(m => int.Parse(m.Groups[1].Value)).ToString();
-        await browser.PostAsync("/View/GlossaryEdit", form.With("ID", id).With("Term", "Invoice").With("Meaning", "A request to pay"));
+        var edit = Form.Fields(await browser.GetStringAsync("/View/GlossaryEdit?glossaryID=" + id));
+        Assert.Contains(edit, field => field.Key == "Term" && field.Value == "Invoice");
+        await browser.PostAsync("/View/GlossaryEdit", edit.With("Meaning", "A request to pay"));
         Assert.Contains("A request to pay", await browser.GetStringAsync("/View/Glossary"));
         await browser.PostAsync("/View/GlossaryDelete", form.With("ID", id));
         Assert.DoesNotContain("Invoice", await browser.GetStringAsync("/View/Glossary"));
