@@ -98,5 +98,6 @@ public class BrowsingTests : IClassFixture<BrowsingHost>
         var browser = await _host.AdminAsync();
         await browser.GetAsync("/Repository/Detail?guid=" + Customer);
         Assert.Contains("Customer", await browser.GetStringAsync("/History/Get"));
+        Assert.Contains("/History/Get", await browser.GetStringAsync("/History"));
     }
 }
