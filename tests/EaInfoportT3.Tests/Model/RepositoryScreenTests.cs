@@ -1,6 +1,4 @@
 using System.Security.Claims;
-using Calvovia.AspNetCore.Model;
-using Calvovia.Models.Infoport;
 using EaInfoportT3.Controllers;
 using EaInfoportT3.Services.Repository;
 using EaInfoportT3.Tests.Permissions;
@@ -14,7 +12,7 @@ using Xunit;
 namespace EaInfoportT3.Tests.Model;
 
 /// <summary>
-/// RepositoryController's writing screens as a repository administrator's requests reach them,
+/// RepositoryController's writing actions as a repository administrator's requests reach them,
 /// over the program's services (with the tree services the licence keeps back) and a seeded EA
 /// repository.
 /// </summary>
@@ -36,23 +34,6 @@ public class RepositoryScreenTests : IClassFixture<PermissionsFixture>
         var controller = ActivatorUtilities.CreateInstance<RepositoryController>(sp);
         controller.ControllerContext = new ControllerContext(new ActionContext(http, new RouteData(), new ControllerActionDescriptor()));
         return controller;
-    }
-
-    [Fact]
-    public async Task AddedConnectorTagOpensInItsEditForm()
-    {
-        var controller = Controller();
-
-        var added = Assert.IsType<RedirectToActionResult>(await controller.AddConnectorTagData(new ModelMV
-        {
-            Guid = "1", Type = ModelType.ConnectorTag, Kind = DetailKind.TaggedValue,
-            OutputData = new Dictionary<string, string> { { "Property", "Multiplicity" }, { "Value", "0..1" } }
-        }));
-
-        Assert.Equal(nameof(RepositoryController.EditConnectorTag), added.ActionName);
-        var form = Assert.IsType<ViewResult>(await controller.EditConnectorTag(1, 0, (int)added.RouteValues!["propertyId"]));
-        Assert.Equal("/Views/Model/ConnectorTagEdit.cshtml", form.ViewName);
-        Assert.Equal("0..1", ((ModelMV)form.Model).InputData["Value"]);
     }
 
     [Fact]

@@ -1,0 +1,57 @@
+using System.Net;
+using EaInfoportT3.Tests.EaRepository;
+using EaInfoportT3.Tests.Publication;
+using EaInfoportT3.Tests.Start;
+using Npgsql;
+using Xunit;
+
+namespace EaInfoportT3.Tests.Model;
+
+/// <summary>
+/// The model editing pages as a browser gets them from the program (with the tree services the
+/// licence keeps back): the seeded administrator, in the model repository of the settings, adds
+/// a connector tag on its form and sees it on its edit form.
+/// </summary>
+[Collection("Start")]
+public class ModelPagesTests
+{
+    private const string Server = "Server=127.0.0.1;Port=5432;Uid=infoport;Pwd=infoport";
+
+    [Fact]
+    public async Task ConnectorTagAddedOnItsFormShowsOnItsEditForm()
+    {
+        AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
+        using var repository = new EaRepositoryFixture();
+        var database = "infoport_model_" + Guid.NewGuid().ToString("N")[..12];
+        var settings = $$"""
+            {
+              "ConnectionStrings": { "InfoportConnection_Npgsql": "{{Server}};Database={{database}}", "RepositoryConnection_Npgsql": "{{repository.ConnectionString}}" },
+              "Repository": { "FilePath": "{{repository.ConnectionString}}" },
+              "Serilog": { "MinimumLevel": { "Default": "Warning" }, "WriteTo": [ { "Name": "Console" } ] }
+            }
+            """;
+        try
+        {
+            new StartHost(settings).Start().Dispose();
+            using var host = (TreeServicesHost)new TreeServicesHost(settings).Start();
+            var browser = host.Browser();
+            var login = Form.Fields(await browser.GetStringAsync("/Account/Login"));
+            await browser.PostAsync("/Account/Login", login.With("UserName", "admin").With("Password", "admin123"));
+            await browser.GetAsync("/Account/SwitchRepository?id=2");
+
+            var added = await browser.PostAsync("/Repository/AddConnectorTagData", Form.Fields(await browser.GetStringAsync("/Repository/AddConnectorTag?connectorId=1"))
+                .With("OutputData[Property]", "Multiplicity").With("OutputData[Value]", "0..1"));
+
+            Assert.Equal(HttpStatusCode.Redirect, added.StatusCode);
+            var edit = Form.Fields(await browser.GetStringAsync(added.Headers.Location!.ToString()));
+            Assert.Contains(new KeyValuePair<string, string>("OutputData[Value]", "0..1"), edit);
+        }
+        finally
+        {
+            NpgsqlConnection.ClearAllPools();
+            using var connection = new NpgsqlConnection(Server + ";Database=postgres");
+            connection.Open();
+            new NpgsqlCommand($"DROP DATABASE IF EXISTS \"{database}\" WITH (FORCE)", connection).ExecuteNonQuery();
+        }
+    }
+}
