@@ -17,13 +17,11 @@ using Xunit;
 namespace EaInfoportT3.Tests.Model;
 
 /// <summary>
-/// Model editing through ModelManager on the seeded EA repository: an element's name, a tagged
-/// value, and a new element refused for its missing name.
+/// Model editing through ModelManager on the seeded EA repository: a tagged value.
 /// </summary>
 public class ModelManagerTests : IClassFixture<ModelRepositoryFixture>
 {
     private const string Customer = "{00000000-0000-0000-0000-000000000103}";
-    private const string DataPackage = "{00000000-0000-0000-0000-000000000003}";
     private readonly ModelRepositoryFixture _fixture;
     private readonly ModelManager _modelManager;
     private readonly IObjectModelValidator _validator;
@@ -46,20 +44,6 @@ public class ModelManagerTests : IClassFixture<ModelRepositoryFixture>
     }
 
     [Fact]
-    public async Task ElementNameIsSaved()
-    {
-        await _modelManager.UpdateArtifactAsync(1, Customer, new Dictionary<string, string>(), DetailKind.Element,
-            new Dictionary<string, string>
-            {
-                { "Name", "Client" }, { "Stereotype", "entity" }, { "Notes", "A person who buys goods" },
-                { "Abstract", "0" }, { "Author", "admin" }, { "Complexity", "2" }
-            }, _validator, ModelRepositoryFixture.Request());
-
-        using var context = _fixture.NewRepositoryContext();
-        Assert.Equal("Client", (await context.TObject.SingleAsync(o => o.ObjectGUID == Customer)).Name);
-    }
-
-    [Fact]
     public async Task TaggedValueIsSaved()
     {
         var element = new Calvovia.EA.Models.RepositoryNode.RepoTreeBranchElement(null, Customer, 3, 0, "Customer", "Class", "entity", 3, null, 1, 0);
@@ -69,17 +53,5 @@ public class ModelManagerTests : IClassFixture<ModelRepositoryFixture>
 
         using var context = _fixture.NewRepositoryContext();
         Assert.Equal("Marketing", (await context.TObjectProperties.SingleAsync(t => t.PropertyID == 1)).Value);
-    }
-
-    [Fact]
-    public async Task ElementWithoutNameIsRefusedWithTheMessage()
-    {
-        var request = ModelRepositoryFixture.Request();
-        var keys = await _modelManager.CreateArtifactAsync(1, DataPackage, DetailKind.Package, DetailKind.Element,
-            new Dictionary<string, string> { { "Name", null }, { "Type", "Class" }, { "MDGTechnologyType", null }, { "MDGTechnologyName", null } },
-            new ApplicationUser(), _validator, request);
-
-        Assert.Null(keys);
-        Assert.Contains("Name can not be empty!", request.ModelState["Name"]!.Errors.Select(e => e.ErrorMessage));
     }
 }

@@ -17,8 +17,8 @@ public class ModelPagesTests
 {
     private const string Server = "Server=127.0.0.1;Port=5432;Uid=infoport;Pwd=infoport";
 
-    [Fact]
-    public async Task ConnectorTagAddedOnItsFormShowsOnItsEditForm()
+    /// <summary>The program on a portal database of its own over the sample repository, signed in as admin.</summary>
+    private static async Task InPortal(Func<HttpClient, Task> run)
     {
         AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
         using var repository = new EaRepositoryFixture();
@@ -38,13 +38,7 @@ public class ModelPagesTests
             var login = Form.Fields(await browser.GetStringAsync("/Account/Login"));
             await browser.PostAsync("/Account/Login", login.With("UserName", "admin").With("Password", "admin123"));
             await browser.GetAsync("/Account/SwitchRepository?id=2");
-
-            var added = await browser.PostAsync("/Repository/AddConnectorTagData", Form.Fields(await browser.GetStringAsync("/Repository/AddConnectorTag?connectorId=1"))
-                .With("OutputData[Property]", "Multiplicity").With("OutputData[Value]", "0..1"));
-
-            Assert.Equal(HttpStatusCode.Redirect, added.StatusCode);
-            var edit = Form.Fields(await browser.GetStringAsync(added.Headers.Location!.ToString()));
-            Assert.Contains(new KeyValuePair<string, string>("OutputData[Value]", "0..1"), edit);
+            await run(browser);
         }
         finally
         {
@@ -54,4 +48,34 @@ public class ModelPagesTests
             new NpgsqlCommand($"DROP DATABASE IF EXISTS \"{database}\" WITH (FORCE)", connection).ExecuteNonQuery();
         }
     }
+
+    [Fact]
+    public Task ConnectorTagAddedOnItsFormShowsOnItsEditForm() => InPortal(async browser =>
+    {
+        var added = await browser.PostAsync("/Repository/AddConnectorTagData", Form.Fields(await browser.GetStringAsync("/Repository/AddConnectorTag?connectorId=1"))
+            .With("OutputData[Property]", "Multiplicity").With("OutputData[Value]", "0..1"));
+
+        Assert.Equal(HttpStatusCode.Redirect, added.StatusCode);
+        var edit = Form.Fields(await browser.GetStringAsync(added.Headers.Location!.ToString()));
+        Assert.Contains(new KeyValuePair<string, string>("OutputData[Value]", "0..1"), edit);
+    });
+
+    [Fact]
+    public Task ElementNameEditedOnItsFormShowsOnItsEditForm() => InPortal(async browser =>
+    {
+        const string edit = "/Model/Edit?Guid=%7B00000000-0000-0000-0000-000000000103%7D&Type=Element";
+        var saved = await browser.PostAsync("/Model/EditData", Form.Fields(await browser.GetStringAsync(edit)).With("OutputData[Name]", "Client"));
+
+        Assert.Equal(HttpStatusCode.Redirect, saved.StatusCode);
+        Assert.Contains(new KeyValuePair<string, string>("OutputData[Name]", "Client"), Form.Fields(await browser.GetStringAsync(edit)));
+    });
+
+    [Fact]
+    public Task ElementWithoutNameShowsTheValidatorsMessage() => InPortal(async browser =>
+    {
+        const string add = "/Model/Add?Guid=%7B00000000-0000-0000-0000-000000000003%7D&Type=Element";
+        var page = await browser.PostAsync("/Model/AddData", Form.Fields(await browser.GetStringAsync(add)).With("OutputData[Type]", "Class"));
+
+        Assert.Contains("Name can not be empty!", await page.Content.ReadAsStringAsync());
+    });
 }

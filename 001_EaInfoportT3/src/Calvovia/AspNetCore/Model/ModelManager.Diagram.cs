@@ -21,7 +21,7 @@ namespace Calvovia.AspNetCore.Model
     {
         /// <summary>
         /// The select lists of the form of the given kind, by field name: the tagged value form
-        /// picks the predefined type of the value.
+        /// picks the predefined type of the value, the element and diagram forms an MDG type.
         /// </summary>
         public Task<IDictionary<string, IDictionary<string, string>>> GetAllLists(int repoId, ModelType type)
         {
@@ -29,6 +29,11 @@ namespace Calvovia.AspNetCore.Model
             if (type == ModelType.TaggedValue)
             {
                 lists.Add(ModelEntityTaggedValue.TaggedValueEnum, Enum.GetNames<TaggedValueEnum>().ToDictionary(name => name, name => name));
+            }
+            else if (type is ModelType.Element or ModelType.Diagram)
+            {
+                // The MDG technologies' types ("technology::type"): none is known to the portal.
+                lists.Add(ModelEntityElement.MDGTechnologyType, new Dictionary<string, string>());
             }
 
             return Task.FromResult(lists);
