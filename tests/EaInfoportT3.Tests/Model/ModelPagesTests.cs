@@ -78,4 +78,19 @@ public class ModelPagesTests
 
         Assert.Contains("Name can not be empty!", await page.Content.ReadAsStringAsync());
     });
+
+    [Fact]
+    public Task FileUploadedOnTheElementFilesPageBecomesAnArtifactHoldingIt() => InPortal(async browser =>
+    {
+        var form = new MultipartFormDataContent();
+        foreach (var field in Form.Fields(await browser.GetStringAsync("/Model/AddElementFile?ParentGuid=%7B00000000-0000-0000-0000-000000000003%7D")))
+            form.Add(new StringContent(field.Value), field.Key);
+        form.Add(new ByteArrayContent("Invoice rules"u8.ToArray()), "File", "rules.txt");
+
+        var created = await browser.PostAsync("/Model/AddElementFilePost", form);
+
+        Assert.Equal(HttpStatusCode.Redirect, created.StatusCode);
+        var guid = WebUtility.UrlDecode(created.Headers.Location!.ToString().Split("guid=")[1]);
+        Assert.Equal("Invoice rules", await browser.GetStringAsync("/Repository/DownloadDocument?guid=" + WebUtility.UrlEncode(guid)));
+    });
 }
