@@ -1,0 +1,96 @@
+using System.Net;
+using EaInfoportT3.Tests.EaRepository;
+using EaInfoportT3.Tests.Publication;
+using EaInfoportT3.Tests.Start;
+using Npgsql;
+using Xunit;
+
+namespace EaInfoportT3.Tests.Model;
+
+/// <summary>
+/// The model editing pages as a browser gets them from the program (with the tree services the
+/// licence keeps back): the seeded administrator, in the model repository of the settings, adds
+/// a connector tag on its form and sees it on its edit form.
+/// </summary>
+[Collection("Start")]
+public class ModelPagesTests
+{
+    private const string Server = "Server=127.0.0.1;Port=5432;Uid=infoport;Pwd=infoport";
+
+    /// <summary>The program on a portal database of its own over the sample repository, signed in as admin.</summary>
+    private static async Task InPortal(Func<HttpClient, Task> run)
+    {
+        AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
+        using var repository = new EaRepositoryFixture();
+        var database = "infoport_model_" + Guid.NewGuid().ToString("N")[..12];
+        var settings = $$"""
+            {
+              "ConnectionStrings": { "InfoportConnection_Npgsql": "{{Server}};Database={{database}}", "RepositoryConnection_Npgsql": "{{repository.ConnectionString}}" },
+              "Repository": { "FilePath": "{{repository.ConnectionString}}" },
+              "Serilog": { "MinimumLevel": { "Default": "Warning" }, "WriteTo": [ { "Name": "Console" } ] }
+            }
+            """;
+        try
+        {
+            new StartHost(settings).Start().Dispose();
+            using var host = (TreeServicesHost)new TreeServicesHost(settings).Start();
+            var browser = host.Browser();
+            var login = Form.Fields(await browser.GetStringAsync("/Account/Login"));
+            await browser.PostAsync("/Account/Login", login.With("UserName", "admin").With("Password", "admin123"));
+            await browser.GetAsync("/Account/SwitchRepository?id=2");
+            await run(browser);
+        }
+        finally
+        {
+            NpgsqlConnection.ClearAllPools();
+            using var connection = new NpgsqlConnection(Server + ";Database=postgres");
+            connection.Open();
+            new NpgsqlCommand($"DROP DATABASE IF EXISTS \"{database}\" WITH (FORCE)", connection).ExecuteNonQuery();
+        }
+    }
+
+    [Fact]
+    public Task ConnectorTagAddedOnItsFormShowsOnItsEditForm() => InPortal(async browser =>
+    {
+        var added = await browser.PostAsync("/Repository/AddConnectorTagData", Form.Fields(await browser.GetStringAsync("/Repository/AddConnectorTag?connectorId=1"))
+            .With("OutputData[Property]", "Multiplicity").With("OutputData[Value]", "0..1"));
+
+        Assert.Equal(HttpStatusCode.Redirect, added.StatusCode);
+        var edit = Form.Fields(await browser.GetStringAsync(added.Headers.Location!.ToString()));
+        Assert.Contains(new KeyValuePair<string, string>("OutputData[Value]", "0..1"), edit);
+    });
+
+    [Fact]
+    public Task ElementNameEditedOnItsFormShowsOnItsEditForm() => InPortal(async browser =>
+    {
+        const string edit = "/Model/Edit?Guid=%7B00000000-0000-0000-0000-000000000103%7D&Type=Element";
+        var saved = await browser.PostAsync("/Model/EditData", Form.Fields(await browser.GetStringAsync(edit)).With("OutputData[Name]", "Client"));
+
+        Assert.Equal(HttpStatusCode.Redirect, saved.StatusCode);
+        Assert.Contains(new KeyValuePair<string, string>("OutputData[Name]", "Client"), Form.Fields(await browser.GetStringAsync(edit)));
+    });
+
+    [Fact]
+    public Task ElementWithoutNameShowsTheValidatorsMessage() => InPortal(async browser =>
+    {
+        const string add = "/Model/Add?Guid=%7B00000000-0000-0000-0000-000000000003%7D&Type=Element";
+        var page = await browser.PostAsync("/Model/AddData", Form.Fields(await browser.GetStringAsync(add)).With("OutputData[Type]", "Class"));
+
+        Assert.Contains("Name can not be empty!", await page.Content.ReadAsStringAsync());
+    });
+
+    [Fact]
+    public Task FileUploadedOnTheElementFilesPageBecomesAnArtifactHoldingIt() => InPortal(async browser =>
+    {
+        var form = new MultipartFormDataContent();
+        foreach (var field in Form.Fields(await browser.GetStringAsync("/Model/AddElementFile?ParentGuid=%7B00000000-0000-0000-0000-000000000003%7D")))
+            form.Add(new StringContent(field.Value), field.Key);
+        form.Add(new ByteArrayContent("Invoice rules"u8.ToArray()), "File", "rules.txt");
+
+        var created = await browser.PostAsync("/Model/AddElementFilePost", form);
+
+        Assert.Equal(HttpStatusCode.Redirect, created.StatusCode);
+        var guid = WebUtility.UrlDecode(created.Headers.Location!.ToString().Split("guid=")[1]);
+        Assert.Equal("Invoice rules", await browser.GetStringAsync("/Repository/DownloadDocument?guid=" + WebUtility.UrlEncode(guid)));
+    });
+}
