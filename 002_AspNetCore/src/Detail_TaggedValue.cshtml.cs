@@ -1,3 +1,4 @@
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Views_Repository_Detail_TaggedValue), @"mvc.1.0.view", @"/Views/Repository/Detail_TaggedValue.cshtml")]
 #pragma warning disable 1591
 
 namespace AspNetCore
@@ -96,7 +97,7 @@ WriteAttributeValue("", 565, Model.View, 565, 13, false);
             WriteLiteral("        <ul>\r\n");
             EndContext();
 #line 23 "Views/Repository/Detail_TaggedValue.cshtml"
-        foreach (var section in Model.Detail)
+        foreach (System.Linq.IGrouping<string, System.Collections.Generic.Dictionary<string, object>> section in Model.Detail)
         {
 
 #line default
@@ -137,7 +138,7 @@ WriteAttributeValue("", 886, i, 886, 4, false);
 #line 28 "Views/Repository/Detail_TaggedValue.cshtml"
          i = 0;
 
-        foreach (var section in Model.Detail)
+        foreach (System.Linq.IGrouping<string, System.Collections.Generic.Dictionary<string, object>> section in Model.Detail)
         {
 
 #line default
@@ -416,7 +417,7 @@ WriteAttributeValue("", 2569, i, 2569, 4, false);
             EndContext();
             BeginContext(5267, 10, false);
 #line 118 "Views/Repository/Detail_TaggedValue.cshtml"
-                                                           Write(col.Item2);
+                                                           Write(col.Size);
 
 #line default
 #line hidden
@@ -429,7 +430,7 @@ WriteAttributeValue("", 2569, i, 2569, 4, false);
             EndContext();
             BeginContext(5348, 21, false);
 #line 119 "Views/Repository/Detail_TaggedValue.cshtml"
-                                                                 Write(Localizer[col.Item1]);
+                                                                 Write(Localizer[col.Name]);
 
 #line default
 #line hidden
@@ -448,7 +449,7 @@ WriteAttributeValue("", 2569, i, 2569, 4, false);
             EndContext();
             BeginContext(5511, 10, false);
 #line 123 "Views/Repository/Detail_TaggedValue.cshtml"
-                                   Write(col.Item1);
+                                   Write(col.Name);
 
 #line default
 #line hidden

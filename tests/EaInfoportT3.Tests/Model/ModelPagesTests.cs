@@ -71,6 +71,17 @@ public class ModelPagesTests
     });
 
     [Fact]
+    public Task TaggedValueEditedOnItsFormShowsOnTheElementsTaggedValues() => InPortal(async browser =>
+    {
+        const string guid = "%7B00000000-0000-0000-0000-000000000103%7D";
+        var edit = Form.Fields(await browser.GetStringAsync("/Model/Edit?Guid=" + guid + "&Type=TaggedValue&Keys.PropertyID=1"));
+        var saved = await browser.PostAsync("/Model/EditData", edit.With("OutputData[Value]", "Marketing"));
+
+        Assert.Equal(HttpStatusCode.Redirect, saved.StatusCode);
+        Assert.Contains("\"Value\": 'Marketing'", await browser.GetStringAsync("/Repository/Detail_TaggedValue?guid=" + guid));
+    });
+
+    [Fact]
     public Task ElementWithoutNameShowsTheValidatorsMessage() => InPortal(async browser =>
     {
         const string add = "/Model/Add?Guid=%7B00000000-0000-0000-0000-000000000003%7D&Type=Element";

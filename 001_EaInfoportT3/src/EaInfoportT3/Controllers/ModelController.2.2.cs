@@ -184,11 +184,9 @@ public partial class ModelController : CalvoviaController
                             modelData.Keys.TryGetValue(ModelEntityTaggedValue.PropertyID, out string tagKey);
                             modelMV.Type = ModelType.TaggedValue;
                             modelMV.Kind = DetailKind.TaggedValue;
-                            // On elements and packages the tagged value PropertyID is compared as
-                            // the raw request string. Under attributes and operations it is parsed
-                            // to int first, so which branch matches depends on how the stored
-                            // value is typed.
-                            modelMV.InputData = element.Leafs[DetailProperty.TaggedValues].FirstOrDefault(x => x.Properties.Contains(new KeyValuePair<string, object>("PropertyID", tagKey)))
+                            // The PropertyID arrives as a string and is stored as an int, so it is
+                            // parsed first, as under attributes and operations.
+                            modelMV.InputData = element.Leafs[DetailProperty.TaggedValues].FirstOrDefault(x => x.Properties.Contains(new KeyValuePair<string, object>("PropertyID", int.Parse(tagKey))))
                                 .Properties;
                             break;
                         case ModelType.Test:
@@ -323,7 +321,7 @@ public partial class ModelController : CalvoviaController
                             modelData.Keys.TryGetValue(ModelEntityTaggedValue.PropertyID, out string tagKey);
                             modelMV.Type = ModelType.TaggedValue;
                             modelMV.Kind = DetailKind.TaggedValue;
-                            modelMV.InputData = package.Leafs[DetailProperty.TaggedValues].FirstOrDefault(x => x.Properties.Contains(new KeyValuePair<string, object>("PropertyID", tagKey)))
+                            modelMV.InputData = package.Leafs[DetailProperty.TaggedValues].FirstOrDefault(x => x.Properties.Contains(new KeyValuePair<string, object>("PropertyID", int.Parse(tagKey))))
                                 .Properties;
                             break;
                         case ModelType.Connector:
