@@ -32,6 +32,7 @@ public class BrowsingTests : IClassFixture<BrowsingHost>
     public async Task The_element_detail_holds_the_seeded_values_in_its_tabs()
     {
         var browser = await _host.AdminAsync();
+        Assert.Contains("A person who buys goods", await browser.GetStringAsync("/Repository/Detail?guid=" + Customer));
         Assert.Contains("Data leak", await browser.GetStringAsync("/Repository/Detail_Risk?guid=" + Customer));
         Assert.Contains("Total can be negative", await browser.GetStringAsync("/Repository/Detail_Issue?guid={00000000-0000-0000-0000-000000000104}"));
 
@@ -54,16 +55,18 @@ public class BrowsingTests : IClassFixture<BrowsingHost>
     }
 
     [Fact]
-    public void The_diagram_shows_its_elements()
+    public async Task The_diagram_shows_its_elements()
     {
+        Assert.Contains(">Order</a>", await (await _host.AdminAsync()).GetStringAsync("/Repository/DiagramElements?guid={00000000-0000-0000-0000-000000000701}"));
         using var scope = _host.Host.Services.CreateScope();
         var elements = Service<TreeManager>(scope).DiagramElements(Repository, "{00000000-0000-0000-0000-000000000701}");
         Assert.Equal(new[] { "Customer", "Order" }, elements.Select(e => e.Properties["Name"]).OrderBy(n => n));
     }
 
     [Fact]
-    public void Search_finds_an_element_by_part_of_its_name_and_nothing_for_an_unknown_name()
+    public async Task Search_finds_an_element_by_part_of_its_name_and_nothing_for_an_unknown_name()
     {
+        Assert.Contains(">Customer</a>", await (await _host.AdminAsync()).GetStringAsync("/Search/List?Kind=Simple&Phrase=ustom"));
         using var scope = _host.Host.Services.CreateScope();
         var search = Service<SearchManager>(scope);
         Assert.Contains(search.SearchSimple(Repository, "ustom", false, false), row => row.Values.Contains("Customer"));
