@@ -1,5 +1,8 @@
 using System.Security.Claims;
+using Calvovia.AspNetCore.Model;
 using EaInfoportT3.Controllers;
+using EaInfoportT3.Data;
+using EaInfoportT3.Models.RepositoryViewModels;
 using EaInfoportT3.Services.Repository;
 using EaInfoportT3.Tests.Permissions;
 using Microsoft.AspNetCore.Http;
@@ -19,6 +22,8 @@ namespace EaInfoportT3.Tests.Model;
 public class RepositoryScreenTests : IClassFixture<PermissionsFixture>
 {
     private const string Order = "{00000000-0000-0000-0000-000000000104}";
+    private const string Customer = "{00000000-0000-0000-0000-000000000103}";
+    private const string Diagram = "{00000000-0000-0000-0000-000000000701}";
     private readonly PermissionsFixture _f;
 
     public RepositoryScreenTests(PermissionsFixture fixture) => _f = fixture;
@@ -69,5 +74,39 @@ public class RepositoryScreenTests : IClassFixture<PermissionsFixture>
         using var stream = File.OpenRead(file);
         Assert.Equal(expected, tree.Import(_f.Repository.Id, target, new FormFile(stream, 0, stream.Length, "file", "data.xml"),
             true, false, false, ModelRepositoryFixture.Request()));
+    }
+
+    [Fact]
+    public void ElementDeletedFromTheDiagramLeavesIt()
+    {
+        Assert.IsType<RedirectToActionResult>(Controller().DeleteElementFromDiagram(Diagram, Customer));
+
+        Assert.DoesNotContain(_f.Services.CreateScope().ServiceProvider.GetRequiredService<TreeManager>()
+            .DiagramElements(_f.Repository.Id, Diagram), e => e.Guid == Customer);
+    }
+
+    /// <summary>The editor's places come back shifted so that none lies left of the diagram.</summary>
+    [Fact]
+    public async Task MovedElementKeepsItsNewPlace()
+    {
+        Controller().UpdateDiagramPosition(Diagram, new Dictionary<int, Dictionary<string, string>>
+        {
+            [4] = new() { ["Left"] = "-30", ["Right"] = "70", ["Top"] = "-20", ["Bottom"] = "-80" }
+        });
+
+        var place = (await _f.Services.CreateScope().ServiceProvider.GetRequiredService<ModelManager>()
+            .GetDiagramPositionsAsync(_f.Repository.Id, Diagram)).Single(p => p.ObjectGUID == Order).Rectangle;
+        Assert.Equal((0, 100, -20, -80), (place.Left, place.Right, place.Top, place.Bottom));
+    }
+
+    [Fact]
+    public void HiddenConnectorIsListedHidden()
+    {
+        Assert.IsType<OkResult>(Controller().HideConnectorOnDiagram(1, Diagram, true, 1));
+        DbInitializer.DefineDynamicDetail(_f.Services.CreateScope().ServiceProvider.GetRequiredService<InfoportDbContext>()); // the layouts a fresh install seeds
+
+        var model = (ElementPropertyViewModel<string>)Assert.IsType<ViewResult>(Controller().DiagramConnectors(Diagram)).Model!;
+        IEnumerable<IDictionary<string, string>> connectors = model.Detail.Connectors;
+        Assert.Equal("1", Assert.Single(connectors)["Hidden"]);
     }
 }

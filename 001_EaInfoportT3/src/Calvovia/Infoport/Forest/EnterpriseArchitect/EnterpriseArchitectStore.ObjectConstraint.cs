@@ -31,11 +31,21 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
     public virtual async Task<IList<RepoTreeLeaf>> LoadDiagramConnectorPropListAsync<Key>(Key key , RepoTreeBranch? parent = null, CancellationToken cancellationToken = default)
     {
         var diagramGuid = System.Convert.ToString(key);
-        var connectorIds = await (from l in DiagramLinks
-                                  join d in Diagrams on l.DiagramId equals d.DiagramID
-                                  where d.DiagramGUID == diagramGuid
-                                  select l.ConnectorId).ToListAsync(cancellationToken);
-        return Context.PropertyLeavesRepoTreeLeaf(await Connectors.Where(c => connectorIds.Contains(c.ConnectorId)).ToListAsync(cancellationToken), parent);
+        // The connectors tab of a diagram reads each link's ends, Hidden and DiagLinkId.
+        var rows = await (from l in DiagramLinks
+                          join d in Diagrams on l.DiagramId equals d.DiagramID
+                          join c in Connectors on l.ConnectorId equals c.ConnectorId
+                          join client in Objects on c.Start_ObjectID equals client.ObjectID
+                          join supplier in Objects on c.End_ObjectID equals supplier.ObjectID
+                          where d.DiagramGUID == diagramGuid
+                          select new Dictionary<string, dynamic>
+                          {
+                              { "ID", c.ConnectorId }, { "Name", c.Name }, { "Notes", c.Notes }, { "Type", c.Connector_Type },
+                              { "Stereotype", c.Stereotype }, { "SupplierID", supplier.ObjectID }, { "ClientID", client.ObjectID },
+                              { "SupplierGuid", supplier.ObjectGUID }, { "ClientGuid", client.ObjectGUID },
+                              { "SupplierName", supplier.Name }, { "ClientName", client.Name }, { "Hidden", l.Hidden }, { "DiagLinkId", l.InstanceId }
+                          }).ToListAsync(cancellationToken);
+        return rows.Select(CreateOthersLeaf<int>(parent!)).ToList();
     }
     
     public virtual async Task<IList<RepoTreeLeaf>> LoadObjectConstraintPropListAsync<Key>(Key key,
