@@ -1,7 +1,6 @@
 using EaInfoportT3.Services.Repository;
+using EaInfoportT3.Tests.Publication;
 using EaInfoportT3.Tests.Start;
-using Microsoft.AspNetCore.Hosting;
-using Microsoft.AspNetCore.TestHost;
 using Microsoft.Extensions.DependencyInjection;
 using Npgsql;
 
@@ -39,7 +38,7 @@ public sealed class BrowsingHost : IDisposable
                 UPDATE "AspNetUsers" SET "RepositoryId" = 2 WHERE "UserName" = 'admin'
                 """, connection).ExecuteNonQuery();
         }
-        Host = new TreeHost(settings).Start();
+        Host = new TreeServicesHost(settings).Start();
         // StartUpJob loads the tree on its own thread; the screens wait for it as its first reader.
         using var scope = Host.Services.CreateScope();
         scope.ServiceProvider.GetRequiredService<TreeManager>().GetRepository(2);
@@ -64,14 +63,5 @@ public sealed class BrowsingHost : IDisposable
         using var connection = new NpgsqlConnection(Server + ";Database=postgres");
         connection.Open();
         new NpgsqlCommand($"DROP DATABASE IF EXISTS \"{_database}\" WITH (FORCE)", connection).ExecuteNonQuery();
-    }
-
-    private sealed class TreeHost(string settings) : StartHost(settings)
-    {
-        protected override void ConfigureWebHost(IWebHostBuilder builder)
-        {
-            base.ConfigureWebHost(builder);
-            builder.ConfigureTestServices(services => services.AddScoped<TreeManager>());
-        }
     }
 }
