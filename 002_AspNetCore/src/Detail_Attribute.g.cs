@@ -1,3 +1,4 @@
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Views_Repository_Detail_Attribute), @"mvc.1.0.view", @"/Views/Repository/Detail_Attribute.cshtml")]
 #pragma warning disable 1591
 
 namespace AspNetCore
@@ -24,22 +25,18 @@ namespace AspNetCore
     #line default
     #line hidden
     #line 4 "/Views/_ViewImports.cshtml"
-    using EaInfoportT3.Models.AccountModels;
 
     #line default
     #line hidden
     #line 5 "/Views/_ViewImports.cshtml"
-    using EaInfoportT3.Models.DModels;
 
     #line default
     #line hidden
     #line 6 "/Views/_ViewImports.cshtml"
-    using EaInfoportT3.Models.EDModels;
 
     #line default
     #line hidden
     #line 7 "/Views/_ViewImports.cshtml"
-    using EaInfoportT3.Models.ModelModels;
 
     #line default
     #line hidden
@@ -69,7 +66,6 @@ namespace AspNetCore
     #line default
     #line hidden
     #line 13 "/Views/_ViewImports.cshtml"
-    using Calvovia.AspNetCore.Ext;
 
     #line default
     #line hidden
@@ -99,7 +95,6 @@ namespace AspNetCore
     #line default
     #line hidden
     #line 19 "/Views/_ViewImports.cshtml"
-    using EaInfoportT3.Localization;
 
     #line default
     #line hidden
@@ -119,7 +114,6 @@ namespace AspNetCore
     #line default
     #line hidden
     #line 23 "/Views/_ViewImports.cshtml"
-    using EaInfoportT3.Helper;
 
     #line default
     #line hidden
@@ -129,7 +123,6 @@ namespace AspNetCore
     #line default
     #line hidden
     #line 25 "/Views/_ViewImports.cshtml"
-    using EaInfoportT3.Models.SearchViewModels;
 
     #line default
     #line hidden
@@ -247,7 +240,7 @@ WriteAttributeValue("", 580, ModelEntity.GUID, 580, 28, false);
             WriteLiteral("        <ul>\r\n");
             EndContext();
 #line 25 "/Views/Repository/Detail_Attribute.cshtml"
-             foreach (var item in @Model.Detail)
+             foreach (System.Linq.IGrouping<string, System.Collections.Generic.IDictionary<string, string>> item in Model.Detail)
             {
 
 #line default
@@ -291,7 +284,7 @@ WriteAttributeValue("", 876, i, 876, 4, false);
 #line default
 #line hidden
 #line 31 "/Views/Repository/Detail_Attribute.cshtml"
-             foreach (var table in @Model.Detail)
+             foreach (System.Linq.IGrouping<string, System.Collections.Generic.IDictionary<string, string>> table in Model.Detail)
         {
 
 #line default
@@ -451,7 +444,7 @@ WriteAttributeValue("", 1075, i, 1075, 4, false);
             WriteLiteral("            ];\r\n                </script>\r\n\r\n                <div class=\"repository-dialog-container\">\r\n");
             EndContext();
 #line 58 "/Views/Repository/Detail_Attribute.cshtml"
-                         foreach (KeyValuePair<string, Tuple<List<string>, List<List<Tuple<string, int>>>>> item in Model.RepoPropertyBundle)
+                         foreach (var item in Model.RepoPropertyBundle)
                         {
                             if (item.Key == "Attribute")
                             {
@@ -583,7 +576,7 @@ WriteAttributeValue("", 2483, i, 2483, 4, false);
             WriteLiteral("(data) {\r\n                        var text = \"\";\r\n\r\n");
             EndContext();
 #line 109 "/Views/Repository/Detail_Attribute.cshtml"
-                         foreach (KeyValuePair<string, Tuple<List<string>, List<List<Tuple<string, int>>>>> item in Model.RepoPropertyBundle)
+                         foreach (var item in Model.RepoPropertyBundle)
                         {
                             if (item.Key == "Attribute")
                             {
@@ -622,7 +615,7 @@ WriteAttributeValue("", 2483, i, 2483, 4, false);
             EndContext();
             BeginContext(5171, 10, false);
 #line 114 "/Views/Repository/Detail_Attribute.cshtml"
-                                                                   Write(index3.Item2);
+                                                                   Write(index3.Size);
 
 #line default
 #line hidden
@@ -635,7 +628,7 @@ WriteAttributeValue("", 2483, i, 2483, 4, false);
             EndContext();
             BeginContext(5252, 21, false);
 #line 115 "/Views/Repository/Detail_Attribute.cshtml"
-                                                      Write(Localizer[index3.Item1]);
+                                                      Write(Localizer[index3.Name]);
 
 #line default
 #line hidden
@@ -660,7 +653,7 @@ WriteAttributeValue("", 2483, i, 2483, 4, false);
             EndContext();
             BeginContext(5415, 10, false);
 #line 119 "/Views/Repository/Detail_Attribute.cshtml"
-                                                      Write(index3.Item1);
+                                                      Write(index3.Name);
 
 #line default
 #line hidden
@@ -757,7 +750,7 @@ WriteAttributeValue("", 2483, i, 2483, 4, false);
 ");
             EndContext();
 #line 153 "/Views/Repository/Detail_Attribute.cshtml"
-                             foreach (KeyValuePair<string, Tuple<List<string>, List<List<Tuple<string, int>>>>> item in Model.RepoPropertyBundle)
+                             foreach (var item in Model.RepoPropertyBundle)
                             {
                                 if(item.Key == "Attribute")
                                 {

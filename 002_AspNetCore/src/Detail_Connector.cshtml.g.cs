@@ -1,3 +1,4 @@
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Views_Repository_Detail_Connector), @"mvc.1.0.view", @"/Views/Repository/Detail_Connector.cshtml")]
 #pragma warning disable 1591
 
 namespace AspNetCore
@@ -20,12 +21,10 @@ using System.Web;
 #line default
 #line hidden
 #line 4 "/Views/Repository/Detail_Connector.cshtml"
-using Calvovia.AspNetCore.Html;
     
 #line default
 #line hidden
 #line 5 "/Views/Repository/Detail_Connector.cshtml"
-using EaInfoportT3.Html;
     
 #line default
 #line hidden
@@ -50,7 +49,6 @@ using EaInfoportT3.Models;
 #line default
 #line hidden
 #line 10 "/Views/Repository/Detail_Connector.cshtml"
-using EaInfoportT3.Models.UserViewModels;
     
 #line default
 #line hidden
@@ -136,7 +134,7 @@ using EaInfoportT3.Models.RepositoryViewModels;
             WriteLiteral("\r\n<script>\r\n    var elementArray = [\r\n");
             EndContext();
 #line 10 "/Views/Repository/Detail_Connector.cshtml"
-         foreach (var row in Model.Detail.Connectors)
+         foreach (System.Collections.Generic.IDictionary<string, string> row in Model.Detail.Connectors)
         {
 
 #line default
@@ -204,7 +202,7 @@ using EaInfoportT3.Models.RepositoryViewModels;
             WriteLiteral("  }\r\n");
             EndContext();
 #line 20 "/Views/Repository/Detail_Connector.cshtml"
-             if (!row.Equals(Model.Detail.Connectors.Last()))
+             if (!row.Equals(((System.Collections.Generic.IEnumerable<System.Collections.Generic.IDictionary<string, string>>)Model.Detail.Connectors).Last()))
             {
 
 #line default
@@ -315,7 +313,7 @@ using EaInfoportT3.Models.RepositoryViewModels;
             WriteLiteral("                    </tr>\r\n                </thead>\r\n                <tbody>\r\n");
             EndContext();
 #line 57 "/Views/Repository/Detail_Connector.cshtml"
-                     foreach (var row in Model.Detail.Connectors)
+                     foreach (System.Collections.Generic.IDictionary<string, string> row in Model.Detail.Connectors)
                     {
 
 #line default
@@ -469,7 +467,7 @@ using EaInfoportT3.Models.RepositoryViewModels;
             EndContext();
             BeginContext(4760, 10, false);
 #line 109 "/Views/Repository/Detail_Connector.cshtml"
-                              Write(inner.Item2);
+                              Write(inner.Size);
 
 #line default
 #line hidden
@@ -482,7 +480,7 @@ using EaInfoportT3.Models.RepositoryViewModels;
             EndContext();
             BeginContext(4829, 21, false);
 #line 110 "/Views/Repository/Detail_Connector.cshtml"
-                                     Write(Localizer[inner.Item1]);
+                                     Write(Localizer[inner.Name]);
 
 #line default
 #line hidden
@@ -506,7 +504,7 @@ using EaInfoportT3.Models.RepositoryViewModels;
             EndContext();
             BeginContext(4968, 10, false);
 #line 112 "/Views/Repository/Detail_Connector.cshtml"
-                      Write(inner.Item1);
+                      Write(inner.Name);
 
 #line default
 #line hidden
@@ -768,7 +766,7 @@ using EaInfoportT3.Models.RepositoryViewModels;
             EndContext();
             BeginContext(8788, 27, false);
 #line 184 "/Views/Repository/Detail_Connector.cshtml"
-                                                                                                                                                                                      Write(nameof(ArtefactTypes.Connector));
+                                                                                                                                                                                      Write(nameof(Calvovia.AspNetCore.Model.ModelType.Connector));
 
 #line default
 #line hidden
@@ -848,7 +846,7 @@ using EaInfoportT3.Models.RepositoryViewModels;
             EndContext();
             BeginContext(9319, 27, false);
 #line 188 "/Views/Repository/Detail_Connector.cshtml"
-                                                                                                                                                                                       Write(nameof(ArtefactTypes.Connector));
+                                                                                                                                                                                       Write(nameof(Calvovia.AspNetCore.Model.ModelType.Connector));
 
 #line default
 #line hidden

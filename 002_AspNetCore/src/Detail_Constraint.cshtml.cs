@@ -1,3 +1,4 @@
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Views_Repository_Detail_Constraint), @"mvc.1.0.view", @"/Views/Repository/Detail_Constraint.cshtml")]
 #pragma checksum "/Views/Repository/Detail_Constraint.cshtml" "{ff1816ec-aa5e-4d10-87f7-6f4963833460}" "3b0b03fb32cd0c84a5932669b7c3165119f7a73f"
 namespace AspNetCore
 {
@@ -13,20 +14,8 @@ namespace AspNetCore
     using EaInfoportT3;
     using EaInfoportT3.Models;
     using EaInfoportT3.Models.AccountViewModels;
-    using EaInfoportT3.Models.DynamicDetailViewModels;
-    using EaInfoportT3.Models.EaModelDBViewModels;
-    using EaInfoportT3.Models.HomeViewModels;
-    using EaInfoportT3.Models.ManageAD;
-    using EaInfoportT3.Models.ManageGroupViewModels;
-    using EaInfoportT3.Models.ManageModel;
-    using EaInfoportT3.Models.ManageRepoViewModels;
-    using EaInfoportT3.Models.ManageRole;
-    using EaInfoportT3.Models.ManageUser;
     using EaInfoportT3.Models.ManageViewModels;
     using EaInfoportT3.Models.RepositoryViewModels;
-    using EaInfoportT3.Models.SearchViewModels;
-    using EaInfoportT3.Models.TreeViewModels;
-    using EaInfoportT3.Models.ViewerViewModels;
     #line 2 "/Views/Repository/Detail_Constraint.cshtml"
     using System.Web
 
@@ -141,7 +130,7 @@ namespace AspNetCore
      // Each constraint dictionary becomes one JS object literal. Its keys become property names,
      // which the `data: "<key>"` column entries and `data.<key>` in formatChildRow read back. An
      // empty dictionary yields `{}`, and an empty Constraints list yields `[]`.
-     foreach (var itemDict in Model.Detail.Constraints)
+     foreach (System.Collections.Generic.IDictionary<string, string> itemDict in Model.Detail.Constraints)
     {
 
 #line default
@@ -231,7 +220,7 @@ namespace AspNetCore
 #line 24 "/Views/Repository/Detail_Constraint.cshtml"
              // Same rule one level up: objects are comma-separated with no comma after the last
              // constraint.
-             if (!itemDict.Equals(Model.Detail.Constraints.Last()))
+             if (!itemDict.Equals(((System.Collections.Generic.IEnumerable<System.Collections.Generic.IDictionary<string, string>>)Model.Detail.Constraints).Last()))
             {
 
 #line default
@@ -374,7 +363,7 @@ WriteAttributeValue("", 1420, (object)Model.View, 1420, 13, false);
             WriteLiteral("                    </tr>\r\n                </thead>\r\n                <tbody>\r\n");
             EndContext();
 #line 58 "/Views/Repository/Detail_Constraint.cshtml"
-                     foreach (var itemDict in Model.Detail.Constraints)
+                     foreach (System.Collections.Generic.IDictionary<string, string> itemDict in Model.Detail.Constraints)
                     {
 
 #line default
@@ -541,7 +530,7 @@ WriteAttributeValue("", 1420, (object)Model.View, 1420, 13, false);
                             // The colspan comes from the pair's second value. For example,
                             // ("Notes", 3) gives `"<td colspan=\"3\"><label>…</label><div>" +
                             // data.Notes + "</div></td>"`.
-                            Write(e.Item2);
+                            Write(e.Size);
 
 #line default
 #line hidden
@@ -554,7 +543,7 @@ WriteAttributeValue("", 1420, (object)Model.View, 1420, 13, false);
             EndContext();
             BeginContext(4363, 21, false);
 #line 103 "/Views/Repository/Detail_Constraint.cshtml"
-                                                     Write(Localizer[e.Item1]);
+                                                     Write(Localizer[e.Name]);
 
 #line default
 #line hidden
@@ -576,7 +565,7 @@ WriteAttributeValue("", 1420, (object)Model.View, 1420, 13, false);
                                                             // The key is written as a JS member access. It must
                                                             // be a valid identifier, or the whole script fails
                                                             // to parse.
-                                                            Write(e.Item1);
+                                                            Write(e.Name);
 
 #line default
 #line hidden

@@ -1,3 +1,4 @@
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Views_Repository_DiagramConnectors), @"mvc.1.0.view", @"/Views/Repository/DiagramConnectors.cshtml")]
 #pragma checksum "/Views/Repository/DiagramConnectors.cshtml" "{ff1816ec-aa5e-4d10-87f7-6f4963833460}" "2f589c508d39e6cfc425888761628afd6dfa03a8"
 namespace AspNetCore
 {
@@ -12,12 +13,8 @@ namespace AspNetCore
 	using EaInfoportT3.Controllers;
 	using EaInfoportT3.Models;
 	using EaInfoportT3.Models.AccountViewModels;
-	using EaInfoportT3.Models.DynamicDetailViewModels;
 	using EaInfoportT3.Models.ManageViewModels;
 	using EaInfoportT3.Models.RepositoryViewModels;
-	using EaInfoportT3.Models.SearchViewModels;
-	using EaInfoportT3.Models.TreeViewModels;
-	using EaInfoportT3.Models.ViewViewModels;
 	using EaInfoportT3.Services;
 	using System.Collections.Generic;
     using System.Linq;
@@ -53,7 +50,7 @@ namespace AspNetCore
 			WriteLiteral("\r\n<script>\r\n    var elementArray = [\r\n");
 			EndContext();
 #line 41 "/Views/Repository/DiagramConnectors.cshtml"
-         foreach (IDictionary<string, object> connector in Model.Detail.Connectors)
+         foreach (IDictionary<string, string> connector in Model.Detail.Connectors)
         {
 #line default
 #line hidden
@@ -64,7 +61,7 @@ namespace AspNetCore
 			WriteLiteral("  {\r\n");
 			EndContext();
 #line 44 "/Views/Repository/DiagramConnectors.cshtml"
-             foreach (KeyValuePair<string, object> item in connector)
+             foreach (KeyValuePair<string, string> item in connector)
             {
 #line default
 #line hidden
@@ -118,7 +115,7 @@ namespace AspNetCore
 				WriteLiteral("  }\r\n");
 				EndContext();
 #line 55 "/Views/Repository/DiagramConnectors.cshtml"
-             if (!connector.Equals(Model.Detail.Connectors.Last()))
+             if (!connector.Equals(((System.Collections.Generic.IEnumerable<System.Collections.Generic.IDictionary<string, string>>)Model.Detail.Connectors).Last()))
             {
 #line default
 #line hidden
@@ -148,7 +145,7 @@ namespace AspNetCore
 			WriteLiteral("\r\n");
 			EndContext();
 #line 67 "/Views/Repository/DiagramConnectors.cshtml"
-     foreach (KeyValuePair<string, Tuple<List<string>, List<List<Tuple<string, int>>>>> kvp in Model.RepoPropertyBundle)
+     foreach (var kvp in Model.RepoPropertyBundle)
     {
         if (kvp.Key == "Connector")
         {
@@ -234,7 +231,7 @@ namespace AspNetCore
 					WriteLiteral("                    </tr>\r\n                </thead>\r\n                <tbody>\r\n");
 					EndContext();
 #line 104 "/Views/Repository/DiagramConnectors.cshtml"
-                     foreach (IDictionary<string, object> connector in Model.Detail.Connectors)
+                     foreach (IDictionary<string, string> connector in Model.Detail.Connectors)
                     {
 #line default
 #line hidden
@@ -401,7 +398,7 @@ namespace AspNetCore
 			WriteLiteral("</div>\r\n\r\n<script>\r\n    $(function() {\r\n        function formatChildRow(data) {\r\n            var text = \"\";\r\n\r\n");
 			EndContext();
 #line 167 "/Views/Repository/DiagramConnectors.cshtml"
-             foreach (KeyValuePair<string, Tuple<List<string>, List<List<Tuple<string, int>>>>> kvp in Model.RepoPropertyBundle)
+             foreach (var kvp in Model.RepoPropertyBundle)
             {
                 if (kvp.Key == "Connector")
                 {
@@ -414,7 +411,7 @@ namespace AspNetCore
 					WriteLiteral("  text = \"<table class=\\\"artefact-detail-table\\\">\" +\r\n");
 					EndContext();
 #line 170 "/Views/Repository/DiagramConnectors.cshtml"
-                     foreach (List<Tuple<string, int>> row in kvp.Value.Item2)
+                     foreach (var row in kvp.Value.Item2)
                     {
 #line default
 #line hidden
@@ -425,7 +422,7 @@ namespace AspNetCore
 					WriteLiteral("  \"<tr>\" +\r\n");
 					EndContext();
 #line 172 "/Views/Repository/DiagramConnectors.cshtml"
-                         foreach (Tuple<string, int> cell in row)
+                         foreach (var cell in row)
                         {
 #line default
 #line hidden
@@ -437,7 +434,7 @@ namespace AspNetCore
 						EndContext();
 						BeginContext(6033, 10, false);
 #line 174 "/Views/Repository/DiagramConnectors.cshtml"
-                                                Write(cell.Item2);
+                                                Write(cell.Size);
 
 #line default
 #line hidden
@@ -450,7 +447,7 @@ namespace AspNetCore
 						EndContext();
 						BeginContext(6102, 21, false);
 #line 175 "/Views/Repository/DiagramConnectors.cshtml"
-                                                Write(Localizer[cell.Item1]);
+                                                Write(Localizer[cell.Name]);
 
 #line default
 #line hidden
@@ -469,7 +466,7 @@ namespace AspNetCore
 						EndContext();
 						BeginContext(6241, 10, false);
 #line 178 "/Views/Repository/DiagramConnectors.cshtml"
-                                                Write(cell.Item1);
+                                                Write(cell.Name);
 
 #line default
 #line hidden
@@ -612,7 +609,7 @@ namespace AspNetCore
 ");
 			EndContext();
 #line 273 "/Views/Repository/DiagramConnectors.cshtml"
-             foreach (KeyValuePair<string, Tuple<List<string>, List<List<Tuple<string, int>>>>> kvp in Model.RepoPropertyBundle)
+             foreach (var kvp in Model.RepoPropertyBundle)
             {
                 if (kvp.Key == "Connector")
                 {

@@ -1,3 +1,4 @@
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Views_Shared_tabs_Tab_Attribute), @"mvc.1.0.view", @"/Views/Shared/tabs/Tab_Attribute.cshtml")]
 #pragma warning disable 1591
 
 namespace AspNetCore
@@ -38,7 +39,6 @@ namespace AspNetCore
     #line default
     #line hidden
     #line 19 "/Views/_ViewImports.cshtml"
-    using EaInfoportT3.Controllers.APIControllers.ModelSetup;
 
     #line default
     #line hidden

@@ -35,14 +35,17 @@ public class BrowsingTests : IClassFixture<BrowsingHost>
         Assert.Contains("A person who buys goods", await browser.GetStringAsync("/Repository/Detail?guid=" + Customer));
         Assert.Contains("Data leak", await browser.GetStringAsync("/Repository/Detail_Risk?guid=" + Customer));
         Assert.Contains("Total can be negative", await browser.GetStringAsync("/Repository/Detail_Issue?guid={00000000-0000-0000-0000-000000000104}"));
+        Assert.Contains("Contact address", await browser.GetStringAsync("/Repository/Detail_Attribute?guid=" + Customer));
+        Assert.Contains("Returns the full name", await browser.GetStringAsync("/Repository/Detail_Operation?guid=" + Customer));
+        Assert.Contains("<td>quantity</td>", await browser.GetStringAsync("/Repository/Detail_OperationParameters?operationGuid={00000000-0000-0000-0000-000000000302}"));
+        Assert.Contains("A customer places orders", await browser.GetStringAsync("/Repository/Detail_Connector?guid=" + Customer));
+        Assert.Contains("<td>Email is unique</td>", await browser.GetStringAsync("/Repository/Detail_Constraint?guid=" + Customer));
+        Assert.Contains("<td>Contains @</td>", await browser.GetStringAsync("/Repository/Detail_Constraint?guid={00000000-0000-0000-0000-000000000202}"));
 
         using var scope = _host.Host.Services.CreateScope();
         var node = (Calvovia.EA.Models.RepositoryNode.RepoTreeBranchElement)Service<TreeManager>(scope).GetDetail(Repository, Customer);
         Assert.Equal("Customer", node.Properties["Name"]);
-        Assert.Equal("GetName", node.Leafs[DetailProperty.Operations].Single().Properties["Name"]);
         Assert.Equal("Sales", node.Leafs[DetailProperty.TaggedValues].Single().Properties["Value"]);
-        Assert.Equal("Order", node.Leafs[DetailProperty.Connectors].Single().Properties["SupplierName"]);
-        Assert.Single(node.Leafs[DetailProperty.Constraints]);
         Assert.Single(node.Leafs[DetailProperty.Risks]);
     }
 

@@ -72,29 +72,11 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
 
         public virtual async Task<IList<RepoTreeLeaf>> LoadAttributePropListAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default)
         {
-            var properties = new List<RepoTreeLeaf>();
-
-            // The order and the keys set here define the property sheet. The keys must match the
-            // dictionary keys returned by LoadAttributePropAsync.
-            properties.Add(new RepoTreeLeafAttributeRef(parent, "ID", key, "id", "prop:id", "class=\"id\""));
-
-            properties.Add(new RepoTreeLeafAttributeProp(parent, "Name", "string", string.Empty, RepoTreeLeafType.Property));
-            properties.Add(new RepoTreeLeafAttributeProp(parent, "Notes", "string", string.Empty, RepoTreeLeafType.Property));
-
-            // The descriptor strings list sources separated by "|". A "loc:" prefix ends in "."
-            // and looks like a localisation key prefix that takes the stored value as its suffix.
-            properties.Add(new RepoTreeLeafAttributeProp(parent, "Type", string.Empty, "Type", "prop:type|prop:type.description", "class=\"multiline\""));
-            properties.Add(new RepoTreeLeafAttributeProp(parent, "Multiplicity", string.Empty, "Multiplicity", "prop:multiplicity"));
-            properties.Add(new RepoTreeLeafAttributeProp(parent, "Incontainment", string.Empty, "Containment", "prop:containment|loc:attribute.containment."));
-            properties.Add(new RepoTreeLeafAttributeProp(parent, "Scope", string.Empty, "Scope", "prop:scope|loc:scope."));
-            properties.Add(new RepoTreeLeafAttributeProp(parent, "Stereotype", string.Empty, "Stereotype", "prop:stereotype"));
-            properties.Add(new RepoTreeLeafAttributeProp(parent, "Default", string.Empty, "Default", "prop:default"));
-            properties.Add(new RepoTreeLeafAttributeProp(parent, "Containment", string.Empty, "Containment", "prop:containment|loc:attribute.containment."));
-            properties.Add(new RepoTreeLeafAttributeProp(parent, "IsDerived", string.Empty, "Derived", "prop:isDerived|cond:isDerived=true"));
-            properties.Add(new RepoTreeLeafAttributeProp(parent, "IsCollection", string.Empty, "Collection", "prop:isCollection|cond:isCollection=true"));
-
-
-            return properties;
+            // The element's attributes in their order, one leaf each (the element's Attributes tab),
+            // under the names the tab, its Attribute bundle and its edit links read.
+            var objectId = await ObjectIdOfAsync(key, cancellationToken);
+            var attributes = await Attributes.Where(a => a.ObjectID == objectId).OrderBy(a => a.Pos).ToListAsync(cancellationToken);
+            return Context.PropertyLeavesRepoTreeLeaf(attributes.Select(a => new { ID = a.AttributeID, GUID = a.AttributeGUID, a.Name, a.Type, a.Scope, InitialValue = a.Default, a.Stereotype, a.Containment, a.Notes }), parent);
         }
 
         /// <inheritdoc />

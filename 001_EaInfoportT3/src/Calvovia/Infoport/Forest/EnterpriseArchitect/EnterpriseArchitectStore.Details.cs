@@ -94,7 +94,9 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
         public virtual async Task<IList<RepoTreeLeaf>> LoadAttributeConstraintPropListAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default)
         {
             var id = await AttributeIdOfAsync(key, cancellationToken);
-            return Context.PropertyLeavesRepoTreeLeaf(await AttributeConstraints.Where(c => c.Id == id).ToListAsync(cancellationToken), parent);
+            // Under the names the constraint tab reads; EA keeps no status or weight for them.
+            var constraints = await AttributeConstraints.Where(c => c.Id == id).ToListAsync(cancellationToken);
+            return Context.PropertyLeavesRepoTreeLeaf(constraints.Select(c => new { Object_ID = c.ObjectID, c.Constraint, ConstraintType = c.Type, Name = c.Constraint, c.Type, Status = (string)null, Weight = (double?)null, c.Notes }), parent);
         }
 
         public virtual async Task<IList<RepoTreeLeaf>> LoadObjectRequirementPropListAsync<Key>(Key key, RepoTreeBranch parent = null, CancellationToken cancellationToken = default)

@@ -56,7 +56,8 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
         var item = await ObjectConstraints
             .Where(o => o.ObjectID == objectId)
             .ToListAsync(cancellationToken);
-        return Context.PropertyLeavesRepoTreeLeaf(item, parent);
+        // Under the names the constraint tab and its edit links read (ModelEntityConstraint, the Constraint bundle).
+        return Context.PropertyLeavesRepoTreeLeaf(item.Select(c => new { Object_ID = c.ObjectID, c.Constraint, c.ConstraintType, Name = c.Constraint, Type = c.ConstraintType, c.Status, c.Weight, c.Notes }), parent);
     }
 
     /// <summary>
