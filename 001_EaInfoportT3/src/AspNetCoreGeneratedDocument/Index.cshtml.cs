@@ -1,3 +1,5 @@
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCoreGeneratedDocument.Views_Repository_Index), @"mvc.1.0.view", @"/Views/Repository/Index.cshtml")]
+
 namespace AspNetCoreGeneratedDocument
 {
     using System;

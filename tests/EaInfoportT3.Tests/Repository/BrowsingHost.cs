@@ -26,6 +26,7 @@ public sealed class BrowsingHost : IDisposable
                 "InfoportConnection_Npgsql": "{{Server}};Database={{_database}}",
                 "RepositoryConnection_Npgsql": "{{_repository.ConnectionString}}"
               },
+              "StartupJobs": { "PrefetchRepositoryCacheJob": { "MaximumAutoCacheDeep": 0 } },
               "Serilog": { "MinimumLevel": { "Default": "Warning" }, "WriteTo": [ { "Name": "Console" } ] }
             }
             """;
@@ -39,7 +40,8 @@ public sealed class BrowsingHost : IDisposable
                 """, connection).ExecuteNonQuery();
         }
         Host = new TreeServicesHost(settings).Start();
-        // StartUpJob loads the tree on its own thread; the screens wait for it as its first reader.
+        // StartUpJob loads the tree before the server starts; its deep load in the background queue
+        // (a depth of 0 here) would refill it in place beside the screens, which the tree does not allow.
         using var scope = Host.Services.CreateScope();
         scope.ServiceProvider.GetRequiredService<TreeManager>().GetRepository(2);
     }

@@ -209,10 +209,10 @@ namespace EaInfoportT3.Controllers
             var repositoryTask = _repositoryManager.FindByIdAsync(user.RepositoryId);
             var repo = repositoryTask.Result;
 
-            var temp = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Sparx Systems\EA400\EA\OPTIONS")?.GetValue("IMG_SCALE_FACTOR3");
+            var temp = Registry.CurrentUser?.OpenSubKey(@"SOFTWARE\Sparx Systems\EA400\EA\OPTIONS")?.GetValue("IMG_SCALE_FACTOR3");
             if (temp == null)
-                temp = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Sparx Systems\EA400\EA\OPTIONS")?.GetValue("IMG_SCALE_FACTOR2")
-                       ?? Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Sparx Systems\EA400\EA\OPTIONS")?.GetValue("IMG_SCALE_FACTOR")
+                temp = Registry.CurrentUser?.OpenSubKey(@"SOFTWARE\Sparx Systems\EA400\EA\OPTIONS")?.GetValue("IMG_SCALE_FACTOR2")
+                       ?? Registry.CurrentUser?.OpenSubKey(@"SOFTWARE\Sparx Systems\EA400\EA\OPTIONS")?.GetValue("IMG_SCALE_FACTOR")
                        ?? 137;
 
             var scaleFactor = Convert.ToInt32(temp);

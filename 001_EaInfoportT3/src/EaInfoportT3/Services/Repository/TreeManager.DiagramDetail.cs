@@ -27,8 +27,13 @@ namespace EaInfoportT3.Services.Repository
         }
 
         /// <summary>The diagrams the element is placed on.</summary>
-        public IEnumerable<RepoTreeBranchDiagram> ElementDiagrams(int repo, string elementGuid) =>
-            _eaStoreFactory.Resolve(repo).LoadElementDiagramList(elementGuid, default).Result;
+        public IEnumerable<RepoTreeBranchDiagram> ElementDiagrams(int repo, string elementGuid)
+        {
+            var store = _eaStoreFactory.Resolve(repo);
+            var diagrams = store.LoadElementDiagramList(elementGuid, default).Result;
+            foreach (var diagram in diagrams) diagram.Properties = store.LoadDiagramPropAsync(diagram.Guid).Result;
+            return diagrams;
+        }
 
         /// <summary>
         /// For each kind of row the node has loaded (tagged values, constraints, ...), whether it has
