@@ -6,8 +6,10 @@ using EaInfoportT3.Controllers;
 using EaInfoportT3.Data;
 using EaInfoportT3.Discussions;
 using EaInfoportT3.Services;
+using EaInfoportT3.Services.EaDcom;
 using EaInfoportT3.StartupExtensions;
 using EaInfoportT3.Tests.EaRepository;
+using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Identity;
 using Microsoft.AspNetCore.Mvc;
@@ -38,6 +40,7 @@ namespace EaInfoportT3.Tests.Publication
         private readonly string _portalDb = "publication_" + Guid.NewGuid().ToString("N");
         private readonly EaRepositoryFixture _ea;
         private readonly IConfiguration _configuration = new ConfigurationBuilder().Build();
+        private readonly string _root = Directory.CreateTempSubdirectory("publication-").FullName;
 
         public ServiceProvider Services { get; }
         public ApplicationUser Admin, Reader, Approver, Stranger;
@@ -61,6 +64,8 @@ namespace EaInfoportT3.Tests.Publication
             services.AddScoped(sp => new RepositoryDbContextList(sp.GetRequiredService<InfoportDbContext>(), _configuration, sp.GetRequiredService<Licence>(),
                 NullLogger<RepositoryDbContextList>.Instance, sp.GetRequiredService<IMemoryCache>(), null));
             services.AddPublication();
+            services.AddSingleton<Dcom>();
+            services.AddSingleton(WebApplication.CreateBuilder(new WebApplicationOptions { ContentRootPath = _root }).Environment);
             Services = services.BuildServiceProvider();
 
             using var scope = Services.CreateScope();
@@ -71,6 +76,7 @@ namespace EaInfoportT3.Tests.Publication
             Repository.Kind = 2;
             Repository.Dbms = Repository.DbmsEnum.Npgsql;
             Repository.Connection = _ea.ConnectionString;
+            Repository.EapFile = _ea.ConnectionString;
             Repository.IsDeleted = false;
             context.SaveChanges();
             var roles = sp.GetRequiredService<RoleManager<ApplicationRole>>();
@@ -134,6 +140,7 @@ namespace EaInfoportT3.Tests.Publication
                 command.ExecuteNonQuery();
             }
             _ea.Dispose();
+            Directory.Delete(_root, true);
         }
     }
 }

@@ -36,8 +36,12 @@ namespace EaInfoportT3.Tests.Publication
     {
         private const string Server = "Server=127.0.0.1;Port=5432;Uid=infoport;Pwd=infoport";
 
-        [Fact]
-        public async Task TheSectionAndEnvelopePagesRender()
+        /// <summary>
+        /// Starts the program on a new portal database with the EA repository of the settings, signs
+        /// the administrator in, creates a section that approves at once and publishes the diagram
+        /// in it; the check gets the browser, the section and the envelope.
+        /// </summary>
+        private static async Task WithPublishedEnvelope(Func<HttpClient, string, string, Task> check)
         {
             // The program's timestamp mode, set before the EA repository is made in this process.
             AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
@@ -46,6 +50,7 @@ namespace EaInfoportT3.Tests.Publication
             var settings = $$"""
                 {
                   "ConnectionStrings": { "InfoportConnection_Npgsql": "{{Server}};Database={{database}}", "RepositoryConnection_Npgsql": "{{repository.ConnectionString}}" },
+                  "Repository": { "FilePath": "{{repository.ConnectionString}}" },
                   "Serilog": { "MinimumLevel": { "Default": "Warning" }, "WriteTo": [ { "Name": "Console" } ] }
                 }
                 """;
@@ -53,7 +58,10 @@ namespace EaInfoportT3.Tests.Publication
             {
                 // The first start registers the repository of the settings; the next one attaches it.
                 new StartHost(settings).Start().Dispose();
-                using var host = (TreeServicesHost)new TreeServicesHost(settings).Start();
+                using var host = new TreeServicesHost(settings);
+                // A web root, from which the program serves the published images.
+                Directory.CreateDirectory(Path.Combine(host.Directory, "wwwroot"));
+                host.Start();
                 var browser = host.Browser();
                 var login = Form.Fields(await browser.GetStringAsync("/Account/Login"));
                 await browser.PostAsync("/Account/Login", login.With("UserName", "admin").With("Password", "admin123"));
@@ -66,13 +74,7 @@ namespace EaInfoportT3.Tests.Publication
                 Assert.Equal(HttpStatusCode.Redirect, (await browser.PostAsync("/Publication/EnvelopeCreate", Form.Fields(await browser.GetStringAsync(create)).With("save", "true"))).StatusCode);
                 var envelope = Regex.Match(await browser.GetStringAsync($"/Publication/Section/{section}"), @"/Publication/Envelope/(\d+)").Groups[1].Value;
 
-                foreach (var page in new[] { $"SectionEdit?ID={section}", $"SectionDelete/{section}", $"SectionLog/{section}", $"SectionHistoricalPubliaction/{section}",
-                    $"SectionPermissions?id={section}&permission=Read", $"SectionPermissionsGroups?id={section}&permission=Approver",
-                    $"SectionPermissions_UsersAdd?id={section}&permission=Read&returnBack=SectionPermissions", $"SectionPermissions_UsersRemove?id={section}&permission=Read&returnBack=SectionPermissions",
-                    $"SectionPermissions_GroupsAdd?id={section}&permission=Approver&returnBack=SectionPermissionsGroups", $"SectionPermissions_GroupsRemove?id={section}&permission=Approver&returnBack=SectionPermissionsGroups" })
-                    Assert.Contains("Processes", await browser.GetStringAsync("/Publication/" + page));
-                foreach (var page in new[] { "EnvelopeEdit", "EnvelopeStatus", "EnvelopeRepublicate", "EnvelopeDelete", "EnvelopeLog" })
-                    Assert.Contains("Domain model", await browser.GetStringAsync($"/Publication/{page}/{envelope}"));
+                await check(browser, section, envelope);
             }
             finally
             {
@@ -82,5 +84,43 @@ namespace EaInfoportT3.Tests.Publication
                 new NpgsqlCommand($"DROP DATABASE IF EXISTS \"{database}\" WITH (FORCE)", connection).ExecuteNonQuery();
             }
         }
+
+        [Fact]
+        public Task TheSectionAndEnvelopePagesRender() => WithPublishedEnvelope(async (browser, section, envelope) =>
+        {
+            foreach (var page in new[] { $"SectionEdit?ID={section}", $"SectionDelete/{section}", $"SectionLog/{section}", $"SectionHistoricalPubliaction/{section}",
+                $"SectionPermissions?id={section}&permission=Read", $"SectionPermissionsGroups?id={section}&permission=Approver",
+                $"SectionPermissions_UsersAdd?id={section}&permission=Read&returnBack=SectionPermissions", $"SectionPermissions_UsersRemove?id={section}&permission=Read&returnBack=SectionPermissions",
+                $"SectionPermissions_GroupsAdd?id={section}&permission=Approver&returnBack=SectionPermissionsGroups", $"SectionPermissions_GroupsRemove?id={section}&permission=Approver&returnBack=SectionPermissionsGroups" })
+                Assert.Contains("Processes", await browser.GetStringAsync("/Publication/" + page));
+            foreach (var page in new[] { "EnvelopeEdit", "EnvelopeStatus", "EnvelopeRepublicate", "EnvelopeDelete", "EnvelopeLog" })
+                Assert.Contains("Domain model", await browser.GetStringAsync($"/Publication/{page}/{envelope}"));
+        });
+
+        [Fact]
+        public Task ThePublishedEnvelopeShowsItsImageAndDiscussion() => WithPublishedEnvelope(async (browser, section, envelope) =>
+        {
+            // The discussion tab's calls: a topic on the envelope, then a post under it.
+            var topic = await browser.GetStringAsync($"/Publication/DiscussionCreate?elementGuid={envelope}&context=Gross%3F");
+            Assert.Equal(HttpStatusCode.OK, (await browser.GetAsync($"/Publication/DiscussionPostCreate?discussionGuid={topic}&context=Yes")).StatusCode);
+
+            var page = await browser.GetStringAsync($"/Publication/Envelope/{envelope}");
+
+            Assert.Contains("Domain model", page);
+            Assert.Contains("PublicationDiscussion", page);
+            var image = await browser.GetAsync(Regex.Match(page, "<img src=\"([^\"]+)\"").Groups[1].Value);
+            Assert.Equal("image/png", image.Content.Headers.ContentType?.MediaType);
+        });
+
+        [Fact]
+        public Task AStatusChangeEndsOnTheEnvelopePage() => WithPublishedEnvelope(async (browser, section, envelope) =>
+        {
+            var form = Form.Fields(await browser.GetStringAsync($"/Publication/EnvelopeStatus/{envelope}"))
+                .With("DecissionReason", "replaced").With("statusID", ((int)Calvovia.Models.Publication.EnvelopeStatusEnum.Historized).ToString());
+            var moved = await browser.PostAsync($"/Publication/EnvelopeStatus/{envelope}", form);
+
+            Assert.StartsWith($"/Publication/Envelope/{envelope}", moved.Headers.Location?.OriginalString);
+            Assert.Contains("Domain model", await browser.GetStringAsync(moved.Headers.Location.OriginalString));
+        });
     }
 }

@@ -126,9 +126,9 @@ namespace EaInfoportT3.Controllers
             // The first of the three registry value names that exists wins, in the order listed.
             // If none exists, 137 is used. The values come from the current-user hive of the
             // account the process runs under, so results can change with the hosting account.
-            object eaScale = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Sparx Systems\EA400\EA\OPTIONS")?.GetValue("IMG_SCALE_FACTOR3") ??
-                             Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Sparx Systems\EA400\EA\OPTIONS")?.GetValue("IMG_SCALE_FACTOR2") ??
-                             Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Sparx Systems\EA400\EA\OPTIONS")?.GetValue("IMG_SCALE_FACTOR") ?? 137;
+            object eaScale = Microsoft.Win32.Registry.CurrentUser?.OpenSubKey(@"SOFTWARE\Sparx Systems\EA400\EA\OPTIONS")?.GetValue("IMG_SCALE_FACTOR3") ??
+                             Microsoft.Win32.Registry.CurrentUser?.OpenSubKey(@"SOFTWARE\Sparx Systems\EA400\EA\OPTIONS")?.GetValue("IMG_SCALE_FACTOR2") ??
+                             Microsoft.Win32.Registry.CurrentUser?.OpenSubKey(@"SOFTWARE\Sparx Systems\EA400\EA\OPTIONS")?.GetValue("IMG_SCALE_FACTOR") ?? 137;
 
             // Convert.ToInt32 throws if the registry holds a value that is not numeric, such as an
             // unparsable string.
@@ -262,9 +262,9 @@ namespace EaInfoportT3.Controllers
                 }
             });
 
-            // The view uses this setting to build links to the published files. If the key is
-            // absent, the value is null.
-            ViewData["PublicationRelativePath"] = _configuration.GetSection("Environment").GetValue<string>("RelativePublicationPath");
+            // The view uses this setting to build links to the published files, with the folder
+            // that GetImageFilePath writes them to when the key is absent.
+            ViewData["PublicationRelativePath"] = _configuration.GetSection("Environment").GetValue("RelativePublicationPath", "publication");
             ViewData["Message"] = message;
 
 

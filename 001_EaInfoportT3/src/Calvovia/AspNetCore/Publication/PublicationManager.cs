@@ -15,7 +15,9 @@ using Calvovia.Models.Infoport;
 using Calvovia.Extensions.Publication.Core;
 using Calvovia.Models.Publication;
 using EaInfoportT3.Data;
+using EaInfoportT3.Services.EaDcom;
 using EaInfoportT3.Services.Publication;
+using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Identity;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Configuration;
@@ -42,13 +44,16 @@ namespace Calvovia.AspNetCore.Publication
         private readonly IDbmsPublication _dbmsPublication;
         private readonly IConfiguration _configuration;
         private readonly InfoportDbContext _context;
+        private readonly Dcom _dcom;
+        private readonly IWebHostEnvironment _environment;
         private bool _disposed;
 
         public PublicationManager(ISectionStore sectionStore, IEnvelopeStore envelopeStore, ISectionPermissionStore permissionStore,
             IPublicationChangeLogStore changeLogStore, IEnvelopeStatusValidator statusValidator,
             ApplicationUserManager<ApplicationUser, ApplicationGroup, Repository> userManager,
             ApplicationGroupManager<ApplicationGroup, ApplicationUser, Repository> groupManager,
-            IDbmsPublication dbmsPublication, IConfiguration configuration, InfoportDbContext context, PublicationErrorDescriber errors = null)
+            IDbmsPublication dbmsPublication, IConfiguration configuration, InfoportDbContext context, Dcom dcom, IWebHostEnvironment environment,
+            PublicationErrorDescriber errors = null)
         {
             _sectionStore = sectionStore;
             _envelopeStore = envelopeStore;
@@ -60,6 +65,8 @@ namespace Calvovia.AspNetCore.Publication
             _dbmsPublication = dbmsPublication;
             _configuration = configuration;
             _context = context;
+            _dcom = dcom;
+            _environment = environment;
             ErrorDescriber = errors ?? new PublicationErrorDescriber();
         }
 
@@ -229,22 +236,24 @@ namespace Calvovia.AspNetCore.Publication
         }
 
         /// <summary>
-        /// The image file of the envelope's artifact under Environment:RelativePublicationPath; an
-        /// artifact without a file name gets one from its GUID and version.
+        /// The image file of the envelope's artifact under Environment:RelativePublicationPath of the
+        /// web root, where the envelope page links it; an artifact without a file name gets one
+        /// from its GUID and version.
         /// </summary>
         public virtual string GetImageFilePath(Envelope envelope)
         {
             var artifact = envelope.Artifact;
             if (artifact == null) return null;
-            if (string.IsNullOrEmpty(artifact.Filename)) artifact.Filename = $"{artifact.Guid}_{artifact.Version}.png";
+            if (string.IsNullOrEmpty(artifact.Filename)) artifact.Filename = $"{artifact.Guid.Trim('{', '}')}_{artifact.Version}.png";
             var folder = _configuration.GetSection("Environment").GetValue("RelativePublicationPath", "publication");
-            return Path.Combine(folder, artifact.Filename);
+            return Path.Combine(_environment.WebRootPath ?? _environment.ContentRootPath, folder, artifact.Filename);
         }
 
         /// <summary>
         /// Publishes the artifact (a diagram of the repository) in the section: the diagram is
-        /// copied into the portal database and the envelope waits for approval when the section
-        /// asks for it, else it is approved at once.
+        /// copied into the portal database, EA writes its image to the envelope's image file, and
+        /// the envelope waits for approval when the section asks for it, else it is approved at
+        /// once.
         /// </summary>
         public virtual async Task<IdentityResult> PublishArtifactAsync(int repoId, Artifact artifact, Envelope envelope, Section section, ApplicationUser user)
         {
@@ -278,7 +287,9 @@ namespace Calvovia.AspNetCore.Publication
                 envelope.PublishedFrom = now.Date;
                 envelope.PublishedTo = DateTime.MaxValue;
             }
-            GetImageFilePath(envelope);
+            var imageFile = GetImageFilePath(envelope);
+            Directory.CreateDirectory(Path.GetDirectoryName(imageFile));
+            _dcom[repoId].GetProjectInterface().PutDiagramImageToFile(artifact.Guid, imageFile, 3); // 3: PNG
             var result = await _envelopeStore.CreateAsync(envelope, CancellationToken);
             if (!result.Succeeded) return result;
             return await LogAsync(envelope, user, PublicationChangeEnum.Status, EnvelopeStatusEnum.None.ToString(), ((EnvelopeStatusEnum)envelope.StatusID).ToString());
