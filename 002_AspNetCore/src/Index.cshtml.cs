@@ -1,3 +1,4 @@
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Views_Search_Index), @"mvc.1.0.view", @"/Views/Search/Index.cshtml")]
 namespace AspNetCore
 {
     #line hidden
@@ -16,9 +17,6 @@ namespace AspNetCore
     using Calvovia.AspNetCore.Enumeration;
 
     #nullable restore
-    #line 1 "C:\RiderProjects\SecureMerge\Calvovia\AspNetCore\Views\_ViewImports.cshtml"
-    using Calvovia.AspNetCore.Session;
-
     #line default
     #line hidden
     #nullable disable
@@ -91,11 +89,11 @@ WriteAttributeValue("", 376, bundle, 376, 7, false);
             WriteAttributeValue("", 401, "nav-link", 401, 8, true);
 #nullable restore
 #line 15 "C:\RiderProjects\SecureMerge\Calvovia\AspNetCore\Views\Search\Index.cshtml"
-// && binds tighter than ||, so this reads Kind matches bundle || (Kind is Freetext && bundle is
+// && binds tighter than ||, so this reads Kind matches bundle || (Kind is None && bundle is
 // the first entry). The bundle text is compared ordinally with the enum name, so "simple" does not
-// match Simple. With Kind = Freetext and BundleData = ["Extend", "Simple"], only the Extend tab is
+// match Simple. With Kind = None and BundleData = ["Extend", "Simple"], only the Extend tab is
 // active.
-WriteAttributeValue(" ", 409, Model.Kind.ToString() == bundle || Model.Kind == SearchType.Freetext && bundle == Model.BundleData[0] ? "active" : "", 410, 114, false);
+WriteAttributeValue(" ", 409, Model.Kind.ToString() == bundle || Model.Kind == SearchType.None && bundle == Model.BundleData[0] ? "active" : "", 410, 114, false);
 
 #line default
 #line hidden
@@ -169,7 +167,7 @@ WriteAttributeValue("", 878, SearchType.Simple.ToString(), 878, 28, false);
 #line 25 "C:\RiderProjects\SecureMerge\Calvovia\AspNetCore\Views\Search\Index.cshtml"
 // This is the same active rule as the tab link, but it compares the enum directly. Both give the
 // same answer only while the bundle text equals the enum name.
-WriteAttributeValue(" ", 932, Model.Kind == SearchType.Simple || Model.Kind == SearchType.Freetext && bundle == Model.BundleData[0] ? "show active" : "", 933, 121, false);
+WriteAttributeValue(" ", 932, Model.Kind == SearchType.Simple || Model.Kind == SearchType.None && bundle == Model.BundleData[0] ? "show active" : "", 933, 121, false);
 
 #line default
 #line hidden
@@ -267,7 +265,7 @@ WriteAttributeValue("", 2130, nameof(Model.Phrase), 2130, 23, false);
 #nullable restore
 #line 47 "C:\RiderProjects\SecureMerge\Calvovia\AspNetCore\Views\Search\Index.cshtml"
 // The phrase is echoed back only into the pane whose type matches Model.Kind, so the other tabs
-// open empty. Under Freetext no pane is prefilled. The value is written as a non-literal attribute
+// open empty. Under None no pane is prefilled. The value is written as a non-literal attribute
 // value, so it is HTML-encoded.
 WriteAttributeValue("", 2162, Model.Kind == SearchType.Simple ? Model.Phrase : "", 2162, 54, false);
 
@@ -483,7 +481,7 @@ WriteAttributeValue("", 5024, SearchType.Extend.ToString(), 5024, 28, false);
 #line 104 "C:\RiderProjects\SecureMerge\Calvovia\AspNetCore\Views\Search\Index.cshtml"
 // The Extend pane repeats the Simple layout with "Extend" as the id prefix and the Kind value.
 // Changes to one pane's fields usually need mirroring in the other.
-WriteAttributeValue(" ", 5078, Model.Kind == SearchType.Extend || Model.Kind == SearchType.Freetext && bundle == Model.BundleData[0] ? "show active" : "", 5079, 121, false);
+WriteAttributeValue(" ", 5078, Model.Kind == SearchType.Extend || Model.Kind == SearchType.None && bundle == Model.BundleData[0] ? "show active" : "", 5079, 121, false);
 
 #line default
 #line hidden
@@ -774,7 +772,7 @@ WriteAttributeValue("", 9171, SearchType.Diagram.ToString(), 9171, 29, false);
             WriteAttributeValue(" ", 9221, "fade", 9222, 5, true);
 #nullable restore
 #line 183 "C:\RiderProjects\SecureMerge\Calvovia\AspNetCore\Views\Search\Index.cshtml"
-WriteAttributeValue(" ", 9226, Model.Kind == SearchType.Diagram || Model.Kind == SearchType.Freetext && bundle == Model.BundleData[0] ? "show active" : "", 9227, 122, false);
+WriteAttributeValue(" ", 9226, Model.Kind == SearchType.Diagram || Model.Kind == SearchType.None && bundle == Model.BundleData[0] ? "show active" : "", 9227, 122, false);
 
 #line default
 #line hidden
@@ -914,7 +912,7 @@ WriteAttributeValue("", 11142, SearchType.Path.ToString(), 11142, 26, false);
             WriteAttributeValue(" ", 11189, "fade", 11190, 5, true);
 #nullable restore
 #line 222 "C:\RiderProjects\SecureMerge\Calvovia\AspNetCore\Views\Search\Index.cshtml"
-WriteAttributeValue(" ", 11194, Model.Kind == SearchType.Path || Model.Kind == SearchType.Freetext && bundle == Model.BundleData[0] ? "show active" : "", 11195, 119, false);
+WriteAttributeValue(" ", 11194, Model.Kind == SearchType.Path || Model.Kind == SearchType.None && bundle == Model.BundleData[0] ? "show active" : "", 11195, 119, false);
 
 #line default
 #line hidden
@@ -1055,7 +1053,7 @@ WriteAttributeValue("", 13118, SearchType.Guid.ToString(), 13118, 26, false);
             WriteAttributeValue(" ", 13165, "fade", 13166, 5, true);
 #nullable restore
 #line 258 "C:\RiderProjects\SecureMerge\Calvovia\AspNetCore\Views\Search\Index.cshtml"
-WriteAttributeValue(" ", 13170, Model.Kind == SearchType.Guid || Model.Kind == SearchType.Freetext && bundle == Model.BundleData[0] ? "show active" : "", 13171, 119, false);
+WriteAttributeValue(" ", 13170, Model.Kind == SearchType.Guid || Model.Kind == SearchType.None && bundle == Model.BundleData[0] ? "show active" : "", 13171, 119, false);
 
 #line default
 #line hidden

@@ -66,7 +66,11 @@ public class BrowsingTests : IClassFixture<BrowsingHost>
     [Fact]
     public async Task Search_finds_an_element_by_part_of_its_name_and_nothing_for_an_unknown_name()
     {
-        Assert.Contains(">Customer</a>", await (await _host.AdminAsync()).GetStringAsync("/Search/List?Kind=Simple&Phrase=ustom"));
+        var browser = await _host.AdminAsync();
+        var form = System.Text.RegularExpressions.Regex.Match(await browser.GetStringAsync("/Search"), @"<form action=""([^""]+)"" method=""get"">\s*<input type=""hidden"" name=""Kind"" value=""Simple"">");
+        Assert.True(form.Success);
+        Assert.Contains(">Customer</a>", await browser.GetStringAsync(form.Groups[1].Value + "?Kind=Simple&Phrase=ustom"));
+        Assert.DoesNotContain("</a></td>", await browser.GetStringAsync(form.Groups[1].Value + "?Kind=Simple&Phrase=Warehouse"));
         using var scope = _host.Host.Services.CreateScope();
         var search = Service<SearchManager>(scope);
         Assert.Contains(search.SearchSimple(Repository, "ustom", false, false), row => row.Values.Contains("Customer"));
