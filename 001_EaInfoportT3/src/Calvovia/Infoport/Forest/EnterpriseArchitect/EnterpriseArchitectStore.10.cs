@@ -76,7 +76,7 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
             // under the names the tab, its Attribute bundle and its edit links read.
             var objectId = await ObjectIdOfAsync(key, cancellationToken);
             var attributes = await Attributes.Where(a => a.ObjectID == objectId).OrderBy(a => a.Pos).ToListAsync(cancellationToken);
-            return Context.PropertyLeavesRepoTreeLeaf(attributes.Select(a => new { ID = a.AttributeID, GUID = a.AttributeGUID, a.Name, a.Type, a.Scope, InitialValue = a.Default, a.Stereotype, a.Containment, a.Notes }), parent);
+            return Context.PropertyLeavesRepoTreeLeaf(attributes.Select(a => new { ID = a.AttributeID, GUID = a.AttributeGUID, a.Name, Alias = (string)null, a.Type, a.Scope, InitialValue = a.Default, a.Stereotype, a.Containment, a.Notes }), parent);
         }
 
         /// <inheritdoc />

@@ -150,7 +150,9 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
       // The element's operations in their order, one leaf each (the element's Operations tab;
       // an operation's parameters come from LoadOperationParametersProp).
       var objectId = await ObjectIdOfAsync(key, cancellationToken);
-      return Context.PropertyLeavesRepoTreeLeaf(await Operations.Where(o => o.ObjectID == objectId).OrderBy(o => o.Pos).ToListAsync(cancellationToken), parent);
+      // Under the names the tab, its Operation bundle and its edit links (by GUID) read.
+      var operations = await Operations.Where(o => o.ObjectID == objectId).OrderBy(o => o.Pos).ToListAsync(cancellationToken);
+      return Context.PropertyLeavesRepoTreeLeaf(operations.Select(o => new { ID = o.OperationID, GUID = o.OperationGUID, o.Name, Alias = (string?)null, Static = o.IsStatic, o.Scope, Return = o.Type, o.Type, o.Stereotype, o.Abstract, o.Concurrency, o.Behaviour, o.Code, o.Notes }), parent);
    }
 
    public virtual async Task<IDictionary<string, object?>?> LoadOperationPropAsync<Key>(Key key
