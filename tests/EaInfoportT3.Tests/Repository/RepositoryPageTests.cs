@@ -23,9 +23,18 @@ public class RepositoryPageTests : IClassFixture<BrowsingHost>
         var browser = await _host.AdminAsync();
         var page = await browser.GetStringAsync("/Repository");
 
-        Assert.Contains("<div id=\"repository-tree\">", page);
+        Assert.Contains("Repository Browser", page);
         var treeData = Regex.Match(page, "url: \"(/Repository/TreeData)\"").Groups[1].Value;
         Assert.Contains("\"Business\"", await browser.GetStringAsync(treeData));
+    }
+
+    [Fact]
+    public async Task A_repository_not_assigned_to_the_user_is_refused_and_the_assigned_one_opens()
+    {
+        var browser = await _host.AdminAsync();
+
+        Assert.Equal("/Home/StatusCode?statusCode=401", (await browser.GetAsync("/Repository?repositoryId=3")).Headers.Location?.ToString());
+        Assert.Equal(HttpStatusCode.OK, (await browser.GetAsync("/Repository?repositoryId=2")).StatusCode);
     }
 
     [Fact]
@@ -46,5 +55,7 @@ public class RepositoryPageTests : IClassFixture<BrowsingHost>
         var page = await browser.GetAsync(saved.Headers.Location);
         Assert.Equal(HttpStatusCode.OK, page.StatusCode);
         Assert.Contains("{00000000-0000-0000-0000-000000000103}", await page.Content.ReadAsStringAsync());
+        // The page opens the tree down to the element it names, through ListData.
+        Assert.Contains("\"text\":\"Client\"", await browser.GetStringAsync("/Repository/ListData?root=&guid=" + Customer));
     }
 }
