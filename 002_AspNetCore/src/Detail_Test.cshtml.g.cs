@@ -1,4 +1,5 @@
 #pragma checksum "/Views/Repository/Detail_Test.cshtml" "{ff1816ec-aa5e-4d10-87f7-6f4963833460}" "3620213cecfb7787ee5690b07107a5dcb44be58b"
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Views_Repository_Detail_Test), @"mvc.1.0.view", @"/Views/Repository/Detail_Test.cshtml")]
 namespace AspNetCore
 {
     #line hidden
@@ -65,17 +66,14 @@ using EaInfoportT3.Models;
 #line default
 #line hidden
 #line 12 "/Views/_ViewImports.cshtml"
-using EaInfoportT3.Models.BaseViewModels;
 
 #line default
 #line hidden
 #line 13 "/Views/_ViewImports.cshtml"
-using EaInfoportT3.Models.ModelViewModels;
 
 #line default
 #line hidden
 #line 14 "/Views/_ViewImports.cshtml"
-using EaInfoportT3.Models.ModelSetupViewModels;
 
 #line default
 #line hidden
@@ -85,22 +83,18 @@ using EaInfoportT3.Models.ManageViewModels;
 #line default
 #line hidden
 #line 16 "/Views/_ViewImports.cshtml"
-using EaInfoportT3.Models.MiscellaneousViewModels;
 
 #line default
 #line hidden
 #line 17 "/Views/_ViewImports.cshtml"
-using EaInfoportT3.Models.TreeViewModels;
 
 #line default
 #line hidden
 #line 18 "/Views/_ViewImports.cshtml"
-using EaInfoportT3.Models.ViewViewModels;
 
 #line default
 #line hidden
 #line 19 "/Views/_ViewImports.cshtml"
-using EaInfoportT3.Models.SearchViewModels;
 
 #line default
 #line hidden
@@ -115,7 +109,6 @@ using EaInfoportT3.Models.AccountViewModels;
 #line default
 #line hidden
 #line 22 "/Views/_ViewImports.cshtml"
-using EaInfoportT3.Enumeration;
 
 #line default
 #line hidden
@@ -125,7 +118,6 @@ using EaInfoportT3.Identity;
 #line default
 #line hidden
 #line 24 "/Views/_ViewImports.cshtml"
-using CryptographyLibrary;
 
 #line default
 #line hidden
@@ -145,7 +137,6 @@ using EaInfoportT3;
 #line default
 #line hidden
 #line 28 "/Views/_ViewImports.cshtml"
-using EaInfoportT3.Enumeration;
 
 #line default
 #line hidden
@@ -155,17 +146,14 @@ using Calvovia.AspNetCore.Model;
 #line default
 #line hidden
 #line 30 "/Views/_ViewImports.cshtml"
-using Calvovia.AspNetCore.Model.Metamodel.Curated;
 
 #line default
 #line hidden
 #line 31 "/Views/_ViewImports.cshtml"
-using Calvovia.AspNetCore.Rest;
 
 #line default
 #line hidden
 #line 32 "/Views/_ViewImports.cshtml"
-using Calvovia.AspNetCore.Registry;
 
 #line default
 #line hidden
@@ -309,7 +297,7 @@ using Microsoft.AspNetCore.Http.Extensions;
             WriteLiteral("  }\r\n");
             EndContext();
 #line 31 "/Views/Repository/Detail_Test.cshtml"
-         if (!property.Equals(Model.Detail.Tests.Last()))
+         if (!property.Equals(((IEnumerable<IDictionary<string, object>>)Model.Detail.Tests).Last()))
         {
 
 #line default
@@ -490,7 +478,7 @@ WriteAttributeValue("", 1405, Model.View, 1405, 13, false);
             WriteLiteral("  \"<tr>\" +\r\n");
             EndContext();
 #line 97 "/Views/Repository/Detail_Test.cshtml"
-                         foreach (Tuple<string, int> data in row)
+                         foreach (var data in row)
                         {
 
 #line default
@@ -503,7 +491,7 @@ WriteAttributeValue("", 1405, Model.View, 1405, 13, false);
             EndContext();
             BeginContext(3143, 10, false);
 #line 99 "/Views/Repository/Detail_Test.cshtml"
-                                             Write(data.Item2);
+                                             Write(data.Size);
 
 #line default
 #line hidden
@@ -516,7 +504,7 @@ WriteAttributeValue("", 1405, Model.View, 1405, 13, false);
             EndContext();
             BeginContext(3212, 21, false);
 #line 100 "/Views/Repository/Detail_Test.cshtml"
-                                                 Write(Localizer[data.Item1]);
+                                                 Write(Localizer[data.Name]);
 
 #line default
 #line hidden
@@ -535,7 +523,7 @@ WriteAttributeValue("", 1405, Model.View, 1405, 13, false);
             EndContext();
             BeginContext(3351, 10, false);
 #line 102 "/Views/Repository/Detail_Test.cshtml"
-                                                Write(data.Item1);
+                                                Write(data.Name);
 
 #line default
 #line hidden

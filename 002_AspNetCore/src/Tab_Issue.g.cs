@@ -1,4 +1,5 @@
 #pragma checksum "C:\Users\calvovia\source\repos\Calvovia.AspNetCore\EaInfoportT3\Views\Shared\tabs\Tab_Issue.cshtml" "{ff1816ec-aa5e-4d10-87f7-6f4963833460}" "263325d5d676c5e8ce98146956195a9d8b8d04ab"
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Views_Shared_tabs_Tab_Issue), @"mvc.1.0.view", @"/Views/Shared/tabs/Tab_Issue.cshtml")]
 namespace AspNetCore
 {
     #line hidden
@@ -16,13 +17,9 @@ namespace AspNetCore
     using Microsoft.AspNetCore.Mvc.Localization;
     using Microsoft.AspNetCore.Identity;
     using Calvovia.AspNetCore;
-    using Calvovia.AspNetCore.Models;
-    using Calvovia.AspNetCore.ViewModels;
     using Calvovia.AspNetCore.Identity;
     using Calvovia.AspNetCore.ObjectViewModels;
-    using Calvovia.AspNetCore.ControlViewModels;
     using Calvovia.AspNetCore.Enumeration;
-    using Calvovia.AspNetCore.DynamicViewModels;
     using Calvovia.AspNetCore.TabsViewModels;
     using EaInfoportT3;
     using EaInfoportT3.Controllers;

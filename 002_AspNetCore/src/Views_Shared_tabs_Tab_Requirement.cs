@@ -1,5 +1,6 @@
 #pragma warning disable 1591
 
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Views_Shared_tabs_Tab_Requirement), @"mvc.1.0.view", @"/Views/Shared/tabs/Tab_Requirement.cshtml")]
 namespace AspNetCore
 {
     #line hidden
@@ -35,7 +36,6 @@ using Calvovia.AspNetCore.TabsViewModels;
 #line default
 #line hidden
 #line 5 "D:\Dev\Projects\2022_InformationPortal - Official\EaInfoportT3\Views\_ViewImports.cshtml"
-using EaInfoportT3.Models.FormViewModels;
 
 #line default
 #line hidden

@@ -1,5 +1,6 @@
 #pragma warning disable 1591
 
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCoreGeneratedDocument.Views_Repository_Detail_Scenario), @"mvc.1.0.view", @"/Views/Repository/Detail_Scenario.cshtml")]
 namespace AspNetCoreGeneratedDocument
 {
     #line default
@@ -13,21 +14,18 @@ namespace AspNetCoreGeneratedDocument
     using Microsoft.AspNetCore.Mvc.ViewFeatures;
 #nullable restore
 #line 14 "/mnt/Jenkins/build_workspace/repositories/documentservice/Tools/repo_v7/EaInfoportT3.WebPortal/Views/_ViewImports.cshtml"
-using AspNetCore.Resources;
 
 #line default
 #line hidden
 #nullable disable
 #nullable restore
 #line 15 "/mnt/Jenkins/build_workspace/repositories/documentservice/Tools/repo_v7/EaInfoportT3.WebPortal/Views/_ViewImports.cshtml"
-using Calvovia.AspNetCore.Db;
 
 #line default
 #line hidden
 #nullable disable
 #nullable restore
 #line 16 "/mnt/Jenkins/build_workspace/repositories/documentservice/Tools/repo_v7/EaInfoportT3.WebPortal/Views/_ViewImports.cshtml"
-using Calvovia.AspNetCore.Db.Data;
 
 #line default
 #line hidden
@@ -55,7 +53,6 @@ using Calvovia.AspNetCore.Model;
 #nullable disable
 #nullable restore
 #line 20 "/mnt/Jenkins/build_workspace/repositories/documentservice/Tools/repo_v7/EaInfoportT3.WebPortal/Views/_ViewImports.cshtml"
-using Calvovia.AspNetCore.Model.RoleViewModels;
 
 #line default
 #line hidden
@@ -69,14 +66,12 @@ using EaInfoportT3.Controllers;
 #nullable disable
 #nullable restore
 #line 22 "/mnt/Jenkins/build_workspace/repositories/documentservice/Tools/repo_v7/EaInfoportT3.WebPortal/Views/_ViewImports.cshtml"
-using EaInfoportT3.Models.ModelViewModels;
 
 #line default
 #line hidden
 #nullable disable
 #nullable restore
 #line 23 "/mnt/Jenkins/build_workspace/repositories/documentservice/Tools/repo_v7/EaInfoportT3.WebPortal/Views/_ViewImports.cshtml"
-using EaInfoportT3.Models.CommonStackedSidePagesModels;
 
 #line default
 #line hidden
@@ -97,21 +92,18 @@ using EaInfoportT3.Models.RepositoryViewModels;
 #nullable disable
 #nullable restore
 #line 26 "/mnt/Jenkins/build_workspace/repositories/documentservice/Tools/repo_v7/EaInfoportT3.WebPortal/Views/_ViewImports.cshtml"
-using EaInfoportT3.Models.SearchPageModels;
 
 #line default
 #line hidden
 #nullable disable
 #nullable restore
 #line 27 "/mnt/Jenkins/build_workspace/repositories/documentservice/Tools/repo_v7/EaInfoportT3.WebPortal/Views/_ViewImports.cshtml"
-using EaInfoportT3.Models.TreeWidgetAPI;
 
 #line default
 #line hidden
 #nullable disable
 #nullable restore
 #line 28 "/mnt/Jenkins/build_workspace/repositories/documentservice/Tools/repo_v7/EaInfoportT3.WebPortal/Views/_ViewImports.cshtml"
-using EaInfoportT3.Models.ManageUserViewModels;
 
 #line default
 #line hidden
@@ -151,7 +143,7 @@ using EaInfoportT3.Services;
             WriteLiteral("\r\n<script>\r\n    var elementArray = [\r\n");
 #nullable restore
 #line 10 "/mnt/Jenkins/build_workspace/repositories/documentservice/Tools/repo_v7/EaInfoportT3.WebPortal/Views/Repository/Detail_Scenario.cshtml"
-         foreach (var scenario in Model.Detail.Scenarios)
+         foreach (System.Collections.Generic.IDictionary<string, string> scenario in Model.Detail.Scenarios)
         {
 
 #line default
@@ -263,7 +255,7 @@ using EaInfoportT3.Services;
             WriteLiteral("  }\r\n");
 #nullable restore
 #line 29 "/mnt/Jenkins/build_workspace/repositories/documentservice/Tools/repo_v7/EaInfoportT3.WebPortal/Views/Repository/Detail_Scenario.cshtml"
-            if (!scenario.Equals(Model.Detail.Scenarios.Last()))
+            if (!scenario.Equals(((System.Collections.Generic.IEnumerable<System.Collections.Generic.IDictionary<string, string>>)Model.Detail.Scenarios).Last()))
             {
 
 #line default

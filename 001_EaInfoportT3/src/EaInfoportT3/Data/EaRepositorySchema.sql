@@ -379,6 +379,8 @@ CREATE TABLE t_objectscenarios (
     evalue double precision,
     notes text,
     scenariotype character varying(12),
+    ea_guid character varying(40),
+    xmlcontent text,
     CONSTRAINT "PK_t_objectscenarios" PRIMARY KEY (object_id, scenario)
 );
 

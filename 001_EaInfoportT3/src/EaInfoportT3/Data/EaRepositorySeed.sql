@@ -41,7 +41,8 @@ INSERT INTO t_objectconstraint (object_id, "Constraint", constrainttype, notes, 
 INSERT INTO t_attributeconstraints (id, object_id, "Constraint", type, notes) VALUES (2, 3, 'Contains @', 'Invariant', '');
 INSERT INTO t_objectrequires (reqid, object_id, requirement, reqtype, status, priority, difficulty, stability, notes) VALUES (1, 3, 'Store the customer name', 'Functional', 'Approved', 'High', 'Low', 'High', '');
 INSERT INTO t_objectrisks (object_id, risk, risktype, evalue, notes) VALUES (3, 'Data leak', 'Security', 3, 'Personal data');
-INSERT INTO t_objectscenarios (object_id, scenario, scenariotype, evalue, notes) VALUES (6, 'Order with one line', 'Basic Path', 0, '');
+INSERT INTO t_objectscenarios (object_id, scenario, scenariotype, evalue, notes, ea_guid, xmlcontent) VALUES (6, 'Order with one line', 'Basic Path', 0, '', '{00000000-0000-0000-0000-000000000801}',
+ '<path><steps><step name="Customer picks a product" guid="{00000000-0000-0000-0000-000000000811}" level="1" uses="" useslist="" result="" state="" trigger="0" link=""/><step name="System adds the order line" guid="{00000000-0000-0000-0000-000000000812}" level="2" uses="" useslist="" result="Order saved" state="" trigger="0" link=""/></steps></path>');
 INSERT INTO t_objecttests (object_id, test, testclass, testtype, status, runby, notes) VALUES (3, 'Create customer', 1, 'Standard', 'Pass', 'admin', '');
 INSERT INTO t_objectproblems (object_id, problem, problemtype, status, priority, severity, problemnotes) VALUES (4, 'Total can be negative', 'Issue', 'New', 'High', 'Medium', '');
 INSERT INTO t_objecteffort (object_id, effort, efforttype, evalue, notes) VALUES (3, 'Design', 'Hours', 8, '');

@@ -27,6 +27,6 @@ namespace Calvovia.AspNetCore.TabsViewModels
         public TabInformationDetailViewModels Informations { get; set; }
         public List<string> BundleHeader { get; set; }
         public List<List<BundleDetail>> RepoPropertyBundle { get; set; }
-        public IPagedResult Data { get; set; }
+        public PagedResult<IDictionary<string, object>> Data { get; set; }
     }
 }

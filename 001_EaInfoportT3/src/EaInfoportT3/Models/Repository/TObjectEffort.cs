@@ -23,5 +23,11 @@ namespace EaInfoportT3.Models.Repository
         public double? Evalue { get; set; }
 
         public string Notes { get; set; }
+
+        // The names the effort tab, its bundle and its edit links read.
+        [NotMapped] public int Object_ID => ObjectID;
+        [NotMapped] public string Name => Effort;
+        [NotMapped] public string Type => EffortType;
+        [NotMapped] public double? Weight => Evalue;
     }
 }

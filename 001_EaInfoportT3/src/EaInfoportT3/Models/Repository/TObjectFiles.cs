@@ -24,5 +24,10 @@ namespace EaInfoportT3.Models.Repository
 
         [MaxLength(50)]
         public string Type { get; set; }
+
+        // The names the file tab, its bundle and its edit links read.
+        [NotMapped] public int Object_ID => ObjectID;
+        [NotMapped] public string Name => FileName;
+        [NotMapped] public string Notes => Note;
     }
 }

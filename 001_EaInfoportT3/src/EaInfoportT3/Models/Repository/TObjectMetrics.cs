@@ -23,5 +23,11 @@ namespace EaInfoportT3.Models.Repository
         public string MetricType { get; set; }
 
         public string Notes { get; set; }
+
+        // The names the metric tab, its bundle and its edit links read.
+        [NotMapped] public int Object_ID => ObjectID;
+        [NotMapped] public string Name => Metric;
+        [NotMapped] public string Type => MetricType;
+        [NotMapped] public double? Weight => Evalue;
     }
 }

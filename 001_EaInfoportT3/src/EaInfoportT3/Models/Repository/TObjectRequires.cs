@@ -35,5 +35,10 @@ namespace EaInfoportT3.Models.Repository
 
         [MaxLength(50)]
         public string Status { get; set; }
+
+        // The names the requirement tab, its bundle and its edit links read.
+        [NotMapped] public int ReqID => RequireID;
+        [NotMapped] public string Name => Requirement;
+        [NotMapped] public string Type => ReqType;
     }
 }

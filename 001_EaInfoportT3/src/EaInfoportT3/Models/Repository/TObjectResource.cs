@@ -35,5 +35,9 @@ namespace EaInfoportT3.Models.Repository
         public short? PercentComplete { get; set; }
 
         public double? Time { get; set; }
+
+        // The names the resource tab, its bundle and its edit links read.
+        [NotMapped] public int Object_ID => ObjectID;
+        [NotMapped] public string Name => Resource;
     }
 }

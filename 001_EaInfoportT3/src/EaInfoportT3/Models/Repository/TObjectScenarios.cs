@@ -23,5 +23,18 @@ namespace EaInfoportT3.Models.Repository
 
         [MaxLength(12)]
         public string ScenarioType { get; set; }
+
+        [Column("ea_guid"), MaxLength(40)]
+        public string EaGuid { get; set; }
+
+        public string Xmlcontent { get; set; }
+
+        // The names the scenario tab, its bundle, its edit links and the structured scenario read.
+        [NotMapped] public int Object_ID => ObjectID;
+        [NotMapped] public string Name => Scenario;
+        [NotMapped] public string Type => ScenarioType;
+        [NotMapped] public double? Weight => Evalue;
+        [NotMapped] public string ScenarioGUID => EaGuid;
+        [NotMapped] public string XMLContent => Xmlcontent;
     }
 }

@@ -41,5 +41,11 @@ namespace EaInfoportT3.Models.Repository
 
         [MaxLength(50)]
         public string TestType { get; set; }
+
+        // The names the test tab, its bundle and its edit links read (the test leaves hold each property).
+        [NotMapped] public int Object_ID => ObjectID;
+        [NotMapped] public string Name => Test;
+        [NotMapped] public string Type => TestType;
+        [NotMapped] public int Class => TestClass;
     }
 }

@@ -48,7 +48,8 @@ namespace EaInfoportT3.Models.RepositoryViewModels
         public IEnumerable<IDictionary<string, string>> Resources { get; set; }
         public IEnumerable<IDictionary<string, string>> Requirements { get; set; }
         public IEnumerable<IDictionary<string, string>> Issues { get; set; }
-        public IEnumerable<IDictionary<string, string>> Tests { get; set; }
+        /// <summary>Read by the test tab as object values.</summary>
+        public IEnumerable<IDictionary<string, object>> Tests { get; set; }
         public IEnumerable<IDictionary<string, string>> Metrics { get; set; }
     }
 

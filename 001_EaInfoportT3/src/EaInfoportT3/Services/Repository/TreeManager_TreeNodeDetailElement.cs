@@ -184,7 +184,7 @@ namespace EaInfoportT3.Services.Repository
                 case DetailProperty.Tests:
                     detailElementModel.Detail = new RepoDetailElement<Key>(key)
                     {
-						Tests = (node as IRepoTreeNodeContainsLeafs).Leafs[detailProperty].Select(x => x.Properties.ToDictionary(y => y.Key, y => y.Value?.ToString() ?? string.Empty))
+						Tests = (node as IRepoTreeNodeContainsLeafs).Leafs[detailProperty].Select(x => x.Properties.ToDictionary(y => y.Key, y => (object)(y.Value?.ToString() ?? string.Empty)))
 					};
 					break;
                 case DetailProperty.Metrics:
