@@ -58,12 +58,12 @@ public partial class DcomRepository
     }
 
     /// <summary>
-    /// A link to the diagram's image, made from its cached file.
+    /// A link to the diagram's image, made from its cached file: its path under the web root.
     /// </summary>
     public string GetDiagramAccess(int repo, string guid, bool force, string format)
     {
         var (file, _, _, _) = GetDiagramImageWithInfo(repo, guid, default, force, false, format);
-        return _diskCache.CreateDiagramAccess(repo, guid, file);
+        return _diskCache.CreateDiagramAccess(repo, guid, file).Replace(_hostingEnvironment.WebRootPath ?? _hostingEnvironment.ContentRootPath, "");
     }
 
     /// <summary>

@@ -1,0 +1,71 @@
+using System.Net.Http.Json;
+using System.Text.RegularExpressions;
+using EaInfoportT3.Services.Repository;
+using EaInfoportT3.Tests.Start;
+using Microsoft.Extensions.DependencyInjection;
+using Xunit;
+
+namespace EaInfoportT3.Tests.EaRepository;
+
+/// <summary>
+/// The diagram page, the image and map of the sample repository's diagram, and the list of the
+/// user's diagram access keys.
+/// </summary>
+[Collection("Start")]
+public class DiagramPageTests : IClassFixture<BrowsingHost>
+{
+    private const string Diagram = "{00000000-0000-0000-0000-000000000701}";
+    private const string Query = "?guid=%7B00000000-0000-0000-0000-000000000701%7D";
+    private readonly BrowsingHost _host;
+
+    public DiagramPageTests(BrowsingHost host) => _host = host;
+
+    /// <summary>The image GetDiagram names, as a file under the host's directory (its web root here).</summary>
+    private async Task<string> DiagramImageAsync(HttpClient browser) =>
+        Path.Combine(_host.Host.Directory, (await browser.GetFromJsonAsync<string>("/Diagram/GetDiagram" + Query)).TrimStart('/'));
+
+    [Fact]
+    public async Task The_diagram_page_frames_the_image_GetDiagram_names_under_the_web_root()
+    {
+        var browser = await _host.AdminAsync();
+
+        var page = await browser.GetStringAsync("/Diagram" + Query);
+        Assert.Contains("<iframe id=\"diagram\"", page);
+        Assert.Contains("fetch(\"/Diagram/GetDiagram" + Query + "\")", page);
+        var image = await DiagramImageAsync(browser);
+        Assert.EndsWith(Path.Combine("cache", "2", "access", "00000000-0000-0000-0000-000000000701.png"), image);
+        Assert.Equal(0x89, File.ReadAllBytes(image)[0]);
+    }
+
+    [Fact]
+    public async Task The_diagram_image_and_its_map_of_element_places_answer_for_the_sample_diagram()
+    {
+        var image = await (await _host.AdminAsync()).GetAsync("/Repository/PrintDiagram" + Query);
+        Assert.Equal("Domain model.png", image.Content.Headers.ContentDisposition?.FileName);
+        Assert.Equal(0x89, (await image.Content.ReadAsByteArrayAsync())[0]);
+
+        // The map: the places of the diagram's elements on the image, as Repository/Detail takes them.
+        using var scope = _host.Host.Services.CreateScope();
+        var (positions, _) = scope.ServiceProvider.GetRequiredService<TreeManager>().GetDiagramPositions(2, Diagram, new System.Drawing.Size(100, 100));
+        Assert.Equal(new[] { "{00000000-0000-0000-0000-000000000103}", "{00000000-0000-0000-0000-000000000104}" },
+            positions.Select(p => p.TargetGUID).OrderBy(g => g));
+        Assert.All(positions, p => Assert.True(p.Rectangle.Width > 0 && p.Rectangle.Height > 0));
+    }
+
+    [Fact]
+    public async Task The_access_list_lists_the_diagram_key_and_its_post_removes_the_checked_ones()
+    {
+        var browser = await _host.AdminAsync();
+        var image = await DiagramImageAsync(browser);
+
+        var list = await browser.GetStringAsync("/Diagram/GetDiagramAccessList");
+        Assert.Contains(">Domain model</a>", list);
+        var ids = Regex.Matches(list, "name=\"ids\" value=\"(\\d+)\"").Select(m => m.Groups[1].Value).ToList();
+        var form = Form.Fields(list).Where(f => f.Key != "ids").Concat(ids.Select(id => new KeyValuePair<string, string>("ids", id)));
+        var removed = await browser.PostAsync("/Diagram/GetDiagramAccessList", new FormUrlEncodedContent(form));
+
+        Assert.Equal("/Diagram/GetDiagramAccessList?message=SuccessRemove", removed.Headers.Location?.ToString());
+        Assert.DoesNotContain("Domain model", await browser.GetStringAsync(removed.Headers.Location));
+        Assert.False(File.Exists(image));
+    }
+}
