@@ -47,8 +47,9 @@ public class ArchivePageTests : IClassFixture<BrowsingHost>
         var detail = WebUtility.HtmlDecode(Regex.Match(list, "href=\"(/Archive/Detail[^\"]*)\"").Groups[1].Value);
         var image = Regex.Match(await browser.GetStringAsync(detail), "<img src=\"/([^\"]*)\"").Groups[1].Value;
 
-        // The sample host has no wwwroot folder: the disk cache then lies in the content root.
+        // The controller names the folder with backslashes ("archive\2\"), which a browser reads
+        // as slashes. The sample host has no wwwroot folder: the web root is then the content root.
         var environment = _host.Host.Services.GetRequiredService<IWebHostEnvironment>();
-        Assert.True(File.Exists(Path.Combine(environment.WebRootPath ?? environment.ContentRootPath, image)), image);
+        Assert.True(File.Exists(Path.Combine(environment.WebRootPath ?? environment.ContentRootPath, image.Replace('\\', '/'))), image);
     }
 }

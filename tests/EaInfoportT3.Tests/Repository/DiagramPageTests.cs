@@ -33,7 +33,7 @@ public class DiagramPageTests : IClassFixture<BrowsingHost>
         Assert.Contains("<iframe id=\"diagram\"", page);
         Assert.Contains("fetch(\"/Diagram/GetDiagram" + Query + "\")", page);
         var image = await DiagramImageAsync(browser);
-        Assert.EndsWith(Path.Combine("cache", "2", "access", "00000000-0000-0000-0000-000000000701.png"), image);
+        Assert.EndsWith(Path.Combine("access", "2", "00000000-0000-0000-0000-000000000701.png"), image);
         Assert.Equal(0x89, File.ReadAllBytes(image)[0]);
     }
 

@@ -36,9 +36,9 @@ namespace EaInfoportT3.Controllers
             // inside that user's repository.
             IList<FileInfo> list = _diskCache.GetArchiveFiles(user.RepositoryId, guid);
 
-            // The web-root path of the archived images (DiskCache's "cache/<repo>/archive/"); for
-            // repository 7 it reads "cache/7/archive/".
-            ViewData["ArchiveRelativePath"] = "cache/" + user.RepositoryId + "/archive/";
+            // Backslash separators build a relative path for the view; for repository 7 it reads
+            // "archive\7\".
+            ViewData["ArchiveRelativePath"] = "archive\\" + user.RepositoryId + "\\";
 
             return View(new ArchiveViewModel { List = list, Guid = guid, View = view});
         }
@@ -55,7 +55,7 @@ namespace EaInfoportT3.Controllers
                 return Unauthorized();
             }
 
-            ViewData["ArchiveRelativePath"] = "cache/" + user.RepositoryId + "/archive/";
+            ViewData["ArchiveRelativePath"] = "archive\\" + user.RepositoryId + "\\";
             return View(new ArchiveViewModelDetail { NameFile = namefile, Guid = guid, View = view});
         }
 

@@ -18,19 +18,23 @@ namespace EaInfoportT3.Services
     }
 
     /// <summary>
-    /// Diagram images on disk, one folder per repository ("&lt;guid&gt;[-ticks].png"), with an
-    /// "archive" folder for replaced images and an "access" folder for images shared by key.
+    /// Diagram images on disk, one folder per repository ("&lt;guid&gt;[-ticks].png"); replaced
+    /// images go to "archive/&lt;repo&gt;" and images shared by key to "access/&lt;repo&gt;" of the web
+    /// root, where the archive pages and the key links find them.
     /// </summary>
     public class DiskCache : IDiskCache
     {
         private readonly string _root;
+        private readonly string _webRoot;
 
         public DiskCache(IOptions<DiskCacheOptions> options, IWebHostEnvironment environment)
         {
-            _root = Path.Combine(environment.WebRootPath ?? environment.ContentRootPath, options.Value.RelativeCachePath);
+            _webRoot = environment.WebRootPath ?? environment.ContentRootPath;
+            _root = Path.Combine(_webRoot, options.Value.RelativeCachePath);
         }
 
-        private string RepoPath(int repo, string folder = "") => Path.Combine(_root, repo.ToString(), folder);
+        private string RepoPath(int repo, string folder = "") =>
+            folder == "" ? Path.Combine(_root, repo.ToString()) : Path.Combine(_webRoot, folder, repo.ToString());
 
         private static string FileKey(string key) => key.TrimStart('{').TrimEnd('}');
 
