@@ -1,8 +1,6 @@
 using System.Net;
-using EaInfoportT3.Tests.EaRepository;
 using EaInfoportT3.Tests.Publication;
 using EaInfoportT3.Tests.Start;
-using Npgsql;
 using Xunit;
 
 namespace EaInfoportT3.Tests.Model;
@@ -15,42 +13,8 @@ namespace EaInfoportT3.Tests.Model;
 [Collection("Start")]
 public class ModelPagesTests
 {
-    private const string Server = "Server=127.0.0.1;Port=5432;Uid=infoport;Pwd=infoport";
-
-    /// <summary>The program on a portal database of its own over the sample repository, signed in as admin.</summary>
-    private static async Task InPortal(Func<HttpClient, Task> run)
-    {
-        AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
-        using var repository = new EaRepositoryFixture();
-        var database = "infoport_model_" + Guid.NewGuid().ToString("N")[..12];
-        var settings = $$"""
-            {
-              "ConnectionStrings": { "InfoportConnection_Npgsql": "{{Server}};Database={{database}}", "RepositoryConnection_Npgsql": "{{repository.ConnectionString}}" },
-              "Repository": { "FilePath": "{{repository.ConnectionString}}" },
-              "Serilog": { "MinimumLevel": { "Default": "Warning" }, "WriteTo": [ { "Name": "Console" } ] }
-            }
-            """;
-        try
-        {
-            new StartHost(settings).Start().Dispose();
-            using var host = (TreeServicesHost)new TreeServicesHost(settings).Start();
-            var browser = host.Browser();
-            var login = Form.Fields(await browser.GetStringAsync("/Account/Login"));
-            await browser.PostAsync("/Account/Login", login.With("UserName", "admin").With("Password", "admin123"));
-            await browser.GetAsync("/Account/SwitchRepository?id=2");
-            await run(browser);
-        }
-        finally
-        {
-            NpgsqlConnection.ClearAllPools();
-            using var connection = new NpgsqlConnection(Server + ";Database=postgres");
-            connection.Open();
-            new NpgsqlCommand($"DROP DATABASE IF EXISTS \"{database}\" WITH (FORCE)", connection).ExecuteNonQuery();
-        }
-    }
-
     [Fact]
-    public Task ConnectorTagAddedOnItsFormShowsOnItsEditForm() => InPortal(async browser =>
+    public Task ConnectorTagAddedOnItsFormShowsOnItsEditForm() => TreeServicesHost.SignedInAsync(async browser =>
     {
         var added = await browser.PostAsync("/Repository/AddConnectorTagData", Form.Fields(await browser.GetStringAsync("/Repository/AddConnectorTag?connectorId=1"))
             .With("OutputData[Property]", "Multiplicity").With("OutputData[Value]", "0..1"));
@@ -61,7 +25,7 @@ public class ModelPagesTests
     });
 
     [Fact]
-    public Task ElementNameEditedOnItsFormShowsOnItsEditForm() => InPortal(async browser =>
+    public Task ElementNameEditedOnItsFormShowsOnItsEditForm() => TreeServicesHost.SignedInAsync(async browser =>
     {
         const string edit = "/Model/Edit?Guid=%7B00000000-0000-0000-0000-000000000103%7D&Type=Element";
         var saved = await browser.PostAsync("/Model/EditData", Form.Fields(await browser.GetStringAsync(edit)).With("OutputData[Name]", "Client"));
@@ -71,7 +35,7 @@ public class ModelPagesTests
     });
 
     [Fact]
-    public Task TaggedValueEditedOnItsFormShowsOnTheElementsTaggedValues() => InPortal(async browser =>
+    public Task TaggedValueEditedOnItsFormShowsOnTheElementsTaggedValues() => TreeServicesHost.SignedInAsync(async browser =>
     {
         const string guid = "%7B00000000-0000-0000-0000-000000000103%7D";
         var edit = Form.Fields(await browser.GetStringAsync("/Model/Edit?Guid=" + guid + "&Type=TaggedValue&Keys.PropertyID=1"));
@@ -82,7 +46,7 @@ public class ModelPagesTests
     });
 
     [Fact]
-    public Task ElementWithoutNameShowsTheValidatorsMessage() => InPortal(async browser =>
+    public Task ElementWithoutNameShowsTheValidatorsMessage() => TreeServicesHost.SignedInAsync(async browser =>
     {
         const string add = "/Model/Add?Guid=%7B00000000-0000-0000-0000-000000000003%7D&Type=Element";
         var page = await browser.PostAsync("/Model/AddData", Form.Fields(await browser.GetStringAsync(add)).With("OutputData[Type]", "Class"));
@@ -91,7 +55,7 @@ public class ModelPagesTests
     });
 
     [Fact]
-    public Task FileUploadedOnTheElementFilesPageBecomesAnArtifactHoldingIt() => InPortal(async browser =>
+    public Task FileUploadedOnTheElementFilesPageBecomesAnArtifactHoldingIt() => TreeServicesHost.SignedInAsync(async browser =>
     {
         var form = new MultipartFormDataContent();
         foreach (var field in Form.Fields(await browser.GetStringAsync("/Model/AddElementFile?ParentGuid=%7B00000000-0000-0000-0000-000000000003%7D")))

@@ -25,28 +25,20 @@ namespace EaInfoportT3.Tests.Publication
             base.ConfigureWebHost(builder);
             builder.ConfigureTestServices(services => services.AddScoped<EaInfoportT3.Services.Repository.TreeManager>());
         }
-    }
 
-    /// <summary>
-    /// The publication pages render as a browser gets them: the seeded administrator, in the model
-    /// repository of the settings, creates a section and publishes a diagram in it.
-    /// </summary>
-    [Collection("Start")]
-    public class PublicationPagesTests
-    {
         private const string Server = "Server=127.0.0.1;Port=5432;Uid=infoport;Pwd=infoport";
 
         /// <summary>
-        /// Starts the program on a new portal database with the EA repository of the settings, signs
-        /// the administrator in, creates a section that approves at once and publishes the diagram
-        /// in it; the check gets the browser, the section and the envelope.
+        /// Runs the check in the program on a new portal database with the EA repository of the
+        /// settings and a web root (from which it serves published images), with the administrator
+        /// signed in and switched to that repository.
         /// </summary>
-        private static async Task WithPublishedEnvelope(Func<HttpClient, string, string, Task> check)
+        public static async Task SignedInAsync(Func<HttpClient, Task> run)
         {
             // The program's timestamp mode, set before the EA repository is made in this process.
             AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
             using var repository = new EaRepositoryFixture();
-            var database = "infoport_publ_" + Guid.NewGuid().ToString("N")[..12];
+            var database = "infoport_pages_" + Guid.NewGuid().ToString("N")[..12];
             var settings = $$"""
                 {
                   "ConnectionStrings": { "InfoportConnection_Npgsql": "{{Server}};Database={{database}}", "RepositoryConnection_Npgsql": "{{repository.ConnectionString}}" },
@@ -59,22 +51,13 @@ namespace EaInfoportT3.Tests.Publication
                 // The first start registers the repository of the settings; the next one attaches it.
                 new StartHost(settings).Start().Dispose();
                 using var host = new TreeServicesHost(settings);
-                // A web root, from which the program serves the published images.
-                Directory.CreateDirectory(Path.Combine(host.Directory, "wwwroot"));
+                System.IO.Directory.CreateDirectory(Path.Combine(host.Directory, "wwwroot"));
                 host.Start();
                 var browser = host.Browser();
                 var login = Form.Fields(await browser.GetStringAsync("/Account/Login"));
                 await browser.PostAsync("/Account/Login", login.With("UserName", "admin").With("Password", "admin123"));
                 await browser.GetAsync("/Account/SwitchRepository?id=2");
-
-                var created = await browser.PostAsync("/Publication/SectionCreate/1", Form.Fields(await browser.GetStringAsync("/Publication/SectionCreate/1"))
-                    .With("Name", "Processes").With("DefaultReadAllowed", "true").With("ApproveRequired", "false"));
-                var section = Regex.Match(created.Headers.Location.ToString(), @"/Section/(\d+)").Groups[1].Value;
-                var create = $"/Publication/EnvelopeCreate?guid={WebUtility.UrlEncode(PublicationFixture.DiagramGuid)}&id={section}";
-                Assert.Equal(HttpStatusCode.Redirect, (await browser.PostAsync("/Publication/EnvelopeCreate", Form.Fields(await browser.GetStringAsync(create)).With("save", "true"))).StatusCode);
-                var envelope = Regex.Match(await browser.GetStringAsync($"/Publication/Section/{section}"), @"/Publication/Envelope/(\d+)").Groups[1].Value;
-
-                await check(browser, section, envelope);
+                await run(browser);
             }
             finally
             {
@@ -84,6 +67,30 @@ namespace EaInfoportT3.Tests.Publication
                 new NpgsqlCommand($"DROP DATABASE IF EXISTS \"{database}\" WITH (FORCE)", connection).ExecuteNonQuery();
             }
         }
+    }
+
+    /// <summary>
+    /// The publication pages render as a browser gets them: the seeded administrator, in the model
+    /// repository of the settings, creates a section and publishes a diagram in it.
+    /// </summary>
+    [Collection("Start")]
+    public class PublicationPagesTests
+    {
+        /// <summary>
+        /// Signed in as the administrator in the program, creates a section that approves at once
+        /// and publishes the diagram in it; the check gets the browser, the section and the envelope.
+        /// </summary>
+        private static Task WithPublishedEnvelope(Func<HttpClient, string, string, Task> check) => TreeServicesHost.SignedInAsync(async browser =>
+        {
+            var created = await browser.PostAsync("/Publication/SectionCreate/1", Form.Fields(await browser.GetStringAsync("/Publication/SectionCreate/1"))
+                .With("Name", "Processes").With("DefaultReadAllowed", "true").With("ApproveRequired", "false"));
+            var section = Regex.Match(created.Headers.Location.ToString(), @"/Section/(\d+)").Groups[1].Value;
+            var create = $"/Publication/EnvelopeCreate?guid={WebUtility.UrlEncode(PublicationFixture.DiagramGuid)}&id={section}";
+            Assert.Equal(HttpStatusCode.Redirect, (await browser.PostAsync("/Publication/EnvelopeCreate", Form.Fields(await browser.GetStringAsync(create)).With("save", "true"))).StatusCode);
+            var envelope = Regex.Match(await browser.GetStringAsync($"/Publication/Section/{section}"), @"/Publication/Envelope/(\d+)").Groups[1].Value;
+
+            await check(browser, section, envelope);
+        });
 
         [Fact]
         public Task TheSectionAndEnvelopePagesRender() => WithPublishedEnvelope(async (browser, section, envelope) =>
