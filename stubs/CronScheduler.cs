@@ -85,6 +85,8 @@ namespace CronScheduler.Extensions.Scheduler
             var options = job.Options(_services);
             if (options.RunImmediately)
                 await RunOnceAsync(job, stoppingToken);
+            // The occurrence last waited for: a delay that ends a moment early must not find it again.
+            var last = DateTimeOffset.MinValue;
             while (!stoppingToken.IsCancellationRequested)
             {
                 // Read again each round, so a changed schedule applies from the next run.
@@ -103,9 +105,11 @@ namespace CronScheduler.Extensions.Scheduler
                     _logger.LogError(ex, "Job {name} has an invalid cron schedule {schedule}", job.Name, schedule);
                     return;
                 }
-                var next = expression.GetNextOccurrence(DateTimeOffset.Now, TimeZoneInfo.Local);
+                var now = DateTimeOffset.Now;
+                var next = expression.GetNextOccurrence(last > now ? last : now, TimeZoneInfo.Local);
                 if (next == null)
                     return;
+                last = next.Value;
                 var delay = next.Value - DateTimeOffset.Now;
                 if (delay > TimeSpan.Zero)
                     await Task.Delay(delay, stoppingToken).ContinueWith(_ => { });
