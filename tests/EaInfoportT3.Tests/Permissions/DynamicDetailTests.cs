@@ -1,3 +1,5 @@
+using System.Net;
+using System.Text.RegularExpressions;
 using Calvovia.AspNetCore.DynamicDetail;
 using Calvovia.AspNetCore.Identity;
 using Calvovia.Models.Infoport;
@@ -6,8 +8,10 @@ using EaInfoportT3.Data;
 using EaInfoportT3.Services.Repository;
 using EaInfoportT3.StartupExtensions;
 using EaInfoportT3.Tests.Identity;
+using EaInfoportT3.Tests.Start;
 using Microsoft.AspNetCore.Identity;
 using Microsoft.AspNetCore.Mvc;
+using Microsoft.AspNetCore.WebUtilities;
 using Microsoft.Extensions.Caching.Memory;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
@@ -87,5 +91,55 @@ namespace EaInfoportT3.Tests.Permissions
             _services.Dispose();
             _db.Dispose();
         }
+    }
+
+    /// <summary>
+    /// The dynamic detail screens as the administrator walks them in the started program, from
+    /// whom the layout is for to the layout itself.
+    /// </summary>
+    [Collection("Start")]
+    public class DynamicDetailStepsTests(FullModeHost fullMode) : IClassFixture<FullModeHost>
+    {
+        [Fact]
+        public async Task AGroupsLayoutForClassElementsIsSetAndDeletedStepByStep()
+        {
+            var browser = fullMode.Host.Browser();
+            var login = Form.Fields(await browser.GetStringAsync("/Account/Login"));
+            await browser.PostAsync("/Account/Login", login.With("UserName", "admin").With("Password", "admin123"));
+            await browser.PostAsync("/ManageGroup/GroupCreate", Form.Fields(await browser.GetStringAsync("/ManageGroup/GroupCreate")).With("Name", "Architects"));
+
+            // Whom for (a group, picked in its list), what (an artefact), which (an element), its type.
+            var page = await browser.GetStringAsync(Link(await browser.GetStringAsync("/DynamicDetail"), "Group"));
+            var picked = Form.Fields(FormOf(page, "DynamicDetailForm")).With("EntityId", Regex.Match(page, "<tr data-id=\"([^\"]+)\"").Groups[1].Value);
+            page = await browser.GetStringAsync(QueryHelpers.AddQueryString("/DynamicDetail/SelectType", picked));
+            page = await browser.GetStringAsync(Link(page, "Artefact"));
+            page = await browser.GetStringAsync(Link(page, "Artefact_Element"));
+            page = await browser.GetStringAsync(QueryHelpers.AddQueryString("/DynamicDetail/SetDynamicDetail", Form.Fields(page).With("DetailType", "Class")));
+
+            // One row of Name and Notes, as the page's script posts the rows it is given.
+            var save = Form.Fields(FormOf(page, "SaveDynamicDetailForm"));
+            foreach (var (name, position) in new[] { ("Element_Name", 0), ("Element_Notes", 1) })
+            {
+                save.Add(new($"DetailBundleItems[0][{position}][ID]", Regex.Match(page, $"data-id=\"(\\d+)\"[^>]*>\\s*{name}\\s*<").Groups[1].Value));
+                save.Add(new($"DetailBundleItems[0][{position}][Size]", "6"));
+            }
+            page = await browser.GetStringAsync((await browser.PostAsync("/DynamicDetail/SaveDynamicDetail", save)).Headers.Location.OriginalString);
+            Assert.Contains("Architects", page);
+            Assert.Contains("name=\"DetailType\" type=\"hidden\" value=\"Class\"", page);
+            Assert.Contains("href=\"/DynamicDetail/SelectTypeStereotype?", page);
+            Assert.Equal(new[] { "Element_Name 6", "Element_Notes 6" }, Selected(page));
+
+            page = await browser.GetStringAsync((await browser.PostAsync("/DynamicDetail/DeleteDynamicDetail", Form.Fields(FormOf(page, "DeleteDynamicDetailForm")))).Headers.Location.OriginalString);
+            Assert.Empty(Selected(page));
+        }
+
+        private static string Link(string page, string text) => WebUtility.HtmlDecode(Regex.Match(page, $"href=\"([^\"]*)\"[^>]*>{text}</a>").Groups[1].Value);
+
+        private static string FormOf(string page, string id) => Regex.Match(page, $"<form[^>]*id=\"{id}\".*?</form>", RegexOptions.Singleline).Value;
+
+        /// <summary>
+        /// The items of the layout's rows with their sizes; the items left out follow "UnSelected".
+        /// </summary>
+        private static IEnumerable<string> Selected(string page) => Regex.Matches(page[..page.IndexOf("UnSelected")], "data-size=\"(\\d+)\"[^>]*>\\s*(\\w+)\\s*<").Select(m => m.Groups[2].Value + " " + m.Groups[1].Value);
     }
 }

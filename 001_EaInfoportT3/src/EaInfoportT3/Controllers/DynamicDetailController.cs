@@ -21,6 +21,31 @@ namespace EaInfoportT3.Controllers
         RepositoryManager<Repository, ApplicationUser, ApplicationGroup> repositoryManager) : CalvoviaController
     {
         /// <summary>
+        /// Chooses whom the layout is for: a user or a group (picked next), or the signed-in
+        /// user's current repository.
+        /// </summary>
+        public async Task<IActionResult> Index(DynamicDetailMV model)
+        {
+            model.EntityId = (await userManager.GetUserAsync(User)).RepositoryId.ToString();
+            return View(model);
+        }
+
+        /// <summary>
+        /// Chooses what the layout is for: an artefact, the tabs of a detail page or another header.
+        /// </summary>
+        public IActionResult SelectType(DynamicDetailMV model) => View(model);
+
+        /// <summary>
+        /// Chooses the artefact, tab page or header within the chosen type.
+        /// </summary>
+        public IActionResult SelectKind(DynamicDetailMV model) => View(model);
+
+        /// <summary>
+        /// Chooses the type and stereotype of an element or diagram the layout is for (empty for all).
+        /// </summary>
+        public IActionResult SelectTypeStereotype(DynamicDetailMV model) => View(model);
+
+        /// <summary>
         /// Lists the users or the groups to pick the one the layout is set for.
         /// </summary>
         public IActionResult SelectFor(DynamicDetailMV model, CshtmlTableSetupData tableSetupData)
