@@ -55,6 +55,15 @@ INSERT INTO t_diagram (diagram_id, package_id, parentid, diagram_type, name, not
 INSERT INTO t_diagramobjects (instance_id, diagram_id, object_id, sequence, objectstyle, recttop, rectleft, rectright, rectbottom) VALUES (1, 1, 3, 1, '', -50, 50, 200, -150), (2, 1, 4, 2, '', -50, 300, 450, -150);
 INSERT INTO t_diagramlinks (instance_id, diagramid, connectorid, hidden, path, style) VALUES (1, 1, 1, 0, '', '');
 
+-- A process diagram: the use case in a lane of a pool, both drawn upright (VPartition=1).
+INSERT INTO t_object (object_id, object_type, name, note, package_id, parentid, ea_guid, stereotype, pdata1, scope, status, version, phase, complexity, author, tpos, ntype, createddate, modifieddate) VALUES
+ (8, 'ActivityPartition', 'Shop', 'The shop as a whole', 2, 0, '{00000000-0000-0000-0000-000000000108}', 'Pool', NULL, 'Public', 'Proposed', '1.0', '1.0', '1', 'admin', 4, 0, now(), now()),
+ (9, 'ActivityPartition', 'Sales', 'Takes the orders', 2, 8, '{00000000-0000-0000-0000-000000000109}', 'Lane', NULL, 'Public', 'Proposed', '1.0', '1.0', '1', 'admin', 1, 0, now(), now());
+INSERT INTO t_diagram (diagram_id, package_id, parentid, diagram_type, name, notes, ea_guid, stereotype, author, version, cx, cy, scale, orientation, tpos, createddate, modifieddate) VALUES
+ (2, 2, 0, 'Activity', 'Order process', 'Who handles an order', '{00000000-0000-0000-0000-000000000702}', NULL, 'admin', '1.0', 800, 600, 100, 'P', 0, now(), now());
+INSERT INTO t_diagramobjects (instance_id, diagram_id, object_id, sequence, objectstyle, recttop, rectleft, rectright, rectbottom) VALUES
+ (3, 2, 8, 1, 'VPartition=1;', -50, 50, 450, -450), (4, 2, 9, 2, 'NSL=0;VPartition=1;', -80, 50, 250, -450), (5, 2, 6, 3, '', -150, 90, 210, -220);
+
 INSERT INTO t_glossary (term, type, meaning) VALUES
  ('Customer', 'Business', 'A person or company that buys goods'),
  ('Order', 'Business', 'A request to deliver goods');

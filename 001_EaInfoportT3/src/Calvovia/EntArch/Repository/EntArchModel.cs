@@ -106,6 +106,24 @@ namespace Calvovia.EntArch.Repository.Entity.Diagram
         public System.Drawing.Rectangle Rectangle => System.Drawing.Rectangle.FromLTRB(Row.RectLeft ?? 0, Row.RectTop ?? 0, Row.RectRight ?? 0, Row.RectBottom ?? 0);
         /// <summary>The style string of the element on the diagram ("Key=value;" pairs).</summary>
         public string Style { get => Row.ObjectStyle; set => Row.ObjectStyle = value; }
+        public DiagramObjectStyle DiagramObjectStyle => new(Style);
+    }
+
+    /// <summary>The values of a diagram object's style string ("Key=value;" pairs; a later pair wins).</summary>
+    public class DiagramObjectStyle
+    {
+        private readonly Dictionary<string, string> _values = new();
+
+        public DiagramObjectStyle(string style)
+        {
+            foreach (var pair in (style ?? "").Split(';', System.StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split('=', 2)).Where(p => p.Length == 2))
+            {
+                _values[pair[0].Trim()] = pair[1].Trim();
+            }
+        }
+
+        /// <summary>A partition (pool, lane) drawn upright, its name across its top: VPartition=1.</summary>
+        public bool IsVerticalPartition => _values.GetValueOrDefault("VPartition") == "1";
     }
 }
 
