@@ -72,6 +72,15 @@ namespace EaInfoportT3.Controllers
             return RedirectToAction(returnAction ?? "Index", returnController ?? "Home");
         }
 
+        /// <summary>
+        /// Where the sign-in cookie sends a signed-in user whom a policy refuses: the Forbidden page.
+        /// </summary>
+        [HttpGet]
+        public IActionResult AccessDenied(string returnUrl = null)
+        {
+            return this.ForbiddenView(InfoportController.View.FullPage, InfoportController.Access.Page);
+        }
+
         [HttpGet]
         public async Task<IActionResult> Logout()
         {
