@@ -114,9 +114,26 @@ namespace EaInfoportT3.Tests.Publication
             var page = await browser.GetStringAsync($"/Publication/Envelope/{envelope}");
 
             Assert.Contains("Domain model", page);
-            Assert.Contains("PublicationDiscussion", page);
+            Assert.Contains($"/Publication/DiscussionDetail?discussionGuid={topic}\">Gross?</a>", page);
             var image = await browser.GetAsync(Regex.Match(page, "<img src=\"([^\"]+)\"").Groups[1].Value);
             Assert.Equal("image/png", image.Content.Headers.ContentType?.MediaType);
+            // The topic's pages: its detail with the count of its posts, and the posts.
+            Assert.Contains($"DiscussionPostList?discussionGuid={topic}\">1</a>", await browser.GetStringAsync($"/Publication/DiscussionDetailFull?discussionGuid={topic}"));
+            Assert.Contains("<td>Yes</td>", await browser.GetStringAsync($"/Publication/DiscussionPostList?discussionGuid={topic}"));
+        });
+
+        [Fact]
+        public Task TheEnvelopeMovesIntoASectionOpenedOnItsMovePage() => WithPublishedEnvelope(async (browser, section, envelope) =>
+        {
+            await browser.PostAsync($"/Publication/SectionCreate/{section}", Form.Fields(await browser.GetStringAsync($"/Publication/SectionCreate/{section}"))
+                .With("Name", "Archive").With("DefaultReadAllowed", "true").With("ApproveRequired", "false"));
+            var move = await browser.GetStringAsync($"/Publication/EnvelopeMove/{envelope}");
+
+            var opened = await browser.PostAsync("/Publication/EnvelopeMove", Form.Fields(Regex.Match(move, "<form [^>]*>((?!</form>).)*>Archive</button>.*?</form>", RegexOptions.Singleline).Value));
+            var moved = await browser.PostAsync("/Publication/EnvelopeMove", Form.Fields(Regex.Match(await opened.Content.ReadAsStringAsync(), "<form [^>]*publication-move.*?</form>", RegexOptions.Singleline).Value));
+
+            Assert.StartsWith($"/Publication/Envelope/{envelope}", moved.Headers.Location?.OriginalString);
+            Assert.Contains(">Archive</a> <span>/</span>", await browser.GetStringAsync(moved.Headers.Location.OriginalString));
         });
 
         [Fact]
