@@ -38,10 +38,12 @@ namespace EaInfoportT3.Controllers
         {
             if (ModelState.IsValid)
             {
-                // A directory account signs in against the directory (its portal user created or synced); others against the portal database.
+                // A directory account signs in against the directory (its portal user created or synced); others against the portal database, where a deleted user signs in no more.
                 var directoryUser = userActiveDirectoryManager.CheckAndSyncLoginAgainstActiveDirectory(new ActiveDirectoryLoginInfo { UserName = model.UserName, Password = model.Password });
                 if (directoryUser != null) await _signInManager.SignInAsync(directoryUser, false);
-                var result = directoryUser != null ? Microsoft.AspNetCore.Identity.SignInResult.Success : await _signInManager.PasswordSignInAsync(model.UserName, model.Password, false, false);
+                var result = directoryUser != null ? Microsoft.AspNetCore.Identity.SignInResult.Success
+                    : (await _signInManager.UserManager.FindByNameAsync(model.UserName))?.IsDeleted == true ? Microsoft.AspNetCore.Identity.SignInResult.Failed
+                    : await _signInManager.PasswordSignInAsync(model.UserName, model.Password, false, false);
                 if (result.Succeeded)
                 {
                     return LocalRedirect(Url.IsLocalUrl(model.ReturnURL) ? model.ReturnURL : "/");

@@ -12,7 +12,8 @@ namespace EaInfoportT3.Controllers
     {
         /// <summary>
         /// The diagram for the position editor: its image and the places of its elements in
-        /// diagram coordinates, the numbers Repository/UpdateDiagramPosition takes back.
+        /// diagram coordinates, the numbers Repository/UpdateDiagramPosition takes back. The image is
+        /// named by its path under the web root, as the page links it.
         /// </summary>
         private async Task<ModelDiagramMV> GetDiagramData(ApplicationUser user, Repository repository, string guid)
         {
@@ -26,7 +27,7 @@ namespace EaInfoportT3.Controllers
                 Name = branch.Name,
                 Type = branch.Type,
                 Stereotype = branch.Stereotype,
-                Image = image,
+                Image = image?.Replace(_hostingEnvironment.WebRootPath ?? _hostingEnvironment.ContentRootPath, ""),
                 ImageSize = size,
                 DiagramPositions = await _modelManager.GetDiagramPositionsAsync(repository.Id, guid)
             };

@@ -10,8 +10,8 @@ namespace EaInfoportT3.Controllers
         /// </summary>
         public IActionResult Index(string Id)
         {
-            // A null Id still redirects, just without an id route value.
-            return RedirectToAction("Index", "Repository", new { Id });
+            // The page reads the element as guid; a null Id still redirects, just without it.
+            return RedirectToAction("Index", "Repository", new { guid = Id });
         }
     }
 }

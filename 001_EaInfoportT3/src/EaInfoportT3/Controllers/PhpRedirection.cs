@@ -18,9 +18,9 @@ namespace EaInfoportT3.Controllers
 	{
 		public IActionResult Index(string controller, string action, string id, bool force = false)
 		{
-			// Only id is passed on; controller, action and force are accepted but ignored, so
-			// every old link lands on the repository index.
-			return RedirectToAction("Index", "Repository", new { id = id });
+			// Only id is passed on, as the guid the page reads; controller, action and force are
+			// accepted but ignored, so every old link lands on the repository index.
+			return RedirectToAction("Index", "Repository", new { guid = id });
 		}
 	}
 }

@@ -387,7 +387,7 @@ namespace EaInfoportT3.Controllers
             if (users.Length == 0)
             {
                 return RedirectToAction("SectionPermissions_UsersAdd",
-                    new { id, permissionTo, message = "SelectedRequired", returnBack });
+                    new { id, permission = permissionTo, message = "SelectedRequired", returnBack });
             }
 
             // permissionIn names the list the user came from. When it is absent, the granted
@@ -402,8 +402,8 @@ namespace EaInfoportT3.Controllers
             if (result.Succeeded)
             {
                 // returnBack is used as an action name on this controller, and returnPermission is
-                // passed to it as a route value.
-                return RedirectToAction(returnBack, new { id, returnPermission, message = "SuccessAdd" });
+                // passed to it as the permission it reads.
+                return RedirectToAction(returnBack, new { id, permission = returnPermission, message = "SuccessAdd" });
             }
 
             // On failure the GET action is called directly and not by redirect. The errors added

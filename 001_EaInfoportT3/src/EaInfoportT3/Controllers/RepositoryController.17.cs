@@ -216,7 +216,7 @@ public partial class RepositoryController : CalvoviaController
 
         if (groups.Length == 0)
         {
-            return RedirectToAction("x_PackagePermissions_GroupsAdd", new { guid, key, permissionTo, message = "SelectedRequired", returnBack, view });
+            return RedirectToAction("x_PackagePermissions_GroupsAdd", new { guid, key, permission = permissionTo, message = "SelectedRequired", returnBack, view });
         }
 
         ModelClaimFlag returnPermission = !permissionIn.HasValue ? permissionTo : permissionIn.GetValueOrDefault();

@@ -56,7 +56,7 @@ namespace EaInfoportT3.Controllers
                 {
                     guid,
                     key,
-                    permissionTo,
+                    permission = permissionTo,
                     message = nameof(UserMessages.SelectedRequired),
                     returnBack,
                     view
@@ -80,7 +80,7 @@ namespace EaInfoportT3.Controllers
                 {
                     guid,
                     key,
-                    permissionIn = returnPermission,
+                    permission = returnPermission,
                     view,
                     message = nameof(UserMessages.SuccessAdd)
                 });

@@ -76,7 +76,7 @@ namespace EaInfoportT3.Controllers
                     {
                         guid,
                         key,
-                        permissionTo,
+                        permission = permissionTo,
                         view,
                         message = "SelectedRequired",
                         returnBack
@@ -311,7 +311,7 @@ namespace EaInfoportT3.Controllers
                     {
                         guid,
                         key,
-                        permissionTo,
+                        permission = permissionTo,
                         message = "SelectedRequired",
                         returnBack,
                         view

@@ -220,7 +220,7 @@ namespace EaInfoportT3.Controllers
             // A user with at least one view goes straight to the first view returned by
             // GetUserViews. The order of that list decides the landing view. The plain page is
             // shown only when the list is empty.
-            if (views.Count > 0) return RedirectToAction("Index", "Repository", new {RepositoryViewId = views.First().ID});
+            if (views.Count > 0) return RedirectToAction("Index", "Repository", new { view = views.First().ID });
             return View();
         }
 

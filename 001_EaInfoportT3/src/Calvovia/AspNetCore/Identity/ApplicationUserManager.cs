@@ -1016,10 +1016,9 @@ namespace Calvovia.AspNetCore.Identity
                 var usersOld = GetApplicationGroupStore().GetUsersAsync(group, false, CancellationToken).Result;
                 var usersCurrentActive = GetApplicationUserStoreActiveDirectory()
                     .GetUsersForSynchronizeAsync(users, CancellationToken).Result;
-                // Members of the synchronized group who no longer appear in the directory list.
-                // Except compares the user objects from the two store calls, so the match depends
-                // on the equality the user type defines.
-                var usersRemove = usersOld.Except(usersCurrentActive);
+                // Members of the synchronized group who no longer appear in the directory list. The
+                // two stores read the users through contexts of their own, so they are matched by id.
+                var usersRemove = usersOld.ExceptBy(usersCurrentActive.Select(u => u.Id), u => u.Id);
                 foreach (var user in usersRemove)
                 {
                     ADLogger.LogDebug("User {username} for remove from group", user.UserName);

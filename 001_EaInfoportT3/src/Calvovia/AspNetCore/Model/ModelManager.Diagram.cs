@@ -102,7 +102,7 @@ namespace Calvovia.AspNetCore.Model
             foreach (var diagramObject in await (await repo.GetDiagramAsync(diagramGuid)).GetDiagramObjectsAsync())
             {
                 var element = await repo.GetElementAsync(diagramObject.ObjectID);
-                positions.Add(new EaInfoportT3.Services.Repository.DiagramPosition { ObjectGUID = element?.Guid, Rectangle = diagramObject.Rectangle });
+                positions.Add(new EaInfoportT3.Services.Repository.DiagramPosition { ObjectGUID = element?.Guid, ObjectID = diagramObject.ObjectID, Rectangle = diagramObject.Rectangle });
             }
 
             return positions;

@@ -296,7 +296,7 @@ namespace Calvovia.AspNetCore.Publication
         }
 
         /// <summary>
-        /// Saves name, notes and position of the envelope; name and notes changes are logged.
+        /// Saves name and notes of the envelope (its position stays as ordered); the changes are logged.
         /// </summary>
         public virtual async Task<IdentityResult> UpdateAsync(Envelope envelope, ApplicationUser user)
         {
@@ -309,7 +309,6 @@ namespace Calvovia.AspNetCore.Publication
             if (stored.Notes != envelope.Notes) changes.Add((PublicationChangeEnum.Description, stored.Notes, envelope.Notes));
             stored.Name = envelope.Name;
             stored.Notes = envelope.Notes;
-            stored.Position = envelope.Position;
             var result = await _envelopeStore.UpdateAsync(stored, CancellationToken);
             foreach (var (type, oldValue, newValue) in changes)
             {

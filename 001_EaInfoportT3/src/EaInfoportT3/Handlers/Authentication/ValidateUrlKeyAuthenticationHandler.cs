@@ -28,7 +28,7 @@ public class ValidateUrlKeyAuthenticationHandler : AuthenticationHandler<Validat
             return AuthenticateResult.Success(new AuthenticationTicket(signedIn.Principal, Scheme.Name));
 
         if (!string.IsNullOrEmpty(Request.Query["key"]))
-            return AuthenticateResult.Success(new AuthenticationTicket(new ClaimsPrincipal(new ClaimsIdentity(Scheme.Name)), Scheme.Name));
+            return AuthenticateResult.Success(new AuthenticationTicket(new ClaimsPrincipal(new KeyIdentity(Scheme.Name)), Scheme.Name));
 
         return AuthenticateResult.NoResult();
     }
@@ -36,5 +36,14 @@ public class ValidateUrlKeyAuthenticationHandler : AuthenticationHandler<Validat
     protected override Task HandleChallengeAsync(AuthenticationProperties properties)
     {
         return Context.ChallengeAsync(properties);
+    }
+
+    /// <summary>
+    /// A request passed on its key: no claims (the actions take it as not signed in), named after
+    /// the scheme, the name the antiforgery tokens of the shared page's forms ask of it.
+    /// </summary>
+    private sealed class KeyIdentity(string scheme) : ClaimsIdentity(scheme)
+    {
+        public override string Name => AuthenticationType;
     }
 }

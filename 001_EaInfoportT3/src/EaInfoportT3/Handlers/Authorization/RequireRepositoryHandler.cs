@@ -1,11 +1,14 @@
 using Calvovia.AspNetCore.Enumeration;
 using Calvovia.AspNetCore.Identity;
+using EaInfoportT3.Extensions.ServiceStartup;
 using Microsoft.AspNetCore.Authorization;
 
 namespace EaInfoportT3.Handlers.Authorization
 {
     /// <summary>
-    /// Checks the role in the user's current repository, through the user's groups as well.
+    /// Checks the role in the user's current repository, through the user's groups as well. A
+    /// request that the URLKEY scheme passed on its key (a shared link, no signed-in user) goes on
+    /// to the action, which checks the key itself.
     /// </summary>
     public class RequireRepositoryHandler : AuthorizationHandler<RequireRepositoryRequirement>
     {
@@ -24,6 +27,7 @@ namespace EaInfoportT3.Handlers.Authorization
             var user = await _userManager.GetUserAsync(context.User);
             if (user == null)
             {
+                if (context.User.Identity?.AuthenticationType == AuthenticationExtensionService.DP_AUTHENTICATION) context.Succeed(requirement);
                 return;
             }
 

@@ -10,6 +10,11 @@ namespace EaInfoportT3.Services.Repository
         public string ObjectGUID { get; set; }
 
         /// <summary>
+        /// The element's object id, the key Repository/UpdateDiagramPosition moves it by.
+        /// </summary>
+        public int ObjectID { get; set; }
+
+        /// <summary>
         /// The GUID a click on the position opens: the element's own.
         /// </summary>
         public string TargetGUID { get; set; }

@@ -72,7 +72,7 @@ public partial class TreeManager
         /// <param name="force">Force override</param>
         /// <param name="edit">Is the detail view in edit mode</param>
         /// <param name="Element">Is the diagram an element or not</param>
-        public RepoTreeBranch GetDetail<Key>(int repo, Key key, DetailProperty property, bool force, bool edit = false, bool Element = false)
+        public RepoTreeBranch GetDetail<Key>(int repo, Key key, DetailProperty property = DetailProperty.None, bool force = false, bool edit = false, bool Element = false)
         {
             RepoTreeBranch branch = GetNode(repo, key, Element);
 

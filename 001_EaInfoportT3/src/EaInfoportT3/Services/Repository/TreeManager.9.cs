@@ -398,8 +398,8 @@ namespace EaInfoportT3.Services.Repository
             var attributes = parent is IRepoTreeBranchContainsAttributes ? ((IRepoTreeBranchContainsAttributes)parent).Attributes : null;
             if (force || attributes == null)
             {
-                attributes = eaStore.LoadAttributeListAsync<string>(
-                    null,
+                attributes = eaStore.LoadAttributeListAsync(
+                    parent.ID,
                     parent
                     ).Result;
                 foreach (var item in attributes)
@@ -440,8 +440,8 @@ namespace EaInfoportT3.Services.Repository
             var operations = parent is IRepoTreeBranchContainsOperations ? ((IRepoTreeBranchContainsOperations)parent).Operations : null;
             if (force || operations == null)
             {
-                operations = eaStore.LoadOperationListAsync<string>(
-                    null,
+                operations = eaStore.LoadOperationListAsync(
+                    parent.ID,
                     parent
                     ).Result;
                 foreach (var item in operations)

@@ -9,12 +9,12 @@ namespace EaInfoportT3.Services.Repository
     {
         /// <summary>
         /// Whether the cached image of the diagram is not older than the diagram (false for no such
-        /// diagram or no image yet).
+        /// diagram or no image yet); the cache's files are named "&lt;guid&gt;[...].png".
         /// </summary>
         public bool IsDiagramImageValid(int repo, string diagramGuid)
         {
             var diagram = _eaStoreFactory.Resolve(repo).LoadDiagramItemAsync(diagramGuid).Result;
-            return diagram != null && _diskCache.TryGetValue(repo, diagramGuid, diagram.ModifiedDate, out string _);
+            return diagram != null && _diskCache.TryGetValue(repo, diagramGuid.Trim('{', '}') + "*.png", diagram.ModifiedDate, out string _);
         }
 
         /// <summary>The elements placed on the diagram (an element placed twice comes twice).</summary>

@@ -112,7 +112,7 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
       // throws before any query runs.
       await Task.Delay(0, cancellationToken: cancellationToken);
       // The key goes through Convert.ToInt32, so a non-numeric string throws FormatException.
-      var OperationObj = Operations.Where(X => X.ObjectID == Convert.ToInt32(parKey)).OrderBy(X => X.Pos).Select(Op => new RepoTreeBranchOperation(parent, Op.OperationGUID, Op.OperationID, Op.ObjectID, Op.Name, Op.Type, Op.Stereotype));
+      var OperationObj = Operations.Where(X => X.ObjectID == Convert.ToInt32(parKey)).OrderBy(X => X.Pos).Select(Op => new RepoTreeBranchOperation(parent, Op.OperationGUID, Op.OperationID, Op.ObjectID, Op.Name, "Operation", Op.Stereotype));
       var result = await OperationObj.ToListAsync(cancellationToken);
       return result;
    }
@@ -139,7 +139,7 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
       // Returns null when no operation has this GUID. SingleOrDefaultAsync throws when more than
       // one does.
       var ComObj = await Operations.Where(X => X.OperationGUID == Convert.ToString(key))
-         .Select(Op => new RepoTreeBranchOperation(parent, Op.OperationGUID, Op.OperationID, Op.ObjectID, Op.Name, Op.Type, Op.Stereotype))
+         .Select(Op => new RepoTreeBranchOperation(parent, Op.OperationGUID, Op.OperationID, Op.ObjectID, Op.Name, "Operation", Op.Stereotype))
          .SingleOrDefaultAsync(cancellationToken);
       return ComObj;
    }

@@ -191,12 +191,13 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
         }
 
         /// <summary>
-        /// Shows or hides the connector's link on the diagram.
+        /// Shows or hides the connector's link on the diagram (the link is known by its own id; the
+        /// diagram's connector list sends no connector id).
         /// </summary>
         public async Task<bool> UpdateConnectorHiddenStatusAsync(string diagramGuid, int diagLinkId, int connectorId, bool hidden, ControllerContext controllerContext)
         {
             var diagramId = await DiagramIdOfAsync(diagramGuid, default);
-            var link = await DiagramLinks.SingleOrDefaultAsync(l => l.InstanceId == diagLinkId && l.DiagramId == diagramId && l.ConnectorId == connectorId);
+            var link = await DiagramLinks.SingleOrDefaultAsync(l => l.InstanceId == diagLinkId && l.DiagramId == diagramId);
             if (link == null) return false;
             link.Hidden = hidden ? 1 : 0;
             await SaveChanges(controllerContext.HttpContext.User, default);
