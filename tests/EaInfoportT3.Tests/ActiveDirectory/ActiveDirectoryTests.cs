@@ -5,8 +5,11 @@ using EaInfoportT3.Extensions.ServiceStartup;
 using EaInfoportT3.Handlers.ActiveDirectory;
 using EaInfoportT3.Managers.UserActiveDirectory;
 using EaInfoportT3.NullObjectPattern.ActiveDirectory;
+using EaInfoportT3.Services.Scheduler;
 using EaInfoportT3.Services.Scheduler.AD;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging.Abstractions;
+using Microsoft.Extensions.Options;
 using Xunit;
 
 namespace EaInfoportT3.Tests.ActiveDirectory
@@ -108,6 +111,37 @@ namespace EaInfoportT3.Tests.ActiveDirectory
                 Assert.Equal("jnovak@example.org", user.Email);
                 Assert.True(await groups.IsInUserAsync(await groups.FindByIdAsync(portalGroupId), user));
                 Assert.Null(await users.FindByNameAsync("svc"));
+            }
+        }
+
+        /// <summary>
+        /// The job with RemoveUserFromGroup on (SchedulerJobs:SynchronizeADUsersJob) takes out of a
+        /// linked group only those no longer in its directory group.
+        /// </summary>
+        [Fact]
+        public async Task SynchronizingWithRemovalKeepsTheMembersStillInTheDirectoryGroup()
+        {
+            string portalGroupId;
+            using (var scope = _portal.Services.CreateScope())
+            {
+                var manager = scope.ServiceProvider.GetRequiredService<ActiveDirectoryManager>();
+                var group = new ActiveDirectoryGroup { Name = "Architects", ActiveDirectory = await RegisterAsync(manager, "Removing") };
+                await manager.CreateActiveDirectoryGroupAsync(group);
+                var portalGroup = new ApplicationGroup("Removing architects", RepositoryMVHelper.PortalId);
+                await scope.ServiceProvider.GetRequiredService<ApplicationGroupManager<ApplicationGroup, ApplicationUser, Calvovia.AspNetCore.Identity.Repository>>().CreateAsync(portalGroup);
+                await manager.AddIdentityDirectoryGroupAsync(group, portalGroup);
+                portalGroupId = portalGroup.Id;
+            }
+            var options = new ServiceCollection().Configure<SynchronizeADUsersJobOptions>("SynchronizeADUsersJob", o => o.RemoveUserFromGroup = true)
+                .BuildServiceProvider().GetRequiredService<IOptionsMonitor<SynchronizeADUsersJobOptions>>();
+
+            await new SynchronizeADUsersService(options, NullLogger<SynchronizeADUsersService>.Instance, _portal.Services.GetRequiredService<IServiceScopeFactory>()).SynchronizeAsync();
+
+            using (var scope = _portal.Services.CreateScope())
+            {
+                var groups = scope.ServiceProvider.GetRequiredService<ApplicationGroupManager<ApplicationGroup, ApplicationUser, Calvovia.AspNetCore.Identity.Repository>>();
+                var jnovak = await scope.ServiceProvider.GetRequiredService<ApplicationUserManager<ApplicationUser, ApplicationGroup, Calvovia.AspNetCore.Identity.Repository>>().FindByNameAsync("jnovak");
+                Assert.True(await groups.IsInUserAsync(await groups.FindByIdAsync(portalGroupId), jnovak));
             }
         }
     }

@@ -187,6 +187,18 @@ namespace EaInfoportT3.Tests.Identity
         }
 
         [Fact]
+        public async Task ADeletedUserIsRefusedAtSignIn()
+        {
+            var browser = await Administrator(Portal);
+            await Submit(browser, $"/ManageUser/UserDelete/{await CreateUser(browser, "jan")}");
+
+            var visitor = _host.Host.Browser();
+            var refused = await visitor.PostAsync("/Account/Login", Form.Fields(await visitor.GetStringAsync("/Account/Login")).With("UserName", "jan").With("Password", "Secret1!"));
+
+            Assert.Contains("Invalid user name or password.", await refused.Content.ReadAsStringAsync());
+        }
+
+        [Fact]
         public async Task AUserRemovedFromTheModelRepositoryLeavesItsListAndItsRepositories()
         {
             var browser = await Administrator(ModelRepository);

@@ -1,4 +1,5 @@
 using System.Net;
+using System.Text.RegularExpressions;
 using EaInfoportT3.Tests.Publication;
 using EaInfoportT3.Tests.Start;
 using Xunit;
@@ -67,5 +68,40 @@ public class ModelPagesTests
         Assert.Equal(HttpStatusCode.Redirect, created.StatusCode);
         var guid = WebUtility.UrlDecode(created.Headers.Location!.ToString().Split("guid=")[1]);
         Assert.Equal("Invoice rules", await browser.GetStringAsync("/Repository/DownloadDocument?guid=" + WebUtility.UrlEncode(guid)));
+    });
+
+    private const string Diagram = "guid=%7B00000000-0000-0000-0000-000000000701%7D";
+
+    /// <summary>The image the page shows, as the browser gets it.</summary>
+    private static async Task<string> ImageType(HttpClient browser, string page) =>
+        (await browser.GetAsync(Regex.Match(page, "<img src=\"([^\"]+)\"").Groups[1].Value)).Content.Headers.ContentType?.MediaType;
+
+    /// <summary>Order (object 4) moved on the position page; Customer (object 3) stays.</summary>
+    [Fact]
+    public Task AnElementMovedOnThePositionPageMovesAloneAndThePageShowsTheDiagram() => TreeServicesHost.SignedInAsync(async browser =>
+    {
+        const string page = "/Model/GetDiagramForUpdate?" + Diagram;
+        var before = await browser.GetStringAsync(page);
+        var fields = Form.Fields(before);
+        int At(List<KeyValuePair<string, string>> form, string name) => int.Parse(form.Single(f => f.Key == name).Value);
+
+        await browser.PostAsync("/Repository/UpdateDiagramPosition", Form.Fields(before)
+            .With("positions[4][Left]", (At(fields, "positions[4][Left]") + 100).ToString()).With("positions[4][Right]", (At(fields, "positions[4][Right]") + 100).ToString()));
+
+        var after = Form.Fields(await browser.GetStringAsync(page));
+        Assert.Equal(At(fields, "positions[4][Left]") + 100, At(after, "positions[4][Left]"));
+        Assert.Equal(At(fields, "positions[3][Left]"), At(after, "positions[3][Left]"));
+        Assert.Equal("image/png", await ImageType(browser, before));
+    });
+
+    /// <summary>The diagram's page of a notification subscription, and the drawn image kept valid.</summary>
+    [Fact]
+    public Task TheNotificationPageShowsTheDiagramWhoseImageIsValid() => TreeServicesHost.SignedInAsync(async browser =>
+    {
+        await browser.GetAsync("/Notification/NotificationEveryDay?GUID=%7B00000000-0000-0000-0000-000000000701%7D");
+        var subscription = Regex.Match(await browser.GetStringAsync("/Notification/Overview"), "ChangeNotificationTypeForDiagram/(\\d+)").Groups[1].Value;
+
+        Assert.Equal("image/png", await ImageType(browser, await browser.GetStringAsync("/Notification/ChangeNotificationTypeForDiagram/" + subscription)));
+        Assert.Equal("true", await browser.GetStringAsync("/Repository/IsDiagramImageValid?" + Diagram));
     });
 }

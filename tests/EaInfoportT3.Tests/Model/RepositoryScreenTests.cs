@@ -99,10 +99,11 @@ public class RepositoryScreenTests : IClassFixture<PermissionsFixture>
         Assert.Equal((0, 100, -20, -80), (place.Left, place.Right, place.Top, place.Bottom));
     }
 
+    /// <summary>The diagram's connector list posts the link's id, the box and the diagram, no connector id.</summary>
     [Fact]
     public void HiddenConnectorIsListedHidden()
     {
-        Assert.IsType<OkResult>(Controller().HideConnectorOnDiagram(1, Diagram, true, 1));
+        Assert.IsType<OkResult>(Controller().HideConnectorOnDiagram(1, Diagram, true, 0));
         DbInitializer.DefineDynamicDetail(_f.Services.CreateScope().ServiceProvider.GetRequiredService<InfoportDbContext>()); // the layouts a fresh install seeds
 
         var model = (ElementPropertyViewModel<string>)Assert.IsType<ViewResult>(Controller().DiagramConnectors(Diagram)).Model!;

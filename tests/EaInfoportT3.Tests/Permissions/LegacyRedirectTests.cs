@@ -25,7 +25,7 @@ namespace EaInfoportT3.Tests.Permissions
             var response = await client.GetAsync("/PhpRedirection/Index?id=%7BA1B2%7D&force=true");
 
             Assert.Equal(HttpStatusCode.Redirect, response.StatusCode);
-            Assert.Equal("/Repository/Index/%7BA1B2%7D", response.Headers.Location?.OriginalString);
+            Assert.Equal("/Repository?guid=%7BA1B2%7D", response.Headers.Location?.OriginalString);
         }
     }
 }

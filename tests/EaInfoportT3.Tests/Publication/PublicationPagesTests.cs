@@ -129,5 +129,32 @@ namespace EaInfoportT3.Tests.Publication
             Assert.StartsWith($"/Publication/Envelope/{envelope}", moved.Headers.Location?.OriginalString);
             Assert.Contains("Domain model", await browser.GetStringAsync(moved.Headers.Location.OriginalString));
         });
+
+        [Fact]
+        public Task AnEmptySelectionReturnsToTheUsersOfItsPermission() => WithPublishedEnvelope(async (browser, section, envelope) =>
+        {
+            var add = $"/Publication/SectionPermissions_UsersAdd?id={section}&permission=Approver&returnBack=SectionPermissions";
+            var back = await browser.PostAsync("/Publication/SectionPermissions_UsersAdd", Form.Fields(await browser.GetStringAsync(add)));
+
+            Assert.Contains(new KeyValuePair<string, string>("permissionTo", "Approver"), Form.Fields(await browser.GetStringAsync(back.Headers.Location!.OriginalString)));
+        });
+
+        /// <summary>
+        /// A second envelope of the diagram, renamed on its edit form, stays after the first; the
+        /// section log dates the changes.
+        /// </summary>
+        [Fact]
+        public Task AnEditedEnvelopeKeepsItsPlaceAndTheSectionLogDatesIt() => WithPublishedEnvelope(async (browser, section, envelope) =>
+        {
+            var create = $"/Publication/EnvelopeCreate?guid={WebUtility.UrlEncode(PublicationFixture.DiagramGuid)}&id={section}";
+            await browser.PostAsync("/Publication/EnvelopeCreate", Form.Fields(await browser.GetStringAsync(create)).With("save", "true"));
+            IEnumerable<string> Envelopes(string page) => Regex.Matches(page, @"/Publication/Envelope/(\d+)").Select(m => m.Groups[1].Value).Distinct();
+            var second = Envelopes(await browser.GetStringAsync($"/Publication/Section/{section}")).Single(id => id != envelope);
+
+            await browser.PostAsync($"/Publication/EnvelopeEdit/{second}", Form.Fields(await browser.GetStringAsync($"/Publication/EnvelopeEdit/{second}")).With("Name", "Process model"));
+
+            Assert.Equal(new[] { envelope, second }, Envelopes(await browser.GetStringAsync($"/Publication/Section/{section}")));
+            Assert.Matches(@">\s*\d\d.\d\d.\d{4} \d\d:\d\d:\d\d\s*<", await browser.GetStringAsync($"/Publication/SectionLog/{section}"));
+        });
     }
 }

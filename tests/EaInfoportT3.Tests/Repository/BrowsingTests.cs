@@ -15,6 +15,7 @@ public class BrowsingTests : IClassFixture<BrowsingHost>
 {
     private const int Repository = 2;
     private const string Customer = "{00000000-0000-0000-0000-000000000103}";
+    private const string GetName = "{00000000-0000-0000-0000-000000000301}";
     private readonly BrowsingHost _host;
 
     public BrowsingTests(BrowsingHost host) => _host = host;
@@ -47,6 +48,24 @@ public class BrowsingTests : IClassFixture<BrowsingHost>
         Assert.Equal("Customer", node.Properties["Name"]);
         Assert.Equal("Sales", node.Leafs[DetailProperty.TaggedValues].Single().Properties["Value"]);
         Assert.Single(node.Leafs[DetailProperty.Risks]);
+    }
+
+    [Fact]
+    public async Task An_element_opened_in_the_tree_lists_its_attributes_and_operations()
+    {
+        var browser = await _host.AdminAsync();
+
+        var nodes = await browser.GetStringAsync("/Repository/TreeData?deep=1&guid=" + Customer);
+
+        Assert.Contains("\"text\":\"Email\"", nodes);
+        Assert.Contains("\"text\":\"GetName\"", nodes);
+        Assert.Equal("true", await browser.GetStringAsync("/Tree/IsOperation?guid=" + GetName));
+    }
+
+    [Fact]
+    public async Task The_operation_detail_holds_its_values()
+    {
+        Assert.Contains("Returns the full name", await (await _host.AdminAsync()).GetStringAsync("/Repository/Detail?guid=" + GetName));
     }
 
     [Fact]
