@@ -356,7 +356,7 @@ Write(await Html.PartialAsync("./x_Shared/PackagePermission_DetailBtn", Model));
 #line 81 "/Views/Repository/x_PackagePermissions.cshtml"
 // The back link goes to Index with this package's guid and key and the viewId taken from
 // Model.ViewId.
-Write(await Html.PartialAsync("../Shared/cshtml/link_back", new ViewDataDictionary(ViewData) { { "link_action", "Index" }, { "back_params", new { guid = Model.PackageViewModel.Package.Guid, key = Model.PackageViewModel.Key, viewId = Model.ViewId } } }));
+Write(await Html.PartialAsync("../Shared/cshtml/link_back", new ViewDataDictionary(ViewData) { { "link_action", "Index" }, { "back_params", new { guid = Model.PackageViewModel.Package.Guid, key = Model.PackageViewModel.Key, view = Model.ViewId } } }));
 
 #line default
 #line hidden

@@ -85,8 +85,10 @@ public class ModelPagesTests
         var fields = Form.Fields(before);
         int At(List<KeyValuePair<string, string>> form, string name) => int.Parse(form.Single(f => f.Key == name).Value);
 
-        await browser.PostAsync("/Repository/UpdateDiagramPosition", Form.Fields(before)
+        var moved = await browser.PostAsync("/Repository/UpdateDiagramPosition", Form.Fields(before)
             .With("positions[4][Left]", (At(fields, "positions[4][Left]") + 100).ToString()).With("positions[4][Right]", (At(fields, "positions[4][Right]") + 100).ToString()));
+
+        Assert.Contains("view=", moved.Headers.Location!.ToString()); // back on the page in its view
 
         var after = Form.Fields(await browser.GetStringAsync(page));
         Assert.Equal(At(fields, "positions[4][Left]") + 100, At(after, "positions[4][Left]"));

@@ -132,7 +132,9 @@ public class ScreenViewsTests : IClassFixture<BrowsingHost>
         var id = Regex.Match(await browser.GetStringAsync("/View/ViewList"), "/View/ViewEdit/(\\d+)\">").Groups[1].Value;
 
         var saved = await browser.PostAsync("/View/ViewEdit", Form.Fields(await browser.GetStringAsync("/View/ViewEdit/" + id)).With("Name", "Buyers"));
-        Assert.Contains(">Buyers</a>", await browser.GetStringAsync(saved.Headers.Location));
+        var list = await browser.GetStringAsync(saved.Headers.Location);
+        Assert.Contains(">Buyers</a>", list);
+        Assert.Contains("/Repository?view=" + id, list); // the view the repository page opens
         var deleted = await browser.PostAsync("/View/ViewDelete", Form.Fields(await browser.GetStringAsync("/View/ViewDelete/" + id)));
         Assert.DoesNotContain("Buyers", await browser.GetStringAsync(deleted.Headers.Location));
     }

@@ -104,7 +104,7 @@ namespace EaInfoportT3.Controllers
             positions.Remove(0);
             if (positions.Count == 0)
             {
-                return RedirectToAction("GetDiagramForUpdate", "Model", new { guid, data = view });
+                return RedirectToAction("GetDiagramForUpdate", "Model", new { guid, view });
             }
 
             var valueMin = positions.Min(x => int.Parse(x.Value["Left"]));
@@ -131,7 +131,7 @@ namespace EaInfoportT3.Controllers
             _treeManager.UpdateDiagramPosition(user.RepositoryId, guid, positions, user.Id);
             var pack = (RepoTreeBranch)_treeManager.GetDetail(user.RepositoryId, guid);
             _treeManager.RefreshArtefactChilds(user.RepositoryId, pack);
-            return RedirectToAction("GetDiagramForUpdate", "Model", new { guid, data = view });
+            return RedirectToAction("GetDiagramForUpdate", "Model", new { guid, view });
         }
 
         public IActionResult DeleteElementFromDiagram(string guid, string element, int view = 0)
@@ -140,7 +140,7 @@ namespace EaInfoportT3.Controllers
             _treeManager.DeleteElementFromDiagram(user.RepositoryId, guid, element, user.Id);
             var pack = (RepoTreeBranch) _treeManager.GetDetail(user.RepositoryId, guid);
             _treeManager.RefreshArtefactChilds(user.RepositoryId, pack);
-            return RedirectToAction("GetDiagramForUpdate", "Model", new {guid, data = view });
+            return RedirectToAction("GetDiagramForUpdate", "Model", new { guid, view });
         }
 
         private IActionResult ForbiddenViewAjaxShowWithLog()

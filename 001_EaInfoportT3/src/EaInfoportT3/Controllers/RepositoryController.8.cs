@@ -141,7 +141,7 @@ namespace EaInfoportT3.Controllers
                     }
                 }
                 else{
-                    return RedirectToAction("Detail_ConnectorTag", new { guid = modelData.Guid, view = modelData.View });
+                    return RedirectToAction("Detail_ConnectorTag", new { connectorId = modelData.Guid, view = modelData.View });
                 }
             }
             catch (Exception e) {
@@ -218,7 +218,7 @@ namespace EaInfoportT3.Controllers
                 {
                     return RedirectToAction("EditConnectorTag", new { connectorId = modelData.Guid, view = modelData.View, propertyId });
                 }
-                return RedirectToAction("Detail_ConnectorTag", new { guid = modelData.Guid, view = modelData.View });
+                return RedirectToAction("Detail_ConnectorTag", new { connectorId = modelData.Guid, view = modelData.View });
             }
             catch (Exception e) {
                 _logger.LogError(e, "Controller: {Name}, Action: {Action}, Type: POST", GetType().Name, nameof(AddConnectorTagData));
@@ -301,7 +301,7 @@ namespace EaInfoportT3.Controllers
                     }
                     return RedirectToAction("Index", "Repository", new { guid = elementGuid, view = modelData.View });
                 }
-                return RedirectToAction("Detail_ConnectorTag", new {guid = modelData.Guid, view = modelData.View});
+                return RedirectToAction("Detail_ConnectorTag", new { connectorId = modelData.Guid, view = modelData.View });
             }
             catch (Exception e) {
                 _logger.LogError(e, "Controller: {Name}, Action: {Action}, Type: POST", GetType().Name, nameof(DeleteConnectorTagData));
