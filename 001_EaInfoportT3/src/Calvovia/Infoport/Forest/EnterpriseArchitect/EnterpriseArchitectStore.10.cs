@@ -162,6 +162,7 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
             var object_tobject = Context.TObject
                 .Where(x => x.ObjectID == parKeyInt)
                 .Single();
+            attribute.ObjectID = object_tobject.ObjectID;
 
             await SaveChanges(controllerContext.HttpContext.User, cancellationToken);
         }
@@ -295,6 +296,9 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
             var diagram = Diagrams
                 .Where(x => x.DiagramID == keyInt)
                 .Single();
+            // The diagram goes under the element parKey (0 for none) in the package pckKey.
+            diagram.ParentID = Convert.ToInt32(parKey);
+            diagram.PackageID = Convert.ToInt32(pckKey);
 
             await SaveChanges(controllerContext.HttpContext.User, cancellationToken);
         }

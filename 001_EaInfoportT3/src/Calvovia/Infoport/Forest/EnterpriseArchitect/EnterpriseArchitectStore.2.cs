@@ -197,6 +197,10 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
    public virtual async Task MoveOperationAsync<Key, ParKey>(Key key, ParKey parKey, ParKey pckKey, IObjectModelValidator objectValidator
       , ControllerContext controllerContext, CancellationToken cancellationToken = default)
    {
+      // The operation goes to the element parKey; pckKey plays no part.
+      var operation = await Operations.SingleAsync(o => o.OperationGUID == Convert.ToString(key), cancellationToken);
+      operation.ObjectID = Convert.ToInt32(parKey);
+      await SaveChanges(controllerContext.HttpContext.User, cancellationToken);
    }
 
    public virtual IQueryable<IDictionary<string, object?>> LoadOperationParametersProp(string guid)
@@ -321,6 +325,10 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
    public virtual async Task MovePackageAsync<Key, PckKey>(Key key, PckKey pckKey, IObjectModelValidator objectValidator
       , ControllerContext controllerContext, CancellationToken cancellationToken = default)
    {
+      // The package goes under the package pckKey; what it holds stays in it.
+      var package = await Packages.SingleAsync(p => p.PackageGUID == Convert.ToString(key), cancellationToken);
+      package.ParentID = Convert.ToInt32(pckKey);
+      await SaveChanges(controllerContext.HttpContext.User, cancellationToken);
    }
 
    public virtual async Task<IList<RepoTreeBranchPackage>?> LoadPackageRootsAsync(CancellationToken cancellationToken = default)
