@@ -71,7 +71,7 @@ public class TreeEditTests
     {
         Assert.Equal("{\"status\":true}", await browser.GetStringAsync($"/Model/Tree_ChangePosition?guid={Clerk}&position=1"));
 
-        Assert.Equal(new[] { "Customer login", "Clerk", "Place order" }, await Children(browser, Business));
+        Assert.Equal(new[] { "Order process", "Customer login", "Clerk", "Place order", "Shop" }, await Children(browser, Business));
         // The first cannot go further up.
         Assert.Equal("{\"status\":false}", await browser.GetStringAsync("/Model/Tree_ChangePosition?guid=%7B00000000-0000-0000-0000-000000000105%7D&position=1"));
     });
