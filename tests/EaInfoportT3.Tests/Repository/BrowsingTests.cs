@@ -33,7 +33,9 @@ public class BrowsingTests : IClassFixture<BrowsingHost>
     public async Task The_element_detail_holds_the_seeded_values_in_its_tabs()
     {
         var browser = await _host.AdminAsync();
-        Assert.Contains("A person who buys goods", await browser.GetStringAsync("/Repository/Detail?guid=" + Customer));
+        var detail = await browser.GetStringAsync("/Repository/Detail?guid=" + Customer);
+        Assert.Contains("A person who buys goods", detail);
+        Assert.Contains("href=\"/Repository/Detail_Risk?guid=" + Uri.EscapeDataString(Customer), detail); // its tab
         Assert.Contains("Data leak", await browser.GetStringAsync("/Repository/Detail_Risk?guid=" + Customer));
         Assert.Contains("Total can be negative", await browser.GetStringAsync("/Repository/Detail_Issue?guid={00000000-0000-0000-0000-000000000104}"));
         Assert.Contains("Contact address", await browser.GetStringAsync("/Repository/Detail_Attribute?guid=" + Customer));
