@@ -128,31 +128,17 @@ namespace EaInfoportT3.Controllers
         /// </summary>
         private async Task<(ApplicationUser, Repository, RepoTreeBranch, IActionResult)> GetParentForCreateAsync(string guid)
         {
-            var user = await _userManager.GetUserAsync(User);
+            var (user, repository, parent, permission) = await GetNodeAccessAsync(guid);
             if (user == null)
             {
                 return (null, null, null, View(GlobalCshtmlCodes.Unauthorized));
             }
 
-            var repository = await _repositoryManager.FindByIdAsync(user.RepositoryId);
-            if (repository == null || string.IsNullOrEmpty(guid))
-            {
-                return (user, repository, null, NotFound());
-            }
-
-            var parent = _treeManager.GetDetail(repository.Id, guid, DetailProperty.Basic);
             if (parent == null)
             {
                 return (user, repository, null, NotFound());
             }
 
-            var package = parent;
-            while (package is not RepoTreeBranchPackage)
-            {
-                package = _treeManager.GetParent(repository.Id, package);
-            }
-
-            var permission = await _modelManager.ConvertPackageClaimFlagToPermissionFlag(repository.Id, user, (RepoTreeBranchPackage)package, _treeManager);
             return permission.HasFlag(ModelAccessFlag.Create)
                 ? (user, repository, parent, null)
                 : (user, repository, parent, View(GlobalCshtmlCodes.Unauthorized));
