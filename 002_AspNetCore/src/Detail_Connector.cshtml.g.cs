@@ -772,7 +772,7 @@ using EaInfoportT3.Models.RepositoryViewModels;
 #line hidden
             EndContext();
             BeginContext(8816, 71, true);
-            WriteLiteral("&Keys.ID=\" + row[\"ID\"] + \"\\\" style=\\\"color: white; margin-left: 0px;\\\">");
+            WriteLiteral("&Keys.Connector_ID=\" + row[\"ID\"] + \"\\\" style=\\\"color: white; margin-left: 0px;\\\">");
             EndContext();
             BeginContext(8889, 23, false);
 #line 184 "/Views/Repository/Detail_Connector.cshtml"
@@ -852,7 +852,7 @@ using EaInfoportT3.Models.RepositoryViewModels;
 #line hidden
             EndContext();
             BeginContext(9347, 71, true);
-            WriteLiteral("&Keys.ID=\" + row[\"ID\"] + \"\\\" style=\\\"color: white; margin-left: 5px;\\\">");
+            WriteLiteral("&Keys.Connector_ID=\" + row[\"ID\"] + \"\\\" style=\\\"color: white; margin-left: 5px;\\\">");
             EndContext();
             BeginContext(9420, 25, false);
 #line 188 "/Views/Repository/Detail_Connector.cshtml"

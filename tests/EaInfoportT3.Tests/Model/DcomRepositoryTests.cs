@@ -51,6 +51,16 @@ public class DcomRepositoryTests : IClassFixture<ModelRepositoryFixture>
     }
 
     [Fact]
+    public async Task ClonedPackagesElementNamesTheCopy()
+    {
+        var guid = await _fixture.DcomRepository.CloneArtefact(1, DataPackage, Calvovia.AspNetCore.Model.ModelType.Package, ModelRepositoryFixture.Request());
+
+        using var context = _fixture.NewRepositoryContext();
+        var copy = await context.TPackage.SingleAsync(p => p.PackageGUID == guid);
+        Assert.Equal(copy.PackageID.ToString(), (await context.TObject.SingleAsync(o => o.ObjectGUID == guid)).Pdata1);
+    }
+
+    [Fact]
     public async Task ElementCreatedInAPackageHasItsAuthorAndDefaultVersion()
     {
         var keys = await _fixture.DcomRepository.CreateArtefact(1, DataPackage, DetailKind.Package, DetailKind.Element, "Invoice", "Class",

@@ -1,5 +1,6 @@
 using System.Net;
 using System.Text.Json;
+using System.Text.RegularExpressions;
 using EaInfoportT3.Tests.Publication;
 using EaInfoportT3.Tests.Start;
 using Xunit;
@@ -17,6 +18,7 @@ public class TreeEditTests
     private const string Business = "%7B00000000-0000-0000-0000-000000000002%7D";
     private const string Data = "%7B00000000-0000-0000-0000-000000000003%7D";
     private const string Customer = "%7B00000000-0000-0000-0000-000000000103%7D";
+    private const string Order = "%7B00000000-0000-0000-0000-000000000104%7D";
     private const string PlaceOrder = "%7B00000000-0000-0000-0000-000000000106%7D";
     private const string Clerk = "%7B00000000-0000-0000-0000-000000000107%7D";
 
@@ -47,12 +49,37 @@ public class TreeEditTests
     });
 
     [Fact]
-    public Task ClonedElementStandsBesideItsOriginal() => TreeServicesHost.SignedInAsync(async browser =>
+    public Task ConnectorEditedFromItsTabKeepsItsTypeAndItsDeleteRemovesIt() => TreeServicesHost.SignedInAsync(async browser =>
     {
-        using var clone = JsonDocument.Parse(await browser.GetStringAsync($"/Model/CloneArtefact?eaGuid={Clerk}&modelType=Element"));
+        // The tab's links, as its script ends them with the row's id (the connector "places", 1).
+        var tab = await browser.GetStringAsync("/Repository/Detail_Connector?guid=" + Customer);
+        string Link(string action) => WebUtility.HtmlDecode(Regex.Match(tab, $"href=\\\\\"(/Model/{action}\\?[^\"]*)\" \\+ row\\[\"ID\"\\]").Groups[1].Value) + "1";
 
-        Assert.Contains("Clerk (Clone)", await Children(browser, Business));
-        Assert.Contains("Clerk (Clone)", await browser.GetStringAsync("/Repository/Detail?guid=" + WebUtility.UrlEncode(clone.RootElement.GetProperty("guid").GetString())));
+        var saved = await browser.PostAsync("/Model/EditData", Form.Fields(await browser.GetStringAsync(Link("Edit")))
+            .With("OutputData[Name]", "orders").With("OutputData[Notes]", "Each order of the customer"));
+
+        Assert.Equal(HttpStatusCode.Redirect, saved.StatusCode);
+        Assert.DoesNotContain("orders", await browser.GetStringAsync("/Repository/Detail?guid=" + Customer)); // the element keeps its own values
+        tab = await browser.GetStringAsync("/Repository/Detail_Connector?guid=" + Customer);
+        Assert.Contains("\"Name\": 'orders'", tab);
+        Assert.Contains("Each order of the customer", tab);
+        Assert.Contains("\"Type\": 'Association'", tab);
+        await browser.PostAsync("/Model/DeleteData", Form.Fields(await browser.GetStringAsync(Link("Delete"))));
+        Assert.DoesNotContain("orders", await browser.GetStringAsync("/Repository/Detail_Connector?guid=" + Customer));
+    });
+
+    [Fact]
+    public Task ClonedElementStandsBesideItsOriginalWithItsAttributesAndOperations() => TreeServicesHost.SignedInAsync(async browser =>
+    {
+        using var clone = JsonDocument.Parse(await browser.GetStringAsync($"/Model/CloneArtefact?eaGuid={Order}&modelType=Element"));
+        var guid = WebUtility.UrlEncode(clone.RootElement.GetProperty("guid").GetString());
+
+        Assert.Contains("Order (Clone)", await Children(browser, Data));
+        Assert.Contains("Order (Clone)", await browser.GetStringAsync("/Repository/Detail?guid=" + guid));
+        Assert.Contains("Sum of the order lines", await browser.GetStringAsync("/Repository/Detail_Attribute?guid=" + guid));
+        using var nodes = JsonDocument.Parse(await browser.GetStringAsync($"/Repository/TreeData?guid={guid}&deep=1&view=0"));
+        var operation = nodes.RootElement.EnumerateArray().Single(node => node.GetProperty("text").GetString() == "AddLine").GetProperty("guid").GetString();
+        Assert.Contains("<td>quantity</td>", await browser.GetStringAsync("/Repository/Detail_OperationParameters?operationGuid=" + WebUtility.UrlEncode(operation)));
     });
 
     [Fact]

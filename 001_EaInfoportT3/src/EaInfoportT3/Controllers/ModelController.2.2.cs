@@ -278,7 +278,7 @@ public partial class ModelController : CalvoviaController
                             modelMV.Type = ModelType.Connector;
                             modelMV.Kind = DetailKind.Connector;
                             modelMV.InputData = element.Leafs[DetailProperty.Connectors]
-                                .Where(tv => tv.Properties.Contains(new KeyValuePair<string, object>(ModelEntityConnector.Connector_ID, int.Parse(modelData.Keys[ModelEntityConnector.Connector_ID]))))
+                                .Where(tv => tv.Properties.Contains(new KeyValuePair<string, object>(ModelEntity.ID, int.Parse(modelData.Keys[ModelEntityConnector.Connector_ID]))))
                                 .FirstOrDefault().Properties;
                             break;
                         // Any requested type not handled for an element, such as Basic, edits the
@@ -328,7 +328,7 @@ public partial class ModelController : CalvoviaController
                             modelMV.Type = ModelType.Connector;
                             modelMV.Kind = DetailKind.Connector;
                             modelMV.InputData = package.Leafs[DetailProperty.Connectors]
-                                .Where(tv => tv.Properties.Contains(new KeyValuePair<string, object>(ModelEntityConnector.Connector_ID, int.Parse(modelData.Keys[ModelEntityConnector.Connector_ID]))))
+                                .Where(tv => tv.Properties.Contains(new KeyValuePair<string, object>(ModelEntity.ID, int.Parse(modelData.Keys[ModelEntityConnector.Connector_ID]))))
                                 .FirstOrDefault().Properties;
                             break;
                         default:

@@ -86,8 +86,9 @@ namespace EaInfoportT3.Controllers
                         break;
                 }
 
-                // Posted values overwrite the loaded properties so a re-shown form keeps what the
-                // user entered. Keys not in OutputData keep their stored values.
+                // Posted values overwrite a copy of the loaded properties so a re-shown form keeps
+                // what the user entered. Keys not in OutputData keep their stored values.
+                modelMV.InputData = new Dictionary<string, object>(modelMV.InputData);
                 foreach (var item in modelData.OutputData)
                 {
                     modelMV.InputData[item.Key] = item.Value;

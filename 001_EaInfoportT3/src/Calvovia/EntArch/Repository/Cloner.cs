@@ -20,8 +20,9 @@ namespace Calvovia.EntArch.Reconciliation.Clonners
 {
     /// <summary>
     /// Copies an element or a package beside the original (or into target), with new ids and
-    /// GUIDs: an element with its tagged values and child elements, a package with its element,
-    /// its elements, its diagrams and its packages, down to depth levels.
+    /// GUIDs: an element with its tagged values, attributes, operations (with their parameters) and
+    /// child elements, a package with its element, its elements, its diagrams and its packages, down
+    /// to depth levels.
     /// </summary>
     public static class Cloner
     {
@@ -51,6 +52,7 @@ namespace Calvovia.EntArch.Reconciliation.Clonners
             {
                 var elementCopy = (TObject)packageElement.Clone();
                 elementCopy.ObjectGUID = copy.PackageGUID;
+                elementCopy.Pdata1 = copy.PackageID.ToString();
                 elementCopy.PackageID = parentId;
                 EntArchRow.Insert(context, elementCopy, r => r.ObjectID, (r, id) => r.ObjectID = id);
             }
@@ -95,6 +97,28 @@ namespace Calvovia.EntArch.Reconciliation.Clonners
                 tagCopy.ObjectID = copy.ObjectID;
                 tagCopy.PropertyGUID = EntArchRow.NewGuid();
                 EntArchRow.Insert(context, tagCopy, r => r.PropertyID, (r, id) => r.PropertyID = id);
+            }
+
+            foreach (var attribute in context.TAttribute.AsNoTracking().Where(a => a.ObjectID == source.ObjectID).ToList())
+            {
+                var attributeCopy = (TAttribute)attribute.Clone();
+                attributeCopy.ObjectID = copy.ObjectID;
+                attributeCopy.AttributeGUID = EntArchRow.NewGuid();
+                EntArchRow.Insert(context, attributeCopy, r => r.AttributeID, (r, id) => r.AttributeID = id);
+            }
+
+            foreach (var operation in context.TOperation.AsNoTracking().Where(o => o.ObjectID == source.ObjectID).ToList())
+            {
+                var operationCopy = (TOperation)operation.Clone();
+                operationCopy.ObjectID = copy.ObjectID;
+                operationCopy.OperationGUID = EntArchRow.NewGuid();
+                EntArchRow.Insert(context, operationCopy, r => r.OperationID, (r, id) => r.OperationID = id);
+                foreach (var parameter in context.TOperationParams.AsNoTracking().Where(p => p.OperationID == operation.OperationID).ToList())
+                {
+                    var parameterCopy = (TOperationParams)parameter.Clone();
+                    parameterCopy.OperationID = operationCopy.OperationID;
+                    EntArchRow.Insert(context, parameterCopy);
+                }
             }
 
             if (depth > 0)

@@ -66,16 +66,12 @@ namespace EaInfoportT3.Services.EaDcom
                         break;
                     case Calvovia.Models.Infoport.DetailKind.Connector:
                     {
-                        // Although the key is looked up under the connector id name, it is
-                        // compared with the connector's Name below.
                         keys.TryGetValue(ModelEntityConnector.Connector_ID, out var keyConnector);
                         var artefact = db.GetElementAsync(guid).Result;
-                        foreach (var connector in artefact.GetConnectorsAsync().Result.Where(s=>s.Name==keyConnector))
+                        foreach (var connector in artefact.GetConnectorsAsync().Result.Where(s=>s.Id.ToString()==keyConnector))
                         {
                             connector.Name =properties.GetValueOrDefaultInfoport(ModelEntityConnector.Name,connector.Name);
-                            // The connector's Type is taken from the stereotype property. Without
-                            // that property it takes the current stereotype, not the current type.
-                            connector.Type = properties.GetValueOrDefaultInfoport(ModelEntityConnector.Stereotype,connector.Stereotype);
+                            connector.Type = properties.GetValueOrDefaultInfoport(ModelEntityConnector.Type,connector.Type);
                             connector.Alias = properties.GetValueOrDefaultInfoport(ModelEntityConnector.Alias,connector.Alias);
                             connector.Stereotype =properties.GetValueOrDefaultInfoport(ModelEntityConnector.Stereotype,connector.Stereotype);
                             connector.Notes =properties.GetValueOrDefaultInfoport(ModelEntityConnector.Notes,connector.Notes);
