@@ -77,6 +77,47 @@ namespace EaInfoportT3.Tests.Permissions
             Assert.Equal(("Notes", 12), (componentDetail[0].Single().Name, componentDetail[0].Single().Size));
         }
 
+        [Fact]
+        public async Task AfterAGroupsTabLayoutIsDeletedItsMemberSeesTheTabsOfTheNextLevelAgain()
+        {
+            var ben = _db.AddUser("ben");
+            var architects = new ApplicationGroup("Architects", _db.ModelRepository.Id);
+            await _db.GroupManager.CreateAsync(architects);
+            await _db.GroupManager.AddUsersAsync(architects, new[] { ben });
+            DynamicDetailMV Tabs() => new() { Enum_For = EnumDynamicDetailFor.Group, EntityId = architects.Id, Enum_Type = EnumDynamicDetailType.Tab, Enum_Tab = EnumDynamicDetailType_Tab.DetailPageElement };
+            var attribute = _db.Context.DetailItems.Single(i => i.DetailKind == DetailKind._DetailPageElement && i.Name == "Attribute").ID;
+            var seeded = ElementTabsOf(ben);
+
+            foreach (var delete in new[] { true, false })
+            {
+                using (var scope = _services.CreateScope())
+                {
+                    var save = Tabs();
+                    save.DetailBundleItems[0] = new Dictionary<int, DynamicDetailItem> { [0] = new DynamicDetailItem { ID = attribute, Size = 1 } };
+                    await Controller(scope).SaveDynamicDetail(save);
+                }
+                Assert.Equal(new[] { "Attribute" }, ElementTabsOf(ben));
+
+                // Deleted, or saved with no rows: the group's page goes, and the seeded tabs apply again.
+                using (var scope = _services.CreateScope())
+                {
+                    Assert.IsType<RedirectToActionResult>(delete ? await Controller(scope).DeleteDynamicDetail(Tabs()) : await Controller(scope).SaveDynamicDetail(Tabs()));
+                }
+                Assert.Equal(seeded, ElementTabsOf(ben));
+            }
+        }
+
+        /// <summary>
+        /// The tabs of an element's detail page for the user, as the detail reads them (InfoportManager over the program's cache).
+        /// </summary>
+        private List<string> ElementTabsOf(ApplicationUser user)
+        {
+            using var context = _db.NewContext();
+            var cache = _services.GetRequiredService<IMemoryCache>();
+            return new InfoportManager(new DbmsInfoport(context, NullLogger<DbmsInfoport>.Instance, cache, null, new ConfigurationBuilder().Build(), null, null, null), null, null, null, cache)
+                .GetPageDetailHeaders(user, DetailKind._DetailPageElement);
+        }
+
         /// <summary>
         /// The controller as the program makes it; the repository manager is only asked for layouts of a repository.
         /// </summary>

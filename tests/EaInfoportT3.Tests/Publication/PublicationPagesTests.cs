@@ -157,6 +157,32 @@ namespace EaInfoportT3.Tests.Publication
         });
 
         /// <summary>
+        /// An empty section name shows the field's message; the section's read rights of eleven
+        /// publication users page on through the list's form.
+        /// </summary>
+        [Fact]
+        public Task AnEmptySectionNameIsExplainedAndTheEleventhUsersRightIsOnTheNextPage() => TreeServicesHost.SignedInAsync(async browser =>
+        {
+            var refused = await browser.PostAsync("/Publication/SectionCreate/1", Form.Fields(await browser.GetStringAsync("/Publication/SectionCreate/1")).With("Name", ""));
+            Assert.Contains("The Name field is required.", await refused.Content.ReadAsStringAsync());
+
+            var readers = Enumerable.Range(1, 11).Select(i => $"reader{i:00}").ToList();
+            foreach (var name in readers)
+            {
+                var created = await browser.PostAsync("/ManageUser/UserCreate", Form.Fields(await browser.GetStringAsync("/ManageUser/UserCreate"))
+                    .With("UserName", name).With("Email", name + "@example.org").With("Password", "Secret1!"));
+                var roles = "/ManageUser/User_RolesAdd/" + Regex.Match(created.Headers.Location.ToString(), "UserEdit/([^?]+)").Groups[1].Value;
+                await browser.PostAsync(roles, Form.Fields(await browser.GetStringAsync(roles)).With("Roles", "Publication"));
+            }
+
+            var first = await browser.GetStringAsync("/Publication/SectionPermissions?id=1&permission=Read");
+            var pager = Regex.Match(first, "<form id=\"CshtmlForm_Publication_SectionPermissions\" action=\"([^\"]+)\".*?</form>", RegexOptions.Singleline);
+            Assert.Contains("<a href=\"#\">2</a>", first);
+            var next = await browser.GetStringAsync(Microsoft.AspNetCore.WebUtilities.QueryHelpers.AddQueryString(WebUtility.HtmlDecode(pager.Groups[1].Value), Form.Fields(pager.Value).With("Paging_pageNumber", "2")));
+            Assert.All(readers, name => Assert.Contains($"<td>{name}</td>", first + next));
+        });
+
+        /// <summary>
         /// A second envelope of the diagram, renamed on its edit form, stays after the first; the
         /// section log dates the changes.
         /// </summary>

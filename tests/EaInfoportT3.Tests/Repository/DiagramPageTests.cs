@@ -38,6 +38,34 @@ public class DiagramPageTests : IClassFixture<BrowsingHost>
     }
 
     [Fact]
+    public async Task The_access_list_link_shows_the_shared_image_signed_out_and_a_wrong_key_none()
+    {
+        var browser = await _host.AdminAsync();
+        var image = await DiagramImageAsync(browser);
+        var link = System.Net.WebUtility.HtmlDecode(Regex.Match(await browser.GetStringAsync("/Diagram/GetDiagramAccessList"), "href=\"(/Diagram\\?guid=[^\"]+)\">Domain model<").Groups[1].Value);
+        var signedOut = _host.Host.Browser();
+
+        var frame = Regex.Match(await signedOut.GetStringAsync(link), "<iframe id=\"diagram\" src=\"([^\"]+)\"").Groups[1].Value;
+        Assert.Equal(image, Path.Combine(_host.Host.Directory, frame.TrimStart('/')));
+        var wrongKey = Regex.Replace(link, "key=[^&]+", "key=%7B00000000-0000-0000-0000-000000000000%7D");
+        Assert.DoesNotContain("src=", Regex.Match(await signedOut.GetStringAsync(wrongKey), "<iframe[^>]*>").Value);
+    }
+
+    [Fact]
+    public async Task A_new_render_refreshes_the_public_copy_of_a_shared_diagram_and_makes_none_for_another()
+    {
+        var browser = await _host.AdminAsync();
+        var shared = await DiagramImageAsync(browser);
+        File.SetLastWriteTimeUtc(shared, new DateTime(2000, 1, 1));
+
+        await browser.GetStringAsync("/Repository/Detail" + Query + "&force=true");
+        await browser.GetStringAsync("/Repository/Detail?guid=%7B00000000-0000-0000-0000-000000000702%7D&force=true");
+
+        Assert.True(File.GetLastWriteTimeUtc(shared).Year > 2000);
+        Assert.False(File.Exists(shared.Replace("701", "702")));
+    }
+
+    [Fact]
     public async Task The_diagram_image_and_its_map_of_element_places_answer_for_the_sample_diagram()
     {
         var image = await (await _host.AdminAsync()).GetAsync("/Repository/PrintDiagram" + Query);

@@ -55,10 +55,12 @@ namespace EaInfoportT3.Controllers
         /// <param name="guid">Guid of the diagram</param>
         /// <param name="key">Origin of Url is used to secure that the url is the orginal url</param>
         /// <param name="repositoryId">The Repository the Guid belongs to, for an internal get, security</param>
-        /// <returns> The view for the diagram</returns>
+        /// <returns> The view for the diagram, with the image of its access copy where the key shares it (to anyone, signed out too)</returns>
         [AllowAnonymous]
-        public IActionResult Index(string guid, string key, int repositoryId)
+        public async Task<IActionResult> Index(string guid, string key, int repositoryId)
         {
+            if (key != null && _diagramDetailManager.GetDiagramAcessList(repositoryId).Any(k => k.Guid == guid && k.Key == key))
+                ViewData["Image"] = await _diagramDetailManager.GetDiagramDetailUrl(repositoryId, guid);
             return View();
         }
 

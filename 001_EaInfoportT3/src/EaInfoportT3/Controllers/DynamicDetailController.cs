@@ -90,11 +90,12 @@ namespace EaInfoportT3.Controllers
 
         /// <summary>
         /// Stores the posted rows as the page's bundles (the page and its bond are created the first
-        /// time), replacing the rows stored before.
+        /// time), replacing the rows stored before; no rows remove the layout as Delete does.
         /// </summary>
         [HttpPost]
         public async Task<IActionResult> SaveDynamicDetail(DynamicDetailMV model)
         {
+            if (model.DetailBundleItems.Count == 0) return await DeleteDynamicDetail(model);
             var page = await FindDetailPageAsync(model);
             if (page == null)
             {
@@ -124,8 +125,8 @@ namespace EaInfoportT3.Controllers
         }
 
         /// <summary>
-        /// Removes the stored rows, so the layout of the next level (group, repository, default)
-        /// applies again.
+        /// Removes the stored rows, and the page with its bond once it has no rows left, so the
+        /// layout of the next level (group, repository, default) applies again.
         /// </summary>
         [HttpPost]
         public async Task<IActionResult> DeleteDynamicDetail(DynamicDetailMV model)
@@ -134,6 +135,7 @@ namespace EaInfoportT3.Controllers
             if (page != null)
             {
                 await dynamicDetailManager.DeleteDetailBundlesAsync(page, model.IsHeader);
+                if ((await dynamicDetailManager.GetDetailBundlesByDetailPageAsync(page)).Count == 0) await dynamicDetailManager.DeleteDetailPageAsync(page);
             }
 
             model.Message = CshtmlMessages.SuccessfullyRemoved;

@@ -67,11 +67,13 @@ namespace EaInfoportT3.Services.Repository
         }
 
         /// <summary>
-        /// The copy of the image that keyed (public) access to the diagram serves.
+        /// Refreshes the copy of the image that keyed (public) access to the diagram serves, where
+        /// the diagram is shared (DiagramDetailManager made the copy).
         /// </summary>
         private void UpdateAccessDiagram(int repo, string diagramGuid, string file)
         {
-            if (!string.IsNullOrEmpty(file) && System.IO.File.Exists(file))
+            var access = System.IO.Path.Combine(_hostingEnvironment.WebRootPath ?? _hostingEnvironment.ContentRootPath, "access", repo.ToString(), diagramGuid.Trim('{', '}') + System.IO.Path.GetExtension(file));
+            if (!string.IsNullOrEmpty(file) && System.IO.File.Exists(file) && System.IO.File.Exists(access))
                 ((DiskCache)_diskCache).CreateDiagramAccess(repo, diagramGuid, file);
         }
 
