@@ -1,5 +1,6 @@
 #pragma warning disable 1591
 
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCoreGeneratedDocument.Views_Repository_Shared_Icons), @"mvc.1.0.view", @"/Views/Repository/Shared/Icons.cshtml")]
 namespace AspNetCoreGeneratedDocument
 {
     using Microsoft.AspNetCore.Builder;
@@ -27,8 +28,6 @@ namespace AspNetCoreGeneratedDocument
     using System.Net.Http.Headers;
     using System.Text.Encodings.Web;
     using System.Threading.Tasks;
-    using EAInfoPortT3;
-    using EAInfoPortT3.Controllers;
     
     
     using Microsoft.AspNetCore;
@@ -38,7 +37,6 @@ namespace AspNetCoreGeneratedDocument
     using System.Text.Json;
     
     #line hidden
-    using ModelExpressionProvider = Microsoft.AspNetCore.Mvc.Rendering.ModelExpressionProvider;
     using System.ComponentModel.DataAnnotations;
     
     #nullable restore
@@ -1308,6 +1306,14 @@ var plusFeatures = !Url.ActionContext.HttpContext.Request.Query.ContainsKey("dia
                 WriteLiteral("\");\r\n                });\r\n            });\r\n        </script>\r\n");
             }
         }
+        [global::Microsoft.AspNetCore.Mvc.Razor.Internal.RazorInjectAttribute]
+        public global::Microsoft.AspNetCore.Mvc.IUrlHelper Url { get; private set; } = default!;
+        [global::Microsoft.AspNetCore.Mvc.Razor.Internal.RazorInjectAttribute]
+        public global::Microsoft.AspNetCore.Mvc.Localization.IViewLocalizer Localizer { get; private set; } = default!;
+        [global::Microsoft.AspNetCore.Mvc.Razor.Internal.RazorInjectAttribute]
+        public global::Microsoft.AspNetCore.Mvc.Localization.IHtmlLocalizer<global::EaInfoportT3.SharedResource> SharedLocalizer { get; private set; } = default!;
+        [global::Microsoft.AspNetCore.Mvc.Razor.Internal.RazorInjectAttribute]
+        public global::EaInfoportT3.Services.Licence Licence { get; private set; } = default!;
     }
 }
 #pragma warning restore 1591

@@ -35,10 +35,10 @@ public class ScreenViewsTests : IClassFixture<BrowsingHost>
         Assert.Contains("<td>Cardinality</td>", tags);
         Assert.Contains("<td>1..*</td>", tags);
         Assert.Contains("/Repository/EditConnectorTag?connectorId=1&amp;view=0&amp;propertyId=1", tags);
-        Assert.Contains(">Model.Data.Customer<", await browser.GetStringAsync("/Repository/GetEaPath?guid=" + Customer));
+        Assert.Equal("Model.Data.Customer", (await browser.GetStringAsync("/Repository/GetEaPath?guid=" + Customer)).Trim());
 
         var diagram = await browser.GetStringAsync("/Repository/Detail?guid=" + Diagram);
-        var image = Regex.Match(diagram, "<img src=\"([^\"]+)\"").Groups[1].Value;
+        var image = Regex.Match(diagram, "<img src=\"(/[^\"]+)\"").Groups[1].Value; // the diagram's (the icon menu's script builds another)
         Assert.True(File.Exists(Path.Combine(_host.Host.Directory, image.TrimStart('/'))));
         Assert.Matches($"<area shape=\"rect\" coords=\"\\d+,\\d+,\\d+,\\d+\" href=\"/Repository/Detail\\?guid={Customer}\"", diagram);
 
