@@ -50,7 +50,7 @@ namespace AspNetCore
                 EndContext();
                 BeginWriteAttribute("href", " href=\"", 215, "\"", 337, 1);
 #line 7 "/Users/devuser/Documents/dev/EA_Questionnaire_ENG-master_22052018/EA_Questionnaire_ENG-master/EaInfoportT3/Views/Repository/x_Shared/Package_InfoHeadline.cshtml"
-WriteAttributeValue("", 222, Url.Action("Index","Repository", new { PackageGuid = Model.Package.Guid, Key = Model.Key}), 222, 115, false);
+WriteAttributeValue("", 222, Url.Action("Index","Repository", new { guid = Model.Package.Guid, Key = Model.Key}), 222, 115, false);
 
 #line default
 #line hidden

@@ -1,3 +1,5 @@
+using System.Net;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace EaInfoportT3.Tests.EaRepository;
@@ -30,4 +32,14 @@ public class DetailIconsTests : IClassFixture<BrowsingHost>
         Assert.DoesNotContain("repository-icon-hide-unhide", await browser.GetStringAsync("/Repository/Detail?dialog=true&guid=" + Uri.EscapeDataString(Customer)));
     }
 
+    [Fact]
+    public async Task The_package_headline_opens_the_repository_page_on_the_package()
+    {
+        var browser = await _host.AdminAsync();
+        var permissions = await browser.GetStringAsync("/Repository/x_PackagePermissions?guid=%7B00000000-0000-0000-0000-000000000002%7D");
+
+        var link = WebUtility.HtmlDecode(Regex.Match(permissions, "<h3>\\s*<a href=\"([^\"]+)\"").Groups[1].Value);
+
+        Assert.Contains("TreeDetail( { data: { guid: \"{00000000-0000-0000-0000-000000000002}\"", await browser.GetStringAsync(link));
+    }
 }
