@@ -1,5 +1,8 @@
 using Calvovia.AspNetCore.Identity;
 using Calvovia.AspNetCore.Model;
+using Microsoft.AspNetCore.Authentication;
+using Microsoft.AspNetCore.Authentication.Cookies;
+using Microsoft.AspNetCore.Authentication.OpenIdConnect;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Identity;
 using EaInfoportT3.Managers.UserActiveDirectory;
@@ -83,10 +86,24 @@ namespace EaInfoportT3.Controllers
             return this.ForbiddenView(InfoportController.View.FullPage, InfoportController.Access.Page);
         }
 
+        /// <summary>
+        /// Signs out of the portal's Identity cookie where that mode registers it; with an OpenID
+        /// provider (KeyCloak, AzureAd) also out of the mode's cookie and OpenID Connect, whose
+        /// sign-out calls the provider's end-session and comes back to "/" (SignedOutRedirectUri).
+        /// </summary>
         [HttpGet]
-        public async Task<IActionResult> Logout()
+        public async Task<IActionResult> Logout([FromServices] IAuthenticationSchemeProvider schemes)
         {
-            await _signInManager.SignOutAsync();
+            if (await schemes.GetSchemeAsync(IdentityConstants.ApplicationScheme) != null)
+            {
+                await _signInManager.SignOutAsync();
+            }
+
+            if (await schemes.GetSchemeAsync(OpenIdConnectDefaults.AuthenticationScheme) != null)
+            {
+                return SignOut(CookieAuthenticationDefaults.AuthenticationScheme, OpenIdConnectDefaults.AuthenticationScheme);
+            }
+
             return RedirectToAction(nameof(Login));
         }
     }

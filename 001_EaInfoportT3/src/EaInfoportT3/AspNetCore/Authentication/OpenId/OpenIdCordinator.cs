@@ -5,10 +5,11 @@ using Microsoft.AspNetCore.Identity;
 namespace EaInfoportT3.AspNetCore.Authentication.OpenId
 {
     /// <summary>
-    /// Maps a user signed in at the OpenID provider to a portal account: the account is created on
-    /// the first sign-in, joins the portal groups the token's group claim names (and their
-    /// repositories), becomes a portal administrator when the token names the portal admin group,
-    /// and is signed in.
+    /// Maps a user signed in at the OpenID provider to a portal account (the first commit's
+    /// KeyCloakTransformation): the live account found under one of the user's names, created when
+    /// the token names a portal group linked by its OpenId group name or the portal admin group; it
+    /// joins and leaves those groups as the token says, holds AdminPortal while the token names the
+    /// admin group, and is signed in.
     /// </summary>
     public class OpenIdCordinator
     {
@@ -31,56 +32,164 @@ namespace EaInfoportT3.AspNetCore.Authentication.OpenId
             _logger = logger;
         }
 
+        /// <summary>
+        /// The user's names: the principal's name, its part before '@' and the claim the KeyCloak
+        /// section matches to the user (OpenIdManager reads it with the e-mail and names).
+        /// </summary>
         public ClaimsPrincipal OpenIdTransformation(ClaimsPrincipal principal, string currentClaimType)
         {
             var token = _openIdManager.GetOpenIdToken(principal);
-            if (string.IsNullOrEmpty(token.UserName))
+            var nameAlternatives = new List<string>();
+            if (principal.Identity.Name != null)
             {
-                _logger.LogWarning("OpenID token carries no user name");
-                return principal;
+                nameAlternatives.Add(principal.Identity.Name);
+                nameAlternatives.Add(principal.Identity.Name.Split('@').First());
             }
+            nameAlternatives.Add(token.UserName);
+            return KeyCloakTransformation(principal, nameAlternatives, currentClaimType, token.UserName, token.Email, token.GivenName, token.SurName).Result;
+        }
 
-            var section = _configuration.GetSection(OpenIdConsts.OPENID_SECTION);
-            var groups = _groupManager.Groups.Where(group => token.Groups.Contains(group.Name)).ToList();
-            // With OnlyOpenIdGroups, a user in none of the portal's groups gets no account.
-            if (groups.Count == 0 && section.GetValue("OnlyOpenIdGroups", false))
+        private async Task<ApplicationUser> AmIExist(List<string> myNameAlternatives)
+        {
+            ApplicationUser applicationUser = null;
+            foreach (var nameAlternative in myNameAlternatives)
             {
-                _logger.LogInformation("OpenID user {name} is in no portal group", token.UserName);
-                return principal;
-            }
-
-            var user = _userManager.FindByNameAsync(token.UserName).Result;
-            if (user == null)
-            {
-                user = new ApplicationUser { UserName = token.UserName, Email = token.Email, FirstName = token.GivenName, SurName = token.SurName, RepositoryId = 1 };
-                var result = _userManager.CreateAsync(user).Result;
-                if (!result.Succeeded)
+                if (nameAlternative != null)
                 {
-                    _logger.LogError("I couldn't create a user in DB: {name}", token.UserName);
-                    return principal;
+                    applicationUser = await _userManager.FindByNameAsync(nameAlternative);
+                    if (applicationUser != null && !applicationUser.IsDeleted)
+                    {
+                        return applicationUser;
+                    }
+                }
+            }
+            return null;
+        }
+
+        private async Task<ClaimsPrincipal> KeyCloakTransformation(ClaimsPrincipal principal, List<string> nameAlternatives, string currentClaimType, string username, string email, string givenname, string surname)
+        {
+            ApplicationUser applicationUser = await AmIExist(nameAlternatives);
+
+            string confClaimGroup = _configuration.GetSection("KeyCloak").GetValue("ClaimToMatchToGroup", "groups");
+            var groupsInLoggedUser = principal.Claims.Where(c => c.Type == confClaimGroup).Select(c => c.Value).ToList();
+
+            _logger.LogDebug("Logging a list of groups names in OpenId response: {@groupsInLoggedUser}", groupsInLoggedUser);
+
+            bool hasGroupForAdminPortalRole = groupsInLoggedUser.Contains(_configuration.GetSection("KeyCloak")["PortalAdminGroup"]);
+            _logger.LogInformation("Has OpenIDUser {name} portal admin group? {hasGroupForAdminPortalRole}", username, hasGroupForAdminPortalRole);
+
+            var allOpenIdGroups = await _groupManager.GetAllOpenIdGroupsAsync();
+            _logger.LogDebug("Logging a list of infoport groups with openid link: {@allOpenIdGroups}", allOpenIdGroups);
+
+            bool isUpdated = false;
+
+            foreach (var openIdGroup in allOpenIdGroups)
+            {
+                bool portalGroupIsEquelToUserOpenIdGroup = groupsInLoggedUser.Where(group => group == openIdGroup.OpenIdGroupName).Any();
+                _logger.LogDebug("Infoport group {@openIdGroup} is in OpenId response: {@portalGroupIsEquelToUserOpenIdGroup}", openIdGroup.Name, portalGroupIsEquelToUserOpenIdGroup);
+
+                if (applicationUser == null && portalGroupIsEquelToUserOpenIdGroup)
+                {
+                    _logger.LogInformation("User {name} does not exist.", username);
+                    var result = await _userManager.CreateAsync(new ApplicationUser { Email = email, UserName = username, FirstName = givenname, SurName = surname, RepositoryId = 1 });
+                    if (result.Succeeded)
+                    {
+                        applicationUser = await _userManager.FindByNameAsync(username);
+                        _logger.LogInformation("User {name} created.", username);
+                    }
+                }
+                else
+                {
+                    _logger.LogInformation("User {name} does exist.", username);
+                    if (!isUpdated && portalGroupIsEquelToUserOpenIdGroup)
+                    {
+                        if (applicationUser.Email != email) 
+                        { 
+                            applicationUser.Email = email; 
+                        }
+                        if(applicationUser.FirstName != givenname)
+                        {
+                            applicationUser.FirstName = givenname;
+                        }
+                        if (applicationUser.SurName != surname)
+                        {
+                            applicationUser.SurName = surname;
+                        }
+                        var result = await _userManager.UpdateAsync(applicationUser);
+                        if(result.Succeeded)
+                        {
+                            _logger.LogInformation("User {name} updated.", username);
+                            isUpdated = true;
+                        }
+                    }
+                }
+                if (applicationUser != null)
+                {
+                    bool isInGroup = await _groupManager.IsInUserAsync(openIdGroup, applicationUser);
+                    _logger.LogDebug("Is user {@applicationUser} in Infoport group {@openIdGroup}: {@isInGroup}", applicationUser.UserName, openIdGroup.Name, isInGroup);
+                    if (isInGroup && !portalGroupIsEquelToUserOpenIdGroup)
+                    {
+                        await _groupManager.RemoveFromUserAsync(openIdGroup, applicationUser);
+
+                        var rolesInInfoportGroup = await _userManager.GetRolesFromRepoAsync(applicationUser, new Repository() { Id = openIdGroup.RepositoryId });
+                        if (!rolesInInfoportGroup.Any())
+                        {
+                            await _userManager.RemoveFromRoleRepoAsync(applicationUser, new Repository() { Id = openIdGroup.RepositoryId }, "Repository");
+                        }
+                        _logger.LogInformation("User {name} removed from group {group}.", username, openIdGroup.Name);
+                    } else if(!isInGroup && portalGroupIsEquelToUserOpenIdGroup)
+                    {
+                        await _groupManager.AddToUserAsync(openIdGroup, applicationUser); //aby bylo možné logovat do infoportu, přidá to skupinu a repo
+                        await _userManager.AddToRoleRepoAsync(applicationUser, new Repository() { Id = openIdGroup.RepositoryId }, "Repository");
+
+                        applicationUser.RepositoryId = openIdGroup.RepositoryId;
+                        var updateResult = await _userManager.UpdateAsync(applicationUser); //aby se hned repo přenastavilo na repositář
+
+                        _logger.LogInformation("User {name} added to group {group}.", username, openIdGroup.Name);
+                    }
                 }
             }
 
-            foreach (var group in groups)
+            if (applicationUser != null || hasGroupForAdminPortalRole)
             {
-                if (!_groupManager.IsInUserAsync(group, user).Result)
-                    _ = _userManager.AddToGroupAsync(user, group).Result;
-                _ = _userManager.AddToRoleRepoAsync(user, new Repository { Id = group.RepositoryId }, "Repository").Result;
+                if (applicationUser == null)
+                {
+                    _logger.LogInformation("User {name} does not exist.", username);
+                    var addUserResult = await _userManager.CreateAsync(new ApplicationUser { Email = email, UserName = username, FirstName = givenname, SurName = surname, RepositoryId = 1 });
+                    if (addUserResult.Succeeded)
+                    {
+                        applicationUser = await _userManager.FindByNameAsync(username);
+                        _logger.LogInformation("User {name} created.", username);
+                    }
+                }
+                if (applicationUser != null)
+                {
+                    bool hasUserPermission = await _userManager.IsInRoleAsync(applicationUser, "AdminPortal");
+                    if (!hasGroupForAdminPortalRole && hasUserPermission)
+                    {
+                        await _userManager.RemoveFromRoleRepoAsync(applicationUser, new Repository() { Id = 1 }, "AdminPortal");
+                        _logger.LogInformation("Permission Admin Portal have been removed for user {user}.", username);
+                    }
+                    else if (hasGroupForAdminPortalRole && !hasUserPermission)
+                    {
+                        await _userManager.AddToRoleRepoAsync(applicationUser, new Repository() { Id = 1 }, "AdminPortal");
+                        _logger.LogInformation("Permission Admin Portal have been added for user {user}.", username);
+                    }
+
+                    ClaimsIdentity applicationUserClaims = new ClaimsIdentity(currentClaimType);
+
+                    applicationUserClaims.AddClaims(new Claim[] {
+                                                                    new Claim(ClaimTypes.Name, applicationUser.UserName),
+                                                                    new Claim(ClaimTypes.NameIdentifier, applicationUser.Id)
+                                                                 });
+                    _signInManager.SignInAsync(applicationUser, isPersistent: true).Wait();
+
+                    principal = new ClaimsPrincipal(applicationUserClaims);
+
+                    return principal;
+                }
             }
-
-            var portalAdminGroup = section[OpenIdConsts.CONFIGURABLE_PORTAL_ADMIN_GROUP_KEY];
-            if (!string.IsNullOrEmpty(portalAdminGroup) && token.Groups.Contains(portalAdminGroup) && !_userManager.IsInRoleAsync(user, "AdminPortal").Result)
-                _ = _userManager.AddToRoleAsync(user, "AdminPortal").Result;
-
-            _signInManager.SignInAsync(user, isPersistent: false).Wait();
-
-            var identity = new ClaimsIdentity(currentClaimType);
-            identity.AddClaims(new[]
-            {
-                new Claim(ClaimTypes.Name, user.UserName),
-                new Claim(ClaimTypes.NameIdentifier, user.Id)
-            });
-            return new ClaimsPrincipal(identity);
+            return principal;
         }
     }
 }

@@ -19,7 +19,6 @@ namespace EaInfoportT3.AspNetCore.Authentication.OpenId
         public OpenIdToken GetOpenIdToken(ClaimsPrincipal principal)
         {
             var userType = _section.GetValue(OpenIdConsts.CONFIGURABLE_USER_KEY, OpenIdConsts.DEFAULT_USER_TYPE);
-            var groupType = _section.GetValue(OpenIdConsts.CONFIGURABLE_GROUP_KEY, OpenIdConsts.DEFAULT_GROUP_TYPE);
             var userName = principal.FindFirst(userType)?.Value ?? principal.Identity?.Name;
 
             return new OpenIdToken
@@ -27,8 +26,7 @@ namespace EaInfoportT3.AspNetCore.Authentication.OpenId
                 UserName = userName,
                 Email = ClaimContaining(principal, OpenIdConsts.CONFIGURABLE_EMAIL_KEY, "emailaddress") ?? userName + OpenIdConsts.DEFAULT_OPENID_EMAIL_POST,
                 GivenName = HttpUtility.HtmlDecode(ClaimContaining(principal, OpenIdConsts.CONFIGURABLE_GIVENNAME_KEY, "givenname")),
-                SurName = HttpUtility.HtmlDecode(ClaimContaining(principal, OpenIdConsts.CONFIGURABLE_SURNAME_KEY, "surname")),
-                Groups = principal.FindAll(groupType).Select(claim => claim.Value).ToList()
+                SurName = HttpUtility.HtmlDecode(ClaimContaining(principal, OpenIdConsts.CONFIGURABLE_SURNAME_KEY, "surname"))
             };
         }
 

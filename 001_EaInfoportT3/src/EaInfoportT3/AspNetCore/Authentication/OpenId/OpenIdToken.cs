@@ -9,6 +9,5 @@ namespace EaInfoportT3.AspNetCore.Authentication.OpenId
         public string Email { get; set; }
         public string GivenName { get; set; }
         public string SurName { get; set; }
-        public List<string> Groups { get; set; } = new();
     }
 }
