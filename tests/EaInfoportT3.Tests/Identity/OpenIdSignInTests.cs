@@ -166,7 +166,9 @@ namespace EaInfoportT3.Tests.Identity
 
             Assert.Equal(HttpStatusCode.Redirect, logout.StatusCode);
             Assert.StartsWith(OpenIdHost.Provider + "/endsession?", logout.Headers.Location.AbsoluteUri);
-            Assert.Contains(logout.Headers.GetValues("Set-Cookie"), header => header.StartsWith("opeid.dpt.cookie=;"));
+            var cookies = logout.Headers.GetValues("Set-Cookie").ToList();
+            Assert.Contains(cookies, header => header.StartsWith("opeid.dpt.cookie=;"));
+            Assert.StartsWith(".AspNetCore.Identity.Application=;", cookies.Last(header => header.StartsWith(".AspNetCore.Identity.Application=")));
             browser.DefaultRequestHeaders.Remove("Cookie");
             var state = QueryHelpers.ParseQuery(logout.Headers.Location.Query)["state"];
             var back = await browser.GetAsync("/signout-callback-oidc?state=" + Uri.EscapeDataString(state));

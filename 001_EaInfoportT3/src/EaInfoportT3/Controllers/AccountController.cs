@@ -87,24 +87,28 @@ namespace EaInfoportT3.Controllers
         }
 
         /// <summary>
-        /// Signs out of the portal's Identity cookie where that mode registers it; with an OpenID
-        /// provider (KeyCloak, AzureAd) also out of the mode's cookie and OpenID Connect, whose
-        /// sign-out calls the provider's end-session and comes back to "/" (SignedOutRedirectUri).
+        /// With an OpenID provider (KeyCloak, AzureAd) signs out of the mode's cookie and OpenID
+        /// Connect, whose sign-out calls the provider's end-session and comes back to "/"
+        /// (SignedOutRedirectUri); then of the portal's Identity cookie where the mode registers it
+        /// (last, as OpenID Connect's sign-out reads the provider's cookie, which the claims
+        /// transformation signs in again).
         /// </summary>
         [HttpGet]
         public async Task<IActionResult> Logout([FromServices] IAuthenticationSchemeProvider schemes)
         {
+            var openId = await schemes.GetSchemeAsync(OpenIdConnectDefaults.AuthenticationScheme) != null;
+            if (openId)
+            {
+                await HttpContext.SignOutAsync(CookieAuthenticationDefaults.AuthenticationScheme);
+                await HttpContext.SignOutAsync(OpenIdConnectDefaults.AuthenticationScheme);
+            }
+
             if (await schemes.GetSchemeAsync(IdentityConstants.ApplicationScheme) != null)
             {
                 await _signInManager.SignOutAsync();
             }
 
-            if (await schemes.GetSchemeAsync(OpenIdConnectDefaults.AuthenticationScheme) != null)
-            {
-                return SignOut(CookieAuthenticationDefaults.AuthenticationScheme, OpenIdConnectDefaults.AuthenticationScheme);
-            }
-
-            return RedirectToAction(nameof(Login));
+            return openId ? new EmptyResult() : RedirectToAction(nameof(Login));
         }
     }
 }
