@@ -1,5 +1,8 @@
 using Calvovia.AspNetCore.Identity;
 using Calvovia.AspNetCore.Model;
+using Microsoft.AspNetCore.Authentication;
+using Microsoft.AspNetCore.Authentication.Cookies;
+using Microsoft.AspNetCore.Authentication.OpenIdConnect;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Identity;
 using EaInfoportT3.Managers.UserActiveDirectory;
@@ -83,11 +86,29 @@ namespace EaInfoportT3.Controllers
             return this.ForbiddenView(InfoportController.View.FullPage, InfoportController.Access.Page);
         }
 
+        /// <summary>
+        /// With an OpenID provider (KeyCloak, AzureAd) signs out of the mode's cookie and OpenID
+        /// Connect, whose sign-out calls the provider's end-session and comes back to "/"
+        /// (SignedOutRedirectUri); then of the portal's Identity cookie where the mode registers it
+        /// (last, as OpenID Connect's sign-out reads the provider's cookie, which the claims
+        /// transformation signs in again).
+        /// </summary>
         [HttpGet]
-        public async Task<IActionResult> Logout()
+        public async Task<IActionResult> Logout([FromServices] IAuthenticationSchemeProvider schemes)
         {
-            await _signInManager.SignOutAsync();
-            return RedirectToAction(nameof(Login));
+            var openId = await schemes.GetSchemeAsync(OpenIdConnectDefaults.AuthenticationScheme) != null;
+            if (openId)
+            {
+                await HttpContext.SignOutAsync(CookieAuthenticationDefaults.AuthenticationScheme);
+                await HttpContext.SignOutAsync(OpenIdConnectDefaults.AuthenticationScheme);
+            }
+
+            if (await schemes.GetSchemeAsync(IdentityConstants.ApplicationScheme) != null)
+            {
+                await _signInManager.SignOutAsync();
+            }
+
+            return openId ? new EmptyResult() : RedirectToAction(nameof(Login));
         }
     }
 }
