@@ -154,12 +154,23 @@ namespace EaInfoportT3.Services
         public IList<FileInfo> GetArchiveFiles(int repoId, string diagramGuid) =>
             Files(RepoPath(repoId, "archive"), FileKey(diagramGuid) + "*.png").OrderByDescending(f => f.LastWriteTime).ToList();
 
+        private string AccessPath(int repoId, string guid, string originalFile) =>
+            Path.Combine(RepoPath(repoId, "access"), FileKey(guid) + Path.GetExtension(originalFile));
+
         public string CreateDiagramAccess(int repoId, string guid, string originalFile)
         {
             Directory.CreateDirectory(RepoPath(repoId, "access"));
-            var path = Path.Combine(RepoPath(repoId, "access"), FileKey(guid) + Path.GetExtension(originalFile));
+            var path = AccessPath(repoId, guid, originalFile);
             File.Copy(originalFile, path, true);
             return path;
+        }
+
+        /// <summary>
+        /// Refreshes the access copy of a diagram shared by key, where there is one.
+        /// </summary>
+        public void UpdateDiagramAccess(int repoId, string guid, string originalFile)
+        {
+            if (File.Exists(AccessPath(repoId, guid, originalFile))) CreateDiagramAccess(repoId, guid, originalFile);
         }
 
         /// <summary>

@@ -72,9 +72,8 @@ namespace EaInfoportT3.Services.Repository
         /// </summary>
         private void UpdateAccessDiagram(int repo, string diagramGuid, string file)
         {
-            var access = System.IO.Path.Combine(_hostingEnvironment.WebRootPath ?? _hostingEnvironment.ContentRootPath, "access", repo.ToString(), diagramGuid.Trim('{', '}') + System.IO.Path.GetExtension(file));
-            if (!string.IsNullOrEmpty(file) && System.IO.File.Exists(file) && System.IO.File.Exists(access))
-                ((DiskCache)_diskCache).CreateDiagramAccess(repo, diagramGuid, file);
+            if (!string.IsNullOrEmpty(file) && System.IO.File.Exists(file))
+                ((DiskCache)_diskCache).UpdateDiagramAccess(repo, diagramGuid, file);
         }
 
         /// <summary>
