@@ -51,13 +51,21 @@ public class DcomRepositoryTests : IClassFixture<ModelRepositoryFixture>
     }
 
     [Fact]
-    public async Task ClonedPackagesElementNamesTheCopy()
+    public async Task ClonedPackagesElementNamesTheCopyAndItsDiagramShowsTheCopies()
     {
         var guid = await _fixture.DcomRepository.CloneArtefact(1, DataPackage, Calvovia.AspNetCore.Model.ModelType.Package, ModelRepositoryFixture.Request());
 
         using var context = _fixture.NewRepositoryContext();
         var copy = await context.TPackage.SingleAsync(p => p.PackageGUID == guid);
         Assert.Equal(copy.PackageID.ToString(), (await context.TObject.SingleAsync(o => o.ObjectGUID == guid)).Pdata1);
+        // The copy's "Domain model" shows the copied Customer and Order, joined by the copied "places".
+        var diagram = await context.TDiagram.SingleAsync(d => d.PackageID == copy.PackageID);
+        var shown = await context.TDiagramObjects.Where(o => o.DiagramID == diagram.DiagramID).Join(context.TObject, d => d.ObjectID, o => o.ObjectID, (d, o) => o).ToListAsync();
+        Assert.Equal(new[] { "Customer", "Order" }, shown.Select(o => o.Name).Order());
+        Assert.All(shown, o => Assert.Equal(copy.PackageID, o.PackageID));
+        var link = await context.TDiagramLinks.Where(l => l.DiagramId == diagram.DiagramID).Join(context.TConnectors, l => l.ConnectorId, c => c.ConnectorId, (l, c) => c).SingleAsync();
+        Assert.Equal("places", link.Name);
+        Assert.Equal(shown.Select(o => o.ObjectID).Order(), new[] { link.Start_ObjectID, link.End_ObjectID }.Order());
     }
 
     [Fact]

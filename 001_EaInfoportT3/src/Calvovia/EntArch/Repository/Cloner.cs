@@ -22,7 +22,8 @@ namespace Calvovia.EntArch.Reconciliation.Clonners
     /// Copies an element or a package beside the original (or into target), with new ids and
     /// GUIDs: an element with its tagged values, attributes, operations (with their parameters) and
     /// child elements, a package with its element, its elements, its diagrams and its packages, down
-    /// to depth levels.
+    /// to depth levels, and the connectors between the copied elements; a copied diagram shows the
+    /// copies where its original shows the originals.
     /// </summary>
     public static class Cloner
     {
@@ -30,17 +31,47 @@ namespace Calvovia.EntArch.Reconciliation.Clonners
         {
             var context = element.Context;
             var source = context.TObject.AsNoTracking().Single(o => o.ObjectID == element.Id);
-            return new EntArchElement(context, CloneElement(context, source, target?.Id ?? source.PackageID, source.ParentID ?? 0, depth));
+            return new EntArchElement(context, CloneElement(context, source, target?.Id ?? source.PackageID, source.ParentID ?? 0, depth, new Dictionary<int, int>()));
         }
 
         public static EntArchPackage CloneBranchChildren(EntArchPackage package, EntityKind kind, int depth, EntArchPackage target)
         {
             var context = package.Context;
             var source = context.TPackage.AsNoTracking().Single(p => p.PackageID == package.Id);
-            return new EntArchPackage(context, ClonePackage(context, source, target?.Id ?? source.ParentID, depth));
+            var objects = new Dictionary<int, int>();
+            var diagrams = new Dictionary<int, int>();
+            var copy = ClonePackage(context, source, target?.Id ?? source.ParentID, depth, objects, diagrams);
+            var connectors = new Dictionary<int, int>();
+            foreach (var connector in context.TConnectors.AsNoTracking().Where(c => objects.Keys.Contains(c.Start_ObjectID) && objects.Keys.Contains(c.End_ObjectID)).ToList())
+            {
+                var connectorCopy = (TConnector)connector.Clone();
+                connectorCopy.Start_ObjectID = objects[connector.Start_ObjectID];
+                connectorCopy.End_ObjectID = objects[connector.End_ObjectID];
+                connectorCopy.Ea_Guid = EntArchRow.NewGuid();
+                EntArchRow.Insert(context, connectorCopy, r => r.ConnectorId, (r, id) => r.ConnectorId = id);
+                connectors[connector.ConnectorId] = connectorCopy.ConnectorId;
+            }
+
+            foreach (var diagramObject in context.TDiagramObjects.AsNoTracking().Where(o => diagrams.Keys.Contains(o.DiagramID)).ToList())
+            {
+                var objectCopy = (TDiagramObjects)diagramObject.Clone();
+                objectCopy.DiagramID = diagrams[diagramObject.DiagramID];
+                objectCopy.ObjectID = objects.GetValueOrDefault(diagramObject.ObjectID, diagramObject.ObjectID);
+                EntArchRow.Insert(context, objectCopy, r => r.InstanceID, (r, id) => r.InstanceID = id);
+            }
+
+            foreach (var link in context.TDiagramLinks.AsNoTracking().Where(l => diagrams.Keys.Contains(l.DiagramId)).ToList())
+            {
+                var linkCopy = (TDiagramLinks)link.Clone();
+                linkCopy.DiagramId = diagrams[link.DiagramId];
+                linkCopy.ConnectorId = connectors.GetValueOrDefault(link.ConnectorId, link.ConnectorId);
+                EntArchRow.Insert(context, linkCopy, r => r.InstanceId, (r, id) => r.InstanceId = id);
+            }
+
+            return new EntArchPackage(context, copy);
         }
 
-        private static TPackage ClonePackage(RepositoryDbContext context, TPackage source, int parentId, int depth)
+        private static TPackage ClonePackage(RepositoryDbContext context, TPackage source, int parentId, int depth, Dictionary<int, int> objects, Dictionary<int, int> diagrams)
         {
             var copy = (TPackage)source.Clone();
             copy.ParentID = parentId;
@@ -55,6 +86,7 @@ namespace Calvovia.EntArch.Reconciliation.Clonners
                 elementCopy.Pdata1 = copy.PackageID.ToString();
                 elementCopy.PackageID = parentId;
                 EntArchRow.Insert(context, elementCopy, r => r.ObjectID, (r, id) => r.ObjectID = id);
+                objects[packageElement.ObjectID] = elementCopy.ObjectID;
             }
 
             if (depth <= 0)
@@ -64,7 +96,7 @@ namespace Calvovia.EntArch.Reconciliation.Clonners
 
             foreach (var element in context.TObject.AsNoTracking().Where(o => o.PackageID == source.PackageID && (o.ParentID ?? 0) == 0 && o.Type != "Package").ToList())
             {
-                CloneElement(context, element, copy.PackageID, 0, depth - 1);
+                CloneElement(context, element, copy.PackageID, 0, depth - 1, objects);
             }
 
             foreach (var diagram in context.TDiagram.AsNoTracking().Where(d => d.PackageID == source.PackageID && (d.ParentID ?? 0) == 0).ToList())
@@ -73,23 +105,25 @@ namespace Calvovia.EntArch.Reconciliation.Clonners
                 diagramCopy.PackageID = copy.PackageID;
                 diagramCopy.DiagramGUID = EntArchRow.NewGuid();
                 EntArchRow.Insert(context, diagramCopy, r => r.DiagramID, (r, id) => r.DiagramID = id);
+                diagrams[diagram.DiagramID] = diagramCopy.DiagramID;
             }
 
             foreach (var child in context.TPackage.AsNoTracking().Where(p => p.ParentID == source.PackageID).ToList())
             {
-                ClonePackage(context, child, copy.PackageID, depth - 1);
+                ClonePackage(context, child, copy.PackageID, depth - 1, objects, diagrams);
             }
 
             return copy;
         }
 
-        private static TObject CloneElement(RepositoryDbContext context, TObject source, int packageId, int parentId, int depth)
+        private static TObject CloneElement(RepositoryDbContext context, TObject source, int packageId, int parentId, int depth, Dictionary<int, int> objects)
         {
             var copy = (TObject)source.Clone();
             copy.PackageID = packageId;
             copy.ParentID = parentId;
             copy.ObjectGUID = EntArchRow.NewGuid();
             EntArchRow.Insert(context, copy, r => r.ObjectID, (r, id) => r.ObjectID = id);
+            objects[source.ObjectID] = copy.ObjectID;
 
             foreach (var tag in context.TObjectProperties.AsNoTracking().Where(t => t.ObjectID == source.ObjectID).ToList())
             {
@@ -125,7 +159,7 @@ namespace Calvovia.EntArch.Reconciliation.Clonners
             {
                 foreach (var child in context.TObject.AsNoTracking().Where(o => o.ParentID == source.ObjectID).ToList())
                 {
-                    CloneElement(context, child, packageId, copy.ObjectID, depth - 1);
+                    CloneElement(context, child, packageId, copy.ObjectID, depth - 1, objects);
                 }
             }
 
