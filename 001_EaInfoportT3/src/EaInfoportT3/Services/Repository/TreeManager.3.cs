@@ -61,20 +61,20 @@ namespace EaInfoportT3.Services.Repository
                     if (force || node.Properties == null)
                     {
                         node.Properties = _eaStoreFactory.Resolve(repo).LoadElementPropAsync(key).Result;
+
+                        // The classifier is appended on a load only: the cached name already holds it.
+                        if (node.Properties["ClassifierGuid"] != null)
+                        {
+                            var targetNode = _eaStoreFactory.Resolve(repo).LoadElementItemAsync((string)node.Properties["ClassifierGuid"]).Result;
+                            if (targetNode != null)
+                                node.Properties["Name"] += " :" + targetNode.Name;
+                        }
                     }
 
                     // Notes are converted only when force is set, not when properties were loaded
                     // because none were cached.
                     if (force && node.Properties["Notes"] != null && !edit)
                         node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"].ToString());
-
-                    // Runs on every call, including when cached properties are reused.
-                    if (node.Properties["ClassifierGuid"] != null)
-                    {
-                        var targetNode = _eaStoreFactory.Resolve(repo).LoadElementItemAsync((string)node.Properties["ClassifierGuid"]).Result;
-                        if (targetNode != null)
-                            node.Properties["Name"] += " :" + targetNode.Name;
-                    }
 
                     // Each leaf gets the same force flag, so a forced view reloads all of them.
                     LoadDetailLeaf(repo, key, node, DetailProperty.Constraints, force);

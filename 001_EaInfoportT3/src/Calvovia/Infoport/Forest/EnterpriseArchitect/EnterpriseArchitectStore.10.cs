@@ -98,7 +98,12 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
                     att.Containment,
                     att.Stereotype,
                     att.Default,
-                    att.Scope
+                    att.Scope,
+                    att.AttributeGUID,
+                    att.IsStatic,
+                    att.IsCollection,
+                    att.LowerBound,
+                    att.UpperBound
                 })
                 .FirstOrDefaultAsync(cancellationToken);
 
@@ -108,17 +113,20 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
             var properties = new Dictionary<string, object>
                 {
                     {"ID", attribute.AttributeID},
+                    {"GUID", attribute.AttributeGUID},
                     {"Name", attribute.Name},
                     {"Notes", attribute.Notes},
                     {"Type", attribute.Type},
-                    {"Multiplicity", attribute.Stereotype},
+                    {"Multiplicity", attribute.LowerBound == null && attribute.UpperBound == null ? null : attribute.LowerBound + ".." + attribute.UpperBound},
                     {"Incontainment", attribute.Containment},
                     {"Scope", attribute.Scope},
                     {"Stereotype", attribute.Stereotype},
                     {"Default", attribute.Default},
+                    {"InitialValue", attribute.Default},
                     {"Containment", attribute.Containment},
                     {"IsDerived", false},
-                    {"IsCollection", false}
+                    {"IsCollection", attribute.IsCollection == 1},
+                    {"Static", attribute.IsStatic == 1}
                 };
             return properties;
         }
@@ -137,7 +145,7 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
             attribute.Name = (string)properties.Where(x => x.Key == "Name").Single().Value;
             attribute.Notes = (string)properties.Where(x => x.Key == "Notes").Single().Value;
             attribute.Type = (string)properties.Where(x => x.Key == "Type").Single().Value;
-            attribute.Stereotype = (string)properties.Where(x => x.Key == "Multiplicity").Single().Value;
+            attribute.Stereotype = (string)properties.Where(x => x.Key == "Stereotype").Single().Value;
             // Default goes through Convert.ToString, so non-string values such as numbers are
             // accepted here, unlike the plain casts on the other keys.
             attribute.Default = Convert.ToString(properties.Where(x => x.Key == "Default").Single().Value);
@@ -235,16 +243,19 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
             if (diagram == null)
                 return new Dictionary<string, object>();
 
+            // An entry of the diagram's StyleEx ("MDGDgm=BPMN2.0::Business Process;Theme=:119;...").
+            string StyleEx(string name) => diagram.StyleEx?.Split(';').FirstOrDefault(e => e.StartsWith(name + "="))?.Substring(name.Length + 1);
             var properties = new Dictionary<string, object>
                 {
                     {"ID", diagram.DiagramID },
+                    {"GUID", diagram.DiagramGUID },
                     {"Name", diagram.Name },
                     {"Type", diagram.Type },
                     {"Stereotype", diagram.Stereotype },
                     {"Category", diagram.Category ?? "Unknown" }, // Ensures null safety
                     {"Notes", diagram.Notes },
-                    {"ModifiedDate", diagram.ModifiedDate },
-                    {"CreatedDate", diagram.CreatedDate },
+                    {"Modified", diagram.ModifiedDate },
+                    {"Created", diagram.CreatedDate },
                     {"Version", diagram.Version },
                     {"Author", diagram.Author },
                     {
@@ -264,7 +275,9 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
                     {"ShowBorder", diagram.ShowBorder == 1 },
                     {"ShowDetails", diagram.ShowDetails == 1 },
                     {"ShowForeign", diagram.ShowForeign == 1 },
-                    {"StyleEx", diagram.StyleEx }
+                    {"StyleEx", diagram.StyleEx },
+                    {"MDGTechnology", StyleEx("MDGDgm") },
+                    {"Theme", StyleEx("Theme") }
                 };
 
             return properties;
@@ -360,8 +373,10 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
                     e.IsLeaf,
                     e.IsRoot,
                     e.IsSpec,
-                    e.Classifier_guid
-
+                    e.Classifier_guid,
+                    e.Status,
+                    e.GenType,
+                    Classifier = Objects.Where(c => c.ObjectGUID == e.Classifier_guid).Select(c => c.Name).FirstOrDefault()
                 })
                 .FirstOrDefaultAsync(cancellationToken);
 
@@ -376,8 +391,8 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
 					{"Stereotype", elm.Stereotype ?? "" },
 					{"Notes", elm.Note ?? "" },
 					{"_Package", elm.PackageID },
-					{"ModifiedDate", elm.ModifiedDate ?? default },
-					{"CreatedDate", elm.CreatedDate ?? default},
+					{"Modified", elm.ModifiedDate ?? default },
+					{"Created", elm.CreatedDate ?? default},
 					{"Version", elm.Version ?? "" },
 					{"Phase", elm.Phase ?? "" },
 					{"Author", elm.Author ?? "" },
@@ -395,7 +410,11 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
 					{"IsLeaf", elm.IsLeaf == 1 },
 					{"IsRoot", elm.IsRoot == 1 },
 					{"IsSpec", elm.IsSpec == 1 },
-					{"ClassifierGuid", elm.Classifier_guid }
+					{"ClassifierGuid", elm.Classifier_guid },
+					{"GUID", elm.ObjectGUID },
+					{"Status", elm.Status ?? "" },
+					{"Classifier", elm.Classifier ?? "" },
+					{"Language", elm.GenType ?? "" }
 				};
 
             return properties;

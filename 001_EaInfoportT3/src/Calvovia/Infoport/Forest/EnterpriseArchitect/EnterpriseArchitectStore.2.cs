@@ -162,17 +162,21 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
       var parameters = await OperationParams.Where(p => p.OperationID == operation.OperationID).OrderBy(p => p.Pos).ToListAsync(cancellationToken);
       return new Dictionary<string, object?>
       {
-         {"Guid", operation.OperationGUID},
+         {"GUID", operation.OperationGUID},
+         {"ID", operation.OperationID},
          {"Name", operation.Name},
-         {"ReturnType", operation.Type},
+         {"Return", operation.Type},
          {"Scope", operation.Scope},
          {"Stereotype", operation.Stereotype},
          {"Notes", operation.Notes},
-         {"BehaviorExpr", operation.Behaviour},
+         {"Behaviour", operation.Behaviour},
+         {"Code", operation.Code},
+         {"RaisedExceptions", operation.Throws},
          {"Concurrency", operation.Concurrency},
          {"IsConst", operation.Const == 1},
-         {"IsStatic", operation.IsStatic},
+         {"Static", operation.IsStatic},
          {"IsQuery", operation.IsQuery == 1},
+         {"Modifiers", string.Join(", ", new[] { operation.Const == 1 ? "Const" : null, operation.IsQuery == 1 ? "IsQuery" : null }.Where(m => m != null))},
          {"Abstract", operation.Abstract},
          {"Properties", parameters.Select(p => new Dictionary<string, object>
             {
@@ -291,11 +295,13 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
       , CancellationToken cancellationToken = default)
    {
       var package = await Packages.Where(p => p.PackageGUID == Convert.ToString(key)).SingleAsync(cancellationToken);
+      var element = await Objects.AsNoTracking().FirstOrDefaultAsync(o => o.ObjectGUID == package.PackageGUID, cancellationToken);
       return new Dictionary<string, object?>
       {
-         {"Guid", package.PackageGUID},
-         // The package's own element (same GUID), whose tabs the package shows, and its parent.
-         {"ObjectID", await Objects.Where(o => o.ObjectGUID == package.PackageGUID).Select(o => (int?)o.ObjectID).FirstOrDefaultAsync(cancellationToken)},
+         {"GUID", package.PackageGUID},
+         {"ID", package.PackageID},
+         // The package's own element (same GUID), whose tabs and items the package shows, and its parent.
+         {"ObjectID", element?.ObjectID},
          {"_Package", package.ParentID},
          {"Name", package.Name},
          {"Version", package.Version},
@@ -308,6 +314,17 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
          {"Iscontrolled", package.IsControlled == null ? null : package.IsControlled == 1},
          {"Lastloaddate", package.LastLoadDate},
          {"Lastsavedate", package.LastSaveDate},
+         {"Created", package.CreatedDate},
+         {"Modified", package.ModifiedDate},
+         {"Alias", element?.Alias},
+         {"Type", element?.Type},
+         {"Stereotype", element?.Stereotype},
+         {"Status", element?.Status},
+         {"Phase", element?.Phase},
+         {"Author", element?.Author},
+         {"Complexity", element?.Complexity},
+         {"Language", element?.GenType},
+         {"Filename", element?.GenFile},
          {"KeepOpen", await Diagrams.AnyAsync(d => d.PackageID == package.PackageID && (d.ParentID == 0 || d.ParentID == null), cancellationToken)}
       };
    }
