@@ -137,7 +137,7 @@ namespace EaInfoportT3.Tests.Identity
             await Transform(Federation("jnovak", "testers"));
 
             account = Account("jnovak");
-            Assert.Equal((1, "", false), (account.Accounts, account.Groups, account.AdminPortal));
+            Assert.Equal((1, "", false, false), (account.Accounts, account.Groups, account.Repository, account.AdminPortal));
 
             using (var scope = _host.Services.CreateScope())
             {
@@ -151,6 +151,26 @@ namespace EaInfoportT3.Tests.Identity
 
             Assert.Equal("AuthenticationTypes.Federation", deleted.Identity.AuthenticationType);
             Assert.Equal((1, "", false), (Account("jnovak").Accounts, Account("jnovak").Groups, Account("jnovak").AdminPortal));
+        }
+
+        [Fact]
+        public async Task LeavingTheOpenIdGroupKeepsRepositoryWhileAnotherGroupThereGivesARole()
+        {
+            await Transform(Federation("kdvorak", "modellers"));
+            using (var scope = _host.Services.CreateScope())
+            {
+                var groups = scope.ServiceProvider.GetRequiredService<ApplicationGroupManager<ApplicationGroup, ApplicationUser, Repository>>();
+                var reviewers = new ApplicationGroup("Reviewers", 2);
+                await groups.CreateAsync(reviewers);
+                await groups.AddToRoleAsync(reviewers, "AdminRepository");
+                var users = scope.ServiceProvider.GetRequiredService<ApplicationUserManager<ApplicationUser, ApplicationGroup, Repository>>();
+                await groups.AddToUserAsync(reviewers, await users.FindByNameAsync("kdvorak"));
+            }
+
+            await Transform(Federation("kdvorak", "testers"));
+
+            var account = Account("kdvorak");
+            Assert.Equal(("", true), (account.Groups, account.Repository));
         }
 
         [Fact]

@@ -131,8 +131,8 @@ namespace EaInfoportT3.AspNetCore.Authentication.OpenId
                     {
                         await _groupManager.RemoveFromUserAsync(openIdGroup, applicationUser);
 
-                        var rolesInInfoportGroup = await _userManager.GetRolesFromRepoAsync(applicationUser, new Repository() { Id = openIdGroup.RepositoryId });
-                        if (!rolesInInfoportGroup.Any())
+                        var rolesInInfoportGroup = await _userManager.GetSpecialListRolesAsync(applicationUser, new Repository() { Id = openIdGroup.RepositoryId });
+                        if (!rolesInInfoportGroup.Any(r => r.Role.Name != "Repository"))
                         {
                             await _userManager.RemoveFromRoleRepoAsync(applicationUser, new Repository() { Id = openIdGroup.RepositoryId }, "Repository");
                         }
