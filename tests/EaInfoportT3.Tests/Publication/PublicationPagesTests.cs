@@ -158,7 +158,8 @@ namespace EaInfoportT3.Tests.Publication
 
         /// <summary>
         /// An empty section name shows the field's message; the section's read rights of eleven
-        /// publication users page on through the list's form.
+        /// publication users page on through the list's form, and a user on the second page of the
+        /// users to add is granted Approver from it.
         /// </summary>
         [Fact]
         public Task AnEmptySectionNameIsExplainedAndTheEleventhUsersRightIsOnTheNextPage() => TreeServicesHost.SignedInAsync(async browser =>
@@ -180,6 +181,15 @@ namespace EaInfoportT3.Tests.Publication
             Assert.Contains("<a href=\"#\">2</a>", first);
             var next = await browser.GetStringAsync(Microsoft.AspNetCore.WebUtilities.QueryHelpers.AddQueryString(WebUtility.HtmlDecode(pager.Groups[1].Value), Form.Fields(pager.Value).With("Paging_pageNumber", "2")));
             Assert.All(readers, name => Assert.Contains($"<td>{name}</td>", first + next));
+
+            var add = await browser.GetStringAsync("/Publication/SectionPermissions_UsersAdd?id=1&permission=Approver&returnBack=SectionPermissions");
+            var addPager = Regex.Match(add, "<form id=\"CshtmlForm_SectionPermissions_UsersAddApprover\" action=\"([^\"]+)\".*?</form>", RegexOptions.Singleline);
+            var addNext = await browser.GetStringAsync(Microsoft.AspNetCore.WebUtilities.QueryHelpers.AddQueryString(WebUtility.HtmlDecode(addPager.Groups[1].Value), Form.Fields(addPager.Value).With("Paging_pageNumber", "2")));
+            var last = Regex.Match(addNext, "value=\"([^\"]+)\" /></td><td>(reader\\d+)</td>");
+            Assert.True(last.Success);
+            var form = Form.Fields(Regex.Match(addNext, "<form [^>]*post.*?</form>", RegexOptions.Singleline).Value);
+            await browser.PostAsync("/Publication/SectionPermissions_UsersAdd", form.With("users", last.Groups[1].Value));
+            Assert.Contains($"<td>{last.Groups[2].Value}</td>", await browser.GetStringAsync("/Publication/SectionPermissions_UsersRemove?id=1&permission=Approver&returnBack=SectionPermissions"));
         });
 
         /// <summary>
