@@ -25,13 +25,13 @@ public class DiagramPageTests : IClassFixture<BrowsingHost>
         Path.Combine(_host.Host.Directory, (await browser.GetFromJsonAsync<string>("/Diagram/GetDiagram" + Query)).TrimStart('/'));
 
     [Fact]
-    public async Task The_diagram_page_frames_the_image_GetDiagram_names_under_the_web_root()
+    public async Task The_diagram_page_signed_in_without_a_key_frames_nothing_and_GetDiagram_shares_the_image_under_the_web_root()
     {
         var browser = await _host.AdminAsync();
 
         var page = await browser.GetStringAsync("/Diagram" + Query);
-        Assert.Contains("<iframe id=\"diagram\"", page);
-        Assert.Contains("fetch(\"/Diagram/GetDiagram" + Query + "\")", page);
+        Assert.Contains("<iframe id=\"diagram\" style=", page);
+        Assert.DoesNotContain("GetDiagram", page);
         var image = await DiagramImageAsync(browser);
         Assert.EndsWith(Path.Combine("access", "2", "00000000-0000-0000-0000-000000000701.png"), image);
         Assert.Equal(0x89, File.ReadAllBytes(image)[0]);
