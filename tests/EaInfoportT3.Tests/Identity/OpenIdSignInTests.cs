@@ -154,23 +154,25 @@ namespace EaInfoportT3.Tests.Identity
         }
 
         [Fact]
-        public async Task LeavingTheOpenIdGroupKeepsRepositoryWhileAnotherGroupThereGivesARole()
+        public async Task LeavingTheOpenIdGroupKeepsRepositoryWhileAnotherGroupOrRoleThereHoldsIt()
         {
             await Transform(Federation("kdvorak", "modellers"));
+            await Transform(Federation("lsvoboda", "modellers"));
             using (var scope = _host.Services.CreateScope())
             {
                 var groups = scope.ServiceProvider.GetRequiredService<ApplicationGroupManager<ApplicationGroup, ApplicationUser, Repository>>();
+                var users = scope.ServiceProvider.GetRequiredService<ApplicationUserManager<ApplicationUser, ApplicationGroup, Repository>>();
                 var reviewers = new ApplicationGroup("Reviewers", 2);
                 await groups.CreateAsync(reviewers);
-                await groups.AddToRoleAsync(reviewers, "AdminRepository");
-                var users = scope.ServiceProvider.GetRequiredService<ApplicationUserManager<ApplicationUser, ApplicationGroup, Repository>>();
                 await groups.AddToUserAsync(reviewers, await users.FindByNameAsync("kdvorak"));
+                await users.AddToRoleRepoAsync(await users.FindByNameAsync("lsvoboda"), new Repository { Id = 2 }, "AdminRepository");
             }
 
             await Transform(Federation("kdvorak", "testers"));
+            await Transform(Federation("lsvoboda", "testers"));
 
-            var account = Account("kdvorak");
-            Assert.Equal(("", true), (account.Groups, account.Repository));
+            Assert.Equal(("", true), (Account("kdvorak").Groups, Account("kdvorak").Repository));
+            Assert.Equal(("", true), (Account("lsvoboda").Groups, Account("lsvoboda").Repository));
         }
 
         [Fact]

@@ -132,7 +132,8 @@ namespace EaInfoportT3.AspNetCore.Authentication.OpenId
                         await _groupManager.RemoveFromUserAsync(openIdGroup, applicationUser);
 
                         var rolesInInfoportGroup = await _userManager.GetSpecialListRolesAsync(applicationUser, new Repository() { Id = openIdGroup.RepositoryId });
-                        if (!rolesInInfoportGroup.Any(r => r.Role.Name != "Repository"))
+                        var groupsInRepository = await _groupManager.GetGroupsInUserRepoAsync(applicationUser, new Repository() { Id = openIdGroup.RepositoryId });
+                        if (!groupsInRepository.Any() && !rolesInInfoportGroup.Any(r => r.Role.Name != "Repository"))
                         {
                             await _userManager.RemoveFromRoleRepoAsync(applicationUser, new Repository() { Id = openIdGroup.RepositoryId }, "Repository");
                         }
