@@ -40,7 +40,7 @@ public class ScreenViewsTests : IClassFixture<BrowsingHost>
         var diagram = await browser.GetStringAsync("/Repository/Detail?guid=" + Diagram);
         var image = Regex.Match(diagram, "<img src=\"(/[^\"]+)\"").Groups[1].Value; // the diagram's (the icon menu's script builds another)
         Assert.True(File.Exists(Path.Combine(_host.Host.Directory, image.TrimStart('/'))));
-        Assert.Matches($"<area shape=\"rect\" coords=\"\\d+,\\d+,\\d+,\\d+\" href=\"/Repository/Detail\\?guid={Customer}\"", diagram);
+        Assert.Matches($"<area shape=\"rect\" coords=\"\\d+,\\d+,\\d+,\\d+\" href=\"/Repository\\?guid={Customer}&amp;view=0\"", diagram);
 
         // The tree's look at the element loads its notes as the glossary marks them.
         await browser.GetAsync("/Tree/IsActivity?guid=" + PlaceOrder);
