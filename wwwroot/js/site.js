@@ -79,10 +79,11 @@ var Preference = {
     }
 };
 
-// Dialogs (jQuery UI): an element of the page, or the page at the given address loaded into one.
+// Dialogs (jQuery UI): an element of the page, or the page at the given address loaded into one
+// (removed when closed, so that no script of the page picks its content after).
 var Modal = {
     Open: function (target, options) {
-        var dialog = /^[#.]/.test(target) ? $(target) : $("<div>").load(target);
+        var dialog = /^[#.]/.test(target) ? $(target) : $("<div>").load(target).on("dialogclose", function () { $(this).remove(); });
         return dialog.dialog($.extend({ modal: true }, options));
     },
     Close: function (target) {
