@@ -62,13 +62,10 @@ namespace EaInfoportT3.Services.Repository
                     {
                         node.Properties = _eaStoreFactory.Resolve(repo).LoadElementPropAsync(key).Result;
 
-                        // The classifier is appended on a load only: the cached name already holds it.
-                        if (node.Properties["ClassifierGuid"] != null)
-                        {
-                            var targetNode = _eaStoreFactory.Resolve(repo).LoadElementItemAsync((string)node.Properties["ClassifierGuid"]).Result;
-                            if (targetNode != null)
-                                node.Properties["Name"] += " :" + targetNode.Name;
-                        }
+                        // The classifier (its name, which the store loads with the properties) is appended on a
+                        // load only: the cached name already holds it.
+                        if ((string)node.Properties["Classifier"] != "")
+                            node.Properties["Name"] += " :" + node.Properties["Classifier"];
                     }
 
                     // Notes are converted only when force is set, not when properties were loaded
