@@ -53,7 +53,7 @@ public class DetailIconsTests : IClassFixture<BrowsingHost>
                 UPDATE t_object SET classifier_guid = '{Customer}', gentype = 'C#', createddate = '2019-01-05', modifieddate = '2021-02-06' WHERE object_id = 4;
                 UPDATE t_object SET alias = 'DM', stereotype = 'model', gentype = 'Java', genfile = 'data.jar' WHERE object_id = 2;
                 UPDATE t_package SET createddate = '2019-01-05', modifieddate = '2021-02-06' WHERE package_id = 3;
-                UPDATE t_attribute SET iscollection = 1, isstatic = 1, lowerbound = '0', upperbound = '*' WHERE id = 3;
+                UPDATE t_attribute SET iscollection = 1, isstatic = 1, lowerbound = '0', upperbound = '*', container = 'List' WHERE id = 3;
                 UPDATE t_operation SET isstatic = '1', const = 1, isquery = 1, throws = 'IOException', behaviour = 'Adds a line', code = 'lines.Add(line);' WHERE operationid = 2
                 """, connection).ExecuteNonQuery();
         }
@@ -71,7 +71,8 @@ public class DetailIconsTests : IClassFixture<BrowsingHost>
             package["Stereotype"], package["Status"], package["Phase"], package["Author"], package["Complexity"], package["Language"], package["Filename"]));
         Assert.All(new[] { diagram, element, package }, cells => Assert.True(cells["Created"].Contains("2019") && cells["Modified"].Contains("2021")));
         var attribute = await Cells(Total);
-        Assert.Equal(("0", "True", Total, "True", "0..*"), (attribute["InitialValue"], attribute["Static"], attribute["GUID"], attribute["IsCollection"], attribute["Multiplicity"]));
+        Assert.Equal(("0", "True", Total, "True", "0..*", "List"), (attribute["InitialValue"], attribute["Static"], attribute["GUID"], attribute["IsCollection"], attribute["Multiplicity"],
+            attribute["ContainerType"]));
         var operation = await Cells(AddLine);
         Assert.Equal(("void", "1", AddLine, "2", "Const, IsQuery", "IOException", "Adds a line", "lines.Add(line);"), (operation["Return"], operation["Static"], operation["GUID"],
             operation["ID"], operation["Modifiers"], operation["RaisedExceptions"], operation["Behaviour"], operation["Code"]));

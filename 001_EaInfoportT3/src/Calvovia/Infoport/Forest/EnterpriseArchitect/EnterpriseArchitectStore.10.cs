@@ -96,6 +96,7 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
                     att.Type,
                     att.Notes,
                     att.Containment,
+                    att.Container,
                     att.Stereotype,
                     att.Default,
                     att.Scope,
@@ -124,6 +125,7 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
                     {"Default", attribute.Default},
                     {"InitialValue", attribute.Default},
                     {"Containment", attribute.Containment},
+                    {"ContainerType", attribute.Container},
                     {"IsDerived", false},
                     {"IsCollection", attribute.IsCollection == 1},
                     {"Static", attribute.IsStatic == 1}
