@@ -148,12 +148,17 @@ namespace EaInfoportT3.Tests.Publication
         });
 
         [Fact]
-        public Task AnEmptySelectionReturnsToTheUsersOfItsPermission() => WithPublishedEnvelope(async (browser, section, envelope) =>
+        public Task AnEmptySelectionReturnsToItsPageOfItsPermissionWithTheMessage() => WithPublishedEnvelope(async (browser, section, envelope) =>
         {
-            var add = $"/Publication/SectionPermissions_UsersAdd?id={section}&permission=Approver&returnBack=SectionPermissions";
-            var back = await browser.PostAsync("/Publication/SectionPermissions_UsersAdd", Form.Fields(await browser.GetStringAsync(add)));
+            foreach (var page in new[] { "SectionPermissions_UsersAdd", "SectionPermissions_UsersRemove", "SectionPermissions_GroupsAdd", "SectionPermissions_GroupsRemove" })
+            {
+                var back = await browser.PostAsync("/Publication/" + page, Form.Fields(await browser.GetStringAsync($"/Publication/{page}?id={section}&permission=Approver&returnBack=SectionPermissions")));
 
-            Assert.Contains(new KeyValuePair<string, string>("permissionTo", "Approver"), Form.Fields(await browser.GetStringAsync(back.Headers.Location!.OriginalString)));
+                Assert.StartsWith($"/Publication/{page}/{section}?", back.Headers.Location!.OriginalString);
+                var shown = await browser.GetStringAsync(back.Headers.Location.OriginalString);
+                Assert.Contains(new KeyValuePair<string, string>("permissionTo", "Approver"), Form.Fields(shown));
+                Assert.Contains("<p class=\"alert\">", shown);
+            }
         });
 
         /// <summary>

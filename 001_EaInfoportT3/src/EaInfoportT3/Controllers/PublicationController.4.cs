@@ -214,7 +214,7 @@ namespace EaInfoportT3.Controllers
             // message.
             if (groups.Length == 0)
             {
-                return RedirectToAction(nameof(PublicationController.SectionPermissions_UsersRemove), new { id, permission = permissionTo, message = "SelectedRequired", returnBack });
+                return RedirectToAction(nameof(PublicationController.SectionPermissions_GroupsRemove), new { id, permission = permissionTo, message = "SelectedRequired", returnBack });
             }
 
             // The page to return to may show a different level than the one being edited. Without

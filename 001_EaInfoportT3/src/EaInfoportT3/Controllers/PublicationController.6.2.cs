@@ -158,7 +158,7 @@ namespace EaInfoportT3.Controllers
             // key.
             if (groups.Length == 0)
             {
-                return RedirectToAction(nameof(SectionPermissions_UsersRemove), new {id, permission = permissionTo, message = "SelectedRequired", returnBack});
+                return RedirectToAction(nameof(SectionPermissions_GroupsAdd), new {id, permission = permissionTo, message = "SelectedRequired", returnBack});
             }
 
             // The permission granted and the permission shown on return may differ. When
