@@ -59,6 +59,12 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
       return "{" + parsed.ToString("D").ToUpperInvariant() + "}";
    }
 
+   private static string? PostedText(string? value, string? stored)
+   {
+      // The form posts an empty field as null: a column that held "" keeps it.
+      return value ?? (stored == "" ? stored : null);
+   }
+
    private DbSet<TDiagram> Diagrams => Context.TDiagram;
    private DbSet<TObject> Objects => Context.TObject;
    private DbSet<TPackage> Packages => Context.TPackage;
@@ -191,9 +197,30 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
    public virtual async Task SaveOperationPropAsync<Key>(Key key, IDictionary<string, object?> properties, IObjectModelValidator objectValidator
       , ControllerContext controllerContext, CancellationToken cancellationToken = default)
    {
-      // Single throws unless exactly one operation has this GUID, so SaveChanges is reached only
-      // for an existing, unique GUID. The properties dictionary is not read here.
-      Operations.Where(O => O.OperationGUID == Convert.ToString(key)).Single();
+      // Single throws unless exactly one operation has this GUID. The keys are those
+      // LoadOperationPropAsync hands to the form; the others, and the parameters, stay as they are.
+      var operation = Operations.Where(O => O.OperationGUID == Convert.ToString(key)).Single();
+      foreach (var item in properties)
+      {
+         var value = item.Value?.ToString();
+         switch (item.Key)
+         {
+            case "Name": operation.Name = PostedText(value, operation.Name); break;
+            case "Return": operation.Type = PostedText(value, operation.Type); break;
+            case "Scope": operation.Scope = PostedText(value, operation.Scope); break;
+            case "Stereotype": operation.Stereotype = PostedText(value, operation.Stereotype); break;
+            case "Notes": operation.Notes = PostedText(value, operation.Notes); break;
+            case "Behaviour": operation.Behaviour = PostedText(value, operation.Behaviour); break;
+            case "Concurrency": operation.Concurrency = PostedText(value, operation.Concurrency); break;
+            case "Static": operation.IsStatic = PostedText(value, operation.IsStatic); break;
+            case "Abstract": operation.Abstract = PostedText(value, operation.Abstract); break;
+            // Loaded as bools (an empty column as false): written when they change.
+            case "IsConst" when bool.TryParse(value, out var isConst) && isConst != (operation.Const == 1):
+               operation.Const = isConst ? 1 : 0; break;
+            case "IsQuery" when bool.TryParse(value, out var isQuery) && isQuery != (operation.IsQuery == 1):
+               operation.IsQuery = isQuery ? 1 : 0; break;
+         }
+      }
 
       await SaveChanges(controllerContext.HttpContext.User, cancellationToken);
    }
@@ -332,9 +359,29 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
    public virtual async Task SavePackagePropAsync<Key>(Key key, IDictionary<string, object?> properties, IObjectModelValidator objectValidator
       , ControllerContext controllerContext, CancellationToken cancellationToken = default)
    {
-      // Single throws unless exactly one package has this GUID, so SaveChanges is reached only for
-      // an existing, unique GUID. The properties dictionary is not read here.
-      Packages.Where(PkgGUID => PkgGUID.PackageGUID == Convert.ToString(key)).Single();
+      // Single throws unless exactly one package has this GUID. The keys are those
+      // LoadPackagePropAsync hands to the form for t_package's columns; its element's stay as they are.
+      var package = Packages.Where(PkgGUID => PkgGUID.PackageGUID == Convert.ToString(key)).Single();
+      foreach (var item in properties)
+      {
+         var value = item.Value?.ToString();
+         switch (item.Key)
+         {
+            case "Name": package.Name = PostedText(value, package.Name); break;
+            case "Version": package.Version = PostedText(value, package.Version); break;
+            case "Notes": package.Notes = PostedText(value, package.Notes); break;
+            case "Flags": package.PackageFlags = PostedText(value, package.PackageFlags); break;
+            case "Codepath": package.CodePath = PostedText(value, package.CodePath); break;
+            case "Namespace": package.Namespace = PostedText(value, package.Namespace); break;
+            case "Isprotected": package.Protected = int.TryParse(value, out var isProtected) ? isProtected : null; break;
+            case "Logxml": package.LogXml = int.TryParse(value, out var logXml) ? logXml : null; break;
+            case "Lastloaddate": package.LastLoadDate = DateTime.TryParse(value, out var lastLoad) ? lastLoad : null; break;
+            case "Lastsavedate": package.LastSaveDate = DateTime.TryParse(value, out var lastSave) ? lastSave : null; break;
+            // Loaded as a bool, or null for an empty column: written when it is one.
+            case "Iscontrolled" when bool.TryParse(value, out var isControlled):
+               package.IsControlled = isControlled ? 1 : 0; break;
+         }
+      }
 
       await SaveChanges(controllerContext.HttpContext.User, cancellationToken);
    }
