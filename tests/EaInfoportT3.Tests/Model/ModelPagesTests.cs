@@ -2,6 +2,7 @@ using System.Net;
 using System.Text.RegularExpressions;
 using EaInfoportT3.Tests.Publication;
 using EaInfoportT3.Tests.Start;
+using Npgsql;
 using Xunit;
 
 namespace EaInfoportT3.Tests.Model;
@@ -33,6 +34,48 @@ public class ModelPagesTests
 
         Assert.Equal(HttpStatusCode.Redirect, saved.StatusCode);
         Assert.Contains(new KeyValuePair<string, string>("OutputData[Name]", "Client"), Form.Fields(await browser.GetStringAsync(edit)));
+    });
+
+    /// <summary>
+    /// Clerk made an instance of Customer with notes of two lines naming a glossary term, the
+    /// abstract Order and the concrete Customer, each opened in the detail, then on its form and
+    /// saved unchanged: the form shows the rows' values, the rows stay as they were, the detail
+    /// names the instance with its classifier once.
+    /// </summary>
+    [Fact]
+    public Task ElementsSavedUnchangedOnTheirFormsKeepTheirRows() => TreeServicesHost.SignedInAsync(async (browser, repository) =>
+    {
+        const string clerk = "%7B00000000-0000-0000-0000-000000000107%7D";
+        using var connection = new NpgsqlConnection(repository);
+        connection.Open();
+        new NpgsqlCommand("""
+            UPDATE t_object SET classifier = 3, classifier_guid = '{00000000-0000-0000-0000-000000000103}', note = E'Serves each Customer\r\nat the desk' WHERE object_id = 7;
+            UPDATE t_object SET abstract = CASE object_id WHEN 4 THEN '1' ELSE '0' END WHERE object_id IN (3, 4, 7)
+            """, connection).ExecuteNonQuery();
+        List<string> Rows()
+        {
+            using var rows = new NpgsqlCommand("SELECT o::text FROM t_object o WHERE object_id IN (3, 4, 7) ORDER BY object_id", connection).ExecuteReader();
+            var list = new List<string>();
+            while (rows.Read()) list.Add(rows.GetString(0));
+            return list;
+        }
+        var before = Rows();
+        await browser.GetStringAsync("/Repository/TreeData?guid=%7B00000000-0000-0000-0000-000000000002%7D&deep=1&force=true&view=0"); // the tree takes Clerk's row
+
+        foreach (var guid in new[] { clerk, "%7B00000000-0000-0000-0000-000000000103%7D", "%7B00000000-0000-0000-0000-000000000104%7D" })
+        {
+            await browser.GetStringAsync("/Repository/Detail?guid=" + guid);
+            var form = Form.Fields(await browser.GetStringAsync("/Model/Edit?Guid=" + guid + "&Type=Element"));
+            if (guid == clerk)
+            {
+                Assert.Contains(new KeyValuePair<string, string>("OutputData[Name]", "Clerk"), form);
+                Assert.Contains(new KeyValuePair<string, string>("OutputData[Notes]", "Serves each Customer\r\nat the desk"), form);
+            }
+            Assert.Equal(HttpStatusCode.Redirect, (await browser.PostAsync("/Model/EditData", form)).StatusCode);
+        }
+
+        Assert.Equal(before, Rows());
+        Assert.Contains("<div>Clerk :Customer</div>", await browser.GetStringAsync("/Repository/Detail?guid=" + clerk));
     });
 
     [Fact]

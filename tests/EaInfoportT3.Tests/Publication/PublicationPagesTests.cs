@@ -33,7 +33,10 @@ namespace EaInfoportT3.Tests.Publication
         /// settings and a web root (from which it serves published images), with the administrator
         /// signed in and switched to that repository.
         /// </summary>
-        public static async Task SignedInAsync(Func<HttpClient, Task> run)
+        public static Task SignedInAsync(Func<HttpClient, Task> run) => SignedInAsync((browser, _) => run(browser));
+
+        /// <summary>As above, the check getting the EA repository's connection string too.</summary>
+        public static async Task SignedInAsync(Func<HttpClient, string, Task> run)
         {
             // The program's timestamp mode, set before the EA repository is made in this process.
             AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
@@ -57,7 +60,7 @@ namespace EaInfoportT3.Tests.Publication
                 var login = Form.Fields(await browser.GetStringAsync("/Account/Login"));
                 await browser.PostAsync("/Account/Login", login.With("UserName", "admin").With("Password", "admin123"));
                 await browser.GetAsync("/Account/SwitchRepository?id=2");
-                await run(browser);
+                await run(browser, repository.ConnectionString);
             }
             finally
             {

@@ -86,8 +86,16 @@ namespace EaInfoportT3.Tests.Start
                 var type = Attribute(input.Value, "type") ?? "text";
                 if (name != null && (type != "checkbox" || input.Value.Contains("checked")))
                 {
-                    fields.Add(new(name, WebUtility.HtmlDecode(Attribute(input.Value, "value") ?? "")));
+                    var value = WebUtility.HtmlDecode(Attribute(input.Value, "value") ?? "");
+                    // A browser drops the line breaks of a text input's value.
+                    fields.Add(new(name, type == "text" ? value.Replace("\r", "").Replace("\n", "") : value));
                 }
+            }
+
+            // A text area's text as a browser sends it: without the line break after its tag, lines ended CRLF.
+            foreach (Match area in Regex.Matches(html, "(<textarea [^>]*>)\r?\n?(.*?)</textarea>", RegexOptions.Singleline))
+            {
+                fields.Add(new(Attribute(area.Groups[1].Value, "name"), Regex.Replace(WebUtility.HtmlDecode(area.Groups[2].Value), "\r?\n", "\r\n")));
             }
 
             return fields;

@@ -110,7 +110,7 @@ public partial class ModelController : CalvoviaController
                     break;
             }
 
-            var artefact = _treeManager.GetDetail(repository.Id, modelData.Guid, detailProperty);
+            var artefact = _treeManager.GetDetail<string>(repository.Id, modelData.Guid, detailProperty, true, true, false);
             if (artefact == null)
             {
                 return NotFound();

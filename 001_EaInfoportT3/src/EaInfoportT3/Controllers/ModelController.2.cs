@@ -126,6 +126,9 @@ namespace EaInfoportT3.Controllers
                 // Refreshes the parent's children after the update so the tree shows the changed
                 // item.
                 _treeManager.RefreshParentChilds(repository.Id, artefact);
+                // The node held the values loaded for editing before the save: the detail opened
+                // next gets the saved ones, as the detail shows them.
+                _treeManager.GetDetail<string>(repository.Id, modelData.Guid, DetailProperty.None, true);
 
                 // Row keys run 0..n-1 in the order the bundles are returned. Item keys restart at
                 // 0 within each row.

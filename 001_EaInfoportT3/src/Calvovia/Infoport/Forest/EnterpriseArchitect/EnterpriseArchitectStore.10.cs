@@ -432,9 +432,7 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
             element.Name = (string)properties.Where(x => x.Key == "Name").Single().Value;
             element.Stereotype = (string)properties.Where(x => x.Key == "Stereotype").Single().Value;
             element.Note = (string)properties.Where(x => x.Key == "Notes").Single().Value;
-            // Abstract is cast to string, while LoadElementPropAsync returns it as a bool. A bool
-            // value passed back unchanged makes this cast throw.
-            element.Abstract = (string)properties.Where(x => x.Key == "Abstract").Single().Value;
+            element.Abstract = bool.TryParse((string)properties.Where(x => x.Key == "Abstract").Single().Value, out var isAbstract) && isAbstract ? "1" : "0";
             element.Author = (string)properties.Where(x => x.Key == "Author").Single().Value;
             element.Complexity = (string)properties.Where(x => x.Key == "Complexity").Single().Value;
 
