@@ -40,10 +40,12 @@ public class ModelPagesTests
     /// Clerk made an instance of Customer with notes of two lines naming a glossary term, the
     /// abstract Order and the concrete Customer, each opened in the detail, then on its form and
     /// saved unchanged: the form shows the rows' values, the rows stay as they were, the detail
-    /// names the instance with its classifier once.
+    /// names the instance with its classifier once. The Data package's notes, and AddLine's notes
+    /// and return type, changed on their forms are saved, the rest of their rows and AddLine's
+    /// parameter kept.
     /// </summary>
     [Fact]
-    public Task ElementsSavedUnchangedOnTheirFormsKeepTheirRows() => TreeServicesHost.SignedInAsync(async (browser, repository) =>
+    public Task ArtefactsSavedOnTheirFormsKeepTheRestOfTheirRows() => TreeServicesHost.SignedInAsync(async (browser, repository) =>
     {
         const string clerk = "%7B00000000-0000-0000-0000-000000000107%7D";
         using var connection = new NpgsqlConnection(repository);
@@ -52,14 +54,21 @@ public class ModelPagesTests
             UPDATE t_object SET classifier = 3, classifier_guid = '{00000000-0000-0000-0000-000000000103}', note = E'Serves each Customer\r\nat the desk' WHERE object_id = 7;
             UPDATE t_object SET abstract = CASE object_id WHEN 4 THEN '1' ELSE '0' END WHERE object_id IN (3, 4, 7)
             """, connection).ExecuteNonQuery();
-        List<string> Rows()
+        List<string> Rows(string select)
         {
-            using var rows = new NpgsqlCommand("SELECT o::text FROM t_object o WHERE object_id IN (3, 4, 7) ORDER BY object_id", connection).ExecuteReader();
+            using var rows = new NpgsqlCommand(select, connection).ExecuteReader();
             var list = new List<string>();
             while (rows.Read()) list.Add(rows.GetString(0));
             return list;
         }
-        var before = Rows();
+        const string elements = "SELECT o::text FROM t_object o WHERE object_id IN (3, 4, 7) ORDER BY object_id";
+        const string unchanged = """
+            SELECT (to_jsonb(p) - 'notes')::text FROM t_package p WHERE package_id = 3
+            UNION ALL SELECT (to_jsonb(o) - 'notes' - 'type')::text FROM t_operation o WHERE operationid = 2
+            UNION ALL SELECT p::text FROM t_operationparams p WHERE operationid = 2
+            """;
+        var before = Rows(elements);
+        var othersBefore = Rows(unchanged);
         await browser.GetStringAsync("/Repository/TreeData?guid=%7B00000000-0000-0000-0000-000000000002%7D&deep=1&force=true&view=0"); // the tree takes Clerk's row
 
         foreach (var guid in new[] { clerk, "%7B00000000-0000-0000-0000-000000000103%7D", "%7B00000000-0000-0000-0000-000000000104%7D" })
@@ -74,8 +83,18 @@ public class ModelPagesTests
             Assert.Equal(HttpStatusCode.Redirect, (await browser.PostAsync("/Model/EditData", form)).StatusCode);
         }
 
-        Assert.Equal(before, Rows());
+        Assert.Equal(before, Rows(elements));
         Assert.Contains("<div>Clerk :Customer</div>", await browser.GetStringAsync("/Repository/Detail?guid=" + clerk));
+
+        var package = Form.Fields(await browser.GetStringAsync("/Model/Edit?Guid=%7B00000000-0000-0000-0000-000000000003%7D"));
+        Assert.Equal(HttpStatusCode.Redirect, (await browser.PostAsync("/Model/EditData", package.With("OutputData[Notes]", "Tables of the shop"))).StatusCode);
+        var operation = Form.Fields(await browser.GetStringAsync("/Model/Edit?Guid=%7B00000000-0000-0000-0000-000000000302%7D"));
+        Assert.Contains(new KeyValuePair<string, string>("OutputData[Notes]", "Adds an order line"), operation);
+        operation.With("OutputData[Notes]", "Adds a line of goods").With("OutputData[Return]", "bool");
+        Assert.Equal(HttpStatusCode.Redirect, (await browser.PostAsync("/Model/EditData", operation)).StatusCode);
+        Assert.Equal(othersBefore, Rows(unchanged));
+        Assert.Equal(["Tables of the shop", "Adds a line of goods", "bool"],
+            Rows("SELECT notes FROM t_package WHERE package_id = 3 UNION ALL SELECT notes FROM t_operation WHERE operationid = 2 UNION ALL SELECT type FROM t_operation WHERE operationid = 2"));
     });
 
     [Fact]
