@@ -41,8 +41,8 @@ public class ModelPagesTests
     /// abstract Order and the concrete Customer, each opened in the detail, then on its form and
     /// saved unchanged: the form shows the rows' values, the rows stay as they were, the detail
     /// names the instance with its classifier once. The Data package's notes, and AddLine's notes
-    /// and return type, changed on their forms are saved, the rest of their rows and AddLine's
-    /// parameter kept.
+    /// and return type, changed on their forms are saved, the rest of their rows (AddLine's
+    /// behaviour of two lines too) and AddLine's parameter kept.
     /// </summary>
     [Fact]
     public Task ArtefactsSavedOnTheirFormsKeepTheRestOfTheirRows() => TreeServicesHost.SignedInAsync(async (browser, repository) =>
@@ -52,7 +52,8 @@ public class ModelPagesTests
         connection.Open();
         new NpgsqlCommand("""
             UPDATE t_object SET classifier = 3, classifier_guid = '{00000000-0000-0000-0000-000000000103}', note = E'Serves each Customer\r\nat the desk' WHERE object_id = 7;
-            UPDATE t_object SET abstract = CASE object_id WHEN 4 THEN '1' ELSE '0' END WHERE object_id IN (3, 4, 7)
+            UPDATE t_object SET abstract = CASE object_id WHEN 4 THEN '1' ELSE '0' END WHERE object_id IN (3, 4, 7);
+            UPDATE t_operation SET behaviour = E'sum of the lines\r\nthen round' WHERE operationid = 2
             """, connection).ExecuteNonQuery();
         List<string> Rows(string select)
         {
@@ -93,8 +94,8 @@ public class ModelPagesTests
         operation.With("OutputData[Notes]", "Adds a line of goods").With("OutputData[Return]", "bool");
         Assert.Equal(HttpStatusCode.Redirect, (await browser.PostAsync("/Model/EditData", operation)).StatusCode);
         Assert.Equal(othersBefore, Rows(unchanged));
-        Assert.Equal(["Tables of the shop", "Adds a line of goods", "bool"],
-            Rows("SELECT notes FROM t_package WHERE package_id = 3 UNION ALL SELECT notes FROM t_operation WHERE operationid = 2 UNION ALL SELECT type FROM t_operation WHERE operationid = 2"));
+        Assert.Equal(["Tables of the shop", "Adds a line of goods", "bool", "sum of the lines\r\nthen round"],
+            Rows("SELECT notes FROM t_package WHERE package_id = 3 UNION ALL SELECT notes FROM t_operation WHERE operationid = 2 UNION ALL SELECT type FROM t_operation WHERE operationid = 2 UNION ALL SELECT behaviour FROM t_operation WHERE operationid = 2"));
     });
 
     [Fact]
