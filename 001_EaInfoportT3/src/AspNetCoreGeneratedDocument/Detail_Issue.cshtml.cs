@@ -133,7 +133,7 @@ namespace AspNetCoreGeneratedDocument
             WriteLiteral("\": \'");
 #nullable restore
 #line 16 "D:\Repository\Eainfoportt3\Views\Repository\Detail_Issue.cshtml"
-                                  Write(Html.Raw(HttpUtility.HtmlEncode(issue.Value ?? "").Replace("\\", "\\\\").Replace("\'", "\\\'").Replace(Environment.NewLine, "<br/>").Replace("&lt;br&gt;", "<br/>")));
+                                  Write(Html.Raw(HttpUtility.HtmlEncode(issue.Value ?? "").Replace("\\", "\\\\").Replace("\'", "\\\'").Replace("\r\n", "<br/>").Replace("\r", "<br/>").Replace("\n", "<br/>").Replace("&lt;br&gt;", "<br/>")));
 
 #line default
 #line hidden
@@ -407,7 +407,7 @@ WriteAttributeValue("", 1388, Model.View, 1388, 13, false);
 #line default
 #line hidden
 #nullable disable
-            WriteLiteral("</div>\r\n\r\n<script>\r\n    $(function() {\r\n        function formatChildRow(data) {\r\n            var text = \"\";\r\n\r\n");
+            WriteLiteral("</div>\r\n\r\n<script>\r\n    $(function() {\r\n        function queryValue(value) {\r\n            return encodeURIComponent($(\"<textarea/>\").html(value).text());\r\n        }\r\n\r\n        function formatChildRow(data) {\r\n            var text = \"\";\r\n\r\n");
 #nullable restore
 #line 97 "D:\Repository\Eainfoportt3\Views\Repository\Detail_Issue.cshtml"
                  foreach (var bundle in Model.RepoPropertyBundle)
@@ -597,7 +597,7 @@ Write(item.Name);
 #line default
 #line hidden
 #nullable disable
-            WriteLiteral("=\" + row[\"");
+            WriteLiteral("=\" + queryValue(row[\"");
 #nullable restore
 #line 163 "D:\Repository\Eainfoportt3\Views\Repository\Detail_Issue.cshtml"
                                                                                                                                                                                                                           Write(ModelEntityIssue.Object_ID);
@@ -605,7 +605,7 @@ Write(item.Name);
 #line default
 #line hidden
 #nullable disable
-            WriteLiteral("\"] + \"&Keys.");
+            WriteLiteral("\"]) + \"&Keys.");
 #nullable restore
 #line 163 "D:\Repository\Eainfoportt3\Views\Repository\Detail_Issue.cshtml"
                                                                                                                                                                                                                                                        Write(ModelEntityIssue.Problem);
@@ -613,7 +613,7 @@ Write(item.Name);
 #line default
 #line hidden
 #nullable disable
-            WriteLiteral("=\" + row[\"");
+            WriteLiteral("=\" + queryValue(row[\"");
 #nullable restore
 #line 163 "D:\Repository\Eainfoportt3\Views\Repository\Detail_Issue.cshtml"
                                                                                                                                                                                                                                                                                            Write(ModelEntityIssue.Problem);
@@ -621,7 +621,7 @@ Write(item.Name);
 #line default
 #line hidden
 #nullable disable
-            WriteLiteral("\"] + \"&Keys.");
+            WriteLiteral("\"]) + \"&Keys.");
 #nullable restore
 #line 163 "D:\Repository\Eainfoportt3\Views\Repository\Detail_Issue.cshtml"
                                                                                                                                                                                                                                                                                                                       Write(ModelEntityIssue.ProblemType);
@@ -629,7 +629,7 @@ Write(item.Name);
 #line default
 #line hidden
 #nullable disable
-            WriteLiteral("=\" + row[\"");
+            WriteLiteral("=\" + queryValue(row[\"");
 #nullable restore
 #line 163 "D:\Repository\Eainfoportt3\Views\Repository\Detail_Issue.cshtml"
                                                                                                                                                                                                                                                                                                                                                           Write(ModelEntityIssue.ProblemType);
@@ -637,7 +637,7 @@ Write(item.Name);
 #line default
 #line hidden
 #nullable disable
-            WriteLiteral("\"] + \"\\\" style=\\\"color: white; margin-left: 0px;\\\">");
+            WriteLiteral("\"]) + \"\\\" style=\\\"color: white; margin-left: 0px;\\\">");
 #nullable restore
 #line 163 "D:\Repository\Eainfoportt3\Views\Repository\Detail_Issue.cshtml"
                                                                                                                                                                                                                                                                                                                                                                                 Write(SharedLocalizer["Edit"]);
@@ -711,7 +711,7 @@ Write(item.Name);
 #line default
 #line hidden
 #nullable disable
-            WriteLiteral("=\" + row[\"");
+            WriteLiteral("=\" + queryValue(row[\"");
 #nullable restore
 #line 168 "D:\Repository\Eainfoportt3\Views\Repository\Detail_Issue.cshtml"
                                                                                                                                                                                                                            Write(ModelEntityIssue.Object_ID);
@@ -719,7 +719,7 @@ Write(item.Name);
 #line default
 #line hidden
 #nullable disable
-            WriteLiteral("\"] + \"&Keys.");
+            WriteLiteral("\"]) + \"&Keys.");
 #nullable restore
 #line 168 "D:\Repository\Eainfoportt3\Views\Repository\Detail_Issue.cshtml"
                                                                                                                                                                                                                                                         Write(ModelEntityIssue.Problem);
@@ -727,7 +727,7 @@ Write(item.Name);
 #line default
 #line hidden
 #nullable disable
-            WriteLiteral("=\" + row[\"");
+            WriteLiteral("=\" + queryValue(row[\"");
 #nullable restore
 #line 168 "D:\Repository\Eainfoportt3\Views\Repository\Detail_Issue.cshtml"
                                                                                                                                                                                                                                                                                             Write(ModelEntityIssue.Problem);
@@ -735,7 +735,7 @@ Write(item.Name);
 #line default
 #line hidden
 #nullable disable
-            WriteLiteral("\"] + \"&Keys.");
+            WriteLiteral("\"]) + \"&Keys.");
 #nullable restore
 #line 168 "D:\Repository\Eainfoportt3\Views\Repository\Detail_Issue.cshtml"
                                                                                                                                                                                                                                                                                                                        Write(ModelEntityIssue.ProblemType);
@@ -743,7 +743,7 @@ Write(item.Name);
 #line default
 #line hidden
 #nullable disable
-            WriteLiteral("=\" + row[\"");
+            WriteLiteral("=\" + queryValue(row[\"");
 #nullable restore
 #line 168 "D:\Repository\Eainfoportt3\Views\Repository\Detail_Issue.cshtml"
                                                                                                                                                                                                                                                                                                                                                            Write(ModelEntityIssue.ProblemType);
@@ -751,7 +751,7 @@ Write(item.Name);
 #line default
 #line hidden
 #nullable disable
-            WriteLiteral("\"] + \"\\\" style=\\\"color: white; margin-left: 5px;\\\">");
+            WriteLiteral("\"]) + \"\\\" style=\\\"color: white; margin-left: 5px;\\\">");
 #nullable restore
 #line 168 "D:\Repository\Eainfoportt3\Views\Repository\Detail_Issue.cshtml"
                                                                                                                                                                                                                                                                                                                                                                                    Write(SharedLocalizer["Delete"]);

@@ -669,7 +669,7 @@ WriteAttributeValue("", 1848, Model.View, 1848, 13, false);
 #line default
 #line hidden
 #nullable disable
-            WriteLiteral("=\" + row[\"");
+            WriteLiteral("=\" + encodeURIComponent($(\"<textarea/>\").html(row[\"");
 #nullable restore
 #line 154 "/mnt/Jenkins/build_workspace/repositories/documentservice/Tools/repo_v7/EaInfoportT3.WebPortal/Views/Repository/Detail_Scenario.cshtml"
                                                                                                                      Write(ModelEntityScenario.Object_ID);
@@ -677,7 +677,7 @@ WriteAttributeValue("", 1848, Model.View, 1848, 13, false);
 #line default
 #line hidden
 #nullable disable
-            WriteLiteral("\"] + \"&Keys.");
+            WriteLiteral("\"]).text()) + \"&Keys.");
 #nullable restore
 #line 154 "/mnt/Jenkins/build_workspace/repositories/documentservice/Tools/repo_v7/EaInfoportT3.WebPortal/Views/Repository/Detail_Scenario.cshtml"
                                                                                                                                                    Write(ModelEntityScenario.Scenario);
@@ -685,7 +685,7 @@ WriteAttributeValue("", 1848, Model.View, 1848, 13, false);
 #line default
 #line hidden
 #nullable disable
-            WriteLiteral("=\" + row[\"");
+            WriteLiteral("=\" + encodeURIComponent($(\"<textarea/>\").html(row[\"");
 #nullable restore
 #line 154 "/mnt/Jenkins/build_workspace/repositories/documentservice/Tools/repo_v7/EaInfoportT3.WebPortal/Views/Repository/Detail_Scenario.cshtml"
                                                                                                                                                                                 Write(ModelEntityScenario.Scenario);
@@ -693,7 +693,7 @@ WriteAttributeValue("", 1848, Model.View, 1848, 13, false);
 #line default
 #line hidden
 #nullable disable
-            WriteLiteral("\"] + \"\\\" style=\\\"color: white; margin-left: 0px;\\\">");
+            WriteLiteral("\"]).text()) + \"\\\" style=\\\"color: white; margin-left: 0px;\\\">");
 #nullable restore
 #line 154 "/mnt/Jenkins/build_workspace/repositories/documentservice/Tools/repo_v7/EaInfoportT3.WebPortal/Views/Repository/Detail_Scenario.cshtml"
                                                                                                                                                                                                                                                                                 Write(SharedLocalizer["Edit"]);
@@ -767,7 +767,7 @@ WriteAttributeValue("", 1848, Model.View, 1848, 13, false);
 #line default
 #line hidden
 #nullable disable
-            WriteLiteral("=\" + row[\"");
+            WriteLiteral("=\" + encodeURIComponent($(\"<textarea/>\").html(row[\"");
 #nullable restore
 #line 160 "/mnt/Jenkins/build_workspace/repositories/documentservice/Tools/repo_v7/EaInfoportT3.WebPortal/Views/Repository/Detail_Scenario.cshtml"
                                                                                                                      Write(ModelEntityScenario.Object_ID);
@@ -775,7 +775,7 @@ WriteAttributeValue("", 1848, Model.View, 1848, 13, false);
 #line default
 #line hidden
 #nullable disable
-            WriteLiteral("\"] + \"&Keys.");
+            WriteLiteral("\"]).text()) + \"&Keys.");
 #nullable restore
 #line 160 "/mnt/Jenkins/build_workspace/repositories/documentservice/Tools/repo_v7/EaInfoportT3.WebPortal/Views/Repository/Detail_Scenario.cshtml"
                                                                                                                                                    Write(ModelEntityScenario.Scenario);
@@ -783,7 +783,7 @@ WriteAttributeValue("", 1848, Model.View, 1848, 13, false);
 #line default
 #line hidden
 #nullable disable
-            WriteLiteral("=\" + row[\"");
+            WriteLiteral("=\" + encodeURIComponent($(\"<textarea/>\").html(row[\"");
 #nullable restore
 #line 160 "/mnt/Jenkins/build_workspace/repositories/documentservice/Tools/repo_v7/EaInfoportT3.WebPortal/Views/Repository/Detail_Scenario.cshtml"
                                                                                                                                                                                 Write(ModelEntityScenario.Scenario);
@@ -791,7 +791,7 @@ WriteAttributeValue("", 1848, Model.View, 1848, 13, false);
 #line default
 #line hidden
 #nullable disable
-            WriteLiteral("\"] + \"\\\" style=\\\"color: white; margin-left: 5px;\\\">");
+            WriteLiteral("\"]).text()) + \"\\\" style=\\\"color: white; margin-left: 5px;\\\">");
 #nullable restore
 #line 160 "/mnt/Jenkins/build_workspace/repositories/documentservice/Tools/repo_v7/EaInfoportT3.WebPortal/Views/Repository/Detail_Scenario.cshtml"
                                                                                                                                                                                                                                                                                  Write(SharedLocalizer["Delete"]);
