@@ -226,7 +226,7 @@ using EaInfoportT3.Services;
             WriteLiteral("\": \'");
 #nullable restore
 #line 21 "/mnt/Jenkins/build_workspace/repositories/documentservice/Tools/repo_v7/EaInfoportT3.WebPortal/Views/Repository/Detail_Scenario.cshtml"
-                                                  Write(Html.Raw(System.Web.HttpUtility.HtmlEncode(property.Value ?? "").Replace("\\", "\\\\").Replace("\'", "\\\'").Replace(Environment.NewLine, "<br/>").Replace("&lt;br&gt;", "<br/>")));
+                                                  Write(Html.Raw(System.Web.HttpUtility.HtmlEncode(property.Value ?? "").Replace("\\", "\\\\").Replace("\'", "\\\'").Replace("\r\n", "<br/>").Replace("\r", "<br/>").Replace("\n", "<br/>").Replace("&lt;br&gt;", "<br/>")));
 
 #line default
 #line hidden
