@@ -46,13 +46,13 @@ namespace AspNetCoreGeneratedDocument
         WriteLiteral("\r\n                ");
         Write(Html.EditorFor(model => model.Envelope.Name, new { htmlAttributes = new { @class = "form-control", autofocus = "autofocus", autocomplete = "off" } }));
         WriteLiteral("\r\n                ");
-        Write(Html.ValidationMessage("Name", new { @class = "text-danger" }));
+        Write(Html.ValidationMessage("Envelope.Name", new { @class = "text-danger" }));
         WriteLiteral("\r\n            </div>\r\n\r\n            <div class=\"col-6 mb-3 ip-field\">\r\n                ");
         Write(Html.LabelFor(model => model.Envelope.Artifact.Version, new { @class = "form-label" }));
         WriteLiteral("\r\n                ");
         Write(Html.EditorFor(model => model.Envelope.Artifact.Version, new { htmlAttributes = new { @class = "form-control", autofocus = "autofocus", autocomplete = "off" } }));
         WriteLiteral("\r\n                ");
-        Write(Html.ValidationMessage("Artifact.Version", new { @class = "text-danger" }));
+        Write(Html.ValidationMessage("Envelope.Artifact.Version", new { @class = "text-danger" }));
         WriteLiteral("\r\n            </div>\r\n        </div>\r\n");
         WriteLiteral("        <div class=\"mb-3 ip-field\">\r\n            ");
         Write(Html.LabelFor(model => model.Envelope.Notes, new { @class = "form-label" }));

@@ -186,7 +186,7 @@ namespace EaInfoportT3.Controllers
             if (save)
             {
                 ModelState.Clear();
-                TryValidateModel(envelope);
+                TryValidateModel(envelope, nameof(PublicationEnvelopeCreate.Envelope));
 
                 if (ModelState.IsValid)
                 {
