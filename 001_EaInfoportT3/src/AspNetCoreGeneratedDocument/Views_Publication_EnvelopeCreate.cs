@@ -65,17 +65,17 @@ namespace AspNetCoreGeneratedDocument
                 // browser focuses only the first one, here Name.
                 Write(Html.EditorFor(model => model.Envelope.Name, new { htmlAttributes = new { @class = "form-control", @autofocus = "autofocus", @autocomplete = "off" } }));
                 WriteLiteral("\r\n                ");
-                // Keyed by the bare "Name" rather than the "Envelope.Name" prefix the editor uses,
-                // so it shows only errors the server adds under that exact key.
-                Write(Html.ValidationMessage("Name", new { @class = "text-danger" }));
+                // Keyed by the same "Envelope.Name" expression the editor uses,
+                // so it shows the errors stored for that field.
+                Write(Html.ValidationMessageFor(model => model.Envelope.Name, "", new { @class = "text-danger" }));
                 WriteLiteral("\r\n            </div>\r\n\r\n            <div class=\"col-6 mb-3 ip-field\">\r\n                ");
                 Write(Html.LabelFor(model => model.Envelope.Artifact.Version, new { @class = "form-label" }));
                 WriteLiteral("\r\n                ");
                 Write(Html.EditorFor(model => model.Envelope.Artifact.Version, new { htmlAttributes = new { @class = "form-control", @autofocus = "autofocus", @autocomplete = "off" } }));
                 WriteLiteral("\r\n                ");
-                // Same rule as the Name message: only errors stored under "Artifact.Version"
+                // Same rule as the Name message: errors stored under "Envelope.Artifact.Version"
                 // appear here.
-                Write(Html.ValidationMessage("Artifact.Version", new { @class = "text-danger" }));
+                Write(Html.ValidationMessageFor(model => model.Envelope.Artifact.Version, "", new { @class = "text-danger" }));
                 WriteLiteral("\r\n            </div>\r\n        </div>\r\n");
                 WriteLiteral("        <div class=\"mb-3 ip-field\">\r\n            ");
                 Write(Html.LabelFor(model => model.Envelope.Notes, new { @class = "form-label" }));

@@ -107,7 +107,7 @@ public partial class PublicationController : Controller
             // Model errors from binding are cleared so the envelope is validated again in its
             // current state, after its section was set to null.
             ModelState.Clear(); //Clears ModelErrors to revalidate
-            TryValidateModel(envelope);
+            TryValidateModel(envelope, nameof(PublicationEnvelopeCreate.Envelope));
             if (ModelState.IsValid)
             {
                 envelope.Name = envelope.Name;
