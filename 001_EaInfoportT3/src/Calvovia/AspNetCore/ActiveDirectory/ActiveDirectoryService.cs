@@ -100,11 +100,13 @@ namespace Calvovia.AspNetCore.ActiveDirectory
             // directory group is read only once, even when several portal groups link to it.
             foreach (var item in ret)
             {
-                // This must run before GetGroupUsers, which reads the shared entry.
-                _DirectoryEntry = ActiveDirectoryHelper.Setup(item.Key.Path, item.Key.UserName, item.Key.Password);
+                // Members are read through this pass's own entry; the shared entry is still updated
+                // for Check and the Get methods.
+                var entry = ActiveDirectoryHelper.Setup(item.Key.Path, item.Key.UserName, item.Key.Password);
+                _DirectoryEntry = entry;
                 // With deep set to false, only direct members are read. Members of nested groups
                 // are not synchronized.
-                var users = GetGroupUsers(item.Key.Name, false);
+                var users = ActiveDirectoryHelper.GetGroupUsers(entry, item.Key.Name, false);
                 // Each tuple is a portal group id and its repository id. All portal groups linked
                 // to this directory group get the same member list.
                 var groupsRepos = item.Select(x => x.GroupRepo).ToList();
