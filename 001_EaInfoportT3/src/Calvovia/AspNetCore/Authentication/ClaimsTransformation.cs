@@ -121,7 +121,7 @@ namespace Calvovia.AspNetCore.Authentication  // Jmenný prostor aplikace
                     }
                 }
             }
-            return applicationUser;
+            return null;
         }
 
         private async Task<ClaimsPrincipal> NtlmTransformation(ClaimsPrincipal principal, List<string> nameAlternatives, string currentClaimType)
