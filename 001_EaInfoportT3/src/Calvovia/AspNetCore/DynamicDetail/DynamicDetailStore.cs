@@ -286,9 +286,12 @@ public class DynamicDetailStore:IDynamicDetailStore, IDisposable, IQueryableDyna
             .AsSplitQuery()
             .FirstOrDefaultAsync(p => p.ID == pageId, cancellationToken);
         
+        if (detailPage == null)
+        {
+            return null;
+        }
         #pragma warning disable CS8602
-        // An unknown pageId makes detailPage null and this line throws NullReferenceException; the
-        // warning is silenced rather than the case handled.
+        // An unknown pageId returns null above, so detailPage is set from here on.
         detailPage.DetailBundles = detailPage.DetailBundles.OrderBy(b => b.Order).ToList();        
         foreach (var detailBundle in detailPage.DetailBundles)
         {
