@@ -166,11 +166,10 @@ namespace Calvovia.AspNetCore.Identity
             ProjectCheckHelper.ArgumentNullCheck(repo);
             ArgumentNullException.ThrowIfNull(normalizedRoleName);
                 
-            // This query starts from memberships, so a group with no members is never returned,
-            // and a group with several members appears once per member.
+            // This query reads groups directly, so each matching group appears once whether or
+            // not it has members.
             var queryableWithRepoFilterAndUsersFindQuery = 
-                from groupUser in GroupUser
-                join @group in Groups on groupUser.GroupId equals @group.Id
+                from @group in Groups
                 where @group.IsDeleted == false
                       && @group.RepositoryId == repo.Id
                       && @group.OpenIdGroupName == normalizedRoleName
