@@ -341,7 +341,7 @@ namespace Calvovia.AspNetCore.Identity
         }
 
         /// <summary>
-        /// Lists users that hold a role link in their own repository and have the given deleted
+        /// Lists users that hold the given role in their own repository and have the given deleted
         /// state.
         /// </summary>
         public virtual async Task<IList<TUser>> GetPortalAdminsAsync(string normalizedPortalAdminRole, bool IsDeleted, CancellationToken cancellationToken = default)
@@ -353,6 +353,7 @@ namespace Calvovia.AspNetCore.Identity
                         join userrolerepo in UserRolesRepo on user.Id equals userrolerepo.UserId
                         join rolee in Roles on userrolerepo.RoleId equals rolee.Id
                         where userrolerepo.RepoId == user.RepositoryId && user.IsDeleted == IsDeleted
+                        && rolee.Id.Equals(role.Id)
                         select user;
             return await query.ToListAsync(cancellationToken);
         }
