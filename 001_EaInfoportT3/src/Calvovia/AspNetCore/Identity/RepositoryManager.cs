@@ -120,11 +120,11 @@ namespace Calvovia.AspNetCore.Identity
             var reposOrder = new List<TRepo>();
             if (reposRepoAdmin.Count > 0)
             {
-                // Only the first AdminPortal repository is checked again, and this check goes to
-                // the user role store directly. If it returns false, the method returns an empty
-                // list even though AdminPortal repositories were found through groups.
+                // Only the first AdminPortal repository is checked again, first in the user role
+                // store directly and then through the user's groups holding "AdminPortal".
                 if (GetApplicationUserRoleRepoStore().IsInRoleRepoAsync(user, reposRepoAdmin.First(), NormalizeKey("AdminPortal"), CancellationToken)
-                                                     .Result)
+                                                     .Result
+                    || GetApplicationGroupStore().GetGroupsInUserByRoleAsync(user, NormalizeKey("AdminPortal"), CancellationToken).Result.Any())
                 {
                     var reposAll = GetRepositoriesAsync().Result;
                     // Union keeps the AdminPortal repositories first, then appends the remaining
