@@ -826,14 +826,14 @@ public class ModelClaimStore : IModelClaimStore, IDisposable
         var packageAccess_Group = PackageAccess_Groups.Where(pa => pa.Package == packageGuid && pa.RelationTypeId == 5 && pa.RepositoryId == repoId);
 
         // This flushes the separate flag cache before the rows are removed. The claim-store token
-        // is not cancelled here, so the cached access lists remain until something else cancels
-        // it.
+        // is cancelled once the rows are marked deleted, so the cached access lists reload.
         _cachedDatoClaims.FlushAll();
 
         // RemoveRange enumerates the query, which loads the matching rows and marks them deleted.
         // An empty match deletes nothing, and the save then writes nothing.
         PackageAccess_Users.RemoveRange(packageAccess_User);
         PackageAccess_Groups.RemoveRange(packageAccess_Group);
+        _memoryCache.Cancel(CACHE_KEYS.CancellationTokenClaimStore);
 
         try
         {
