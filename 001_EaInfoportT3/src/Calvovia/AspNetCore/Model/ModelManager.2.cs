@@ -143,7 +143,7 @@ namespace  Calvovia.AspNetCore.Model
 
             // The skeleton is shared from the cache under this key, so both overloads reuse the
             // same package list.
-            var packageSkeleton = await _cachedDatoPackageRecords.GetOrCreateAsync(() => eaStore.GetPackageDescendantsAttributesByPackage(CancellationToken), "CanStructureNewNew");
+            var packageSkeleton = await _cachedDatoPackageRecords.GetOrCreateAsync(() => eaStore.GetPackageDescendantsAttributesByPackage(CancellationToken), "CanStructureNewNew_" + repoId);
 
             var causedAcesses = await GetCausedPackagesByUser(repoId, selectedGuid, user, packageSkeleton);
 
@@ -199,7 +199,7 @@ namespace  Calvovia.AspNetCore.Model
         {
             var eaStore = EnterpriseArchitectStoreFactory.Resolve(repoId);
 
-            var packageSkeleton = await _cachedDatoPackageRecords.GetOrCreateAsync(() => eaStore.GetPackageDescendantsAttributesByPackage(CancellationToken), "CanStructureNewNew");
+            var packageSkeleton = await _cachedDatoPackageRecords.GetOrCreateAsync(() => eaStore.GetPackageDescendantsAttributesByPackage(CancellationToken), "CanStructureNewNew_" + repoId);
 
             var causedAcesses = await GetCausedPackagesByGroup(selectedGuid, group, packageSkeleton);
 

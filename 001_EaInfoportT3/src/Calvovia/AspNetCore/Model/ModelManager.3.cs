@@ -327,12 +327,12 @@ namespace Calvovia.AspNetCore.Model
 
             var repository = EnterpriseArchitectStoreFactory.Resolve(repoId);
 
-            // All packages of the repository are fetched once and cached under a fixed key, so
+            // All packages of the repository are fetched once and cached per repository, so
             // each parent lookup in the recursion reads the same list instead of querying again.
             var part1 = _cachedDatoPackageRecords.GetOrCreateAsync(() =>
             {
                 return repository.GetPackageDescendantsAttributesByPackage(CancellationToken);
-            }, "CanStructureNewNew");
+            }, "CanStructureNewNew_" + repoId);
             var package = part1.Result
                 .Where(x => x.PackageGuid == packageGuid)
                 .FirstOrDefault();
