@@ -442,6 +442,7 @@ namespace Calvovia.AspNetCore.Model
             // The structure cache is cleared before the store write, so it is cleared even when
             // creation fails.
             this.MemoryCache.Remove("UserPackageStructureClaims");
+            _cachedDatoClaims.FlushAll();
 
             IdentityResult result = await ModelClaimStore.CreatePackageAccessAsync(packageAccess, actionLog, default(CancellationToken));
             return result;
