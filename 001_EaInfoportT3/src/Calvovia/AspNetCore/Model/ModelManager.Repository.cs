@@ -188,7 +188,7 @@ namespace Calvovia.AspNetCore.Model
                     // twice.
                     if (!notes.Contains("<abbr title='" + title + "'>" + match.Value + "</abbr>"))
                     {
-                        notes = notes.Replace(match.Value, "<abbr title='" + title + "'>" + match.Value + "</abbr>");
+                        notes = Regex.Replace(notes, $@"\b{Regex.Escape(match.Value)}\b", m => "<abbr title='" + title + "'>" + m.Value + "</abbr>");
                     }
                 }
             }
@@ -344,9 +344,9 @@ namespace Calvovia.AspNetCore.Model
             }
 
             var eaStore = EnterpriseArchitectStoreFactory.Resolve(repoId);
-            // The package list is cached under a fixed key, so every repoId shares one cached
-            // entry.
-            var task = _cachedDatoPackageRecords.GetOrCreateAsync(() => eaStore.GetPackageDescendantsAttributesByPackage(CancellationToken), "CanStructureNewNew");
+            // The package list is cached under a key that includes repoId, so each repository
+            // has its own cached entry.
+            var task = _cachedDatoPackageRecords.GetOrCreateAsync(() => eaStore.GetPackageDescendantsAttributesByPackage(CancellationToken), "CanStructureNewNew_" + repoId);
             // If no record has packageId, packageGuid is null and SolveClaims receives null.
             var packageGuid = task.Result.Where(x => x.PackageId == packageId).Select(x => x.PackageGuid).FirstOrDefault();
 
