@@ -179,9 +179,9 @@ namespace Calvovia.AspNetCore.Publication
 
         private void ValidateEnvelopePublishedToWithEnvelopeForUpdate(Envelope envelope, Envelope envelopeForUpdate, ICollection<IdentityError> errors)
         {
-            // This compares the start dates of the two envelopes and adds the DateToMustBeHigher
-            // error when the new start is earlier than the stored one.
-            if (envelope.PublishedFrom.Date < envelopeForUpdate.PublishedFrom.Date)
+            // This compares the end date with the start date of the envelope and adds the
+            // DateToMustBeHigher error when the end is earlier than the start.
+            if (envelope.PublishedTo.Date < envelope.PublishedFrom.Date)
             {
                 errors.Add(Describer.DateToMustBeHigher());
             }
