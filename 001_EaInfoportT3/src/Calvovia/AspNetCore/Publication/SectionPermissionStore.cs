@@ -139,11 +139,15 @@ namespace Calvovia.AspNetCore.Publication
             var publRelationType = await FindPermissionAsync(sectionPermission, cancellationToken);
             if (publRelationType != null)
             {
-                // Each call adds a new relation row; no existing grant for the same section, user
-                // and permission is looked up first. Nothing is added and no error is raised when
+                // A new relation row is added only when no grant for the same section, user and
+                // permission exists yet. Nothing is added and no error is raised when
                 // the permission name matches no RelationType.
-                SectionRelations.Add(CreateSectionUserRelation(section, user, publRelationType));
-                await SaveChanges(cancellationToken);
+                var existing = await FindSectionUserRelationAsync(section.ID, user.Id, publRelationType.ID, cancellationToken);
+                if (existing == null)
+                {
+                    SectionRelations.Add(CreateSectionUserRelation(section, user, publRelationType));
+                    await SaveChanges(cancellationToken);
+                }
             }
         }
 
@@ -312,10 +316,10 @@ namespace Calvovia.AspNetCore.Publication
             }
             var query = from u in SectionRelations.Where(sr => sr.UserId == user.Id && sr.SectionId == section.ID)
                         select u;
-            // SingleOrDefaultAsync throws InvalidOperationException when the user holds more than
+            // FirstOrDefaultAsync returns one of the relations when the user holds more than
             // one relation in the section, for example two different permissions. It returns null
             // when the user holds none.
-            var result = await query.SingleOrDefaultAsync(cancellationToken);
+            var result = await query.FirstOrDefaultAsync(cancellationToken);
             return result;
         }
 
@@ -391,11 +395,14 @@ namespace Calvovia.AspNetCore.Publication
             var publRelationType = await FindPermissionAsync(sectionPermission, cancellationToken);
             if (publRelationType != null)
             {
-                // Each call adds a new relation row; no existing grant for the same section, group
-                // and permission is looked up first. An unknown permission name is ignored without
-                // an error.
-                SectionRelations.Add(CreateSectionGroupRelation(section, group, publRelationType));
-                await SaveChanges(cancellationToken);
+                // A new relation row is added only when no grant for the same section, group and
+                // permission exists yet. An unknown permission name is ignored without an error.
+                var existing = await FindSectionGroupRelationAsync(section.ID, group.Id, publRelationType.ID, cancellationToken);
+                if (existing == null)
+                {
+                    SectionRelations.Add(CreateSectionGroupRelation(section, group, publRelationType));
+                    await SaveChanges(cancellationToken);
+                }
             }
         }
 
@@ -561,9 +568,9 @@ namespace Calvovia.AspNetCore.Publication
             }
             var query = from u in SectionRelations.Where(sr => sr.GroupId == @group.Id && sr.SectionId == section.ID)
                         select u;
-            // SingleOrDefaultAsync throws InvalidOperationException when the group holds more than
+            // FirstOrDefaultAsync returns one of the relations when the group holds more than
             // one relation in the section. It returns null when the group holds none.
-            var result = await query.SingleOrDefaultAsync(cancellationToken);
+            var result = await query.FirstOrDefaultAsync(cancellationToken);
             return result;
         }
 
