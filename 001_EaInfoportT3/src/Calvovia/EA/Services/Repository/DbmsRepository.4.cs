@@ -17,8 +17,8 @@ namespace Calvovia.EA.Services.Repository
         public IEnumerable<IDictionary<string, object>> SearchElements(string term, int limit = 20)
         {
             // Only this first query is sorted and capped by limit; every later query is unbounded,
-            // so the returned count can be far larger than limit. With limit 20 and 50 matching
-            // attributes, up to 70 entries come back.
+            // so the combined list is cut to limit before it is returned. With limit 20 and 50
+            // matching attributes, 20 entries come back.
             var searchResultList = (from o in context.TObjects
                                     join pk in context.TPackages on o.PackageID equals pk.PackageID
                                     where o.Name.Contains(term)
@@ -144,7 +144,7 @@ namespace Calvovia.EA.Services.Repository
                 .Select(op_o_p => SearchItem.Create(op_o_p.m.y.Type == "Package" ? typeof(RepoTreeBranchPackage) : typeof(RepoTreeBranchElement), op_o_p.m.y.Name, Type: op_o_p.m.y.Type, Stereotype: op_o_p.m.y.Stereotype, Description: op_o_p.m.y.Note, Guid: op_o_p.m.y.ObjectGUID, Author: op_o_p.m.y.Author, CreatedDate: op_o_p.m.y.CreatedDate, ModifiedDate: op_o_p.m.y.ModifiedDate, Version: op_o_p.m.y.Version, Location: op_o_p.z.Name, PackageId: op_o_p.m.y.PackageID)));
             // Nothing is sorted or deduplicated across sources, and an empty term makes Contains
             // match every row with a non-null field in every query.
-            return searchResultList;
+            return searchResultList.Take(limit).ToList();
         }
     }
 }
