@@ -359,8 +359,8 @@ namespace Calvovia.Extensions.Identity.Core
         /// <summary>
         ///     Group group {0} already is in group role {1}".
         /// </summary>
-        internal static string FormatGroupAlreadyInRole(object p0)
-            => string.Format(CultureInfo.CurrentCulture, GetString("GroupAlreadyInRole"), p0);
+        internal static string FormatGroupAlreadyInRole(object p0, object p1)
+            => string.Format(CultureInfo.CurrentCulture, GetString("GroupAlreadyInRole"), p0, p1);
 
         /// <summary>
         ///     Group group {0} already exists in user {1}".
@@ -371,8 +371,8 @@ namespace Calvovia.Extensions.Identity.Core
         /// <summary>
         ///     Group group {0} already exists in user {1}".
         /// </summary>
-        internal static string FormatGroupAlreadyInUser(object p0)
-            => string.Format(CultureInfo.CurrentCulture, GetString("GroupAlreadyInUser"), p0);
+        internal static string FormatGroupAlreadyInUser(object p0, object p1)
+            => string.Format(CultureInfo.CurrentCulture, GetString("GroupAlreadyInUser"), p0, p1);
 
         /// <summary>
         ///     Group group {0} is not in group role {1}".
@@ -383,8 +383,8 @@ namespace Calvovia.Extensions.Identity.Core
         /// <summary>
         ///     Group group {0} is not in group role {1}".
         /// </summary>
-        internal static string FormatGroupNotInRole(object p0)
-            => string.Format(CultureInfo.CurrentCulture, GetString("GroupNotInRole"), p0);
+        internal static string FormatGroupNotInRole(object p0, object p1)
+            => string.Format(CultureInfo.CurrentCulture, GetString("GroupNotInRole"), p0, p1);
 
         /// <summary>
         ///     Group group {0} does not exist in user {1}".
@@ -395,8 +395,8 @@ namespace Calvovia.Extensions.Identity.Core
         /// <summary>
         ///     Group group {0} does not exist in user {1}".
         /// </summary>
-        internal static string FormatGroupNotInUser(object p0)
-            => string.Format(CultureInfo.CurrentCulture, GetString("GroupNotInUser"), p0);
+        internal static string FormatGroupNotInUser(object p0, object p1)
+            => string.Format(CultureInfo.CurrentCulture, GetString("GroupNotInUser"), p0, p1);
 
         /// <summary>
         ///     User user {0} is not in Repository role {1}".
@@ -407,8 +407,8 @@ namespace Calvovia.Extensions.Identity.Core
         /// <summary>
         ///     User user {0} is not in Repository role {1}".
         /// </summary>
-        internal static string FormatUserNotInRoleRepo(object p0)
-            => string.Format(CultureInfo.CurrentCulture, GetString("UserNotInRoleRepo"), p0);
+        internal static string FormatUserNotInRoleRepo(object p0, object p1)
+            => string.Format(CultureInfo.CurrentCulture, GetString("UserNotInRoleRepo"), p0, p1);
 
         /// <summary>
         ///     User user {0} already is in Repository role {1}".
@@ -419,8 +419,8 @@ namespace Calvovia.Extensions.Identity.Core
         /// <summary>
         ///     User user {0} already is in Repository role {1}".
         /// </summary>
-        internal static string FormatUserInRoleRepo(object p0)
-            => string.Format(CultureInfo.CurrentCulture, GetString("UserInRoleRepo"), p0);
+        internal static string FormatUserInRoleRepo(object p0, object p1)
+            => string.Format(CultureInfo.CurrentCulture, GetString("UserInRoleRepo"), p0, p1);
 
         /// <summary>
         ///     User user {0} already is in another repository" {1}".
@@ -431,8 +431,8 @@ namespace Calvovia.Extensions.Identity.Core
         /// <summary>
         ///     User user {0} already is in another repository" {1}".
         /// </summary>
-        internal static string FormatUserInAnotherRepository(object p0)
-            => string.Format(CultureInfo.CurrentCulture, GetString("UserInAnotherRepository"), p0);
+        internal static string FormatUserInAnotherRepository(object p0, object p1)
+            => string.Format(CultureInfo.CurrentCulture, GetString("UserInAnotherRepository"), p0, p1);
 
         /// <summary>
         ///     Username {0} is deleted.
