@@ -41,8 +41,8 @@ namespace Calvovia.Extensions.Publication.Core
         /// <summary>
         ///     Store does not valid {0}.
         /// </summary>
-        internal static string FormatValueCannotBeNullOrEmpty()
-            => string.Format(CultureInfo.CurrentCulture, GetString("ValueCannotBeNullOrEmpty"));
+        internal static string FormatValueCannotBeNullOrEmpty(object p0)
+            => string.Format(CultureInfo.CurrentCulture, GetString("ValueCannotBeNullOrEmpty"), p0);
 
         /// <summary>
         ///     Name is required.
