@@ -72,9 +72,10 @@ namespace Calvovia.Helpers
                                 var value =
                                     ((string) tag.Properties["Value"])
                                     .Split(';')
-                                    .First(); //"@STEREO;Name=Datalog;ID=10788;"
+                                    .Select(part => part.Trim())
+                                    .First(part => part.StartsWith("id=", StringComparison.OrdinalIgnoreCase)); //"@STEREO;Name=Datalog;ID=10788;"
 
-                                var indexFrom = value.IndexOf("id=") + "id=".Length;
+                                var indexFrom = value.IndexOf("id=", StringComparison.OrdinalIgnoreCase) + "id=".Length;
                                 var indexTo = value.Length;
                                 var id = Convert.ToInt32(value.Substring(indexFrom, indexTo - indexFrom));
 
@@ -203,9 +204,10 @@ namespace Calvovia.Helpers
                         var value =
                             ((string) tag.Properties["Value"])
                             .Split(';')
-                            .First(); //"@STEREO;Name=Datalog;ID=10788;" <--eg
+                            .Select(part => part.Trim())
+                            .First(part => part.StartsWith("id=", StringComparison.OrdinalIgnoreCase)); //"@STEREO;Name=Datalog;ID=10788;" <--eg
 
-                        var indexFrom = value.IndexOf("id=") +
+                        var indexFrom = value.IndexOf("id=", StringComparison.OrdinalIgnoreCase) +
                                         "id=".Length; //ID is LOWERcase! Id could be UPPERCASE AS WELL!
                         var indexTo = value.Length;
                         // Convert.ToInt32 throws if the text after "id=" is not a plain integer,
@@ -268,8 +270,7 @@ namespace Calvovia.Helpers
                 {
                     // Only the kind is set here. No enum values or default are attached in this
                     // pass.
-                    tag.Properties.Add("TaggedValueEnum",
-                        TaggedValueEnum.Enum);
+                    AddTaggedValueEnum(tag, TaggedValueEnum.Enum);
                 }
                 else
                 {
