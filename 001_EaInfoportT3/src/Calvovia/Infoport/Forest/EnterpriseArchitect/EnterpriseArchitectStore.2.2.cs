@@ -29,26 +29,18 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
     {
         #region Diagrams
         /// <summary>
-        /// Moves a diagram under a new parent object. When the diagram already hangs under an
-        /// object (ParentID not 0), that object is moved into the package given by pckKey as well,
-        /// so diagram and owner stay in the same package. Throws when no diagram or more than one
-        /// diagram has the GUID.
+        /// Moves a diagram under a new parent object in the package given by pckKey; its old owner
+        /// stays where it is. Throws when no diagram or more than one diagram has the GUID.
         /// </summary>
         public virtual async Task MoveElementAsync<Key, ParKey>(Key key, ParKey parKey, ParKey pckKey, IObjectModelValidator objectValidator, Microsoft.AspNetCore.Mvc.ControllerContext controllerContext, CancellationToken cancellationToken = default)
         {
             // The key is compared as text with DiagramGUID, so it has to be written exactly as
             // stored, braces and letter case included.
             TDiagram RepoItem = await Diagrams.Where(D => D.DiagramGUID == key.ToString()).SingleAsync();
-            // ParentID 0 means the diagram sits directly in a package with no owning object, so
-            // there is no object to move.
-            if (RepoItem.ParentID != 0)
-            {
-                TObject obj = await Objects.Where(O => O.ObjectID == RepoItem.ParentID).SingleAsync();
-                obj.PackageID = int.Parse(pckKey.ToString());
-            }
             // parKey and pckKey have to be integer IDs in text form. int.Parse throws on anything
             // else before any change is saved.
             RepoItem.ParentID = int.Parse(parKey.ToString());
+            RepoItem.PackageID = int.Parse(pckKey.ToString());
             await SaveChanges(controllerContext.HttpContext.User, cancellationToken);
         }
         #endregion
@@ -304,10 +296,10 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
                 }
             }
 
-            // All existing parameters are deleted every time, even when "Params" is not sent. A
-            // save without "Params" leaves the operation with no parameters.
+            // Existing parameters are deleted only when "Params" is sent, and are then replaced
+            // by it.
             TOperationParams[] param = await OperationParams.Where(o => o.OperationID == RepoItem.OperationID).ToArrayAsync(cancellationToken);
-            foreach (TOperationParams item in param) OperationParams.Remove(item);
+            if (properties.Any(p => p.Key == "Params")) foreach (TOperationParams item in param) OperationParams.Remove(item);
 
             if (properties.Any(p => p.Key == "Params"))
             {
@@ -583,11 +575,11 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
             };
 #pragma warning restore IDE0028 // Simplify collection initialization
 
-            // SingleOrDefaultAsync throws when more than one diagram, or more than one object,
-            // matches. So a package with two diagrams or two objects fails to load here.
-            TDiagram Diagram = await Diagrams.Where(D => D.ParentID == RepoItem.PackageID).SingleOrDefaultAsync(cancellationToken);
+            // FirstOrDefaultAsync takes the first match, so a package with several diagrams or
+            // objects still loads here.
+            TDiagram Diagram = await Diagrams.Where(D => D.ParentID == RepoItem.PackageID).FirstOrDefaultAsync(cancellationToken);
 
-            TObject child = await Objects.Where(o => o.PackageID == RepoItem.PackageID).SingleOrDefaultAsync(cancellationToken);
+            TObject child = await Objects.Where(o => o.PackageID == RepoItem.PackageID).FirstOrDefaultAsync(cancellationToken);
             Value.Add("KeepOpen", Diagram != null);
             Value.Add("inStereotype", dParameter != null);
 
@@ -696,7 +688,7 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
                         Diagram_Type = "Custom",
                         Name = $"diagram_{PropertiesOnly.Package}",
                         Description = null,
-                        Author = Authors.Single().Name,
+                        Author = Authors.Select(a => a.Name).FirstOrDefault(),
                         Version = "1.0",
                         ParentID = RepoItem.PackageID,
                         IsControlled = 0,
@@ -727,16 +719,18 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
 
         /// <summary>
         /// Re-parents the package, then points its nested objects and diagrams at it. The new
-        /// ParentID is saved by the SaveChanges inside MoveChildsRecursiveAsync.
+        /// ParentID is saved by the SaveChanges at the end.
         /// </summary>
         public virtual async Task MovePackageAsync<Key, PckKey>(Key key, PckKey pckKey, IObjectModelValidator objectValidator, Microsoft.AspNetCore.Mvc.ControllerContext controllerContext, CancellationToken cancellationToken = default)
         {
             TPackage Package = await Packages.Where(O => O.PackageGUID == key.ToString()).SingleAsync();
             Package.ParentID = int.Parse(pckKey.ToString());
 
-            // The package's own ID is passed as the parent ID, so the objects found are those
-            // whose ParentID equals the package ID.
-            await MoveChildsRecursiveAsync(Package.PackageID, Package.PackageID, controllerContext.HttpContext.User, cancellationToken);
+            // Each top-level object of the package is passed as the parent ID, so the objects
+            // and diagrams nested below it are found.
+            foreach (TObject root in await Objects.Where(o => o.PackageID == Package.PackageID && o.ParentID == 0).ToListAsync(cancellationToken))
+                await MoveChildsRecursiveAsync(root.ObjectID, Package.PackageID, controllerContext.HttpContext.User, cancellationToken);
+            await SaveChanges(controllerContext.HttpContext.User, cancellationToken);
         }
         #endregion
 
