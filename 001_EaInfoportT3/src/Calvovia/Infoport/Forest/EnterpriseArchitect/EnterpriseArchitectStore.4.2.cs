@@ -21,8 +21,10 @@ public partial class EnterpriseArchitectStore : IEnterpriseArchitectStore
             .SingleOrDefaultAsync(cancellationToken);
         // Returns false without saving when the element is not on that diagram.
         if (diaObj == null) return false;
-        // Appends rather than replaces, so repeated toggles keep adding HideIcon entries to the
-        // style string.
+        // Removes any existing HideIcon entry from the style string, ending each kept "Key=value"
+        // pair with ";" as the diagram code reads them, then appends the new one.
+        diaObj.dObj_obj.dObj.ObjectStyle = string.Join("", (diaObj.dObj_obj.dObj.ObjectStyle ?? string.Empty).Split(';', StringSplitOptions.RemoveEmptyEntries)
+            .Where(entry => !entry.StartsWith("HideIcon=", StringComparison.Ordinal)).Select(entry => entry + ";"));
         diaObj.dObj_obj.dObj.ObjectStyle += hideIcon ? "HideIcon=1;" : "HideIcon=0;";
         await SaveChanges(controllerContext.HttpContext.User, cancellationToken);
         return true;
