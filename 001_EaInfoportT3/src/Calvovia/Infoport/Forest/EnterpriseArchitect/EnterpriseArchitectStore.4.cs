@@ -30,9 +30,11 @@ namespace Calvovia.Infoport.Forest.EnterpriseArchitect
 
             if (query is not null)
             {
-                // This appends to ObjectStyle and does not replace an earlier HideIcon entry, so
-                // each call makes the string longer.
-                query.dObj.ObjectStyle += hideIcon ? "HideIcon=1;" : "HideIcon=0;";
+                // This removes any earlier HideIcon entry from ObjectStyle, ends each kept "Key=value"
+                // pair with ";" as the diagram code reads them, and appends the new one.
+                query.dObj.ObjectStyle = string.Join("", (query.dObj.ObjectStyle ?? "").Split(';', StringSplitOptions.RemoveEmptyEntries)
+                    .Where(entry => !entry.StartsWith("HideIcon=", StringComparison.Ordinal)).Select(entry => entry + ";"))
+                    + (hideIcon ? "HideIcon=1;" : "HideIcon=0;");
                 
                 await SaveChanges(controllerContext.HttpContext.User, cancellationToken);
                 return true;
