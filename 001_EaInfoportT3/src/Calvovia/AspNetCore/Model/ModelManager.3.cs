@@ -229,9 +229,10 @@ namespace Calvovia.AspNetCore.Model
             where ApplicationEntity : IApplicationEntity<string>
         {
             ModelClaimFlag cachedValue;
-            // Cached results return before trace is filled, so a trace misses every package that
-            // was already solved.
-            if (_cachedDatoClaims.TryGetValue($"{repoId}{package.Guid}{entity.Id}", out cachedValue))
+            // A cached result would return before trace is filled, so a trace asked for is always
+            // solved. Only the package's own answer is cached: solved as a child's parent (current
+            // set) it skips the structure check, so it may differ.
+            if (trace == null && current == null && _cachedDatoClaims.TryGetValue($"{repoId}{package.Guid}{entity.Id}", out cachedValue))
             {
                 return cachedValue;
             }
@@ -311,7 +312,8 @@ namespace Calvovia.AspNetCore.Model
             });
             
             _logger.LogTrace("Final result {ret} for {entity} on package name:{n} guid:{g}", ret, entity, package.Name, package.Guid);
-            _cachedDatoClaims.SetValue($"{repoId}{package.Guid}{entity.Id}", ret, entity.Id);
+            if (current == null)
+                _cachedDatoClaims.SetValue($"{repoId}{package.Guid}{entity.Id}", ret, entity.Id);
             return ret;
         }
 

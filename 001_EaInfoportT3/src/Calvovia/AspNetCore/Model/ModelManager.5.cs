@@ -268,6 +268,8 @@ namespace Calvovia.AspNetCore.Model
             // The shared structure claims are dropped once, after the whole batch, rather than
             // once per user.
             MemoryCache.Remove("UserPackageStructureClaims");
+            foreach (ApplicationUser user in users)
+                FlushUserPackageClaimsCache(user);
             return IdentityResult.Success;
         }
 
@@ -407,6 +409,7 @@ namespace Calvovia.AspNetCore.Model
             // caches are cleared.
             MemoryCache.Remove("UserPackageStructureClaims");
             MemoryCache.Remove("GroupPackageStructureClaims");
+            _cachedDatoClaims.FlushAll();
             return IdentityResult.Success;
         }
 

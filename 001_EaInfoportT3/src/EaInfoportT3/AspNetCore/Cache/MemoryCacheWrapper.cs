@@ -86,12 +86,13 @@ namespace EaInfoportT3.AspNetCore.Cache
         }
 
         /// <summary>
-        /// The source is cancelled and never replaced, so entries added after a flush carry an
-        /// already-cancelled token and are evicted at once.
+        /// The source is swapped for a fresh one and the old one is cancelled, so entries added
+        /// after a flush are cached normally.
         /// </summary>
         public void FlushAll()
         {   
-            _cancellationTokenSource.Cancel();
+            var oldSource = Interlocked.Exchange(ref _cancellationTokenSource, new CancellationTokenSource());
+            oldSource.Cancel();
         }
 
         public void CancelGroup(string groupKey)
