@@ -11,7 +11,7 @@ namespace EaInfoportT3.AuditLog.Login;
 
 /// <summary>
 /// Middleware that logs login attempts and successful logouts, reading the user name from the
-/// posted form.
+/// posted form for logins and from the signed-in user for logouts.
 /// </summary>
 public class AuditLogin {
     private readonly RequestDelegate _next;
@@ -50,7 +50,7 @@ public class AuditLogin {
 
         // Only a logout that redirects is logged.
         if (context.Request.Path == "/Account/Logout" && context.Request.Method == "GET" && context.Response.StatusCode == 302) {
-            var requestBody = await FormatRequest(context.Request);
+            var requestBody = context.User?.Identity?.Name ?? "";
             _logger.LogInformation("Successful logout for user: {username}, {ipaddress}, {path}",
                 requestBody, context.Connection.RemoteIpAddress ?? context.Connection.LocalIpAddress,
                 context.Request.Path);
