@@ -109,8 +109,13 @@ namespace EaInfoportT3.Controllers
 
             List<ModelClaimFlagPackage> trace = new List<ModelClaimFlagPackage>();
 
-            // The solved flag is not read here; the group answer is built only from the trace.
             var modelClaimFlag = await _modelManager.SolvePackageClaims<ApplicationGroup>(repo.Id, group, package, _treeManager, true, trace);
+
+            // An empty trace with the full flag means nothing narrowed the permissions, as for a user.
+            if (trace.Count == 0 && modelClaimFlag == ModelClaimFlag.All)
+            {
+                return Json(new ClaimMV {PackageGuid = null, PackageName = null, ModelClaimFlag = ModelClaimFlag.All.ToString(), GotIt = true});
+            }
 
             return Json(GetPackageWithChange(trace, Enum.Parse<ModelClaimFlag>(typeClaim)));
         }
