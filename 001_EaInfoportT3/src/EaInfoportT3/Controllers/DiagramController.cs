@@ -233,6 +233,7 @@ namespace EaInfoportT3.Controllers
             else // if searching, search with new number of sites.
             {
                 tableSetup.Paging.PageNumber = 1;
+                tableSetup.Paging.PageSize = tableSetupData.Paging_pageSize ?? tmpPageSize;
             }
 
             // searching
