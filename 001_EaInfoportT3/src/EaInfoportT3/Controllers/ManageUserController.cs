@@ -679,7 +679,7 @@ namespace EaInfoportT3.Controllers
             if (adminPortal)
                 return true;
 
-            if (ReferenceEquals(selectedApplicationUser, loggedUser))
+            if (Equals(selectedApplicationUser.Id, loggedUser.Id))
                 return true;
 
             var isAdmin = true;
@@ -736,7 +736,17 @@ namespace EaInfoportT3.Controllers
 
                         if (!string.IsNullOrWhiteSpace(ApplicationUserData.Password) && canEditPassword)
                         {
-                            result = await _userManager.RemovePasswordAsync(selectedApplicationUser);
+                            foreach (var passwordValidator in _userManager.PasswordValidators)
+                            {
+                                result = await passwordValidator.ValidateAsync(_userManager, selectedApplicationUser, ApplicationUserData.Password);
+                                if (!result.Succeeded)
+                                    break;
+                            }
+
+                            if (result.Succeeded)
+                            {
+                                result = await _userManager.RemovePasswordAsync(selectedApplicationUser);
+                            }
                             if (result.Succeeded)
                             {
                                 result = await _userManager.AddPasswordAsync(selectedApplicationUser, ApplicationUserData.Password);
@@ -1497,7 +1507,7 @@ namespace EaInfoportT3.Controllers
             if (selectedApplicationUser == null)
                 return SharedForbiddenView();
 
-            var groupsList = await _groupManager.GetGroupsInUserAsync(selectedApplicationUser);
+            var groupsList = await _groupManager.GetGroupsInUserRepoAsync(selectedApplicationUser, actualRepository);
 
             var (tableSetup, filteredList) = this.CshtmlTable("ManageUserUser_GroupsRemove", groupsList, TableSetupData, (o, list, _) => ManageGroupController.ApplicationGroupDataSort(o, list), (kvp, list, _) => ManageGroupController.ApplicationGroupDataFilter(kvp, list));
 
