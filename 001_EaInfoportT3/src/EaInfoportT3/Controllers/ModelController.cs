@@ -217,7 +217,7 @@ public partial class ModelController : CalvoviaController
                             // null instead of throwing. In the other cases an unmatched leaf makes
                             // the ! dereference throw, and the catch turns that into a 500.
                             modelMV.InputData = branchElement.Leafs[DetailProperty.Attributes]
-                                .FirstOrDefault(a => a.Properties[EaAttribute.iGUID] == key)?.Properties!;
+                                .FirstOrDefault(a => a.Properties[EaAttribute.iGUID]?.ToString() == key)?.Properties!;
                             break;
                         }
                         case ModelType.Operation:
@@ -227,7 +227,7 @@ public partial class ModelController : CalvoviaController
 
                             modelData.Keys.TryGetValue(ModelEntity.GUID, out var key);
                             modelMV.InputData = branchElement.Leafs[DetailProperty.Operations]
-                                .FirstOrDefault(a => a.Properties[EaOperation.iGUID] == key)!.Properties;
+                                .FirstOrDefault(a => a.Properties[EaOperation.iGUID]?.ToString() == key)!.Properties;
                             break;
                         }
                         case ModelType.TaggedValue:
@@ -237,7 +237,7 @@ public partial class ModelController : CalvoviaController
 
                             modelData.Keys.TryGetValue(ModelEntityTaggedValue.PropertyID, out var key);
                             modelMV.InputData = branchElement.Leafs[DetailProperty.TaggedValues]
-                                .FirstOrDefault(tv => tv.Properties[EaTaggedValue.PropertyID] == key)!.Properties;
+                                .FirstOrDefault(tv => tv.Properties[EaTaggedValue.PropertyID]?.ToString() == key)!.Properties;
                             break;
                         }
                         case ModelType.Test:
@@ -456,7 +456,7 @@ public partial class ModelController : CalvoviaController
 
                             modelData.Keys.TryGetValue(ModelEntityTaggedValue.PropertyID, out var key);
                             modelMV.InputData = branchPackage.Leafs[DetailProperty.TaggedValues]
-                                .FirstOrDefault(tv => tv.Properties[EaTaggedValue.PropertyID] == key)!.Properties;
+                                .FirstOrDefault(tv => tv.Properties[EaTaggedValue.PropertyID]?.ToString() == key)!.Properties;
                             break;
                         }
                         case ModelType.Connector:
