@@ -133,6 +133,8 @@ namespace EaInfoportT3.Controllers
 
         public async Task<IActionResult> DiagramNotificationOff(int id, string GUID, int repoId, string userId, string backpath)
         {
+            ApplicationUser user = await UserManager.GetUserAsync(User); if (user is null) return Unauthorized();
+            if (userId != user.Id && !await UserManager.IsInRoleAsync(user, repoId == user.RepositoryId ? "AdminRepository" : "AdminPortal")) return Forbid();
             await NotificationManager.ChangeNotificationIntervalAsync(repoId, userId, GUID, NotificationInterval.Deleted, ArtefactType.Diagram);
 
             return RedirectToAction("ChangeNotificationTypeForDiagram", "Notification", new { id = id, backpath = backpath });
@@ -140,6 +142,8 @@ namespace EaInfoportT3.Controllers
 
         public async Task<IActionResult> DiagramNotificationEveryHour(int id, string GUID, int repoId, string userId, string backpath)
         {
+            ApplicationUser user = await UserManager.GetUserAsync(User); if (user is null) return Unauthorized();
+            if (userId != user.Id && !await UserManager.IsInRoleAsync(user, repoId == user.RepositoryId ? "AdminRepository" : "AdminPortal")) return Forbid();
             await NotificationManager.ChangeNotificationIntervalAsync(repoId, userId, GUID, NotificationInterval.Hour, ArtefactType.Diagram);
 
             return RedirectToAction("ChangeNotificationTypeForDiagram", "Notification", new { id = id, backpath = backpath });
@@ -147,6 +151,8 @@ namespace EaInfoportT3.Controllers
 
         public async Task<IActionResult> DiagramNotificationEveryDay(int id, string GUID, int repoId, string userId, string backpath)
         {
+            ApplicationUser user = await UserManager.GetUserAsync(User); if (user is null) return Unauthorized();
+            if (userId != user.Id && !await UserManager.IsInRoleAsync(user, repoId == user.RepositoryId ? "AdminRepository" : "AdminPortal")) return Forbid();
             await NotificationManager.ChangeNotificationIntervalAsync(repoId, userId, GUID, NotificationInterval.Day, ArtefactType.Diagram);
             
             return RedirectToAction("ChangeNotificationTypeForDiagram", "Notification", new { id = id, backpath = backpath });
@@ -154,6 +160,8 @@ namespace EaInfoportT3.Controllers
 
         public async Task<IActionResult> DiagramNotificationEveryWeek(int id, string GUID, int repoId, string userId, string backpath)
         {
+            ApplicationUser user = await UserManager.GetUserAsync(User); if (user is null) return Unauthorized();
+            if (userId != user.Id && !await UserManager.IsInRoleAsync(user, repoId == user.RepositoryId ? "AdminRepository" : "AdminPortal")) return Forbid();
             await NotificationManager.ChangeNotificationIntervalAsync(repoId, userId, GUID, NotificationInterval.Week, ArtefactType.Diagram);
 
             return RedirectToAction("ChangeNotificationTypeForDiagram", "Notification", new { id = id, backpath = backpath });
@@ -163,6 +171,9 @@ namespace EaInfoportT3.Controllers
         public async Task<IActionResult> ChangeNotificationTypeForDiagram(int id, string backpath)
         {
             var subscribe = await NotificationManager.FindNotificationSubscribeAsync(id);
+            if (subscribe is null) return NotFound();
+            ApplicationUser currentUser = await UserManager.GetUserAsync(User); if (currentUser is null) return Unauthorized();
+            if (subscribe.UserId != currentUser.Id && !await UserManager.IsInRoleAsync(currentUser, subscribe.RepositoryId == currentUser.RepositoryId ? "AdminRepository" : "AdminPortal")) return Forbid();
 
             try
             {
