@@ -163,6 +163,10 @@ namespace EaInfoportT3.Controllers
         [ValidateAntiForgeryToken]
         public async Task<IActionResult> EnvelopeRepublicate(Envelope envelope, bool save = false)
         {
+            Envelope actualEnvelope = await _publicationManager.FindEnvelopeByIdAsync(envelope.ID);
+            if (actualEnvelope == null)
+                return NotFound();
+
             Section section = await _publicationManager.FindSectionByIdAsync(envelope.Section.ID);
             if (section == null)
                 return NotFound();
@@ -178,6 +182,14 @@ namespace EaInfoportT3.Controllers
                 return Unauthorized();
             }
 
+            // can republicate from enevelope
+            PublicationEnvelopePermissionFlag envelopePermission = await _publicationManager.ConvertEnvelopeClaimFlagToPermissionFlag(user, actualEnvelope);
+            if (!envelopePermission.HasFlag(PublicationEnvelopePermissionFlag.Republicate))
+            {
+                return Unauthorized();
+            }
+
+            envelope = new Envelope { ID = envelope.ID, Name = envelope.Name, Notes = envelope.Notes, Artifact = new Artifact { Guid = actualEnvelope.Artifact.Guid, Version = envelope.Artifact?.Version } };
             envelope.Section = null;
 
             int envelopeId = envelope.ID;

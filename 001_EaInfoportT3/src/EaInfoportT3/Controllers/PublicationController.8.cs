@@ -99,6 +99,7 @@ public partial class PublicationController : Controller
         // object, not the posted one; the looked-up section is passed to PublishArtifactAsync
         // separately.
         envelope.Section = null;
+        envelope = new Envelope { Name = envelope.Name, Notes = envelope.Notes, Artifact = new Artifact { Guid = envelope.Artifact?.Guid, Version = envelope.Artifact?.Version } };
         
         // Without save the form is only redrawn with the posted envelope, e.g. after a field
         // change, and nothing is published.
