@@ -78,6 +78,7 @@ namespace Calvovia.Controllers
 			else
 			{
 				tableSetup.Paging.PageNumber = 1;
+				tableSetup.Paging.PageSize = DefaultPageSize;
 			}
 
 			// Searching variables
@@ -155,9 +156,9 @@ namespace Calvovia.Controllers
 			// the result doesn't need to be there, so all outcomes are hidden
 			if (tableData.Count <= (tableSetup.Paging.PageNumber - 1) * tableSetup.Paging.PageSize)
 			{
-				// This divides by the page size plus one. With 25 rows, size 10 and page 4:
-				// floor(25 / 11) + 1 gives page 3.
-				tableSetup.Paging.PageNumber = (int)(Math.Floor((decimal)tableData.Count / (decimal)(tableSetup.Paging.PageSize + 1)) + decimal.One);
+				// This takes the last page. With 21 rows, size 10 and page 4:
+				// ceiling(21 / 10) gives page 3.
+				tableSetup.Paging.PageNumber = (int)Math.Max(decimal.One, Math.Ceiling((decimal)tableData.Count / tableSetup.Paging.PageSize));
 			}
 
 			if (TempData.ContainsKey(tableName))

@@ -130,10 +130,10 @@ namespace EaInfoportT3.Controllers
             {
 
                 // Runs only when the current page starts at or past the end of the filtered rows,
-                // for example when a search shrinks the result. The row count is divided by
-                // PageSize + 1, not PageSize. For example, 25 rows at size 10 gives floor(25 / 11)
-                // + 1 = 3, and 0 rows gives page 1, so PageNumber never drops below 1.
-                tableSetup.Paging.PageNumber = (int)(Math.Floor((decimal)tableData.Count / (decimal)(tableSetup.Paging.PageSize + 1)) + decimal.One);
+                // for example when a search shrinks the result. It becomes the last page: 21 rows
+                // at size 10 give ceiling(21 / 10) = 3, and 0 rows give page 1, so PageNumber
+                // never drops below 1.
+                tableSetup.Paging.PageNumber = (int)Math.Max(decimal.One, Math.Ceiling((decimal)tableData.Count / tableSetup.Paging.PageSize));
             }
 
 

@@ -282,7 +282,7 @@ namespace EaInfoportT3.Controllers
             // After searching tableData has less site than current page.
             if (tableData.Count <= (tableSetup.Paging.PageNumber - 1) * tableSetup.Paging.PageSize)
             {
-                tableSetup.Paging.PageNumber = (int)(Math.Floor(tableData.Count / (decimal)(tableSetup.Paging.PageSize + 1)) + Decimal.One);
+                tableSetup.Paging.PageNumber = (int)Math.Max(Decimal.One, Math.Ceiling(tableData.Count / (decimal)tableSetup.Paging.PageSize));
             }
 
             // backup data for relaod

@@ -64,6 +64,7 @@ namespace EaInfoportT3.Controllers
             {
                 // if new search present, start at "page 1"
                 tableSetup.Paging.PageNumber = 1;
+                tableSetup.Paging.PageSize = pageSize;
             }
 
             // do any new search and filtering
@@ -160,7 +161,7 @@ namespace EaInfoportT3.Controllers
             {
                 // count : pageSize would typically be integer division, but need floating point counting
                 tableSetup.Paging.PageNumber =
-                    (int)(Math.Floor((decimal)tableData.Count / (tableSetup.Paging.PageSize + 1))) + 1;
+                    (int)Math.Max(1m, Math.Ceiling((decimal)tableData.Count / tableSetup.Paging.PageSize));
             }
 
             // this is how we save state

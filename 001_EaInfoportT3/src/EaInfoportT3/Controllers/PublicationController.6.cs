@@ -58,6 +58,7 @@ namespace EaInfoportT3.Controllers
             {
                 // Any change to the search filters returns to the first page.
                 tableSetup.Paging.PageNumber = 1;
+                tableSetup.Paging.PageSize = initialPageSize;
             }
             if (!string.IsNullOrWhiteSpace(tableSetupData.Searching_name))
             {
@@ -134,12 +135,11 @@ namespace EaInfoportT3.Controllers
 
             if (tableData.Count <= (tableSetup.Paging.PageNumber - 1) * (tableSetup.Paging.PageSize))
             {
-                // Pulls an out-of-range page back toward the data. Example: 25 rows, page size 10,
-                // page 5 gives 25 <= 40, so the page becomes floor(25 / 11) + 1 = 3; with 0 rows
+                // Pulls an out-of-range page back to the last page. Example: 21 rows, page size 10,
+                // page 5 gives 21 <= 40, so the page becomes ceiling(21 / 10) = 3; with 0 rows
                 // it becomes 1.
-                tableSetup.Paging.PageNumber = (int) (Math.Floor((decimal) tableData.Count /
-                                                                 (decimal) (tableSetup.Paging.PageSize + 1)) +
-                                                      (decimal) 1);
+                tableSetup.Paging.PageNumber = (int) Math.Max(1m, Math.Ceiling((decimal) tableData.Count /
+                                                                 tableSetup.Paging.PageSize));
             }
 
             if (TempData.ContainsKey(tableName))

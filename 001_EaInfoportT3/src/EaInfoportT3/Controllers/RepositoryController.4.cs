@@ -196,6 +196,7 @@ namespace EaInfoportT3.Controllers
             else
             {
                 temp.Paging.PageNumber = 1;
+                temp.Paging.PageSize = pageSize;
             }
 
             if (!string.IsNullOrWhiteSpace(tableSetupData.Searching_name))
@@ -248,7 +249,7 @@ namespace EaInfoportT3.Controllers
 
             if (tableData.Count <= (temp.Paging.PageNumber - 1) * temp.Paging.PageSize)
             {
-                temp.Paging.PageNumber = (int) (Math.Floor((decimal) tableData.Count / (temp.Paging.PageSize + 1)) + 1);
+                temp.Paging.PageNumber = (int) Math.Max(1m, Math.Ceiling((decimal) tableData.Count / temp.Paging.PageSize));
             }
 
             if (TempData.ContainsKey(tableName))
