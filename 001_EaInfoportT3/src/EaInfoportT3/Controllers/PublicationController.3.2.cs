@@ -96,6 +96,24 @@ namespace EaInfoportT3.Controllers
         [ValidateAntiForgeryToken]
         public async Task<IActionResult> SectionOrder(int parent, IList<int> orderdChildren)
         {
+            var user = await this._userManager.GetUserAsync(this.User);
+            if (user == null)
+            {
+                return this.Unauthorized();
+            }
+
+            var parentSection = await this._publicationManager.FindSectionByIdAsync(parent);
+            if (parentSection == null)
+            {
+                return this.NotFound();
+            }
+
+            var parentPermission = await this._publicationManager.ConvertSectionClaimFlagToPermissionFlag(user, parentSection);
+            if (!parentPermission.HasFlag(PublicationSectionPermissionFlag.Edit))
+            {
+                return this.Unauthorized();
+            }
+
             var result = await this._publicationManager.OrderSectionChilds(parent, orderdChildren);
             if (result.Succeeded)
             {
@@ -135,6 +153,12 @@ namespace EaInfoportT3.Controllers
                 return this.NotFound();
             }
 
+            var sectionPermission = await this._publicationManager.ConvertSectionClaimFlagToPermissionFlag(user, section);
+            if (!sectionPermission.HasFlag(PublicationSectionPermissionFlag.Edit))
+            {
+                return this.Unauthorized();
+            }
+
             var childsections = await this._publicationManager.GetChildSectionsAsync(section, false);
             List<Section> sections = childsections.Where(s => s.Position == 0).OrderBy(s => s.ID).ToList();
             for (int i = 1; i <= sections.Count; i++)
@@ -146,6 +170,11 @@ namespace EaInfoportT3.Controllers
             List<int> idsOfSectionChilds = childsections.OrderBy(s => s.Position).Select(s => s.ID).ToList();
             ObservableCollection<int> collectionToShuffle = new ObservableCollection<int>(idsOfSectionChilds);
             var sectionIndex = idsOfSectionChilds.FindIndex(ch => ch == sectionId);
+            if (sectionIndex < 0 || (shuffleRight ? sectionIndex + 1 >= collectionToShuffle.Count : sectionIndex == 0))
+            {
+                return this.RedirectToAction(actionName: "Section", routeValues: new { id = actualSectionId });
+            }
+
             if (shuffleRight)
             {
                 collectionToShuffle.Move(sectionIndex, sectionIndex + 1);
@@ -174,6 +203,12 @@ namespace EaInfoportT3.Controllers
                 return this.NotFound();
             }
 
+            var sectionPermission = await this._publicationManager.ConvertSectionClaimFlagToPermissionFlag(user, section);
+            if (!sectionPermission.HasFlag(PublicationSectionPermissionFlag.Edit))
+            {
+                return this.Unauthorized();
+            }
+
             var childpublications = await this._publicationManager.GetActiveEnvelopesAsync(section, false);
             List<Envelope> envelopes = childpublications.Where(p => p.Position == 0).OrderBy(p => p.ID).ToList();
             for (int i = 1; i <= envelopes.Count; i++)
@@ -185,6 +220,11 @@ namespace EaInfoportT3.Controllers
             List<int> idsOfEnvelopes = childpublications.OrderBy(p => p.Position).Select(p => p.ID).ToList();
             ObservableCollection<int> collectionToShuffle = new ObservableCollection<int>(idsOfEnvelopes);
             var sectionIndex = idsOfEnvelopes.FindIndex(ch => ch == publicationID);
+            if (sectionIndex < 0 || (shuffleRight ? sectionIndex + 1 >= collectionToShuffle.Count : sectionIndex == 0))
+            {
+                return this.RedirectToAction(actionName: "Section", routeValues: new { id = actualSectionId });
+            }
+
             if (shuffleRight)
             {
                 collectionToShuffle.Move(sectionIndex, sectionIndex + 1);
