@@ -38,12 +38,12 @@ public partial class PublicationController : Controller
 
             var envelopeClaim = (PublicationEnvelopePermissionFlag) await _publicationManager.ConvertEnvelopeClaimFlagToPermissionFlag(applicationUser, envelope);
             if (!envelopeClaim.HasFlag(PublicationEnvelopePermissionFlag.Read)) return Unauthorized();
-            // The page's own envelope drops the Approve bit from its permission, while each other
-            // version below keeps its full claim, Approve included.
+            // The page's own envelope keeps its full claim, Approve included, as does each other
+            // version below.
             var publicationEnvelopeViewModel = new PublicationEnvelopeViewModel
             {
                 Envelope = envelope,
-                Permission = envelopeClaim & ~PublicationEnvelopePermissionFlag.Approve
+                Permission = envelopeClaim
             };
 
             foreach (var section in (await _publicationManager.GetEnvelopePathAsync(envelope)))
