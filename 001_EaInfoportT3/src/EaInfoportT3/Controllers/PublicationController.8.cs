@@ -231,10 +231,10 @@ public partial class PublicationController : Controller
             return Unauthorized();
 
         ModelState.Clear();
-        // Validation runs against the stored envelope, not the posted one, so only the stored data
-        // decides ModelState.IsValid; the posted fields are limited by Bind to ID, Name, Notes and
+        // Validation runs against the posted envelope, so the posted data decides
+        // ModelState.IsValid; the posted fields are limited by Bind to ID, Name, Notes and
         // Version.
-        TryValidateModel(actualEnvelope);
+        TryValidateModel(envelope);
         // Only the Version of the artifact is bound from the form; the update receives that
         // artifact as posted.
         envelope.Artifact = artifact;
