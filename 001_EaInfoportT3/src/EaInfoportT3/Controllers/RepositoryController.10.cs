@@ -110,6 +110,10 @@ namespace EaInfoportT3.Controllers
 
         public IActionResult Detail_Permission(string guid = "")
         {
+            if (_userManager.GetUserAsync(User).Result == null || !_authorizationService.AuthorizeAsync(User, "RequireRepositoryRole").Result.Succeeded)
+            {
+                return Unauthorized();
+            }
 
             PackageAccess packageAccessObject = _infoportDbContext.PackageAccess.Where(a => a.Package == guid && a.RepositoryId == _userManager.GetUserAsync(User).Result.RepositoryId).FirstOrDefault();
 
@@ -118,6 +122,10 @@ namespace EaInfoportT3.Controllers
 
         public IActionResult Detail_Permission_Set(string guid = "", bool defaultAccess = true)
         {
+            if (!_authorizationService.AuthorizeAsync(User, "RequireAdministratorRepositoryRole").Result.Succeeded)
+            {
+                return Unauthorized();
+            }
             PackageAccess packageAccess = _infoportDbContext.PackageAccess.Where(a => a.Package == guid && a.RepositoryId == _userManager.GetUserAsync(User).Result.RepositoryId).FirstOrDefault();
 
             if (packageAccess == null)
