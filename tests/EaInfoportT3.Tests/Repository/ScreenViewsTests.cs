@@ -78,7 +78,8 @@ public class ScreenViewsTests : IClassFixture<BrowsingHost>
         var tab = await browser.GetStringAsync($"/Repository/Detail_Discussion?reviewable=true&guid={PlaceOrder}");
         var created = await browser.PostAsync("/Repository/DiscussionCreate", FormOf(tab, "/Repository/DiscussionCreate").With("context", "Is this complete?"));
         var discussion = await created.Content.ReadAsStringAsync();
-        await browser.PostAsync("/Repository/DiscussionPostCreate", Form.Fields("").With("discussionGuid", discussion).With("context", "Yes it is"));
+        var posts = await browser.GetStringAsync("/Repository/DiscussionPostList?discussionGuid=" + Uri.EscapeDataString(discussion));
+        await browser.PostAsync("/Repository/DiscussionPostCreate", FormOf(posts, "/Repository/DiscussionPostCreate").With("context", "Yes it is"));
         return Uri.EscapeDataString(discussion);
     }
 
@@ -94,7 +95,7 @@ public class ScreenViewsTests : IClassFixture<BrowsingHost>
         var post = Regex.Match(posts, "DiscussionPostDetail\\?postGuid=([^\"]+)\">Yes it is</a>").Groups[1].Value;
         Assert.Contains("<dd>Yes it is</dd>", await browser.GetStringAsync("/Repository/DiscussionPostDetail?postGuid=" + post));
 
-        var edited = Form.Fields("").With("discussionGuid", Uri.UnescapeDataString(discussion)).With("discussionType", "EDisc")
+        var edited = FormOf(await browser.GetStringAsync("/Repository/DiscussionDetail?discussionGuid=" + discussion), "/Repository/DiscussionEdit")
             .With("context", "Is this done?").With("priority", "HIGH").With("status", "RS_CLSD");
         Assert.Equal(HttpStatusCode.OK, (await browser.PostAsync("/Repository/DiscussionEdit", edited)).StatusCode);
         var detail = await browser.GetStringAsync("/Repository/DiscussionDetailFull?discussionGuid=" + discussion);

@@ -297,6 +297,8 @@ public partial class RepositoryController : CalvoviaController
     /// </summary>
     /// <param name="discussionGuid">The guid of the discussion that will be edited</param>
     /// <returns></returns>
+    [HttpPost]
+    [ValidateAntiForgeryToken]
     public IActionResult DiscussionEdit(string discussionGuid, string discussionType, string priority, string status, string context)
     {
         ApplicationUser user = _userManager.GetUserAsync(User).Result;
@@ -342,6 +344,8 @@ public partial class RepositoryController : CalvoviaController
     /// <param name="discussionGuid">The guid of the discussion that the discussion post will be placed on</param>
     /// <param name="context">The content of the discussion post</param>
     /// <returns></returns>
+    [HttpPost]
+    [ValidateAntiForgeryToken]
     public IActionResult DiscussionPostCreate(string discussionGuid, string context, string estatus)
     {
         ApplicationUser user = _userManager.GetUserAsync(User).Result;
@@ -359,6 +363,8 @@ public partial class RepositoryController : CalvoviaController
     /// </summary>
     /// <param name="discussionGuid">The guid of the disucssion that will be deleted</param>
     /// <returns></returns>
+    [HttpPost]
+    [ValidateAntiForgeryToken]
     public IActionResult DiscussionDelete(string discussionGuid)
     {
         ApplicationUser user = _userManager.GetUserAsync(User).Result;
@@ -375,6 +381,8 @@ public partial class RepositoryController : CalvoviaController
     /// <param name="elementGuid"></param>
     /// <param name="status"></param>
     /// <returns></returns>
+    [HttpPost]
+    [ValidateAntiForgeryToken]
     public IActionResult SetElementStatus(int repo, string elementGuid, string status)
     {
         ApplicationUser user = _userManager.GetUserAsync(User).Result;
