@@ -343,6 +343,7 @@ namespace EaInfoportT3.Controllers
                 return Content("file has wrong extension");
 
             var user = _userManager.GetUserAsync(User).Result;
+            if (!IsNodeAllowed(user, guid)) return ForbiddenViewMessageShowWithLog();
 
             var result = _modelManager.UploadDocument(user.RepositoryId, guid, file, linked, external).Result;
 
