@@ -347,7 +347,26 @@ namespace EaInfoportT3.Controllers
             {
                 return RedirectToAction("GetAccessKeysList");
             }
-            _treeManager.ConvertAccessKeysToUser(convertAccessKeys.ConvertableAccessKeys, convertAccessKeys.ApplicationUser);
+            var user = await _userManager.GetUserAsync(User);
+            if (user == null || !(await _authorizationService.AuthorizeAsync(User, "RequireRepositoryTreeRole")).Succeeded)
+            {
+                _auditServiceHTTPStatusCode.LogUnauthorized(user?.UserName ?? "unidentified", HttpContext.Connection.RemoteIpAddress?.ToString() ?? HttpContext.Connection.LocalIpAddress?.ToString(), HttpContext.Request.Path);
+                return Unauthorized();
+            }
+            var targetUser = convertAccessKeys.ApplicationUser == null ? null : await _userManager.FindByIdAsync(convertAccessKeys.ApplicationUser.Id);
+            if (targetUser == null)
+            {
+                return RedirectToAction("GetAccessKeysList");
+            }
+            var editableAccessKeys = new List<DetailAuthorizeKey>();
+            foreach (var accessKey in _treeManager.GetAccessKeysByIds(convertAccessKeys.ConvertableAccessKeys.Select(k => k.ID.ToString()).ToArray()))
+            {
+                if (accessKey != null && await _treeManager.IsArtefactEditable(targetUser, accessKey.Guid))
+                {
+                    editableAccessKeys.Add(accessKey);
+                }
+            }
+            _treeManager.ConvertAccessKeysToUser(editableAccessKeys, targetUser);
             if (convertAccessKeys.IsDeleted)
             {
                 return RedirectToAction("GetAccessKeysListThatBelongsDeletedUsers");
