@@ -230,7 +230,7 @@ public partial class RepositoryController : CalvoviaController
             return RedirectToAction(returnBack, new { guid, key, permission = returnPermission, message = "SuccessRemove", view });
         }
         AddErrors(removeResult);
-        return await x_PackagePermissions_GroupsRemove(new EaInfoportT3.Models.ManageUserModels.TableSetupData(), guid, key, returnPermission, returnBack, view);
+        return await x_PackagePermissions_GroupsRemove(new EaInfoportT3.Models.ManageUserModels.TableSetupData(), guid, key, permissionTo, returnBack, view);
     }
 
     /// <summary>

@@ -91,7 +91,7 @@ namespace EaInfoportT3.Controllers
             // On failure the errors stay in ModelState and the form is rebuilt directly rather
             // than redirected, so they reach the view.
             return await x_PackagePermissions_UsersAdd(new TableSetupData(),
-                guid, view, key, returnPermission, returnBack, "");
+                guid, view, key, permissionTo, returnBack, "");
 
         }
     }

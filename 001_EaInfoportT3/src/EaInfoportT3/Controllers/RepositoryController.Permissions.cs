@@ -83,7 +83,7 @@ namespace EaInfoportT3.Controllers
                     });
             }
             
-            // The success redirect and the re-rendered view use permissionIn when the form
+            // The success redirect uses permissionIn when the form
             // supplies it. This lets the caller return to the permission list it came from, even
             // when the edited permission differs.
             var returnPermission = permissionIn ?? permissionTo;
@@ -111,7 +111,7 @@ namespace EaInfoportT3.Controllers
             // On failure the errors from AddErrors stay in ModelState, and the GET view is
             // rendered directly instead of redirecting, which would lose them. The table setup
             // starts empty, so sorting, filtering and paging go back to their defaults.
-            var viewResult = await x_PackagePermissions_UsersRemove(new TableSetupData(), guid, key, returnPermission, returnBack, view, "");
+            var viewResult = await x_PackagePermissions_UsersRemove(new TableSetupData(), guid, key, permissionTo, returnBack, view, "");
             return viewResult;
         }
 
@@ -340,7 +340,7 @@ namespace EaInfoportT3.Controllers
 
             // Positional order matches the GET overload: view comes before permission here, while
             // the user action passes permission before view.
-            var viewResult = await x_PackagePermissions_GroupsAdd(new TableSetupData(), guid, key, view, returnPermission, returnBack, "");
+            var viewResult = await x_PackagePermissions_GroupsAdd(new TableSetupData(), guid, key, view, permissionTo, returnBack, "");
             return viewResult;
         }
 
