@@ -692,6 +692,12 @@ namespace EaInfoportT3.Controllers
                 return Unauthorized();
             }
 
+            var isAuthorized = (await _authorizationService.AuthorizeAsync(User, "RequireRepositoryTreeRole")).Succeeded;
+            if (!isAuthorized)
+            {
+                return Unauthorized();
+            }
+
             //Check if readable
             var artefactIsReadable = await _treeManager.IsArtefactReadable(artefact, guid);
             // Unreadable elements get 401 here, not the redirect with a message that the search
