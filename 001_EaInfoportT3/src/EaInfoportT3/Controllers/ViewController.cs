@@ -370,8 +370,16 @@ namespace EaInfoportT3.Controllers
         {
             var modelRepository = (Repository)ModelState[nameof(RepositoryAttribute._RepositoryParam)].RawValue;
             
-            // The result of CreateGlossary is not inspected; the redirect always reports success.
+            // On failure the form is shown again with the errors; otherwise the list reports success.
             var result = await _modelManager.CreateGlossary(modelRepository.Id, glossaryModel, ControllerContext);
+            if (!result.Succeeded)
+            {
+                AddErrorsOld(result, nameof(ManageGlossaryMV));
+                var types = await _modelManager.GetAllTypesOfGlossaries(modelRepository.Id);
+                types.Insert(0, glossaryModel.Type);
+                glossaryModel.Types = types.Distinct().ToList();
+                return View("GlossaryCreate", glossaryModel);
+            }
             return RedirectToAction("Glossary", new { Message = CshtmlMessages.SuccessfullyCreated });
         }
 
@@ -383,6 +391,12 @@ namespace EaInfoportT3.Controllers
             var modelRepository = (Repository)ModelState[nameof(RepositoryAttribute._RepositoryParam)].RawValue;
             
             var result = await _modelManager.CreateGlossary(modelRepository.Id, glossaryModel, ControllerContext);
+            if (!result.Succeeded)
+            {
+                AddErrorsOld(result, nameof(ManageGlossaryMV));
+                glossaryModel.Types = await _modelManager.GetAllTypesOfGlossaries(modelRepository.Id);
+                return View(glossaryModel);
+            }
             return RedirectToAction("Glossary", new { Message = CshtmlMessages.SuccessfullyCreated });
         }
 
@@ -420,9 +434,17 @@ namespace EaInfoportT3.Controllers
         {
             var modelRepository = (Repository)ModelState[nameof(RepositoryAttribute._RepositoryParam)].RawValue;
             
-            // The result of UpdateGlossary is not inspected, and the reloaded model is discarded
+            // On failure the form is shown again with the errors; the reloaded model is discarded
             // by the redirect that follows.
             var result = await _modelManager.UpdateGlossary(modelRepository.Id, glossaryModel, ControllerContext);
+            if (!result.Succeeded)
+            {
+                AddErrorsOld(result, nameof(ManageGlossaryMV));
+                var types = await _modelManager.GetAllTypesOfGlossaries(modelRepository.Id);
+                types.Insert(0, glossaryModel.Type);
+                glossaryModel.Types = types.Distinct().ToList();
+                return View("GlossaryEdit", glossaryModel);
+            }
             glossaryModel = await _modelManager.GetGlossaryMVAsync(modelRepository.Id, glossaryModel.ID);
             return RedirectToAction("Glossary", new { Message = CshtmlMessages.SuccessfullySaved });
         }
@@ -435,9 +457,17 @@ namespace EaInfoportT3.Controllers
         {
             var modelRepository = (Repository)ModelState[nameof(RepositoryAttribute._RepositoryParam)].RawValue;
             
-            // Same flow as GlossaryEditWithNewType: update, reload, then redirect with a saved
-            // message whatever the outcome.
+            // Update; on failure the form is shown again with the errors, otherwise reload and
+            // redirect with a saved message.
             var result = await _modelManager.UpdateGlossary(modelRepository.Id, glossaryModel, ControllerContext);
+            if (!result.Succeeded)
+            {
+                AddErrorsOld(result, nameof(ManageGlossaryMV));
+                var types = await _modelManager.GetAllTypesOfGlossaries(modelRepository.Id);
+                types.Insert(0, glossaryModel.Type);
+                glossaryModel.Types = types.Distinct().ToList();
+                return View(glossaryModel);
+            }
             glossaryModel = await _modelManager.GetGlossaryMVAsync(modelRepository.Id, glossaryModel.ID);
             return RedirectToAction("Glossary", new { Message = CshtmlMessages.SuccessfullySaved });
         }
@@ -459,9 +489,9 @@ namespace EaInfoportT3.Controllers
         {
             var modelRepository = (Repository)ModelState[nameof(RepositoryAttribute._RepositoryParam)].RawValue;
             
-            // The delete result is not inspected; the list page always shows the deleted message.
+            // The list shows the deleted message, or the error one when the delete failed.
             var result = await _modelManager.DeleteGlossary(modelRepository.Id, glossaryModel, ControllerContext);
-            return RedirectToAction("Glossary", new { Message = CshtmlMessages.SuccessfullyDeleted });
+            return RedirectToAction("Glossary", new { Message = result.Succeeded ? CshtmlMessages.SuccessfullyDeleted : CshtmlMessages.ErrorRemoving });
         }
         
         // Custom data sorters and filters
