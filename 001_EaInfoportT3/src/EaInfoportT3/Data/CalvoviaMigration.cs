@@ -60,10 +60,24 @@ namespace EaInfoportT3.Data
                             createTable.PrimaryKey.Columns[i] = createTable.PrimaryKey.Columns[i].ToUpper();
                         }
 
-                        // Only the local columns of each foreign key are renamed. The principal
-                        // table and its columns are left as they are.
+                        // The local columns of each foreign key are renamed, and so are the principal
+                        // table and its columns when that table's name starts with "t_".
                         foreach (var fk in createTable.ForeignKeys)
                         {
+                            if (fk.PrincipalTable.StartsWith("t_"))
+                            {
+                                fk.PrincipalTable = fk.PrincipalTable.ToUpper();
+                                for (var k = 0; k < fk.PrincipalColumns.Length; k++)
+                                {
+                                    if (fk.PrincipalColumns[k] == "Constraint" ||
+                                        fk.PrincipalColumns[k] == "Default" ||
+                                        fk.PrincipalColumns[k] == "Resource")
+                                    {
+                                        continue;
+                                    }
+                                    fk.PrincipalColumns[k] = fk.PrincipalColumns[k].ToUpper();
+                                }
+                            }
                             for (var j = 0; j < fk.Columns.Length; j++)
                             {
                                 if (fk.Columns[j] == "Constraint" ||
@@ -86,8 +100,8 @@ namespace EaInfoportT3.Data
                         dropPrimaryKey.Table = dropPrimaryKey.Table.ToUpper();
                     }
 
-                    // Unlike the other cases, the column name here is uppercased without skipping
-                    // the reserved names.
+                    // As in the other cases, the column name here is uppercased unless it is one
+                    // of the reserved names.
                     if (operation is AlterColumnOperation alterColumn)
                     {
                         if (!alterColumn.Table.StartsWith("t_"))
@@ -95,7 +109,12 @@ namespace EaInfoportT3.Data
                             continue;
                         }
                         alterColumn.Table = alterColumn.Table.ToUpper();
-                        alterColumn.Name = alterColumn.Name.ToUpper();
+                        if (alterColumn.Name != "Constraint" &&
+                            alterColumn.Name != "Default" &&
+                            alterColumn.Name != "Resource")
+                        {
+                            alterColumn.Name = alterColumn.Name.ToUpper();
+                        }
                     }
 
                     if (operation is AddPrimaryKeyOperation addPrimaryKey)
@@ -162,6 +181,19 @@ namespace EaInfoportT3.Data
 
                         foreach (var fk in createTable.ForeignKeys)
                         {
+                            if (fk.PrincipalTable.StartsWith("t_"))
+                            {
+                                fk.PrincipalTable = fk.PrincipalTable.ToLower();
+                                for (var k = 0; k < fk.PrincipalColumns.Length; k++)
+                                {
+                                    if (fk.PrincipalColumns[k] == "Constraint" ||
+                                        fk.PrincipalColumns[k] == "Default")
+                                    {
+                                        continue;
+                                    }
+                                    fk.PrincipalColumns[k] = fk.PrincipalColumns[k].ToLower();
+                                }
+                            }
                             for (var j = 0; j < fk.Columns.Length; j++)
                             {
                                 if (fk.Columns[j] == "Constraint" ||
@@ -183,7 +215,7 @@ namespace EaInfoportT3.Data
                         dropPrimaryKey.Table = dropPrimaryKey.Table.ToLower();
                     }
 
-                    // As in the Oracle branch, the column name is lowercased without checking the
+                    // As in the Oracle branch, the column name is lowercased unless it is one of the
                     // reserved names.
                     if (operation is AlterColumnOperation alterColumn)
                     {
@@ -192,7 +224,11 @@ namespace EaInfoportT3.Data
                             continue;
                         }
                         alterColumn.Table = alterColumn.Table.ToLower();
-                        alterColumn.Name = alterColumn.Name.ToLower();
+                        if (alterColumn.Name != "Constraint" &&
+                            alterColumn.Name != "Default")
+                        {
+                            alterColumn.Name = alterColumn.Name.ToLower();
+                        }
                     }
 
                     if (operation is AddPrimaryKeyOperation addPrimaryKey)
