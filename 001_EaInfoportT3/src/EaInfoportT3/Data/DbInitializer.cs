@@ -2046,6 +2046,11 @@ namespace EaInfoportT3.Data
         /// </summary>
         private static void Migrate_76_DynamicDetailSearchResult(InfoportDbContext context)
         {
+            if (context.DetailItems.Any(di => di.DetailKind == DetailKind._SearchResult && di.Name == "Package"))
+            {
+                return;
+            }
+
             //SearchResult bundle inserts
             context.Add(new DetailItem()
             {
@@ -2095,7 +2100,10 @@ namespace EaInfoportT3.Data
 
             // Also defines the recent-problems layout, which needs the Default Regid created by an
             // earlier DefineDynamicDetail.
-            DefineDynamicDetailSearchRecentProblems(context);
+            if (!context.DetailItems.Any(di => di.DetailKind == DetailKind._SearchRecentProblems))
+            {
+                DefineDynamicDetailSearchRecentProblems(context);
+            }
         }
 
         private static void Migrate_84_NewRoleViews(InfoportDbContext context)
@@ -2147,6 +2155,11 @@ namespace EaInfoportT3.Data
         private static void Migrate_8_7(InfoportDbContext context)
         {
             var result = _roleManager.CreateAsync(new ApplicationRole("PublicKeys")).Result;
+
+            if (context.DetailItems.Any(di => di.DetailKind == DetailKind._DetailPageAttribute && di.Name == "Constraint"))
+            {
+                return;
+            }
 
             //Add Constraint for DetailKind._DetailPageAttribute
             var attributeDetailPages = _context.DetailPages.Where(x => x.DetailKind == DetailKind._DetailPageAttribute).ToArray();
