@@ -343,7 +343,7 @@ namespace EaInfoportT3.Data.Migrations
 
 			if (migrationBuilder.ActiveProvider == "Oracle.EntityFrameworkCore" || migrationBuilder.ActiveProvider == "Npgsql.EntityFrameworkCore.PostgreSQL")
 			{
-				migrationBuilder.Sql("INSERT INTO \"AspNetGroupRoles\" (SELECT \"GroupID\" AS \"GroupId\", \"RoleId\" AS \"RoleId\" FROM \"group_roles_rel\");");
+				migrationBuilder.Sql("INSERT INTO \"AspNetGroupRoles\" (\"GroupId\", \"RoleId\") (SELECT \"GroupID\" AS \"GroupId\", \"RoleId\" AS \"RoleId\" FROM \"group_roles_rel\");");
 				migrationBuilder.UpdateData("AspNetRoles", "Name", "Repository", new string[] { "Name", "NormalizedName" }, new string[] { "Tree", "TREE" });
 				migrationBuilder.Sql("INSERT INTO \"AspNetRoles\" (SELECT '" + Guid.NewGuid().ToString() + "' AS \"Id\", '" + Guid.NewGuid().ToString() + "' AS \"ConcurrencyStamp\", 'Repository' AS \"Name\", 'REPOSITORY' AS \"NormalizedName\" FROM \"AspNetRoles\" WHERE \"NormalizedName\" = 'TREE');");
 				migrationBuilder.UpdateData("AspNetRoles", "Name", "Administrator", new string[] { "Name", "NormalizedName" }, new string[] { "AdminRepository", "ADMINREPOSITORY" });
@@ -363,7 +363,7 @@ namespace EaInfoportT3.Data.Migrations
 			}
 			else
 			{
-				migrationBuilder.Sql("INSERT INTO AspNetGroupRoles (SELECT GroupID AS GroupId, RoleId AS RoleId FROM group_roles_rel)");
+				migrationBuilder.Sql("INSERT INTO AspNetGroupRoles (GroupId, RoleId) (SELECT GroupID AS GroupId, RoleId AS RoleId FROM group_roles_rel)");
 				migrationBuilder.UpdateData("AspNetRoles", "Name", "Repository", new string[] { "Name", "NormalizedName" }, new string[] { "Tree", "TREE" });
 				migrationBuilder.Sql("INSERT INTO AspNetRoles (SELECT '" + Guid.NewGuid().ToString() + "' AS Id, '" + Guid.NewGuid().ToString() + "' AS ConcurrencyStamp, 'Repository' AS Name, 'REPOSITORY' AS NormalizedName FROM AspNetRoles WHERE NormalizedName = 'TREE');");
 				migrationBuilder.UpdateData("AspNetRoles", "Name", "Administrator", new string[] { "Name", "NormalizedName" }, new string[] { "AdminRepository", "ADMINREPOSITORY" });
