@@ -11,8 +11,6 @@ namespace EaInfoportT3.Data.Migrations
     using Microsoft.EntityFrameworkCore.Migrations;
 
     /// <inheritdoc />
-    [DbContext(typeof(InfoportDbContext))]
-    [Migration("20191128085636_7_3")]
     public partial class _7_3 : CalvoviaMigration
     {
         /// <inheritdoc />
