@@ -103,6 +103,18 @@ namespace EaInfoportT3.Data.Migrations
                 nullable: false,
                 defaultValue: 0);
 
+            if (migrationBuilder.ActiveProvider == "Oracle.EntityFrameworkCore" ||
+                migrationBuilder.ActiveProvider == "Npgsql.EntityFrameworkCore.PostgreSQL")
+            {
+                migrationBuilder.Sql("UPDATE \"package_access_user\" SET \"RelationTypeId\" = (SELECT MIN(\"ID\") FROM \"RelationType\" WHERE \"Type\" = 'Read');");
+                migrationBuilder.Sql("UPDATE \"package_access_group\" SET \"RelationTypeId\" = (SELECT MIN(\"ID\") FROM \"RelationType\" WHERE \"Type\" = 'Read');");
+            }
+            else
+            {
+                migrationBuilder.Sql("UPDATE package_access_user SET RelationTypeId = (SELECT MIN(ID) FROM RelationType WHERE Type = 'Read');");
+                migrationBuilder.Sql("UPDATE package_access_group SET RelationTypeId = (SELECT MIN(ID) FROM RelationType WHERE Type = 'Read');");
+            }
+
             migrationBuilder.CreateIndex(
                 name: "IX_package_access_user_RelationTypeId",
                 table: "package_access_user",
