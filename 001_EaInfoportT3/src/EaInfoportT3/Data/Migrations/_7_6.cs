@@ -347,14 +347,13 @@ namespace EaInfoportT3.Data.Migrations
                     // The generated ID is the only key. Queries by user or repository rely on the
                     // indexes created further down.
                     table.PrimaryKey("PK_VisitedDetails", x => x.ID);
-                    // Restrict: a repository cannot be deleted while any visit rows point to it,
-                    // so those rows must be removed first.
+                    // Cascade: deleting a repository removes the visit rows that point to it.
                     table.ForeignKey(
                         name: "FK_VisitedDetails_Repositories_RepositoryId",
                         column: x => x.RepositoryId,
                         principalTable: "Repositories",
                         principalColumn: "Id",
-                        onDelete: ReferentialAction.Restrict);
+                        onDelete: ReferentialAction.Cascade);
                     // Cascade: deleting a user removes that user's visit history along with the
                     // user.
                     table.ForeignKey(
@@ -443,7 +442,7 @@ namespace EaInfoportT3.Data.Migrations
                 table: "Discussions",
                 column: "PublicationID");
 
-            // This backs the Restrict check on repository delete and per-repository visit queries.
+            // This backs the cascade on repository delete and per-repository visit queries.
             migrationBuilder.CreateIndex(
                 name: "IX_VisitedDetails_RepositoryId",
                 table: "VisitedDetails",
