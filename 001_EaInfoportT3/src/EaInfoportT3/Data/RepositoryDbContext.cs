@@ -91,7 +91,9 @@ public class RepositoryDbContext : DbContext
                         var genericType = @interface.GenericTypeArguments[0];
                         var genericEntityConfigBuilderType = typeof(EntityTypeBuilder<>).MakeGenericType(genericType);
                         var specificEntityConfigBuilderType = modelBuilder.GetType()
-                            .GetMethod(nameof(ModelBuilder.Entity), new[] { typeof(string) })!.MakeGenericMethod(genericType);
+                            .GetMethods().Single(m => m.Name == nameof(ModelBuilder.SharedTypeEntity) && m.IsGenericMethodDefinition
+                                && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(string))
+                            .MakeGenericMethod(genericType);
                         // Each entity is registered under a shared-type name per repository:
                         // IProduction entities as "Model" plus the id, others with "0000"
                         // appended, e.g. repository 7 gives "Model7" and "Model70000".
