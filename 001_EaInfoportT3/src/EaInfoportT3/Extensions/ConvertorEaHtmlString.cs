@@ -72,9 +72,10 @@ namespace EaInfoportT3.Extensions
 
         public static string SanitizeScript(this string text)
         {
-            text = Regex.Replace(text, @"<\s*script.*<\s*\/\s*scripts*>", "", RegexOptions.IgnoreCase);
+            text = Regex.Replace(text, @"<\s*script.*?<\s*\/\s*script\s*>", "", RegexOptions.IgnoreCase | RegexOptions.Singleline);
             text = Regex.Replace(text, @"<\s*\/\s*script\s*>", "", RegexOptions.IgnoreCase);
-            text = Regex.Replace(text, @"<\s*\s*script\s*>", "", RegexOptions.IgnoreCase);
+            text = Regex.Replace(text, @"<\s*\s*script[^>]*>", "", RegexOptions.IgnoreCase);
+            text = Regex.Replace(text, @"[\s/]+on\w+\s*=(?<=<[^>]*)\s*(""[^""]*""|'[^']*'|[^\s>]+)", "", RegexOptions.IgnoreCase);
             return text;
         }
 
