@@ -260,9 +260,11 @@ namespace EaInfoportT3.Filters
                       {
                           return await Task.FromResult(filter);
                       }
-                      // A create that fails on a concurrency conflict returns null.
-                      // GetOrCreateAsync then caches that null under this key.
-                      return null;
+                      // A create that fails on a concurrency conflict drops the pending insert and
+                      // reads the row again. The defaults are returned if it is still missing.
+                      _infoportContext.Entry(filter).State = EntityState.Detached;
+                      var existing = await FindFilterSettingsAsync(repositoryId, elementType, cancellationToken);
+                      return existing ?? filter;
                   }
                   else
                   {
