@@ -115,6 +115,8 @@ namespace EaInfoportT3.Infoport.DiagramDetailKey
             for (int i = 0; i < ids.Length; i++)
             {
                 var diagramDetail = await _diagramDetailStore.FindByIdAsync(ids[i]);
+                if (diagramDetail is null)
+                    continue;
                 await _diagramDetailStore.DeleteAsync(diagramDetail);
                 _diskCache.RemoveDiagramAccess(diagramDetail.RepositoryId, diagramDetail.Guid);
             }
