@@ -44,9 +44,8 @@ namespace EaInfoportT3.Infoport.DiagramDetailKey
 
         public async Task<string?> GetDiagramDetailUrl(int repoId, string diagramGuid)
         {
-            // Reuses the existing key for the diagram and creates one only when none exists.
-            // SingleOrDefault throws when two rows match, which can happen after
-            // GetDiagramDetailKey has been called.
+            // Reuses the existing key for the diagram (the first, when GetDiagramDetailKey has
+            // made several) and creates one only when none exists.
             var diagramKey = await _diagramDetailStore.FindByGuidAndRepoAsync(repoId, diagramGuid);
 
             diagramKey ??= await CreateDiagramDetailAsync(repoId, diagramGuid);

@@ -87,7 +87,7 @@ namespace EaInfoportT3.Infoport.DiagramDetailKey
         {
             cancellationToken.ThrowIfCancellationRequested();
 
-            return DiagramDetailKeys.SingleOrDefaultAsync(d => d.RepositoryId == repoId && d.Guid == guid, cancellationToken);
+            return DiagramDetailKeys.Where(d => d.RepositoryId == repoId && d.Guid == guid).OrderBy(d => d.ID).FirstOrDefaultAsync(cancellationToken);
         }
 
 
