@@ -82,6 +82,11 @@ namespace EaInfoportT3.Services.Dcom
                 return entry;
             });
             // With unique, the temp copy is returned rather than the shared cache entry.
+            if (unique && tempName == "")
+            {
+                tempName = _diskCache.CreateTemp(repo, guid);
+                System.IO.File.Copy(diagramPath, tempName, true);
+            }
             if (unique) diagramPath = tempName;
             var size = new Size();
             using (var image = Image.FromFile(diagramPath))
@@ -107,9 +112,9 @@ namespace EaInfoportT3.Services.Dcom
                 var diagram = (Diagram)_dcom[repo].GetDiagramByGuid(guid);
                 _dcom[repo].CloseDiagram(diagram.DiagramID);
             }
-            // Integer division turns the percent setting into a whole factor: 250 gives 2, and
-            // anything below 100 gives 0.
-            var zoomSize = new Size(_configuration.GetSection("Preferences").GetValue<int>("DiagramZoomX")/100, _configuration.GetSection("Preferences").GetValue<int>("DiagramZoomY")/100);
+            // The percent setting is turned into a fractional factor: 250 gives 2.5, and 50 gives
+            // 0.5. A missing setting means 100 percent.
+            var zoomSize = new SizeF(_configuration.GetSection("Preferences").GetValue<int>("DiagramZoomX", 100)/100f, _configuration.GetSection("Preferences").GetValue<int>("DiagramZoomY", 100)/100f);
 
             using (var meta = new Metafile(metaPath))
             {
@@ -126,9 +131,9 @@ namespace EaInfoportT3.Services.Dcom
 
                 //Drawing a .wmf/.emf file to Bitmap and saving it as .png/.gif
                 var header = meta.GetMetafileHeader();
-                // The bitmap size is the whole zoom factor times the metafile size. For example,
+                // The bitmap size is the zoom factor times the metafile size, rounded. For example,
                 // DiagramZoomX 200 and a width of 800 give 1600.
-                using (Bitmap bmp = new Bitmap(zoomSize.Width * meta.Width, zoomSize.Height * meta.Height))
+                using (Bitmap bmp = new Bitmap((int)Math.Round(zoomSize.Width * meta.Width), (int)Math.Round(zoomSize.Height * meta.Height)))
                 {
                     using (Graphics gr = Graphics.FromImage(bmp))
                     {
