@@ -45,13 +45,13 @@ public class Dcom
             _logger.LogTrace("Ensure DCOM instance for Repository {id}", repoId);
             // Reuses a cached instance only when it exists and answers a probe call; otherwise the
             // slot is cleared and rebuilt.
-            if (!EapList.ContainsKey(repoId) || EapList[repoId] == null! || !RPC(repoId))
+            lock (EapList)
             {
-                // The slot is set to null outside the lock, so a thread that checks again inside
-                // the lock always recreates the instance.
-                EapList[repoId] = null!;
-                lock (EapList)
+                if (!EapList.ContainsKey(repoId) || EapList[repoId] == null! || !RPC(repoId))
                 {
+                    // The slot is cleared and rebuilt inside the lock, so only one thread
+                    // recreates the instance.
+                    EapList[repoId] = null!;
                     _logger.LogDebug("Regenerate DCOM instance for Repository {id}", repoId);
                     if (EapList[repoId] == null!)
                     {
@@ -61,11 +61,17 @@ public class Dcom
                         OpenFile(repoId);
                     }
                 }
-            }
 
-            return EapList[repoId];
+                return EapList[repoId];
+            }
         }
-        set => EapList[repoId] = value;
+        set
+        {
+            lock (EapList)
+            {
+                EapList[repoId] = value;
+            }
+        }
     }
 
     /// <summary>
@@ -139,6 +145,14 @@ public class Dcom
         if (!success)
         {
             // invalidate connection
+            try
+            {
+                EapList[repoId].Exit();
+            }
+            catch (Exception e)
+            {
+                _logger.LogError(e.Message);
+            }
             EapList[repoId] = null!;
             _logger.LogError("OpenFile {file} failed", rep.EapFile);
         }
