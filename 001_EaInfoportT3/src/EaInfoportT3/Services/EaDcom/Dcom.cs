@@ -35,10 +35,11 @@ namespace EaInfoportT3.Services.EaDcom
                 _logger.LogTrace("Ensure DCOM instance for Repository {id}", repoId);
                 // Reuses an instance only if it answers a cheap call.
                 if (EapList.ContainsKey(repoId) && EapList[repoId] != null && RPC(repoId)) return EapList[repoId];
-                // Also guarantees the key exists, so the read inside the lock cannot throw.
-                EapList[repoId] = null;
+                var stale = EapList.ContainsKey(repoId) ? EapList[repoId] : null;
                 lock (EapList)
                 {
+                    // Also guarantees the key exists, so the read inside the lock cannot throw.
+                    if (!EapList.ContainsKey(repoId) || EapList[repoId] == stale) EapList[repoId] = null;
                     _logger.LogDebug("Regenerate DCOM instance for Repository {id}", repoId);
                     if (EapList[repoId] == null)
                     {
@@ -67,12 +68,13 @@ namespace EaInfoportT3.Services.EaDcom
             {
                 try
                 {
+                    var damaged = EapList[repoId];
                     Task.Run(() =>
                     {
                         _logger.LogWarning("Instance Interop.EA for Repository {id} is damaged and will be removed",
                             repoId);
-                        EapList[repoId].CloseFile();
-                        EapList[repoId].Exit();
+                        damaged.CloseFile();
+                        damaged.Exit();
                         _logger.LogWarning("Instance Interop.EA for Repository {id} was removed", repoId);
                     });
                 }
@@ -107,6 +109,7 @@ namespace EaInfoportT3.Services.EaDcom
             if (!fileopen)
             {
                 // Leaving null makes the next access retry.
+                EapList[repoId].Exit();
                 EapList[repoId] = null;
                 _logger.LogError("OpenFile {file} failed", repo.EapFile);
             }
