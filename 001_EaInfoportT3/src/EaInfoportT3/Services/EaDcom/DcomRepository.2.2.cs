@@ -91,10 +91,10 @@ namespace EaInfoportT3.Services.EaDcom
                             scenario.Name = properties.GetValueOrDefaultInfoport(ModelEntityScenario.Scenario, scenario.Name);
                             scenario.Type = properties.GetValueOrDefaultInfoport(ModelEntityScenario.ScenarioType, scenario.Type);
                             scenario.Notes = properties.GetValueOrDefaultInfoport(ModelEntityScenario.Notes, scenario.Notes);
-                            // This update is not awaited, so the audit entry can be written
-                            // before, or without, a finished save. The same holds for files,
-                            // risks, efforts, resources, issues, tests and metrics below.
-                            scenario.UpdateAsync();
+                            // The write is awaited before the audit entry, so the audit follows a
+                            // completed update. The same holds for files, risks, efforts,
+                            // resources, issues, tests and metrics below.
+                            scenario.UpdateAsync().Wait();
                             _auditService.WriteAudit(kind, scenario, AuditType.Update, auditUser, repo, artefact.Id.ToString());
                         }
                     }
@@ -108,7 +108,7 @@ namespace EaInfoportT3.Services.EaDcom
                             file.Name = properties.GetValueOrDefaultInfoport(ModelEntityFile.FileName, file.Name);
                             file.Type = properties.GetValueOrDefaultInfoport(ModelEntityFile.Type,  file.Type);
                             file.Notes = properties.GetValueOrDefaultInfoport(ModelEntityFile.Notes, file.Notes);
-                            file.UpdateAsync();
+                            file.UpdateAsync().Wait();
                             _auditService.WriteAudit(kind, file, AuditType.Update, auditUser, repo, artefact.Id.ToString());
                         }
                     }
@@ -125,7 +125,7 @@ namespace EaInfoportT3.Services.EaDcom
                             // value resets it to 1.
                             risk.Weight = int.TryParse(properties.GetValueOrDefaultInfoport(ModelEntityRisk.EValue, risk.Weight.ToString()), out int xW) ? xW : 1;
                             risk.Notes = properties.GetValueOrDefaultInfoport(ModelEntityRisk.Notes, risk.Notes);
-                            risk.UpdateAsync();
+                            risk.UpdateAsync().Wait();
                             _auditService.WriteAudit(kind, risk, AuditType.Update, auditUser, repo, artefact.Id.ToString());
                         }
                     }
@@ -142,7 +142,7 @@ namespace EaInfoportT3.Services.EaDcom
                             // resets it to 1.
                             effort.Time = int.TryParse(properties.GetValueOrDefaultInfoport(ModelEntityEffort.EValue, effort.Time.ToString()), out int xW) ? xW : 1;
                             effort.Notes = properties.GetValueOrDefaultInfoport(ModelEntityEffort.Notes, effort.Notes);
-                            effort.UpdateAsync();
+                            effort.UpdateAsync().Wait();
                             _auditService.WriteAudit(kind, effort, AuditType.Update, auditUser, repo, artefact.Id.ToString());
                         }
                     }
@@ -172,7 +172,7 @@ namespace EaInfoportT3.Services.EaDcom
                             resource.History = properties.GetValueOrDefaultInfoport(ModelEntityResource.History, resource.History);
                             resource.ExpectedHours = int.TryParse(properties.GetValueOrDefaultInfoport(ModelEntityResource.ExpectedHours, resource.ExpectedHours.ToString()), out int xExpected) ? xExpected : 0;
                             resource.ActualHours = int.TryParse(properties.GetValueOrDefaultInfoport(ModelEntityResource.ActualHours, resource.ActualHours.ToString()), out int xActual) ? xActual : 0;
-                            resource.UpdateAsync();
+                            resource.UpdateAsync().Wait();
                             _auditService.WriteAudit(kind, resource, AuditType.Update, auditUser, repo, artefact.Id.ToString());
                         }
                     }
@@ -197,7 +197,7 @@ namespace EaInfoportT3.Services.EaDcom
                             issue.Version = properties.GetValueOrDefaultInfoport(ModelEntityIssue.Version, issue.Version);
                             issue.Priority = properties.GetValueOrDefaultInfoport(ModelEntityIssue.Priority, issue.Priority);
                             issue.Severity = properties.GetValueOrDefaultInfoport(ModelEntityIssue.Severity, issue.Severity);
-                            issue.UpdateAsync();
+                            issue.UpdateAsync().Wait();
                             _auditService.WriteAudit(kind, issue, AuditType.Update, auditUser, repo, artefact.Id.ToString());
                         }
                     }
@@ -226,7 +226,7 @@ namespace EaInfoportT3.Services.EaDcom
                             test.TestResults = properties.GetValueOrDefaultInfoport(ModelEntityTest.Results, test.TestResults);
                             test.CheckedBy = properties.GetValueOrDefaultInfoport(ModelEntityTest.CheckedBy, test.CheckedBy);
                             test.RunBy = properties.GetValueOrDefaultInfoport(ModelEntityTest.RunBy, test.RunBy);
-                            test.UpdateAsync();
+                            test.UpdateAsync().Wait();
                             _auditService.WriteAudit(kind, test, AuditType.Update, auditUser, repo, artefact.Id.ToString());
                         }
                     }
@@ -243,7 +243,7 @@ namespace EaInfoportT3.Services.EaDcom
                             // value resets it to 1.
                             metric.Weight = int.TryParse(properties.GetValueOrDefaultInfoport(ModelEntityMetric.EValue, metric.Weight.ToString()), out int xW) ? xW : 1;
                             metric.Notes = properties.GetValueOrDefaultInfoport(ModelEntityMetric.Notes, metric.Notes);
-                            metric.UpdateAsync();
+                            metric.UpdateAsync().Wait();
                             _auditService.WriteAudit(kind, metric, AuditType.Update, auditUser, repo, artefact.Id.ToString());
                         }
                     }
