@@ -52,18 +52,21 @@ namespace EaInfoportT3.Services.EaDcom
                     case DetailKind.Diagram:
                         EntArchDiagram diagram = entArchContext.GetDiagramAsync(guid).Result;
                         var resultDiagram = diagram.DeleteAsync();
+                        resultDiagram.Wait();
                         _auditService.WriteAudit(kind, diagram, AuditType.Delete, user, repo);
                         break;
 
                     case DetailKind.Element:
                         var element = entArchContext.GetElementAsync(guid).Result;
                         var result = element.DeleteAsync();
+                        result.Wait();
                         _auditService.WriteAudit(kind, element, AuditType.Delete, user, repo);
                         break;
 
                     case DetailKind.Package:
                         var package = entArchContext.GetPackageAsync(guid).Result;
                         var resultPackage = package.DeleteAsync();
+                        resultPackage.Wait();
                         _auditService.WriteAudit(kind, package, AuditType.Delete, user, repo);
                         break;
 
@@ -75,6 +78,7 @@ namespace EaInfoportT3.Services.EaDcom
                             .GetAttributeAsync(keys.Count == 0 ? guid : keys[ModelEntity.GUID]).Result;
 
                         var attrResult = attr.DeleteAsync();
+                        attrResult.Wait();
                         _auditService.WriteAudit(kind, attr, AuditType.Delete, user, repo);
                         break;
 
@@ -83,6 +87,7 @@ namespace EaInfoportT3.Services.EaDcom
                             ? guid
                             : keys[ModelEntity.GUID]).Result;
                         var operResult = oper.DeleteAsync();
+                        operResult.Wait();
                         _auditService.WriteAudit(kind, oper, AuditType.Delete, user, repo);
                         break;
 
@@ -108,6 +113,7 @@ namespace EaInfoportT3.Services.EaDcom
                             EntArchElementTaggedValue taggedValue = elementAsync.GetTaggedValuesAsync().Result.Where(x => x.Id == Convert.ToInt32(keyTaggedValue))
                                 .Single();
                             var resultTaggedValue = taggedValue.DeleteAsync();
+                            resultTaggedValue.Wait();
                             _auditService.WriteAudit(kind, taggedValue, AuditType.Delete, user, repo);
                             break;
                         }
@@ -121,6 +127,7 @@ namespace EaInfoportT3.Services.EaDcom
                                 .Where(x => x.Id == Convert.ToInt32(keyTaggedValue))
                                 .Single();
                             var resultTaggedValue2 = tv.DeleteAsync();
+                            resultTaggedValue2.Wait();
                             _auditService.WriteAudit(kind, tv, AuditType.Delete, user, repo);
                             break;
                         }
@@ -134,6 +141,7 @@ namespace EaInfoportT3.Services.EaDcom
                                 .Where(x => x.Id == Convert.ToInt32(keyTaggedValue))
                                 .Single();
                             var resultTaggedValue3 = operationTv.DeleteAsync();
+                            resultTaggedValue3.Wait();
                             _auditService.WriteAudit(kind, operationTv, AuditType.Delete, user, repo);
                             break;
                         }
@@ -194,6 +202,7 @@ namespace EaInfoportT3.Services.EaDcom
                             .Where(x => x.Name == keyMetric).Single();
 
                         var resultMetricDelete = metric.DeleteAsync();
+                        resultMetricDelete.Wait();
                         // The detail branches pass the owning element's id as an extra audit
                         // argument, linking the entry to its element.
                         _auditService.WriteAudit(kind, metric, AuditType.Delete, user, repo, 
@@ -214,6 +223,7 @@ namespace EaInfoportT3.Services.EaDcom
                             .Where(x => x.Name == keyRisk).Single();
 
                         var resultRiskDelete = risk.DeleteAsync();
+                        resultRiskDelete.Wait();
                         _auditService.WriteAudit(kind, risk, AuditType.Delete, user, repo, 
                             elementRisk.Id.ToString());
                         break;
@@ -233,6 +243,7 @@ namespace EaInfoportT3.Services.EaDcom
                             .Where(x => x.Name == keyEffort).Single();
 
                         var resultEffortDelete = effort.DeleteAsync();
+                        resultEffortDelete.Wait();
                         _auditService.WriteAudit(kind, effort, AuditType.Delete, user, repo, 
                             elementEffort.Id.ToString());
                         break;
@@ -255,6 +266,7 @@ namespace EaInfoportT3.Services.EaDcom
                             .Single();
 
                         var resultRequirementDelete = requirement.DeleteAsync();
+                        resultRequirementDelete.Wait();
                         _auditService.WriteAudit(kind, requirement, AuditType.Delete, user, repo, 
                             elementRequirement.Id.ToString());
                         
@@ -281,6 +293,7 @@ namespace EaInfoportT3.Services.EaDcom
                             .Single();
 
                         var resultRequirementConstraint = constraint.DeleteAsync();
+                        resultRequirementConstraint.Wait();
                         _auditService.WriteAudit(kind, constraint, AuditType.Delete, user, repo, 
                             elementConstraint.Id.ToString());
                         break;
@@ -298,6 +311,7 @@ namespace EaInfoportT3.Services.EaDcom
                             .Single();
 
                         var resultScenarioDelete = scenario.DeleteAsync();
+                        resultScenarioDelete.Wait();
                         _auditService.WriteAudit(kind, scenario, AuditType.Delete, user, repo, 
                             elementScenario.Id.ToString());
                         break;
@@ -317,6 +331,7 @@ namespace EaInfoportT3.Services.EaDcom
                             .Single();
 
                         var resultFileDelete = file.DeleteAsync();
+                        resultFileDelete.Wait();
                         _auditService.WriteAudit(kind, file, AuditType.Delete, user, repo, 
                             elementFile.Id.ToString());
                         break;
@@ -344,6 +359,7 @@ namespace EaInfoportT3.Services.EaDcom
                             .Single();
 
                         var resultResourceDelete = resource.DeleteAsync();
+                        resultResourceDelete.Wait();
                         _auditService.WriteAudit(kind, resource, AuditType.Delete, user, repo, 
                             elementResource.Id.ToString());
                         break;
@@ -370,6 +386,7 @@ namespace EaInfoportT3.Services.EaDcom
                             .Single();
 
                         var resultTestDelete = test.DeleteAsync();
+                        resultTestDelete.Wait();
                         _auditService.WriteAudit(kind, test, AuditType.Delete, user, repo, 
                             elementTest.Id.ToString());
                         break;
@@ -396,6 +413,7 @@ namespace EaInfoportT3.Services.EaDcom
                             .Single();
 
                         var resultIssueDelete = issue.DeleteAsync();
+                        resultIssueDelete.Wait();
                         _auditService.WriteAudit(kind, issue, AuditType.Delete, user, repo, 
                             elementIssue.Id.ToString());
                         break;
@@ -418,6 +436,7 @@ namespace EaInfoportT3.Services.EaDcom
                             .Where(x => x.Id == int.Parse(keyConnectorId)).Single();
 
                         var resultConnectorDelete = connector.DeleteAsync();
+                        resultConnectorDelete.Wait();
                         _auditService.WriteAudit(kind, connector, AuditType.Delete, user, repo, 
                             elementConnector.Id.ToString());
                         break;
