@@ -374,7 +374,7 @@ public partial class DcomRepository
                     // The rename is awaited before the GUID is returned, so the caller never gets
                     // a copy whose new name is still unsaved.
                     clonedElement.UpdateAsync().Wait();
-                    _auditService.WriteAudit(DetailKind.Element, element, AuditType.Create, userId, repo);
+                    _auditService.WriteAudit(DetailKind.Element, clonedElement, AuditType.Create, userId, repo);
                     return clonedElement.Guid;
 
                 case ModelType.Package:
@@ -384,7 +384,7 @@ public partial class DcomRepository
                     var clonedPackage = Cloner.CloneBranchChildren(package, EntityKind.All, int.MaxValue, null);
                     clonedPackage.Name = clonedPackage.Name + " (Clone)";
                     clonedPackage.UpdateAsync().Wait();
-                    _auditService.WriteAudit(DetailKind.Package, package, AuditType.Create, userId, repo);
+                    _auditService.WriteAudit(DetailKind.Package, clonedPackage, AuditType.Create, userId, repo);
                     return clonedPackage.Guid;
             }
 
