@@ -86,7 +86,7 @@ public partial class DcomRepository
 						scenario.Name = properties.GetValueOrDefaultInfoport(ModelEntityScenario.Scenario, scenario.Name);
 						scenario.Type = properties.GetValueOrDefaultInfoport(ModelEntityScenario.ScenarioType, scenario.Type);
 						scenario.Notes = properties.GetValueOrDefaultInfoport(ModelEntityScenario.Notes, scenario.Notes);
-						scenario.UpdateAsync();
+						scenario.UpdateAsync().Wait();
 						_auditService.WriteAudit(kind, scenario, AuditType.Update, azure, repo, elementForScenarioUpdate.Id.ToString());
 					}
 					break;
@@ -100,7 +100,7 @@ public partial class DcomRepository
 						file.Name = properties.GetValueOrDefaultInfoport(ModelEntityFile.FileName, file.Name);
 						file.Type = properties.GetValueOrDefaultInfoport(ModelEntityFile.Type, file.Type);
 						file.Notes = properties.GetValueOrDefaultInfoport(ModelEntityFile.Notes, file.Notes);
-						file.UpdateAsync();
+						file.UpdateAsync().Wait();
 						_auditService.WriteAudit(kind, file, AuditType.Update, azure, repo, elementForFileUpdate.Id.ToString());
 					}
 					break;
@@ -116,7 +116,7 @@ public partial class DcomRepository
 						// sets it to 1.
 						risk.Weight = int.TryParse(properties.GetValueOrDefaultInfoport(ModelEntityRisk.EValue, risk.Weight.ToString()), out int tempEValueRisk) ? tempEValueRisk : 1;
 						risk.Notes = properties.GetValueOrDefaultInfoport(ModelEntityRisk.Notes, risk.Notes);
-						risk.UpdateAsync();
+						risk.UpdateAsync().Wait();
 						_auditService.WriteAudit(kind, risk, AuditType.Update, azure, repo, elementForRiskUpdate.Id.ToString());
 					}
 					break;
@@ -132,7 +132,7 @@ public partial class DcomRepository
 						// 1.
 						effort.Time = int.TryParse(properties.GetValueOrDefaultInfoport(ModelEntityEffort.EValue, effort.Time.ToString()), out int tempEValueEffort) ? tempEValueEffort : 1;
 						effort.Notes = properties.GetValueOrDefaultInfoport(ModelEntityEffort.Notes, effort.Notes);
-						effort.UpdateAsync();
+						effort.UpdateAsync().Wait();
 						_auditService.WriteAudit(kind, effort, AuditType.Update, azure, repo, elementForEffortUpdate.Id.ToString());
 					}
 					break;
@@ -160,7 +160,7 @@ public partial class DcomRepository
 						// parse.
 						resource.ExpectedHours = int.TryParse(properties.GetValueOrDefaultInfoport(ModelEntityResource.ExpectedHours, resource.ExpectedHours.ToString()), out int tempExpectedHours) ? tempExpectedHours : 0;
 						resource.ActualHours = int.TryParse(properties.GetValueOrDefaultInfoport(ModelEntityResource.ActualHours, resource.ActualHours.ToString()), out int tempActualHours) ? tempActualHours : 0;
-						resource.UpdateAsync();
+						resource.UpdateAsync().Wait();
 						_auditService.WriteAudit(kind, resource, AuditType.Update, azure, repo, elementForResourceUpdate.Id.ToString());
 					}
 					break;
@@ -183,7 +183,7 @@ public partial class DcomRepository
 						issue.Version = properties.GetValueOrDefaultInfoport(ModelEntityIssue.Version, issue.Version);
 						issue.Priority = properties.GetValueOrDefaultInfoport(ModelEntityIssue.Priority, issue.Priority);
 						issue.Severity = properties.GetValueOrDefaultInfoport(ModelEntityIssue.Severity, issue.Severity);
-						issue.UpdateAsync();
+						issue.UpdateAsync().Wait();
 						_auditService.WriteAudit(kind, issue, AuditType.Update, azure, repo, elementForIssueUpdate.Id.ToString());
 					}
 					break;
@@ -207,7 +207,7 @@ public partial class DcomRepository
 						test.TestResults = properties.GetValueOrDefaultInfoport(ModelEntityTest.Results, test.TestResults);
 						test.CheckedBy = properties.GetValueOrDefaultInfoport(ModelEntityTest.CheckedBy, test.CheckedBy);
 						test.RunBy = properties.GetValueOrDefaultInfoport(ModelEntityTest.RunBy, test.RunBy);
-						test.UpdateAsync();
+						test.UpdateAsync().Wait();
 						_auditService.WriteAudit(kind, test, AuditType.Update, azure, repo, elementForTestUpdate.Id.ToString());
 					}
 					break;
@@ -223,7 +223,7 @@ public partial class DcomRepository
 						// 1.
 						metric.Weight = int.TryParse(properties.GetValueOrDefaultInfoport(ModelEntityMetric.EValue, metric.Weight.ToString()), out int tempEValueMetric) ? tempEValueMetric : 1;
 						metric.Notes = properties.GetValueOrDefaultInfoport(ModelEntityMetric.Notes, metric.Notes);
-						metric.UpdateAsync();
+						metric.UpdateAsync().Wait();
 						_auditService.WriteAudit(kind, metric, AuditType.Update, azure, repo, elementForMetricUpdate.Id.ToString());
 					}
 					break;
