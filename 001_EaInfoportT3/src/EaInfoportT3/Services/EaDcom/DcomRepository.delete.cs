@@ -73,16 +73,19 @@ namespace EaInfoportT3.Services.EaDcom
 					case DetailKind.Diagram:
 						var diagram = eaDbContext.GetDiagramAsync(guid).Result;
                         var diagramDeleteTask = diagram.DeleteAsync();
+                        diagramDeleteTask.Wait();
                         _auditService.WriteAudit(kind, diagram, AuditType.Delete, user, repo);
                         break;
                     case DetailKind.Element:
 						var element = eaDbContext.GetElementAsync(guid).Result;
 						var elementDeleteTask = element.DeleteAsync();
+						elementDeleteTask.Wait();
                         _auditService.WriteAudit(kind, element, AuditType.Delete, user, repo);
                         break;
                     case DetailKind.Package:
 						var package = eaDbContext.GetPackageAsync(guid).Result;
                         var packageDeleteTask = package.DeleteAsync();
+                        packageDeleteTask.Wait();
                         _auditService.WriteAudit(kind, package, AuditType.Delete, user, repo);
                         break;
                     case DetailKind.Attribute:
@@ -91,11 +94,13 @@ namespace EaInfoportT3.Services.EaDcom
 						// KeyNotFoundException.
 						var attribute = eaDbContext.GetAttributeAsync(keys.Count == 0 ? guid : keys[ModelEntity.GUID]).Result;
                         var attributeDeleteTask = attribute.DeleteAsync();
+                        attributeDeleteTask.Wait();
                         _auditService.WriteAudit(kind, attribute, AuditType.Delete, user, repo);
                         break;
                     case DetailKind.Operation:
 						var operation = eaDbContext.GetOperationAsync(keys.Count == 0 ? guid : keys[ModelEntity.GUID]).Result;
                         var operationDeleteTask = operation.DeleteAsync();
+                        operationDeleteTask.Wait();
                         _auditService.WriteAudit(kind, operation, AuditType.Delete, user, repo);
                         break;
                     case DetailKind.TaggedValue:
@@ -109,6 +114,7 @@ namespace EaInfoportT3.Services.EaDcom
 						{
 							var taggedValue = elementTv.GetTaggedValuesAsync().Result.Where(x => x.Id == int.Parse(PropertyID)).Single();
                             var taggedValueDeleteTask = taggedValue.DeleteAsync();
+                            taggedValueDeleteTask.Wait();
                             _auditService.WriteAudit(kind, taggedValue, AuditType.Delete, user, repo);
                             break;
 						}
@@ -118,6 +124,7 @@ namespace EaInfoportT3.Services.EaDcom
 						{
 							var taggedValue = attributeTv.GetTaggedValuesAsync().Result.Where(x => x.Id == int.Parse(PropertyID)).Single();
                             var taggedValueDeleteTask = taggedValue.DeleteAsync();
+                            taggedValueDeleteTask.Wait();
                             _auditService.WriteAudit(kind, taggedValue, AuditType.Delete, user, repo);
                             break;
                         }
@@ -127,6 +134,7 @@ namespace EaInfoportT3.Services.EaDcom
 						{
 							var taggedValue = operationTv.GetTaggedValuesAsync().Result.Where(x => x.Id == int.Parse(PropertyID)).Single();
                             var taggedValueDeleteTask = taggedValue.DeleteAsync();
+                            taggedValueDeleteTask.Wait();
                             _auditService.WriteAudit(kind, taggedValue, AuditType.Delete, user, repo);
                             break;
                         }
@@ -168,6 +176,7 @@ namespace EaInfoportT3.Services.EaDcom
                         // the owning element's id.
                         var metric = metricElement.GetMetricsAsync().Result.Where(x => x.Name == keyName).Single();
                         var metricDeleteTask = metric.DeleteAsync();
+                        metricDeleteTask.Wait();
                         _auditService.WriteAudit(kind, metric, AuditType.Delete, user, repo, metricElement.Id.ToString());
                         break;
                     case DetailKind.Risk:
@@ -175,6 +184,7 @@ namespace EaInfoportT3.Services.EaDcom
 						var riskElement = eaDbContext.GetElementAsync(guid).Result;
 						var risk = riskElement.GetRisksAsync().Result.Where(x => x.Name == keyNameRisk).Single();
 						var riskDeleteTask = risk.DeleteAsync();
+						riskDeleteTask.Wait();
                         _auditService.WriteAudit(kind, risk, AuditType.Delete, user, repo, riskElement.Id.ToString());
                         break;
                     case DetailKind.Effort:
@@ -182,6 +192,7 @@ namespace EaInfoportT3.Services.EaDcom
 						var effortElement = eaDbContext.GetElementAsync(guid).Result;
 						var effort = effortElement.GetEffortsAsync().Result.Where(x => x.Name == effortName).Single();
 						var effortDeleteTask = effort.DeleteAsync();
+						effortDeleteTask.Wait();
                         _auditService.WriteAudit(kind, effort, AuditType.Delete, user, repo, effortElement.Id.ToString());
                         break;
                     case DetailKind.Requirement:
@@ -192,6 +203,7 @@ namespace EaInfoportT3.Services.EaDcom
 						// parse as an int.
 						var requirement = requirementElement.GetRequirementsAsync().Result.Where(x => x.Id == int.Parse(requirementkeyId)).Single();
 						var requirementDeleteTask = requirement.DeleteAsync();
+						requirementDeleteTask.Wait();
                         _auditService.WriteAudit(kind, requirement, AuditType.Delete, user, repo, requirementElement.Id.ToString());
                         break;
                     case DetailKind.Constraint:
@@ -205,6 +217,7 @@ namespace EaInfoportT3.Services.EaDcom
 							.Result.Where(x => x.ConstraintType == constraintType && x.Name == constraintName)
 							.Single();
 						var constraintDeleteTask = constraint.DeleteAsync();
+						constraintDeleteTask.Wait();
                         _auditService.WriteAudit(kind, constraint, AuditType.Delete, user, repo, constraintElement.Id.ToString());
                         break;
                     case DetailKind.Scenario:
@@ -215,6 +228,7 @@ namespace EaInfoportT3.Services.EaDcom
 						var scenario = scenarioElement.GetConstraintsAsync()
 							.Result.Where(x => x.ConstraintType == "Scenario" && x.Name == scenarioName).Single();
 						var scenarioDeleteTask = scenario.DeleteAsync();
+						scenarioDeleteTask.Wait();
                         _auditService.WriteAudit(kind, scenario, AuditType.Delete, user, repo, scenarioElement.Id.ToString());
                         break;
                     case DetailKind.File:
@@ -222,6 +236,7 @@ namespace EaInfoportT3.Services.EaDcom
 						var fileElement = eaDbContext.GetElementAsync(guid).Result;
 						var file = fileElement.GetFilesAsync().Result.Where(x => x.FileName == fileName).Single();
 						var fileDeleteTask = file.DeleteAsync();
+						fileDeleteTask.Wait();
                         _auditService.WriteAudit(kind, file, AuditType.Delete, user, repo, fileElement.Id.ToString());
                         break;
                     case DetailKind.Resource:
@@ -233,6 +248,7 @@ namespace EaInfoportT3.Services.EaDcom
 							.Result.Where(x => x.Role == resourceRole && x.Name == resourceName)
 							.Single();
 						var resourceDeleteTask = resource.DeleteAsync();
+						resourceDeleteTask.Wait();
                         _auditService.WriteAudit(kind, resource, AuditType.Delete, user, repo, resourceElement.Id.ToString());
                         break;
                     case DetailKind.Test:
@@ -243,6 +259,7 @@ namespace EaInfoportT3.Services.EaDcom
 						var test = testElement.GetTestsAsync()
 							.Result.Where(x => x.TestClass == testTestclass && x.Name == testTestName).Single();
 						var testDeleteTask = test.DeleteAsync();
+						testDeleteTask.Wait();
                         _auditService.WriteAudit(kind, test, AuditType.Delete, user, repo, testElement.Id.ToString());
                         break;
                     case DetailKind.Issue:
@@ -253,6 +270,7 @@ namespace EaInfoportT3.Services.EaDcom
 						var issue = issueElement.GetIssuesAsync()
 							.Result.Where(x => x.ProblemType == problemType && x.Problem == problemname).Single();
 						var issueDeleteTask = issue.DeleteAsync();
+						issueDeleteTask.Wait();
                         _auditService.WriteAudit(kind, issue, AuditType.Delete, user, repo, issueElement.Id.ToString());
                         break;
                     case DetailKind.Connector:
@@ -266,6 +284,7 @@ namespace EaInfoportT3.Services.EaDcom
 								connectorElement.GetConnectorsAsync().Result.Where(x => x.Id == int.Parse(key))
 									.Single();
 							var testDeleteConnectorTask = connector.DeleteAsync();
+							testDeleteConnectorTask.Wait();
                             _auditService.WriteAudit(kind, connector, AuditType.Delete, user, repo, connectorElement.Id.ToString());
                             break;
 						}
