@@ -361,8 +361,12 @@ namespace EaInfoportT3.Services.Repository
             if (userName != null)
             {
                 var user = _userManager.FindByNameAsync(userName).Result;
-                // FindByNameAsync returns null when the stored name no longer exists. This line
-                // then throws.
+                // FindByNameAsync returns null when the stored name no longer exists. The key is
+                // then refused like an unknown key.
+                if (user == null)
+                {
+                    return (null, null);
+                }
                 user.RepositoryId = repoId;
                 return (user, guid);
             }
