@@ -104,8 +104,8 @@ namespace EaInfoportT3.Services.Repository
             RepoTreeBranch node;
             // The cache stores the Task rather than the finished tree, so concurrent callers for
             // the same repository share one build instead of each starting their own. The entry
-            // has no expiry set here, so it lives until it is evicted or replaced.
-            var branch = _memoryCache.GetOrCreate("Tree_" + repo,
+            // has no expiry set here, so it lives until it is evicted, replaced or its build fails.
+            var branchTask = _memoryCache.GetOrCreate("Tree_" + repo,
                 entry =>
                 {
                     _logger.LogInformation("    {method} Reload repository tree started",
@@ -116,7 +116,17 @@ namespace EaInfoportT3.Services.Repository
                         FillPackage(repo, root, deep, force);
                         return root;
                     });
-                }).Result;
+                });
+            RepoTreeBranchRoot branch;
+            try
+            {
+                branch = branchTask.Result;
+            }
+            catch
+            {
+                _memoryCache.Remove("Tree_" + repo);
+                throw;
+            }
             if (string.IsNullOrEmpty(guid))
             {
                 node = branch;
