@@ -194,10 +194,11 @@ namespace EaInfoportT3.Services.Repository
                 if (curr != null)
                 {
                     curr = GetParent(repo, curr);
-                    nodes.Add(curr);
+                    if (curr != null)
+                        nodes.Add(curr);
                 }
 
-            } while (curr == null || (curr.Guid != root));
+            } while (curr != null && (curr.Guid != root));
 
             // Parents are collected walking upward, so the list is reversed to put the root first.
             nodes.Reverse();
@@ -216,8 +217,9 @@ namespace EaInfoportT3.Services.Repository
             do
             {
                 curr = GetParent(repo, curr);
-                nodes.Add(curr);
-            } while (curr.Parent == null);
+                if (curr != null)
+                    nodes.Add(curr);
+            } while (curr != null && curr.Parent == null);
 
             nodes.Reverse();
             return nodes;
@@ -335,11 +337,11 @@ namespace EaInfoportT3.Services.Repository
 
                 EntArchDiagram entArchDiagram = await viewManager.GetDiagramAsync(diagramGUID);
 
-                // Both dimensions are taken from Cx, so the bitmap is square.
-                _size = new Size(entArchDiagram.Cx, entArchDiagram.Cx);
+                // The width is taken from Cx and the height from Cy.
+                _size = new Size(entArchDiagram.Cx, entArchDiagram.Cy);
 
-                Bitmap Bmp = new Bitmap(_size.Width, _size.Height);
-                Graphics Buffer = Graphics.FromImage(Bmp);
+                using Bitmap Bmp = new Bitmap(_size.Width, _size.Height);
+                using Graphics Buffer = Graphics.FromImage(Bmp);
                 Buffer.Clear(Color.LightGray);
                 GdiDrawer drawer = new GdiDrawer(Buffer);
 
