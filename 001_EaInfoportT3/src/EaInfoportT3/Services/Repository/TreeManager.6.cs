@@ -188,10 +188,10 @@ namespace EaInfoportT3.Services.Repository
                     }
                     else if (notes.StartsWith("<memo>"))
                     {
-                        // Memo notes are shown as a DiagramRef, with the tag's raw Notes copied
-                        // into Value.
+                        // Memo notes are shown as a DiagramRef, with the tag's Notes HTML-encoded
+                        // into a div in Value, as the other DiagramRef values are.
                         tag.Properties["Type"] = "DiagramRef";
-                        tag.Properties["Value"] = tag.Properties["Notes"];
+                        tag.Properties["Value"] = $"<div>{HttpUtility.HtmlEncode(tag.Properties["Notes"]?.ToString()).TextAreaToDiv()}</div>";
                     }
                     else if (notes.StartsWith("Type=RefGUID"))
                     {

@@ -140,7 +140,7 @@ namespace EaInfoportT3.Services.Repository
         else if (notes.StartsWith("<memo>"))
         {
           tag.Properties["Type"] = "DiagramRef";
-          tag.Properties["Value"] = tag.Properties["Notes"];
+          tag.Properties["Value"] = $"<div>{HttpUtility.HtmlEncode(tag.Properties["Notes"]?.ToString()).TextAreaToDiv()}</div>";
         }
         else if (notes.StartsWith("Type=RefGUID"))
         {
