@@ -53,7 +53,10 @@ namespace EaInfoportT3.Services.Repository
 
         private void UpdateCaschedHash(int repo, string diagramGuid)
         {
-            DiagramHashes[diagramGuid] = Tuple.Create(GetDiagramWithPropertiesHash(repo, diagramGuid), DateTime.Now);
+            var hashes = DiagramHashes;
+            var hash = GetDiagramWithPropertiesHash(repo, diagramGuid);
+            lock (hashes)
+                hashes[diagramGuid] = Tuple.Create(hash, DateTime.Now);
         }
 
         /// <summary>
@@ -61,8 +64,10 @@ namespace EaInfoportT3.Services.Repository
         /// </summary>
         private void UpdateCaschedStamp(int repo, string diagramGuid)
         {
-            if (DiagramHashes.TryGetValue(diagramGuid, out var hash))
-                DiagramHashes[diagramGuid] = Tuple.Create(hash.Item1, DateTime.Now);
+            var hashes = DiagramHashes;
+            lock (hashes)
+                if (hashes.TryGetValue(diagramGuid, out var hash))
+                    hashes[diagramGuid] = Tuple.Create(hash.Item1, DateTime.Now);
             _diskCache.UpdateDiagramFileStamp(repo, diagramGuid);
         }
 

@@ -154,10 +154,11 @@ namespace EaInfoportT3.Services.Repository
                 if (current != null)
                 {
                     current = GetParent(repo, current);
-                    _child.Add(current);
+                    if (current != null)
+                        _child.Add(current);
                 }
             }
-            while (current == null || current.Guid != _rootguid);
+            while (current != null && current.Guid != _rootguid);
 
             _child.Reverse();
             return _child;
@@ -174,9 +175,10 @@ namespace EaInfoportT3.Services.Repository
             do
             {
                 current = GetParent(repo, current);
-                _child.Add(current);
+                if (current != null)
+                    _child.Add(current);
             }
-            while (current.Parent == null);
+            while (current != null && current.Parent == null);
 
             _child.Reverse();
             return _child;
@@ -331,8 +333,8 @@ namespace EaInfoportT3.Services.Repository
                 // The bitmap takes the diagram's own extent in pixels.
                 _size = new Size(d.Cx, d.Cy);
 
-                var Bmp = new Bitmap(_size.Width, _size.Height);
-                var Gfx = Graphics.FromImage(Bmp);
+                using var Bmp = new Bitmap(_size.Width, _size.Height);
+                using var Gfx = Graphics.FromImage(Bmp);
                 // The light gray fill shows wherever the canvas draws nothing.
                 Gfx.Clear(Color.LightGray);
 
@@ -359,7 +361,8 @@ namespace EaInfoportT3.Services.Repository
                     entry => new Dictionary<string, Tuple<string, DateTime>>());
 
                 var withPropertiesHash = GetDiagramWithPropertiesHash(repositoryId, diagramGuid);
-                _images[diagramGuid] = Tuple.Create(withPropertiesHash, DateTime.Now);
+                lock (_images)
+                    _images[diagramGuid] = Tuple.Create(withPropertiesHash, DateTime.Now);
             }
             catch (Exception e)
             {
