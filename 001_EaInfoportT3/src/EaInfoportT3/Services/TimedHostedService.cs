@@ -309,14 +309,14 @@ namespace EaInfoportT3.Services
         {
             // The key name aside, this holds the time of the last lock refresh; it defaults to
             // MinValue so the first call always refreshes.
-            var lastUpdate = _memoryCache.GetOrCreate("LastIconsUpdate", entry =>
+            var lastUpdate = _memoryCache.GetOrCreate("LastIconsUpdate_" + repo, entry =>
             {
                
                 return DateTime.MinValue;
             });
 
-            // Lock refreshes are throttled to at most one every 10 minutes across all
-            // repositories, because the timestamp key is shared.
+            // Lock refreshes are throttled to at most one every 10 minutes per repository,
+            // because each repository has its own timestamp key.
             if (lastUpdate + TimeSpan.FromMinutes(10) > DateTime.Now)
             {
                 return;
@@ -325,7 +325,7 @@ namespace EaInfoportT3.Services
             _logger.LogInformation("Refresh Lock is starting");
             _repository.LoadLocks(repo, true);
             _logger.LogInformation("Refresh Lock is done");
-            _memoryCache.Set("LastIconsUpdate", DateTime.Now);
+            _memoryCache.Set("LastIconsUpdate_" + repo, DateTime.Now);
 
         }
         private void DoPrefetchRepositoryCache(int repo, Services.Repository.TreeManager _repository)
