@@ -389,7 +389,7 @@ WriteAttributeValue("", 1075, i, 1075, 4, false);
             EndContext();
             BeginContext(1572, 207, false);
 #line 45 "/Views/Repository/Detail_Attribute.cshtml"
-                                                      Write(Html.Raw(System.Web.HttpUtility.HtmlEncode(property.Value?? "").Replace("\\","\\\\").Replace("'", "\\'").Replace(Environment.NewLine, "<br/>").Replace("&lt;br&gt;", "<br/>")));
+                                                      Write(Html.Raw(System.Web.HttpUtility.HtmlEncode(property.Value?? "").Replace("\\","\\\\").Replace("'", "\\'").Replace("\r\n", "<br/>").Replace("\r", "<br/>").Replace("\n", "<br/>").Replace("&lt;br&gt;", "<br/>")));
 
 #line default
 #line hidden
