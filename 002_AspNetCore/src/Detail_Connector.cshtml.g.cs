@@ -169,7 +169,7 @@ using EaInfoportT3.Models.RepositoryViewModels;
             EndContext();
             BeginContext(509, 207, false);
 #line 15 "/Views/Repository/Detail_Connector.cshtml"
-                           Write(Html.Raw(HttpUtility.HtmlEncode(pair.Value ?? "").Replace("\\", "\\\\").Replace("\'", "\\\'").Replace(Environment.NewLine, "<br/>").Replace("&lt;br&gt;", "<br/>")));
+                           Write(Html.Raw(HttpUtility.HtmlEncode(pair.Value ?? "").Replace("\\", "\\\\").Replace("\'", "\\\'").Replace("\r\n", "<br/>").Replace("\r", "<br/>").Replace("\n", "<br/>").Replace("&lt;br&gt;", "<br/>")));
 
 #line default
 #line hidden
