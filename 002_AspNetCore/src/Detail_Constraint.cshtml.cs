@@ -173,7 +173,7 @@ namespace AspNetCore
                                                                                               // it is HTML-encoded, with null becoming an empty
                                                                                               // literal. Then backslashes are doubled, before `\'`
                                                                                               // is added, so the added escapes are not themselves
-                                                                                              // doubled. The platform newline sequence becomes
+                                                                                              // doubled. Each CRLF, CR or LF line break becomes
                                                                                               // `<br/>`. An encoded `<br>` from the data is turned
                                                                                               // back into a real `<br/>`. For example, `a\b<br>c`
                                                                                               // becomes `a\\b<br/>c` in the page, and JS reads it
@@ -181,7 +181,7 @@ namespace AspNetCore
                                                                                               Write(Html.Raw(HttpUtility.HtmlEncode(item.Value ?? "")
                         .Replace("\\", "\\\\")
                         .Replace("'", "\\'")
-                        .Replace(System.Environment.NewLine, "<br/>")
+                        .Replace("\r\n", "<br/>").Replace("\r", "<br/>").Replace("\n", "<br/>")
                         .Replace("&lt;br&gt;", "<br/>")));
 
 #line default
@@ -776,7 +776,7 @@ WriteAttributeValue("", 1420, (object)Model.View, 1420, 13, false);
 #line hidden
             EndContext();
             BeginContext(6659, 10, true);
-            WriteLiteral("=\" + row[\"");
+            WriteLiteral("=\" + encodeURIComponent($(\"<textarea/>\").html(row[\"");
             EndContext();
             BeginContext(6671, 31, false);
 #line 158 "/Views/Repository/Detail_Constraint.cshtml"
@@ -786,7 +786,7 @@ WriteAttributeValue("", 1420, (object)Model.View, 1420, 13, false);
 #line hidden
             EndContext();
             BeginContext(6703, 12, true);
-            WriteLiteral("\"] + \"&Keys.");
+            WriteLiteral("\"]).text()) + \"&Keys.");
             EndContext();
             BeginContext(6717, 32, false);
 #line 158 "/Views/Repository/Detail_Constraint.cshtml"
@@ -796,7 +796,7 @@ WriteAttributeValue("", 1420, (object)Model.View, 1420, 13, false);
 #line hidden
             EndContext();
             BeginContext(6750, 10, true);
-            WriteLiteral("=\" + row[\"");
+            WriteLiteral("=\" + encodeURIComponent($(\"<textarea/>\").html(row[\"");
             EndContext();
             BeginContext(6762, 32, false);
 #line 158 "/Views/Repository/Detail_Constraint.cshtml"
@@ -806,7 +806,7 @@ WriteAttributeValue("", 1420, (object)Model.View, 1420, 13, false);
 #line hidden
             EndContext();
             BeginContext(6795, 11, true);
-            WriteLiteral("\"]+ \"&Keys.");
+            WriteLiteral("\"]).text())+ \"&Keys.");
             EndContext();
             BeginContext(6807, 36, false);
 #line 158 "/Views/Repository/Detail_Constraint.cshtml"
@@ -816,7 +816,7 @@ WriteAttributeValue("", 1420, (object)Model.View, 1420, 13, false);
 #line hidden
             EndContext();
             BeginContext(6843, 10, true);
-            WriteLiteral("=\" + row[\"");
+            WriteLiteral("=\" + encodeURIComponent($(\"<textarea/>\").html(row[\"");
             EndContext();
             BeginContext(6855, 36, false);
 #line 158 "/Views/Repository/Detail_Constraint.cshtml"
@@ -826,7 +826,7 @@ WriteAttributeValue("", 1420, (object)Model.View, 1420, 13, false);
 #line hidden
             EndContext();
             BeginContext(6891, 52, true);
-            WriteLiteral("\"]  + \"\\\" style=\\\"color: white; margin-left: 0px;\\\">");
+            WriteLiteral("\"]).text())  + \"\\\" style=\\\"color: white; margin-left: 0px;\\\">");
             EndContext();
             BeginContext(6945, 23, false);
 #line 159 "/Views/Repository/Detail_Constraint.cshtml"
@@ -919,7 +919,7 @@ WriteAttributeValue("", 1420, (object)Model.View, 1420, 13, false);
 #line hidden
             EndContext();
             BeginContext(7441, 10, true);
-            WriteLiteral("=\" + row[\"");
+            WriteLiteral("=\" + encodeURIComponent($(\"<textarea/>\").html(row[\"");
             EndContext();
             BeginContext(7453, 31, false);
 #line 164 "/Views/Repository/Detail_Constraint.cshtml"
@@ -929,7 +929,7 @@ WriteAttributeValue("", 1420, (object)Model.View, 1420, 13, false);
 #line hidden
             EndContext();
             BeginContext(7485, 12, true);
-            WriteLiteral("\"] + \"&Keys.");
+            WriteLiteral("\"]).text()) + \"&Keys.");
             EndContext();
             BeginContext(7499, 32, false);
 #line 164 "/Views/Repository/Detail_Constraint.cshtml"
@@ -939,7 +939,7 @@ WriteAttributeValue("", 1420, (object)Model.View, 1420, 13, false);
 #line hidden
             EndContext();
             BeginContext(7532, 10, true);
-            WriteLiteral("=\" + row[\"");
+            WriteLiteral("=\" + encodeURIComponent($(\"<textarea/>\").html(row[\"");
             EndContext();
             BeginContext(7544, 32, false);
 #line 164 "/Views/Repository/Detail_Constraint.cshtml"
@@ -949,7 +949,7 @@ WriteAttributeValue("", 1420, (object)Model.View, 1420, 13, false);
 #line hidden
             EndContext();
             BeginContext(7577, 11, true);
-            WriteLiteral("\"]+ \"&Keys.");
+            WriteLiteral("\"]).text())+ \"&Keys.");
             EndContext();
             BeginContext(7589, 36, false);
 #line 164 "/Views/Repository/Detail_Constraint.cshtml"
@@ -959,7 +959,7 @@ WriteAttributeValue("", 1420, (object)Model.View, 1420, 13, false);
 #line hidden
             EndContext();
             BeginContext(7625, 10, true);
-            WriteLiteral("=\" + row[\"");
+            WriteLiteral("=\" + encodeURIComponent($(\"<textarea/>\").html(row[\"");
             EndContext();
             BeginContext(7637, 36, false);
 #line 164 "/Views/Repository/Detail_Constraint.cshtml"
@@ -969,7 +969,7 @@ WriteAttributeValue("", 1420, (object)Model.View, 1420, 13, false);
 #line hidden
             EndContext();
             BeginContext(7673, 52, true);
-            WriteLiteral("\"]  + \"\\\" style=\\\"color: white; margin-left: 5px;\\\">");
+            WriteLiteral("\"]).text())  + \"\\\" style=\\\"color: white; margin-left: 5px;\\\">");
             EndContext();
             BeginContext(7727, 25, false);
 #line 165 "/Views/Repository/Detail_Constraint.cshtml"

@@ -705,7 +705,7 @@ WriteAttributeValue("", 1405, Model.View, 1405, 13, false);
 #line hidden
             EndContext();
             BeginContext(5408, 10, true);
-            WriteLiteral("=\" + row[\"");
+            WriteLiteral("=\" + encodeURIComponent($(\"<textarea/>\").html(row[\"");
             EndContext();
             BeginContext(5420, 25, false);
 #line 155 "/Views/Repository/Detail_Test.cshtml"
@@ -715,7 +715,7 @@ WriteAttributeValue("", 1405, Model.View, 1405, 13, false);
 #line hidden
             EndContext();
             BeginContext(5446, 12, true);
-            WriteLiteral("\"] + \"&Keys.");
+            WriteLiteral("\"]).text()) + \"&Keys.");
             EndContext();
             BeginContext(5460, 20, false);
 #line 156 "/Views/Repository/Detail_Test.cshtml"
@@ -725,7 +725,7 @@ WriteAttributeValue("", 1405, Model.View, 1405, 13, false);
 #line hidden
             EndContext();
             BeginContext(5481, 10, true);
-            WriteLiteral("=\" + row[\"");
+            WriteLiteral("=\" + encodeURIComponent($(\"<textarea/>\").html(row[\"");
             EndContext();
             BeginContext(5493, 20, false);
 #line 156 "/Views/Repository/Detail_Test.cshtml"
@@ -735,7 +735,7 @@ WriteAttributeValue("", 1405, Model.View, 1405, 13, false);
 #line hidden
             EndContext();
             BeginContext(5514, 11, true);
-            WriteLiteral("\"]+ \"&Keys.");
+            WriteLiteral("\"]).text())+ \"&Keys.");
             EndContext();
             BeginContext(5527, 25, false);
 #line 157 "/Views/Repository/Detail_Test.cshtml"
@@ -745,7 +745,7 @@ WriteAttributeValue("", 1405, Model.View, 1405, 13, false);
 #line hidden
             EndContext();
             BeginContext(5553, 10, true);
-            WriteLiteral("=\" + row[\"");
+            WriteLiteral("=\" + encodeURIComponent($(\"<textarea/>\").html(row[\"");
             EndContext();
             BeginContext(5565, 25, false);
 #line 157 "/Views/Repository/Detail_Test.cshtml"
@@ -755,7 +755,7 @@ WriteAttributeValue("", 1405, Model.View, 1405, 13, false);
 #line hidden
             EndContext();
             BeginContext(5591, 51, true);
-            WriteLiteral("\"] + \"\\\" style=\\\"color: white; margin-left: 0px;\\\">");
+            WriteLiteral("\"]).text()) + \"\\\" style=\\\"color: white; margin-left: 0px;\\\">");
             EndContext();
             BeginContext(5644, 23, false);
 #line 158 "/Views/Repository/Detail_Test.cshtml"
@@ -837,7 +837,7 @@ WriteAttributeValue("", 1405, Model.View, 1405, 13, false);
 #line hidden
             EndContext();
             BeginContext(6131, 10, true);
-            WriteLiteral("=\" + row[\"");
+            WriteLiteral("=\" + encodeURIComponent($(\"<textarea/>\").html(row[\"");
             EndContext();
             BeginContext(6143, 25, false);
 #line 164 "/Views/Repository/Detail_Test.cshtml"
@@ -847,7 +847,7 @@ WriteAttributeValue("", 1405, Model.View, 1405, 13, false);
 #line hidden
             EndContext();
             BeginContext(6169, 12, true);
-            WriteLiteral("\"] + \"&Keys.");
+            WriteLiteral("\"]).text()) + \"&Keys.");
             EndContext();
             BeginContext(6183, 20, false);
 #line 165 "/Views/Repository/Detail_Test.cshtml"
@@ -857,7 +857,7 @@ WriteAttributeValue("", 1405, Model.View, 1405, 13, false);
 #line hidden
             EndContext();
             BeginContext(6204, 10, true);
-            WriteLiteral("=\" + row[\"");
+            WriteLiteral("=\" + encodeURIComponent($(\"<textarea/>\").html(row[\"");
             EndContext();
             BeginContext(6216, 20, false);
 #line 165 "/Views/Repository/Detail_Test.cshtml"
@@ -867,7 +867,7 @@ WriteAttributeValue("", 1405, Model.View, 1405, 13, false);
 #line hidden
             EndContext();
             BeginContext(6237, 11, true);
-            WriteLiteral("\"]+ \"&Keys.");
+            WriteLiteral("\"]).text())+ \"&Keys.");
             EndContext();
             BeginContext(6250, 25, false);
 #line 166 "/Views/Repository/Detail_Test.cshtml"
@@ -877,7 +877,7 @@ WriteAttributeValue("", 1405, Model.View, 1405, 13, false);
 #line hidden
             EndContext();
             BeginContext(6276, 10, true);
-            WriteLiteral("=\" + row[\"");
+            WriteLiteral("=\" + encodeURIComponent($(\"<textarea/>\").html(row[\"");
             EndContext();
             BeginContext(6288, 25, false);
 #line 166 "/Views/Repository/Detail_Test.cshtml"
@@ -887,7 +887,7 @@ WriteAttributeValue("", 1405, Model.View, 1405, 13, false);
 #line hidden
             EndContext();
             BeginContext(6314, 51, true);
-            WriteLiteral("\"] + \"\\\" style=\\\"color: white; margin-left: 5px;\\\">");
+            WriteLiteral("\"]).text()) + \"\\\" style=\\\"color: white; margin-left: 5px;\\\">");
             EndContext();
             BeginContext(6367, 25, false);
 #line 167 "/Views/Repository/Detail_Test.cshtml"
