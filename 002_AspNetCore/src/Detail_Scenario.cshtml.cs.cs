@@ -149,7 +149,7 @@ ViewData["Title"] = "Artefact Detail - Scenario";
             EndContext();
             BeginContext(936, 207, false);
 #line 18 "/Views/Repository/Detail_Scenario.cshtml"
-                                                                                      Write(Html.Raw(HttpUtility.HtmlEncode(cell.Value ?? "").Replace("\\", "\\\\").Replace("\'", "\\\'").Replace(Environment.NewLine, "<br/>").Replace("&lt;br&gt;", "<br/>")));
+                                                                                      Write(Html.Raw(HttpUtility.HtmlEncode(cell.Value ?? "").Replace("\\", "\\\\").Replace("\'", "\\\'").Replace("\r\n", "<br/>").Replace("\r", "<br/>").Replace("\n", "<br/>").Replace("&lt;br&gt;", "<br/>")));
 
 #line default
 #line hidden
