@@ -196,7 +196,7 @@ WriteAttributeValue("", 1128, i, 1128, 4, false);
                     WriteLiteral("\": \"");
                     EndContext();
                     BeginContext(1514, 50, false);
-                    Write(Html.Raw(keyValuePair.Value.ToString().Replace("\\", "\\\\").Replace("\"", "'").Replace("</", "<\\/")));
+                    Write(Html.Raw(keyValuePair.Value.ToString().Replace("\\", "\\\\").Replace("\"", "'").Replace("</", "<\\/").Replace("\r", "\\r").Replace("\n", "\\n")));
                     EndContext();
                     BeginContext(1565, 3, true);
                     WriteLiteral("\"\r\n");
@@ -217,7 +217,7 @@ WriteAttributeValue("", 1128, i, 1128, 4, false);
                     WriteLiteral("\": '");
                     EndContext();
                     BeginContext(1652, 207, false);
-                    Write(Html.Raw(System.Web.HttpUtility.HtmlEncode(keyValuePair.Value ?? "").Replace("\\", "\\\\").Replace("'", "\\'").Replace(System.Environment.NewLine, "<br/>").Replace("&lt;br&gt;", "<br/>")));
+                    Write(Html.Raw(System.Web.HttpUtility.HtmlEncode(keyValuePair.Value ?? "").Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r\n", "<br/>").Replace("\r", "<br/>").Replace("\n", "<br/>").Replace("&lt;br&gt;", "<br/>")));
                     EndContext();
                     BeginContext(1860, 3, true);
                     WriteLiteral("'\r\n");
@@ -568,7 +568,7 @@ WriteAttributeValue("", 2569, i, 2569, 4, false);
             WriteLiteral("                            ");
             EndContext();
 #line 168 "Views/Repository/Detail_TaggedValue.cshtml"
-                             if (Model.Editable || Model.Creatable)
+                             if (Model.Editable || Model.Deletable)
                              {
 
 #line default
