@@ -263,7 +263,9 @@ using Microsoft.AspNetCore.Http.Extensions;
                                      Write(Html.Raw(System.Web.HttpUtility.HtmlEncode(columnValue.Value ?? "")
                       .Replace(@"\", @"\\")
                       .Replace("'", @"\'")
-                      .Replace(System.Environment.NewLine, "<br/>")
+                      .Replace("\r\n", "<br/>")
+                      .Replace("\n", "<br/>")
+                      .Replace("\r", "<br/>")
                       .Replace("&lt;br&gt;", "<br/>")));
 
 #line default
