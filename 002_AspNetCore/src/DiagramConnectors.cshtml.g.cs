@@ -83,7 +83,7 @@ namespace AspNetCore
 				EndContext();
 				BeginContext(509, 207, false);
 #line 46 "/Views/Repository/DiagramConnectors.cshtml"
-                                           Write(Html.Raw(HttpUtility.HtmlEncode(item.Value ?? "").Replace("\\", "\\\\").Replace("'", "\\'").Replace(Environment.NewLine, "<br/>").Replace("&lt;br&gt;", "<br/>")));
+                                           Write(Html.Raw(HttpUtility.HtmlEncode(item.Value ?? "").Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r\n", "<br/>").Replace("\r", "<br/>").Replace("\n", "<br/>").Replace("&lt;br&gt;", "<br/>")));
 
 #line default
 #line hidden
