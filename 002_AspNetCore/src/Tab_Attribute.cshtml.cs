@@ -196,7 +196,7 @@ Write(await Html.PartialAsync("../Shared/cshtml/text_message"));
 #line hidden
             BeginContext(2217, 45, false);
 #line 47 "/Views/Shared/tabs/Tab_Attribute.cshtml"
-                          Write(Html.Raw((item[row] ?? "").ToString()));
+                          Write((item[row] ?? "").ToString());
 
 #line default
 #line hidden
@@ -295,7 +295,7 @@ WriteAttributeValue("", 3182, cell.Width, 3182, 19, false);
 #line hidden
             BeginContext(4236, 50, false);
 #line 68 "/Views/Shared/tabs/Tab_Attribute.cshtml"
-                                                          Write(Html.Raw((item[cell.Name] ?? "").ToString()));
+                                                          Write((item[cell.Name] ?? "").ToString());
 
 #line default
 #line hidden
