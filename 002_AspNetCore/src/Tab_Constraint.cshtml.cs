@@ -162,7 +162,7 @@ Write(await Html.PartialAsync("../Shared/cshtml/text_message"));
             EndContext();
             BeginContext(1957, 45, false);
 #line 36 "/Views/Shared/tabs/Tab_Constraint.cshtml"
-                       Write(Html.Raw(_[bundleItem] != null ? _[bundleItem].ToString() : ""));
+                       Write(_[bundleItem] != null ? _[bundleItem].ToString() : "");
 
 #line default
 #line hidden
@@ -241,7 +241,7 @@ WriteAttributeValue("", 2893, item.Width, 2893, 19, false);
             EndContext();
             BeginContext(3483, 50, false);
 #line 56 "/Views/Shared/tabs/Tab_Constraint.cshtml"
-                                                       Write(Html.Raw(_[item.Name] != null ? _[item.Name].ToString() : ""));
+                                                       Write(_[item.Name] != null ? _[item.Name].ToString() : "");
 
 #line default
 #line hidden
