@@ -183,7 +183,7 @@ Write(await Html.PartialAsync("../Shared/cshtml/text_message"));
 #line hidden
             WriteLiteral("                        <td>\r\n                            ");
 #line 35 "C:\Users\calvovia\source\repos\Calvovia.AspNetCore\EaInfoportT3\Views\Shared\tabs\Tab_Issue.cshtml"
-                       Write(Html.Raw((dataContent[bundleItem] ?? "").ToString()));
+                       Write((dataContent[bundleItem] ?? "").ToString());
 
 #line default
 #line hidden
@@ -242,7 +242,7 @@ WriteAttributeValue("", 2893, bundleItem.Width, 2893, 19, false);
                                                         <div class=""minLaneHeight"">
                                                             ");
 #line 51 "C:\Users\calvovia\source\repos\Calvovia.AspNetCore\EaInfoportT3\Views\Shared\tabs\Tab_Issue.cshtml"
-                                                       Write(Html.Raw((dataContent[bundleItem.Name] ?? "").ToString()));
+                                                       Write((dataContent[bundleItem.Name] ?? "").ToString());
 
 #line default
 #line hidden

@@ -182,7 +182,7 @@ Write(await Html.PartialAsync("../Shared/cshtml/text_message"));
             EndContext();
             BeginContext(1957, 45, false);
 #line 32 "W:\2022_Information Portal - arbeitskopie\2022_InformationPortal - Official\EaInfoportT3\Views\Shared\tabs\Tab_Requirement.cshtml"
-                       Write(Html.Raw((itemRow[bundleItem] ?? "").ToString()));
+                       Write((itemRow[bundleItem] ?? "").ToString());
 
 #line default
 #line hidden
@@ -250,7 +250,7 @@ WriteAttributeValue("", 2893, columnItem.Width, 2893, 19, false);
             EndContext();
             BeginContext(3483, 50, false);
 #line 49 "W:\2022_Information Portal - arbeitskopie\2022_InformationPortal - Official\EaInfoportT3\Views\Shared\tabs\Tab_Requirement.cshtml"
-                                                       Write(Html.Raw((itemRow[columnItem.Name] ?? "").ToString()));
+                                                       Write((itemRow[columnItem.Name] ?? "").ToString());
 
 #line default
 #line hidden
