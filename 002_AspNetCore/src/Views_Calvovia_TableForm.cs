@@ -813,11 +813,13 @@ AddHtmlAttributeValue("", 270, Model.TableName, 270, 18, false);
 #line hidden
             EndContext();
             BeginContext(4775, 196, true);
-            // The checkbox test, and the value read in its branch, look in a container whose class
-            // name is fixed text rather than built from the table name. For a checkbox, jQuery's
+            // The checkbox test, and the value read in its branch, look in the search container
+            // whose class is built from the table name. For a checkbox, jQuery's
             // val(true) or val(false) stores the string "true" or "false". For any other input,
             // the input's text is sent as typed.
-            WriteLiteral("\").attr(\"data-type\"));\r\n\r\n            if ($(this).closest(\"div.table_searching_ManageRepoRepo_Users\").find(\"input\").attr(\"type\") === \"checkbox\") {\r\n                $(\"#Calvovia form#CshtmlForm_");
+            WriteLiteral("\").attr(\"data-type\"));\r\n\r\n            if ($(this).closest(\"div.table_searching_");
+            Write(Model.TableName);
+            WriteLiteral("\").find(\"input\").attr(\"type\") === \"checkbox\") {\r\n                $(\"#Calvovia form#CshtmlForm_");
             EndContext();
             BeginContext(4973, 15, false);
 #line 68 "/Views/Calvovia/TableForm.cshtml"
@@ -837,7 +839,9 @@ AddHtmlAttributeValue("", 270, Model.TableName, 270, 18, false);
 #line hidden
             EndContext();
             BeginContext(5038, 169, true);
-            WriteLiteral("\").val($(this).closest(\"div.table_searching_ManageRepoRepo_Users\").find(\"input\").is(\":checked\"));\r\n            } else {\r\n                $(\"#Calvovia form#CshtmlForm_");
+            WriteLiteral("\").val($(this).closest(\"div.table_searching_");
+            Write(Model.TableName);
+            WriteLiteral("\").find(\"input\").is(\":checked\"));\r\n            } else {\r\n                $(\"#Calvovia form#CshtmlForm_");
             EndContext();
             BeginContext(5209, 15, false);
 #line 70 "/Views/Calvovia/TableForm.cshtml"
@@ -1096,7 +1100,9 @@ AddHtmlAttributeValue("", 270, Model.TableName, 270, 18, false);
 #line hidden
             EndContext();
             BeginContext(7154, 204, true);
-            WriteLiteral("\").attr(\"data-type\"));\r\n\r\n                if ($(this).closest(\"div.table_searching_ManageRepoRepo_Users\").find(\"input\").attr(\"type\") === \"checkbox\") {\r\n                    $(\"#Calvovia form#CshtmlForm_");
+            WriteLiteral("\").attr(\"data-type\"));\r\n\r\n                if ($(this).closest(\"div.table_searching_");
+            Write(Model.TableName);
+            WriteLiteral("\").find(\"input\").attr(\"type\") === \"checkbox\") {\r\n                    $(\"#Calvovia form#CshtmlForm_");
             EndContext();
             BeginContext(7360, 15, false);
 #line 94 "/Views/Calvovia/TableForm.cshtml"
@@ -1116,7 +1122,9 @@ AddHtmlAttributeValue("", 270, Model.TableName, 270, 18, false);
 #line hidden
             EndContext();
             BeginContext(7425, 177, true);
-            WriteLiteral("\").val($(this).closest(\"div.table_searching_ManageRepoRepo_Users\").find(\"input\").is(\":checked\"));\r\n                } else {\r\n                    $(\"#Calvovia form#CshtmlForm_");
+            WriteLiteral("\").val($(this).closest(\"div.table_searching_");
+            Write(Model.TableName);
+            WriteLiteral("\").find(\"input\").is(\":checked\"));\r\n                } else {\r\n                    $(\"#Calvovia form#CshtmlForm_");
             EndContext();
             BeginContext(7604, 15, false);
 #line 96 "/Views/Calvovia/TableForm.cshtml"
