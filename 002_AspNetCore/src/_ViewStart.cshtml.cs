@@ -39,10 +39,11 @@ namespace AspNetCore
             BeginContext(32, 2, true);
             WriteLiteral("\r\n");
             EndContext();
-            // The telemetry script is emitted only when ApplicationInsights:ConnectionString is
-            // non-empty. A missing section or key yields the "" default, so the page then carries
-            // no telemetry code at all.
-            if (!string.IsNullOrEmpty(Configuration.GetSection("ApplicationInsights").GetValue<string>("ConnectionString", "")))
+            // The telemetry script is emitted only when ApplicationInsights:ConnectionString or
+            // ApplicationInsights:InstrumentationKey is non-empty. When both are missing they yield
+            // the "" default, so the page then carries no telemetry code at all.
+            if (!string.IsNullOrEmpty(Configuration.GetSection("ApplicationInsights").GetValue<string>("ConnectionString", ""))
+                || !string.IsNullOrEmpty(Configuration.GetSection("ApplicationInsights").GetValue<string>("InstrumentationKey", "")))
             {
                 // Everything written inside this block appears only on telemetry-enabled
                 // deployments. Scripts that depend on the global appInsights object must tolerate
@@ -67,12 +68,14 @@ namespace AspNetCore
                 EndContext();
                 BeginContext(5331, 90, false);
                 // Razor's Write HTML-encodes this string before it lands inside the JavaScript
-                // string literal. The value comes from InstrumentationKey, not from the
-                // ConnectionString tested above. When that key is missing it falls back to an
-                // empty string, so the script is still emitted with an empty key.
+                // string literal. The value comes from InstrumentationKey; the ConnectionString is
+                // written separately below. When that key is missing it falls back to an empty
+                // string, and the connection string then supplies the key.
                 Write(Configuration.GetSection("ApplicationInsights").GetValue<string>("InstrumentationKey", ""));
                 EndContext();
                 BeginContext(5422, 122, true);
+                WriteLiteral("\",\r\n            connectionString: \"");
+                Write(Configuration.GetSection("ApplicationInsights").GetValue<string>("ConnectionString", ""));
                 WriteLiteral("\",\r\n            loggingLevelTelemetry: 2,\r\n            autoTrackPageVisitTime: true\r\n        }\r\n    });\r\n\r\n    </script>\r\n");
                 EndContext();
             }
