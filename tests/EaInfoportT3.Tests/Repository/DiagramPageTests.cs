@@ -1,5 +1,6 @@
 using System.Net.Http.Json;
 using System.Text.RegularExpressions;
+using EaInfoportT3.Infoport.DiagramDetailKey;
 using EaInfoportT3.Services.Repository;
 using EaInfoportT3.Tests.Start;
 using Microsoft.Extensions.DependencyInjection;
@@ -95,5 +96,23 @@ public class DiagramPageTests : IClassFixture<BrowsingHost>
         Assert.Equal("/Diagram/GetDiagramAccessList?message=SuccessRemove", removed.Headers.Location?.ToString());
         Assert.DoesNotContain("Domain model", await browser.GetStringAsync(removed.Headers.Location));
         Assert.False(File.Exists(image));
+
+        // The same form sent again (a double submit) names keys that are gone already.
+        var again = await browser.PostAsync("/Diagram/GetDiagramAccessList", new FormUrlEncodedContent(form));
+        Assert.Equal("/Diagram/GetDiagramAccessList?message=SuccessRemove", again.Headers.Location?.ToString());
+    }
+
+    [Fact]
+    public async Task GetDiagram_shares_the_image_of_a_diagram_that_has_several_keys()
+    {
+        var browser = await _host.AdminAsync();
+        using (var scope = _host.Host.Services.CreateScope())
+        {
+            var keys = scope.ServiceProvider.GetRequiredService<IDiagramDetailManager>();
+            await keys.GetDiagramDetailKey(2, Diagram);
+            await keys.GetDiagramDetailKey(2, Diagram);
+        }
+
+        Assert.Equal(0x89, File.ReadAllBytes(await DiagramImageAsync(browser))[0]);
     }
 }
