@@ -72,4 +72,20 @@ public class NotificationTests
         await controller.NotificationOff(Customer, 0);
         Assert.Equal(Diagram, Assert.Single(await Overview(controller)).GUID);
     }
+
+    [Fact]
+    public async Task AnotherUsersSubscriptionIsRefusedAndAnUnknownOneIsNotFound()
+    {
+        await using var fixture = new NotifyFixture();
+        using var scope = fixture.App.Services.CreateScope();
+        var owner = new ApplicationUser { UserName = "owner", NormalizedUserName = "OWNER", Email = "owner@example.org", RepositoryId = fixture.Repository.Id };
+        await scope.ServiceProvider.GetRequiredService<UserManager<ApplicationUser>>().CreateAsync(owner);
+        var ownerController = Controller(scope.ServiceProvider, owner);
+        await ownerController.DiagramNotificationEveryWeek(0, Diagram, fixture.Repository.Id, owner.Id, null);
+        var subscription = Assert.Single(await Overview(ownerController)).Id;
+
+        var reader = Controller(scope.ServiceProvider, fixture.User);
+        Assert.IsType<ForbidResult>(await reader.ChangeNotificationTypeForDiagram(subscription, null));
+        Assert.IsType<NotFoundResult>(await reader.ChangeNotificationTypeForDiagram(subscription + 1, null));
+    }
 }

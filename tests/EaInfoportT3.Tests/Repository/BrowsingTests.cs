@@ -108,7 +108,7 @@ public class BrowsingTests : IClassFixture<BrowsingHost>
         Assert.Contains("A person or company that buys goods", await browser.GetStringAsync("/View/Glossary"));
         var form = Form.Fields(await browser.GetStringAsync("/View/GlossaryCreate"));
 
-        await browser.PostAsync("/View/GlossaryCreate", form.With("Term", " ").With("Type", "Business"));
+        Assert.Equal(System.Net.HttpStatusCode.OK, (await browser.PostAsync("/View/GlossaryCreate", form.With("Term", " ").With("Type", "Business"))).StatusCode);
         await browser.PostAsync("/View/GlossaryCreate", form.With("Term", "Invoice").With("Meaning", "A bill"));
         var list = await browser.GetStringAsync("/View/Glossary");
         Assert.Contains("Invoice", list);
