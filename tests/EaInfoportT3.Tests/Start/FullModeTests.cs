@@ -1,4 +1,10 @@
 using System.Net;
+using Calvovia.Models.Infoport;
+using EaInfoportT3.Data;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Microsoft.Extensions.DependencyInjection;
 using Npgsql;
 using Xunit;
 
@@ -115,6 +121,53 @@ namespace EaInfoportT3.Tests.Start
 
             Assert.Equal(HttpStatusCode.NotFound, response.StatusCode);
             Assert.Contains("Status 404", await response.Content.ReadAsStringAsync());
+        }
+    }
+
+    [Collection("Start")]
+    public class UpgradeTests
+    {
+        private const string Server = "Server=127.0.0.1;Port=5432;Uid=infoport;Pwd=infoport";
+
+        /// <summary>
+        /// A portal database of version 7.4 with a user is upgraded at start: the layouts that the
+        /// 7.5 step defines are not defined a second time by the 7.6, 8.2 and 8.7 steps.
+        /// </summary>
+        [Fact]
+        public void APortalDatabaseOf74IsUpgradedWithEachLayoutItemOnce()
+        {
+            var database = "infoport_upgrade_" + Guid.NewGuid().ToString("N")[..12];
+            AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
+            using (var older = new InfoportDbContext(new DbContextOptionsBuilder<InfoportDbContext>().UseNpgsql($"{Server};Database={database}").Options))
+            {
+                older.GetService<IMigrator>().Migrate("20200416153700_7_4");
+                older.Database.ExecuteSqlRaw("INSERT INTO \"AspNetUsers\" (\"Id\", \"UserName\", \"NormalizedUserName\", \"AccessFailedCount\", \"EmailConfirmed\", \"IsDeleted\", \"LockoutEnabled\", " +
+                    "\"PhoneNumberConfirmed\", \"Preferences_ElementFilter\", \"TwoFactorEnabled\", \"RepositoryId\") VALUES ('reader-id', 'reader', 'READER', 0, false, false, false, false, false, false, 1)");
+            }
+
+            try
+            {
+                using var host = new StartHost($$"""
+                    {
+                      "ConnectionStrings": { "InfoportConnection_Npgsql": "{{Server}};Database={{database}}" },
+                      "Serilog": { "MinimumLevel": { "Default": "Warning" }, "WriteTo": [ { "Name": "Console" } ] }
+                    }
+                    """).Start();
+
+                using var scope = host.Services.CreateScope();
+                var portal = scope.ServiceProvider.GetRequiredService<InfoportDbContext>();
+                Assert.Equal(1, portal.DetailItems.Count(di => di.DetailKind == DetailKind._SearchResult && di.Name == "Package"));
+                Assert.Equal(6, portal.DetailItems.Count(di => di.DetailKind == DetailKind._SearchRecentProblems));
+                Assert.Equal(1, portal.DetailItems.Count(di => di.DetailKind == DetailKind._DetailPageAttribute && di.Name == "Constraint"));
+            }
+            finally
+            {
+                NpgsqlConnection.ClearAllPools();
+                using var connection = new NpgsqlConnection(Server + ";Database=postgres");
+                connection.Open();
+                using var drop = new NpgsqlCommand($"DROP DATABASE IF EXISTS \"{database}\" WITH (FORCE)", connection);
+                drop.ExecuteNonQuery();
+            }
         }
     }
 
