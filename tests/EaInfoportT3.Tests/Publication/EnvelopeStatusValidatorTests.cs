@@ -12,8 +12,8 @@ namespace EaInfoportT3.Tests.Publication
     {
         private readonly EnvelopeStatusValidator _validator = new();
 
-        private static Envelope Envelope(int status, string reason = "ok", int fromDays = 0) =>
-            new() { StatusID = status, DecissionReason = reason, PublishedFrom = DateTime.Today.AddDays(fromDays) };
+        private static Envelope Envelope(int status, string reason = "ok", int fromDays = 0, int? toDays = null) =>
+            new() { StatusID = status, DecissionReason = reason, PublishedFrom = DateTime.Today.AddDays(fromDays), PublishedTo = toDays == null ? DateTime.MaxValue : DateTime.Today.AddDays(toDays.Value) };
 
         private static string[] Codes(Microsoft.AspNetCore.Identity.IdentityResult result) => result.Errors.Select(e => e.Code).ToArray();
 
@@ -45,9 +45,10 @@ namespace EaInfoportT3.Tests.Publication
         public void RevalidationGuardsTheStartDate()
         {
             Assert.True(_validator.ValidateEnvelopeForRevalidation(Envelope(2, fromDays: 3), Envelope(2, fromDays: 2)).Succeeded);
-            Assert.Equal(new[] { "DateToMustBeHigher" }, Codes(_validator.ValidateEnvelopeForRevalidation(Envelope(2, fromDays: 1), Envelope(2, fromDays: 2))));
+            Assert.True(_validator.ValidateEnvelopeForRevalidation(Envelope(2, fromDays: 1), Envelope(2, fromDays: 2)).Succeeded);
+            Assert.Equal(new[] { "DateToMustBeHigher" }, Codes(_validator.ValidateEnvelopeForRevalidation(Envelope(2, fromDays: 3, toDays: 2), Envelope(2, fromDays: 3))));
             Assert.Equal(new[] { "DateSinceCannotBeChange" }, Codes(_validator.ValidateEnvelopeForRevalidation(Envelope(2, fromDays: 3), Envelope(2))));
-            Assert.Equal(new[] { "DateSinceCannotBeChange", "DateToMustBeHigher" }, Codes(_validator.ValidateEnvelopeForRevalidation(Envelope(2, fromDays: -1), Envelope(2))));
+            Assert.Equal(new[] { "DateSinceCannotBeChange" }, Codes(_validator.ValidateEnvelopeForRevalidation(Envelope(2, fromDays: -1), Envelope(2))));
         }
     }
 }
