@@ -73,6 +73,11 @@ namespace EaInfoportT3.Tests.Publication
             var list = Assert.IsType<PublicationSectionPermissionViewModel>(Assert.IsType<ViewResult>(
                 await _f.Controller(_f.Admin).SectionPermissions(new TableSetupData(), section.ID, SectionClaimFlag.Read)).Model);
             Assert.Contains(list.PermissionSummary, row => row.User.Id == _f.Reader.Id && row.HasAccess);
+
+            // A right granted again and then removed is gone.
+            await _f.Controller(_f.Admin).SectionPermissions_UsersAdd(section.ID, SectionClaimFlag.Read, "SectionPermissions", new[] { _f.Reader.Id });
+            await _f.Controller(_f.Admin).SectionPermissions_UsersRemove(section.ID, SectionClaimFlag.Read, "SectionPermissions", new[] { _f.Reader.Id });
+            Assert.IsType<UnauthorizedResult>(await _f.Controller(_f.Reader).Section(section.ID));
         }
 
         [Fact]
