@@ -149,6 +149,14 @@ namespace EaInfoportT3.Tests.Publication
 
             var sectionLog = Assert.IsType<PublicationEnvelopeLogViewModel>(Assert.IsType<ViewResult>(await _f.Controller(_f.Admin).SectionLog(new TableSetupData(), section.ID, true)).Model);
             Assert.Contains(sectionLog.Logs, l => l.EnvelopeId == envelope.ID && l.NewValue == "Approved");
+
+            // A page past the end shows the last one, a log a page; a new search keeps that page size.
+            var pages = _f.Controller(_f.Admin);
+            await pages.SectionLog(new TableSetupData { Paging_pageSize = 1 }, section.ID, true);
+            await pages.SectionLog(new TableSetupData { Paging_pageNumber = 9 }, section.ID, true);
+            Assert.Equal(sectionLog.Logs.Count, ((Dictionary<string, TableSetup>)pages.ViewData["tableSetup"])["Publication_SectionLog"].Paging.PageNumber);
+            await pages.SectionLog(new TableSetupData { Searching_name = "Envelope.Name", Searching_type = "ALL" }, section.ID, true);
+            Assert.Equal(1, ((Dictionary<string, TableSetup>)pages.ViewData["tableSetup"])["Publication_SectionLog"].Paging.PageSize);
         }
 
         [Fact]
