@@ -169,6 +169,10 @@ namespace EaInfoportT3.Tests.Publication
             Assert.IsType<RedirectToActionResult>(await _f.Controller(_f.Admin).PublicationOrder(section.ID, second.ID, false));
 
             Assert.Equal(new[] { second.ID, first.ID }, (await _f.Manager().GetActiveEnvelopesAsync(section, false)).Select(e => e.ID));
+
+            // The first one moved up again stays first.
+            Assert.IsType<RedirectToActionResult>(await _f.Controller(_f.Admin).PublicationOrder(section.ID, second.ID, false));
+            Assert.Equal(new[] { second.ID, first.ID }, (await _f.Manager().GetActiveEnvelopesAsync(section, false)).Select(e => e.ID));
         }
 
         [Fact]
