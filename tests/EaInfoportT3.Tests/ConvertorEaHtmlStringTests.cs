@@ -14,5 +14,17 @@ namespace EaInfoportT3.Tests
             Assert.Contains("first line", html);
             Assert.Contains("second", html);
         }
+
+        [Fact]
+        public void EaNotesLoseScriptsWithAttributesAndEventHandlers()
+        {
+            var html = "<b onclick=\"toggle()\">Total</b>\r\n<script type=\"text/javascript\">\r\nvar shown = true;\r\n</script>of the order".EaStringToHtmlString();
+
+            Assert.DoesNotContain("<script", html);
+            Assert.DoesNotContain("shown", html);
+            Assert.DoesNotContain("onclick", html);
+            Assert.Contains("<b>Total</b>", html);
+            Assert.Contains("of the order", html);
+        }
     }
 }
