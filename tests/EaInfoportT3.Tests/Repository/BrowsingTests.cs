@@ -1,7 +1,9 @@
 using EaInfoportT3.Models.RepositoryViewModels;
 using EaInfoportT3.Services.Repository;
 using EaInfoportT3.Tests.Start;
+using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
+using Npgsql;
 using Xunit;
 
 namespace EaInfoportT3.Tests.EaRepository;
@@ -50,6 +52,24 @@ public class BrowsingTests : IClassFixture<BrowsingHost>
         Assert.Equal("Customer", node.Properties["Name"]);
         Assert.Equal("Sales", node.Leafs[DetailProperty.TaggedValues].Single().Properties["Value"]);
         Assert.Single(node.Leafs[DetailProperty.Risks]);
+    }
+
+    [Fact]
+    public async Task A_memo_tagged_value_shows_its_notes_as_text_in_its_tab()
+    {
+        using (var connection = new NpgsqlConnection(_host.Host.Services.GetRequiredService<IConfiguration>().GetConnectionString("RepositoryConnection_Npgsql")))
+        {
+            connection.Open();
+            new NpgsqlCommand("""
+                INSERT INTO t_propertytypes (property, description, notes) VALUES ('Remark', 'Remark', '<memo>');
+                INSERT INTO t_objectproperties (object_id, property, value, notes, ea_guid) VALUES (4, 'Remark', '<memo>', '<div>Ship <b>fast</b></div>', '{00000000-0000-0000-0000-000000000503}')
+                """, connection).ExecuteNonQuery();
+        }
+
+        var tab = await (await _host.AdminAsync()).GetStringAsync("/Repository/Detail_TaggedValue?guid={00000000-0000-0000-0000-000000000104}");
+
+        Assert.Contains("<div>&lt;div&gt;Ship &lt;b&gt;fast", tab);
+        Assert.DoesNotContain("<b>fast", tab);
     }
 
     [Fact]
