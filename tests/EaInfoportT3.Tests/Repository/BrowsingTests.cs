@@ -1,7 +1,9 @@
+using EaInfoportT3.Data;
 using EaInfoportT3.Models.RepositoryViewModels;
 using EaInfoportT3.Services.Repository;
 using EaInfoportT3.Tests.Start;
 using Microsoft.Extensions.Configuration;
+using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 using Npgsql;
 using Xunit;
@@ -39,7 +41,11 @@ public class BrowsingTests : IClassFixture<BrowsingHost>
         Assert.Contains("A person who buys goods", detail);
         Assert.Contains("href=\"/Repository/Detail_Risk?guid=" + Uri.EscapeDataString(Customer), detail); // its tab
         Assert.Contains("Data leak", await browser.GetStringAsync("/Repository/Detail_Risk?guid=" + Customer));
-        Assert.Contains("Total can be negative", await browser.GetStringAsync("/Repository/Detail_Issue?guid={00000000-0000-0000-0000-000000000104}"));
+        using (var notes = _host.Host.Services.CreateScope())
+            Service<RepositoryDbContextList>(notes)[Repository].Database.ExecuteSqlRaw("UPDATE t_objectproblems SET problemnotes = 'Seen in review' || chr(13) || chr(10) || 'of the totals'");
+        var issues = await browser.GetStringAsync("/Repository/Detail_Issue?guid={00000000-0000-0000-0000-000000000104}");
+        Assert.Contains("Total can be negative", issues);
+        Assert.Contains("'Seen in review<br/>of the totals'", issues); // a line break of the notes stays out of the script's string
         Assert.Contains("Contact address", await browser.GetStringAsync("/Repository/Detail_Attribute?guid=" + Customer));
         Assert.Contains("Returns the full name", await browser.GetStringAsync("/Repository/Detail_Operation?guid=" + Customer));
         Assert.Contains("<td>quantity</td>", await browser.GetStringAsync("/Repository/Detail_OperationParameters?operationGuid={00000000-0000-0000-0000-000000000302}"));
