@@ -21,7 +21,7 @@ namespace EaInfoportT3.Tests.Permissions
     /// </summary>
     public sealed class PackagePermissionTests : IClassFixture<PermissionsFixture>
     {
-        private const string Business = "{00000000-0000-0000-0000-000000000002}", Data = "{00000000-0000-0000-0000-000000000003}";
+        private const string Model = "{00000000-0000-0000-0000-000000000001}", Business = "{00000000-0000-0000-0000-000000000002}", Data = "{00000000-0000-0000-0000-000000000003}";
         private readonly PermissionsFixture _f;
 
         public PackagePermissionTests(PermissionsFixture fixture) => _f = fixture;
@@ -40,6 +40,20 @@ namespace EaInfoportT3.Tests.Permissions
 
             // The read is for that package alone: the package beside it stays hidden from the reader.
             Assert.Equal((true, false, false), (InTree(_f.Reader, Business), InTree(_f.Stranger, Business), InTree(_f.Reader, Data)));
+        }
+
+        [Fact]
+        public async Task ReadGivenBelowIsTakenBackWhenTheParentsDefaultReadChanges()
+        {
+            var (admin, _) = Controller(_f.Admin);
+            // Business keeps no default of its own (the case above may have given it one).
+            await admin.x_PackageEditPermissions(Business, "", ModelClaimFlag.None, new PackageAccess());
+            await admin.x_PackagePermissions_UsersAdd(Data, "", ModelClaimFlag.Read, nameof(RepositoryController.x_PackagePermissions), new[] { _f.Reader.Id });
+            Assert.True(InTree(_f.Reader, Data));
+
+            Assert.IsType<RedirectToActionResult>(await admin.x_PackageEditPermissions(Model, "", ModelClaimFlag.None,
+                new PackageAccess { DefaultReadAllowed = false }));
+            Assert.False(InTree(_f.Reader, Data));
         }
 
         /// <summary>
