@@ -66,6 +66,15 @@ public class RepositoryPageTests : IClassFixture<BrowsingHost>
         Assert.Contains("\"text\":\"Client\"", await browser.GetStringAsync("/Repository/ListData?root=&guid=" + Customer));
     }
 
+    [Fact]
+    public async Task The_tree_opened_from_a_package_that_does_not_hold_the_element_opens_it_again_from_the_top()
+    {
+        var browser = await _host.AdminAsync();
+        var list = Task.Run(() => browser.GetStringAsync("/Repository/ListData?root=" + Uri.EscapeDataString(Business) + "&guid=" + Customer));
+        Assert.Same(list, await Task.WhenAny(list, Task.Delay(TimeSpan.FromSeconds(30))));
+        Assert.Contains("\"guid\":\"{00000000-0000-0000-0000-000000000001}\"", await list);
+    }
+
     private async Task<ApplicationUser> Admin(IServiceScope scope) =>
         await scope.ServiceProvider.GetRequiredService<UserManager<ApplicationUser>>().FindByNameAsync("admin");
 
