@@ -111,6 +111,20 @@ namespace EaInfoportT3.Tests.Identity
             Assert.True(await Lists(browser, "/ManageUser/Users", "Operations"));
         }
 
+        [Fact]
+        public async Task APasswordThePolicyRefusesKeepsTheOldOne()
+        {
+            var browser = await Administrator(ModelRepository);
+            var kim = await CreateUser(browser, "kim");
+
+            var refused = await Submit(browser, $"/ManageUser/UserEdit/{kim}", ("Password", "abc"));
+
+            Assert.Contains("Passwords must be at least 5 characters.", await refused.Content.ReadAsStringAsync());
+            var visitor = _host.Host.Browser();
+            var signedIn = await visitor.PostAsync("/Account/Login", Form.Fields(await visitor.GetStringAsync("/Account/Login")).With("UserName", "kim").With("Password", "Secret1!"));
+            Assert.Equal(HttpStatusCode.Redirect, signedIn.StatusCode);
+        }
+
         /// <summary>
         /// In the portal, where the administrator signs in, and in a model repository.
         /// </summary>
