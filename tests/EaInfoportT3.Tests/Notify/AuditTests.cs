@@ -1,3 +1,4 @@
+using System.Security.Claims;
 using System.Text;
 using Calvovia.AspNetCore.Identity;
 using Calvovia.Models.Infoport;
@@ -47,6 +48,17 @@ public class AuditTests
             // The sign-in answers with its redirect; the audit in front of it writes the line.
             await new AuditLogin(context => { context.Response.StatusCode = 302; return Task.CompletedTask; },
                 services.GetRequiredService<ILogger<AuditLogin>>()).Invoke(request);
+            // The sign-out link is a GET without a form; the authentication behind the audit names the user.
+            var logout = new DefaultHttpContext { RequestServices = services };
+            logout.Request.Method = "GET";
+            logout.Request.Path = "/Account/Logout";
+            await new AuditLogin(context =>
+                {
+                    context.User = new ClaimsPrincipal(new ClaimsIdentity(new[] { new Claim(ClaimTypes.Name, "reader") }, "Identity.Application"));
+                    context.Response.StatusCode = 302;
+                    return Task.CompletedTask;
+                },
+                services.GetRequiredService<ILogger<AuditLogin>>()).Invoke(logout);
 
             var information = new BasicAuditInformation(request);
             var user = await services.GetRequiredService<ApplicationUserManager<ApplicationUser, ApplicationGroup, Repository>>().FindByIdAsync(fixture.User.Id);
@@ -65,6 +77,7 @@ public class AuditTests
             var file = Assert.Single(await auditManager.GetAuditViewModels());
             var csv = Encoding.UTF8.GetString(await auditManager.GetFileBytes(file.FilePath));
             Assert.Contains("Successful login for user: reader", csv);
+            Assert.Contains("Successful logout for user: reader", csv);
             Assert.Contains("updated user reader: FirstName", csv);
             Assert.Contains("{00000000-0000-0000-0000-000000000003}", csv);
         }
