@@ -149,4 +149,22 @@ public class RepositoryPageTests : IClassFixture<BrowsingHost>
         Assert.Contains("A person who buys goods", await visitor.GetStringAsync($"/Repository/Detail?guid={Customer}&key={WebUtility.UrlEncode(key)}"));
         Assert.Equal(HttpStatusCode.Forbidden, (await visitor.GetAsync($"/Repository/Detail?guid={Customer}&key=%7Bwrong%7D")).StatusCode);
     }
+
+    [Fact]
+    public async Task A_shared_link_of_a_user_renamed_since_is_refused_like_a_wrong_key()
+    {
+        string key;
+        using (var scope = _host.Host.Services.CreateScope())
+        {
+            var users = scope.ServiceProvider.GetRequiredService<UserManager<ApplicationUser>>();
+            var olga = new ApplicationUser { UserName = "olga", Email = "olga@example.org", RepositoryId = 2 };
+            Assert.True((await users.CreateAsync(olga)).Succeeded);
+            key = scope.ServiceProvider.GetRequiredService<InfoportManager>().GetUserAuthorizeKey("{00000000-0000-0000-0000-000000000103}", olga, new BasicAuditInformation(new DefaultHttpContext()));
+            Assert.True((await users.SetUserNameAsync(olga, "olga.new")).Succeeded);
+        }
+
+        var detail = await _host.Host.Browser().GetAsync($"/Repository/Detail?guid={Customer}&key={WebUtility.UrlEncode(key)}");
+
+        Assert.Equal(HttpStatusCode.Forbidden, detail.StatusCode);
+    }
 }
