@@ -73,6 +73,11 @@ namespace EaInfoportT3.Tests.Publication
             var list = Assert.IsType<PublicationSectionPermissionViewModel>(Assert.IsType<ViewResult>(
                 await _f.Controller(_f.Admin).SectionPermissions(new TableSetupData(), section.ID, SectionClaimFlag.Read)).Model);
             Assert.Contains(list.PermissionSummary, row => row.User.Id == _f.Reader.Id && row.HasAccess);
+
+            // A right granted again and then removed is gone.
+            await _f.Controller(_f.Admin).SectionPermissions_UsersAdd(section.ID, SectionClaimFlag.Read, "SectionPermissions", new[] { _f.Reader.Id });
+            await _f.Controller(_f.Admin).SectionPermissions_UsersRemove(section.ID, SectionClaimFlag.Read, "SectionPermissions", new[] { _f.Reader.Id });
+            Assert.IsType<UnauthorizedResult>(await _f.Controller(_f.Reader).Section(section.ID));
         }
 
         [Fact]
@@ -144,6 +149,14 @@ namespace EaInfoportT3.Tests.Publication
 
             var sectionLog = Assert.IsType<PublicationEnvelopeLogViewModel>(Assert.IsType<ViewResult>(await _f.Controller(_f.Admin).SectionLog(new TableSetupData(), section.ID, true)).Model);
             Assert.Contains(sectionLog.Logs, l => l.EnvelopeId == envelope.ID && l.NewValue == "Approved");
+
+            // A page past the end shows the last one, a log a page; a new search keeps that page size.
+            var pages = _f.Controller(_f.Admin);
+            await pages.SectionLog(new TableSetupData { Paging_pageSize = 1 }, section.ID, true);
+            await pages.SectionLog(new TableSetupData { Paging_pageNumber = 9 }, section.ID, true);
+            Assert.Equal(sectionLog.Logs.Count, ((Dictionary<string, TableSetup>)pages.ViewData["tableSetup"])["Publication_SectionLog"].Paging.PageNumber);
+            await pages.SectionLog(new TableSetupData { Searching_name = "Envelope.Name", Searching_type = "ALL" }, section.ID, true);
+            Assert.Equal(1, ((Dictionary<string, TableSetup>)pages.ViewData["tableSetup"])["Publication_SectionLog"].Paging.PageSize);
         }
 
         [Fact]
@@ -155,6 +168,10 @@ namespace EaInfoportT3.Tests.Publication
 
             Assert.IsType<RedirectToActionResult>(await _f.Controller(_f.Admin).PublicationOrder(section.ID, second.ID, false));
 
+            Assert.Equal(new[] { second.ID, first.ID }, (await _f.Manager().GetActiveEnvelopesAsync(section, false)).Select(e => e.ID));
+
+            // The first one moved up again stays first.
+            Assert.IsType<RedirectToActionResult>(await _f.Controller(_f.Admin).PublicationOrder(section.ID, second.ID, false));
             Assert.Equal(new[] { second.ID, first.ID }, (await _f.Manager().GetActiveEnvelopesAsync(section, false)).Select(e => e.ID));
         }
 

@@ -1,7 +1,11 @@
+using EaInfoportT3.Data;
 using EaInfoportT3.Models.RepositoryViewModels;
 using EaInfoportT3.Services.Repository;
 using EaInfoportT3.Tests.Start;
+using Microsoft.Extensions.Configuration;
+using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
+using Npgsql;
 using Xunit;
 
 namespace EaInfoportT3.Tests.EaRepository;
@@ -37,7 +41,11 @@ public class BrowsingTests : IClassFixture<BrowsingHost>
         Assert.Contains("A person who buys goods", detail);
         Assert.Contains("href=\"/Repository/Detail_Risk?guid=" + Uri.EscapeDataString(Customer), detail); // its tab
         Assert.Contains("Data leak", await browser.GetStringAsync("/Repository/Detail_Risk?guid=" + Customer));
-        Assert.Contains("Total can be negative", await browser.GetStringAsync("/Repository/Detail_Issue?guid={00000000-0000-0000-0000-000000000104}"));
+        using (var notes = _host.Host.Services.CreateScope())
+            Service<RepositoryDbContextList>(notes)[Repository].Database.ExecuteSqlRaw("UPDATE t_objectproblems SET problemnotes = 'Seen in review' || chr(13) || chr(10) || 'of the totals'");
+        var issues = await browser.GetStringAsync("/Repository/Detail_Issue?guid={00000000-0000-0000-0000-000000000104}");
+        Assert.Contains("Total can be negative", issues);
+        Assert.Contains("'Seen in review<br/>of the totals'", issues); // a line break of the notes stays out of the script's string
         Assert.Contains("Contact address", await browser.GetStringAsync("/Repository/Detail_Attribute?guid=" + Customer));
         Assert.Contains("Returns the full name", await browser.GetStringAsync("/Repository/Detail_Operation?guid=" + Customer));
         Assert.Contains("<td>quantity</td>", await browser.GetStringAsync("/Repository/Detail_OperationParameters?operationGuid={00000000-0000-0000-0000-000000000302}"));
@@ -50,6 +58,24 @@ public class BrowsingTests : IClassFixture<BrowsingHost>
         Assert.Equal("Customer", node.Properties["Name"]);
         Assert.Equal("Sales", node.Leafs[DetailProperty.TaggedValues].Single().Properties["Value"]);
         Assert.Single(node.Leafs[DetailProperty.Risks]);
+    }
+
+    [Fact]
+    public async Task A_memo_tagged_value_shows_its_notes_as_text_in_its_tab()
+    {
+        using (var connection = new NpgsqlConnection(_host.Host.Services.GetRequiredService<IConfiguration>().GetConnectionString("RepositoryConnection_Npgsql")))
+        {
+            connection.Open();
+            new NpgsqlCommand("""
+                INSERT INTO t_propertytypes (property, description, notes) VALUES ('Remark', 'Remark', '<memo>');
+                INSERT INTO t_objectproperties (object_id, property, value, notes, ea_guid) VALUES (4, 'Remark', '<memo>', '<div>Ship <b>fast</b></div>', '{00000000-0000-0000-0000-000000000503}')
+                """, connection).ExecuteNonQuery();
+        }
+
+        var tab = await (await _host.AdminAsync()).GetStringAsync("/Repository/Detail_TaggedValue?guid={00000000-0000-0000-0000-000000000104}");
+
+        Assert.Contains("<div>&lt;div&gt;Ship &lt;b&gt;fast", tab);
+        Assert.DoesNotContain("<b>fast", tab);
     }
 
     [Fact]
@@ -108,7 +134,7 @@ public class BrowsingTests : IClassFixture<BrowsingHost>
         Assert.Contains("A person or company that buys goods", await browser.GetStringAsync("/View/Glossary"));
         var form = Form.Fields(await browser.GetStringAsync("/View/GlossaryCreate"));
 
-        await browser.PostAsync("/View/GlossaryCreate", form.With("Term", " ").With("Type", "Business"));
+        Assert.Equal(System.Net.HttpStatusCode.OK, (await browser.PostAsync("/View/GlossaryCreate", form.With("Term", " ").With("Type", "Business"))).StatusCode);
         await browser.PostAsync("/View/GlossaryCreate", form.With("Term", "Invoice").With("Meaning", "A bill"));
         var list = await browser.GetStringAsync("/View/Glossary");
         Assert.Contains("Invoice", list);

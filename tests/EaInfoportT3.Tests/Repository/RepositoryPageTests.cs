@@ -66,6 +66,15 @@ public class RepositoryPageTests : IClassFixture<BrowsingHost>
         Assert.Contains("\"text\":\"Client\"", await browser.GetStringAsync("/Repository/ListData?root=&guid=" + Customer));
     }
 
+    [Fact]
+    public async Task The_tree_opened_from_a_package_that_does_not_hold_the_element_opens_it_again_from_the_top()
+    {
+        var browser = await _host.AdminAsync();
+        var list = Task.Run(() => browser.GetStringAsync("/Repository/ListData?root=" + Uri.EscapeDataString(Business) + "&guid=" + Customer));
+        Assert.Same(list, await Task.WhenAny(list, Task.Delay(TimeSpan.FromSeconds(30))));
+        Assert.Contains("\"guid\":\"{00000000-0000-0000-0000-000000000001}\"", await list);
+    }
+
     private async Task<ApplicationUser> Admin(IServiceScope scope) =>
         await scope.ServiceProvider.GetRequiredService<UserManager<ApplicationUser>>().FindByNameAsync("admin");
 
@@ -139,5 +148,23 @@ public class RepositoryPageTests : IClassFixture<BrowsingHost>
         Assert.Contains($"key: \"{key}\"", await page.Content.ReadAsStringAsync());
         Assert.Contains("A person who buys goods", await visitor.GetStringAsync($"/Repository/Detail?guid={Customer}&key={WebUtility.UrlEncode(key)}"));
         Assert.Equal(HttpStatusCode.Forbidden, (await visitor.GetAsync($"/Repository/Detail?guid={Customer}&key=%7Bwrong%7D")).StatusCode);
+    }
+
+    [Fact]
+    public async Task A_shared_link_of_a_user_renamed_since_is_refused_like_a_wrong_key()
+    {
+        string key;
+        using (var scope = _host.Host.Services.CreateScope())
+        {
+            var users = scope.ServiceProvider.GetRequiredService<UserManager<ApplicationUser>>();
+            var olga = new ApplicationUser { UserName = "olga", Email = "olga@example.org", RepositoryId = 2 };
+            Assert.True((await users.CreateAsync(olga)).Succeeded);
+            key = scope.ServiceProvider.GetRequiredService<InfoportManager>().GetUserAuthorizeKey("{00000000-0000-0000-0000-000000000103}", olga, new BasicAuditInformation(new DefaultHttpContext()));
+            Assert.True((await users.SetUserNameAsync(olga, "olga.new")).Succeeded);
+        }
+
+        var detail = await _host.Host.Browser().GetAsync($"/Repository/Detail?guid={Customer}&key={WebUtility.UrlEncode(key)}");
+
+        Assert.Equal(HttpStatusCode.Forbidden, detail.StatusCode);
     }
 }

@@ -99,6 +99,7 @@ public partial class PublicationController : Controller
         // object, not the posted one; the looked-up section is passed to PublishArtifactAsync
         // separately.
         envelope.Section = null;
+        envelope = new Envelope { Name = envelope.Name, Notes = envelope.Notes, Artifact = new Artifact { Guid = envelope.Artifact?.Guid, Version = envelope.Artifact?.Version } };
         
         // Without save the form is only redrawn with the posted envelope, e.g. after a field
         // change, and nothing is published.
@@ -107,7 +108,7 @@ public partial class PublicationController : Controller
             // Model errors from binding are cleared so the envelope is validated again in its
             // current state, after its section was set to null.
             ModelState.Clear(); //Clears ModelErrors to revalidate
-            TryValidateModel(envelope);
+            TryValidateModel(envelope, nameof(PublicationEnvelopeCreate.Envelope));
             if (ModelState.IsValid)
             {
                 envelope.Name = envelope.Name;
@@ -230,10 +231,10 @@ public partial class PublicationController : Controller
             return Unauthorized();
 
         ModelState.Clear();
-        // Validation runs against the stored envelope, not the posted one, so only the stored data
-        // decides ModelState.IsValid; the posted fields are limited by Bind to ID, Name, Notes and
+        // Validation runs against the posted envelope, so the posted data decides
+        // ModelState.IsValid; the posted fields are limited by Bind to ID, Name, Notes and
         // Version.
-        TryValidateModel(actualEnvelope);
+        TryValidateModel(envelope);
         // Only the Version of the artifact is bound from the form; the update receives that
         // artifact as posted.
         envelope.Artifact = artifact;
