@@ -3,7 +3,7 @@ using Xunit;
 namespace EaInfoportT3.Tests.EaRepository;
 
 /// <summary>
-/// The element-detail tabs of issue 5 (tests, requirements, files, efforts, resources, metrics,
+/// The element-detail tabs (tests, requirements, files, efforts, resources, metrics,
 /// scenarios and a scenario's structured steps) as the signed-in admin opens them on the sample
 /// repository.
 /// </summary>
