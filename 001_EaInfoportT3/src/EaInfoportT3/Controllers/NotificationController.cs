@@ -131,10 +131,19 @@ namespace EaInfoportT3.Controllers
             return View("Overview", result);
         }
 
+        // A subscription is changed by its owner, or by an admin of its repository (of the portal,
+        // for another repository than the admin's own); null when the signed-in user may.
+        private async Task<IActionResult> RefusalOfSubscriptionChangeAsync(string userId, int repoId)
+        {
+            ApplicationUser user = await UserManager.GetUserAsync(User);
+            if (user is null) return Unauthorized();
+            if (userId != user.Id && !await UserManager.IsInRoleAsync(user, repoId == user.RepositoryId ? "AdminRepository" : "AdminPortal")) return Forbid();
+            return null;
+        }
+
         public async Task<IActionResult> DiagramNotificationOff(int id, string GUID, int repoId, string userId, string backpath)
         {
-            ApplicationUser user = await UserManager.GetUserAsync(User); if (user is null) return Unauthorized();
-            if (userId != user.Id && !await UserManager.IsInRoleAsync(user, repoId == user.RepositoryId ? "AdminRepository" : "AdminPortal")) return Forbid();
+            if (await RefusalOfSubscriptionChangeAsync(userId, repoId) is IActionResult refused) return refused;
             await NotificationManager.ChangeNotificationIntervalAsync(repoId, userId, GUID, NotificationInterval.Deleted, ArtefactType.Diagram);
 
             return RedirectToAction("ChangeNotificationTypeForDiagram", "Notification", new { id = id, backpath = backpath });
@@ -142,8 +151,7 @@ namespace EaInfoportT3.Controllers
 
         public async Task<IActionResult> DiagramNotificationEveryHour(int id, string GUID, int repoId, string userId, string backpath)
         {
-            ApplicationUser user = await UserManager.GetUserAsync(User); if (user is null) return Unauthorized();
-            if (userId != user.Id && !await UserManager.IsInRoleAsync(user, repoId == user.RepositoryId ? "AdminRepository" : "AdminPortal")) return Forbid();
+            if (await RefusalOfSubscriptionChangeAsync(userId, repoId) is IActionResult refused) return refused;
             await NotificationManager.ChangeNotificationIntervalAsync(repoId, userId, GUID, NotificationInterval.Hour, ArtefactType.Diagram);
 
             return RedirectToAction("ChangeNotificationTypeForDiagram", "Notification", new { id = id, backpath = backpath });
@@ -151,8 +159,7 @@ namespace EaInfoportT3.Controllers
 
         public async Task<IActionResult> DiagramNotificationEveryDay(int id, string GUID, int repoId, string userId, string backpath)
         {
-            ApplicationUser user = await UserManager.GetUserAsync(User); if (user is null) return Unauthorized();
-            if (userId != user.Id && !await UserManager.IsInRoleAsync(user, repoId == user.RepositoryId ? "AdminRepository" : "AdminPortal")) return Forbid();
+            if (await RefusalOfSubscriptionChangeAsync(userId, repoId) is IActionResult refused) return refused;
             await NotificationManager.ChangeNotificationIntervalAsync(repoId, userId, GUID, NotificationInterval.Day, ArtefactType.Diagram);
             
             return RedirectToAction("ChangeNotificationTypeForDiagram", "Notification", new { id = id, backpath = backpath });
@@ -160,8 +167,7 @@ namespace EaInfoportT3.Controllers
 
         public async Task<IActionResult> DiagramNotificationEveryWeek(int id, string GUID, int repoId, string userId, string backpath)
         {
-            ApplicationUser user = await UserManager.GetUserAsync(User); if (user is null) return Unauthorized();
-            if (userId != user.Id && !await UserManager.IsInRoleAsync(user, repoId == user.RepositoryId ? "AdminRepository" : "AdminPortal")) return Forbid();
+            if (await RefusalOfSubscriptionChangeAsync(userId, repoId) is IActionResult refused) return refused;
             await NotificationManager.ChangeNotificationIntervalAsync(repoId, userId, GUID, NotificationInterval.Week, ArtefactType.Diagram);
 
             return RedirectToAction("ChangeNotificationTypeForDiagram", "Notification", new { id = id, backpath = backpath });
@@ -172,8 +178,7 @@ namespace EaInfoportT3.Controllers
         {
             var subscribe = await NotificationManager.FindNotificationSubscribeAsync(id);
             if (subscribe is null) return NotFound();
-            ApplicationUser currentUser = await UserManager.GetUserAsync(User); if (currentUser is null) return Unauthorized();
-            if (subscribe.UserId != currentUser.Id && !await UserManager.IsInRoleAsync(currentUser, subscribe.RepositoryId == currentUser.RepositoryId ? "AdminRepository" : "AdminPortal")) return Forbid();
+            if (await RefusalOfSubscriptionChangeAsync(subscribe.UserId, subscribe.RepositoryId) is IActionResult refused) return refused;
 
             try
             {

@@ -374,10 +374,7 @@ namespace EaInfoportT3.Controllers
             var result = await _modelManager.CreateGlossary(modelRepository.Id, glossaryModel, ControllerContext);
             if (!result.Succeeded)
             {
-                AddErrorsOld(result, nameof(ManageGlossaryMV));
-                var types = await _modelManager.GetAllTypesOfGlossaries(modelRepository.Id);
-                types.Insert(0, glossaryModel.Type);
-                glossaryModel.Types = types.Distinct().ToList();
+                await FillGlossaryFormAgainAsync(result, glossaryModel, modelRepository.Id);
                 return View("GlossaryCreate", glossaryModel);
             }
             return RedirectToAction("Glossary", new { Message = CshtmlMessages.SuccessfullyCreated });
@@ -439,10 +436,7 @@ namespace EaInfoportT3.Controllers
             var result = await _modelManager.UpdateGlossary(modelRepository.Id, glossaryModel, ControllerContext);
             if (!result.Succeeded)
             {
-                AddErrorsOld(result, nameof(ManageGlossaryMV));
-                var types = await _modelManager.GetAllTypesOfGlossaries(modelRepository.Id);
-                types.Insert(0, glossaryModel.Type);
-                glossaryModel.Types = types.Distinct().ToList();
+                await FillGlossaryFormAgainAsync(result, glossaryModel, modelRepository.Id);
                 return View("GlossaryEdit", glossaryModel);
             }
             glossaryModel = await _modelManager.GetGlossaryMVAsync(modelRepository.Id, glossaryModel.ID);
@@ -462,14 +456,21 @@ namespace EaInfoportT3.Controllers
             var result = await _modelManager.UpdateGlossary(modelRepository.Id, glossaryModel, ControllerContext);
             if (!result.Succeeded)
             {
-                AddErrorsOld(result, nameof(ManageGlossaryMV));
-                var types = await _modelManager.GetAllTypesOfGlossaries(modelRepository.Id);
-                types.Insert(0, glossaryModel.Type);
-                glossaryModel.Types = types.Distinct().ToList();
+                await FillGlossaryFormAgainAsync(result, glossaryModel, modelRepository.Id);
                 return View(glossaryModel);
             }
             glossaryModel = await _modelManager.GetGlossaryMVAsync(modelRepository.Id, glossaryModel.ID);
             return RedirectToAction("Glossary", new { Message = CshtmlMessages.SuccessfullySaved });
+        }
+
+        // A term that was not saved: its errors, and its type leading the type list, for the form
+        // shown again.
+        private async Task FillGlossaryFormAgainAsync(IdentityResult result, ManageGlossaryMV glossaryModel, int repositoryId)
+        {
+            AddErrorsOld(result, nameof(ManageGlossaryMV));
+            var types = await _modelManager.GetAllTypesOfGlossaries(repositoryId);
+            types.Insert(0, glossaryModel.Type);
+            glossaryModel.Types = types.Distinct().ToList();
         }
 
         [HttpGet]
