@@ -1692,12 +1692,12 @@ AddHtmlAttributeValue("", 1247, Url.Action("ImportPackageFromXML", "Repository")
 #line hidden
 #nullable disable
             // Each TreeData item is mapped onto the fields that jsTree and the menu read. id is
-            // the guid. The text is HTML-encoded and prefixed with the stereotype in escaped angle
-            // brackets, so stereotype "table" with text "A<B" becomes
+            // the guid. The text and the stereotype are HTML-encoded, the stereotype put before the
+            // text in escaped angle brackets, so stereotype "table" with text "A<B" becomes
             // "&lt;&lt;table&gt;&gt;A&lt;B". children is true whenever nodes is not null; jsTree
             // then shows an expander and fetches that node's children when it is opened. The view
             // and permission flags turn null into false.
-            WriteLiteral(",\r\n                                        }\r\n                                    }).done(function(data, textStatus, jqXHR) {\r\n                                        if (jqXHR.status === 200) {\r\n                                            var type = \"\";\r\n                                            var i = 0;\r\n\r\n                                            $.each(data, function (index, value) {\r\n                                                data[index].id = data[index].guid;\r\n                                                data[index].text = (data[index].stereotype === null ? \"\" : \"&lt;&lt;\" + data[index].stereotype + \"&gt;&gt;\") + htmlEncode(data[index].text);\r\n                                                data[index].icon = !data[index].icon ? \"\" : \"/images/icon/\" + data[index].icon + \".png\";\r\n                                                data[index].children = data[index].nodes === null ? false : true;\r\n                                                data[index].typ");
+            WriteLiteral(",\r\n                                        }\r\n                                    }).done(function(data, textStatus, jqXHR) {\r\n                                        if (jqXHR.status === 200) {\r\n                                            var type = \"\";\r\n                                            var i = 0;\r\n\r\n                                            $.each(data, function (index, value) {\r\n                                                data[index].id = data[index].guid;\r\n                                                data[index].text = (data[index].stereotype === null ? \"\" : \"&lt;&lt;\" + htmlEncode(data[index].stereotype) + \"&gt;&gt;\") + htmlEncode(data[index].text);\r\n                                                data[index].icon = !data[index].icon ? \"\" : \"/images/icon/\" + data[index].icon + \".png\";\r\n                                                data[index].children = data[index].nodes === null ? false : true;\r\n                                                data[index].typ");
             WriteLiteral(@"e = data[index].type;
                                                 data[index].lock = data[index].lock;
 
