@@ -181,7 +181,10 @@ WriteAttributeValue("", 1128, i, 1128, 4, false);
             EndContext();
             foreach (var keyValuePair in valueRow)
             {
-                if (keyValuePair.Key == "Value" && (keyValuePair.Value ?? "").ToString().StartsWith("<div>"))
+                // Only a value in the form the tagged value conversion builds (encoded text in a div,
+                // or a div with a reference span) is written as markup; any other, a stored one
+                // beginning with a div too, is encoded as text.
+                if (keyValuePair.Key == "Value" && System.Text.RegularExpressions.Regex.IsMatch((keyValuePair.Value ?? "").ToString(), "^<div>(<span class=\"colored-href\" data-guid=\"[^\"<]*\">[^<]*</span>|([^<]|<br />)*)</div>$"))
                 {
                     BeginContext(1464, 28, true);
                     WriteLiteral("                            ");

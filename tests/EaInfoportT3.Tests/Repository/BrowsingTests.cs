@@ -79,6 +79,21 @@ public class BrowsingTests : IClassFixture<BrowsingHost>
     }
 
     [Fact]
+    public async Task A_tagged_value_beginning_with_a_div_shows_its_markup_as_text_in_its_tab()
+    {
+        using (var connection = new NpgsqlConnection(_host.Host.Services.GetRequiredService<IConfiguration>().GetConnectionString("RepositoryConnection_Npgsql")))
+        {
+            connection.Open();
+            new NpgsqlCommand("INSERT INTO t_objectproperties (object_id, property, value, notes, ea_guid) VALUES (4, 'Packing', '<div><b>boxed</b></div>', '', '{00000000-0000-0000-0000-000000000504}')", connection).ExecuteNonQuery();
+        }
+
+        var tab = await (await _host.AdminAsync()).GetStringAsync("/Repository/Detail_TaggedValue?guid={00000000-0000-0000-0000-000000000104}");
+
+        Assert.Contains("&lt;b&gt;boxed", tab);
+        Assert.DoesNotContain("<b>boxed", tab);
+    }
+
+    [Fact]
     public async Task An_element_opened_in_the_tree_lists_its_attributes_and_operations()
     {
         var browser = await _host.AdminAsync();
