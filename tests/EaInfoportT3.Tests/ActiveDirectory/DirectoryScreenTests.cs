@@ -49,18 +49,24 @@ namespace EaInfoportT3.Tests.ActiveDirectory
                 Assert.Equal(HttpStatusCode.Redirect, (await admin.PostAsync("/ManageAD/ActiveDirectoryCreate", form)).StatusCode);
                 Assert.Contains(DirectoryPortal.DirectoryPath, await admin.GetStringAsync("/ManageAD/ActiveDirectories"));
 
-                // A portal group's screens link a directory group to it and unlink it again.
+                // A portal group's screens link a directory group to it and unlink it again; its link
+                // to another portal group stays.
                 using var scope = host.Services.CreateScope();
+                var groups = scope.ServiceProvider.GetRequiredService<ApplicationGroupManager<ApplicationGroup, ApplicationUser, Calvovia.AspNetCore.Identity.Repository>>();
                 var portalGroup = new ApplicationGroup("Corp readers", RepositoryMVHelper.PortalId);
-                await scope.ServiceProvider.GetRequiredService<ApplicationGroupManager<ApplicationGroup, ApplicationUser, Calvovia.AspNetCore.Identity.Repository>>().CreateAsync(portalGroup);
+                var otherGroup = new ApplicationGroup("Corp writers", RepositoryMVHelper.PortalId);
+                await groups.CreateAsync(portalGroup);
+                await groups.CreateAsync(otherGroup);
                 var links = "/ManageAD/ActiveDirectory_Groups_ActiveDirectoryGroups{0}/1?ApplicationGroupId=" + portalGroup.Id;
                 var add = Form.Fields(await admin.GetStringAsync(string.Format(links, "Add"))).With("ActiveDirectoryGroups", "Readers");
                 Assert.Equal(HttpStatusCode.Redirect, (await admin.PostAsync("/ManageAD/ActiveDirectory_Groups_ActiveDirectoryGroupsAdd/1", add)).StatusCode);
                 var manager = scope.ServiceProvider.GetRequiredService<ActiveDirectoryManager>();
                 var linked = Assert.Single(await manager.GetActiveDirectoryGroupsInAD(manager.ActiveDirectories.Single()));
+                await manager.AddIdentityDirectoryGroupAsync(linked, otherGroup);
                 var remove = Form.Fields(await admin.GetStringAsync(string.Format(links, "Remove"))).With("ActiveDirectoryGroups", linked.Id.ToString());
                 var removed = await admin.PostAsync("/ManageAD/ActiveDirectory_Groups_ActiveDirectoryGroupsRemove/1", remove);
                 Assert.Contains("SuccessfullyRemoved", removed.Headers.Location.ToString());
+                Assert.Equal(new[] { otherGroup.Id }, manager.GetApplicationGroupIdsInADGroup(linked));
 
                 var refused = await SignIn(host.Browser(), "jnovak", "wrong");
                 var signedIn = await SignIn(host.Browser(), "jnovak", "novak-secret");

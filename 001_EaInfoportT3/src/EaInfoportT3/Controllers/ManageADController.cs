@@ -1746,7 +1746,11 @@ public class ManageADController : CalvoviaController
           return SharedNotFoundView();
         }
 
-        var identityResult = await _activeDirectory.DeleteActiveDirectoryGroupAsync(adGroup);
+        // The directory group itself is deleted only when this application group is its last
+        // link; while other application groups are linked to it, only this link is removed below.
+        var identityResult = _activeDirectory.GetApplicationGroupIdsInADGroup(adGroup).All(appGroupId => appGroupId == ApplicationGroupId)
+          ? await _activeDirectory.DeleteActiveDirectoryGroupAsync(adGroup)
+          : Microsoft.AspNetCore.Identity.IdentityResult.Success;
         if (!identityResult.Succeeded)
         {
           AddErrorsOld(identityResult, "ManageADMV");
@@ -1760,7 +1764,7 @@ public class ManageADController : CalvoviaController
             return SharedNotFoundView();
           }
 
-          // The deleted directory group took its link along: the store answers null for a link
+          // A deleted directory group took its link along: the store answers null for a link
           // that is no longer there.
           identityResult = await _activeDirectory.RemoveIdentityDirectoryGroupAsync(adGroup, appGroup);
           if (identityResult is { Succeeded: false })
