@@ -67,6 +67,10 @@ namespace EaInfoportT3.Tests.ActiveDirectory
                 var removed = await admin.PostAsync("/ManageAD/ActiveDirectory_Groups_ActiveDirectoryGroupsRemove/1", remove);
                 Assert.Contains("SuccessfullyRemoved", removed.Headers.Location.ToString());
                 Assert.Equal(new[] { otherGroup.Id }, manager.GetApplicationGroupIdsInADGroup(linked));
+                // The directory group's own remove form, sent twice, finds the link gone the second time.
+                var unlink = Form.Fields(await admin.GetStringAsync("/ManageAD/ActiveDirectory_ActiveDirectoryGroup_GroupsRemove/" + linked.Id)).With("ApplicationGroups", otherGroup.Id);
+                foreach (var _ in new[] { 1, 2 })
+                    Assert.Contains("SuccessfullyRemoved", (await admin.PostAsync("/ManageAD/ActiveDirectory_ActiveDirectoryGroup_GroupsRemove/" + linked.Id, unlink)).Headers.Location?.ToString());
 
                 var refused = await SignIn(host.Browser(), "jnovak", "wrong");
                 var signedIn = await SignIn(host.Browser(), "jnovak", "novak-secret");

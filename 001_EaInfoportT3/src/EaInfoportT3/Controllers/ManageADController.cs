@@ -1215,8 +1215,9 @@ public class ManageADController : CalvoviaController
           return SharedNotFoundView();
         }
 
+        // The store answers null for a link that is no longer there, e.g. when the form is sent again.
         var deleteIdentityResult = await _activeDirectory.RemoveIdentityDirectoryGroupAsync(activeDirectoryGroup, group);
-        if (!deleteIdentityResult.Succeeded)
+        if (deleteIdentityResult is { Succeeded: false })
         {
           AddErrorsOld(deleteIdentityResult, "ManageADMV");
           continue;
