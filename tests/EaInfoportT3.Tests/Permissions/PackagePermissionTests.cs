@@ -56,6 +56,15 @@ namespace EaInfoportT3.Tests.Permissions
             Assert.False(InTree(_f.Reader, Data));
         }
 
+        [Fact]
+        public async Task PermissionDetailShowsARowForEachPackageOfThePath()
+        {
+            var (admin, _) = Controller(_f.Admin);
+            var page = await Render(admin, nameof(RepositoryController.x_PackagePermissionsDetail),
+                await admin.x_PackagePermissionsDetail(Data, "", _f.Reader.Id, ModelClaimFlag.Read, ModelClaimFlag.None));
+            Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(page, "<tr><td>(Model|Data)</td>").Count);
+        }
+
         /// <summary>
         /// The page the action's view renders.
         /// </summary>

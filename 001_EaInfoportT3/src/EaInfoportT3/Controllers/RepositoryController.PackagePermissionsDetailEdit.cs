@@ -124,7 +124,7 @@ namespace EaInfoportT3.Controllers
 
 
 
-            RepositoryPermissionDetail repositoryPermissionDetail = new RepositoryPermissionDetail();
+            RepositoryPermissionDetail repositoryPermissionDetail = new RepositoryPermissionDetail { Rows = repositoryPermissionRowDetail };
             // The path is fetched again because the first loop's list is reused for the
             // breadcrumb; RemoveAt(0) drops the first element so the breadcrumb excludes it, and
             // the rows built above keep every element of the path.

@@ -83,5 +83,6 @@ namespace Calvovia.AspNetCore.ModelViewModels
     public class RepositoryPermissionDetail
     {
         public RepositoryPackageViewModel Package { get; set; } = new RepositoryPackageViewModel();
+        public List<RepositoryPermissionDetailRow> Rows { get; set; }
     }
 }
