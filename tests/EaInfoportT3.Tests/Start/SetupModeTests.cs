@@ -41,6 +41,18 @@ namespace EaInfoportT3.Tests.Start
             Assert.Contains("name=\"SectionIpId\" value=\"unsuccessful\"", page);
         }
 
+        [Fact]
+        public async Task CheckAllChecksTheDatabaseMaintenanceJobToo()
+        {
+            using var host = new StartHost().Start();
+            var browser = host.Browser();
+
+            var form = Form.Fields(await browser.GetStringAsync("/")).With("DatabaseMaintenanceCron1Minute", "x");
+            var page = await (await browser.PostAsync("/Setup/CheckAll", form)).Content.ReadAsStringAsync();
+
+            Assert.Contains("name=\"SectionDatabaseMaintenanceJobId\" value=\"unsuccessful\"", page);
+        }
+
         /// <summary>
         /// As a new user does: the program started with no settings in its directory, the form
         /// filled in and saved; the settings file is written and the program ends to be started

@@ -972,6 +972,7 @@ namespace EaInfoportT3.Controllers
             SetupManager.CheckRegenerateMissingImageJob(setupViewModel);
             SetupManager.CheckRegenerateRepositoryTreeJob(setupViewModel);
             SetupManager.CheckSynchronizeADUsersJob(setupViewModel);
+            SetupManager.CheckDatabaseMaintenanceJob(setupViewModel);
             SetupManager.CheckNotificationHourJob(setupViewModel);
             SetupManager.CheckNotificationDayJob(setupViewModel);
             SetupManager.CheckNotificationWeekJob(setupViewModel);
@@ -1019,6 +1020,7 @@ namespace EaInfoportT3.Controllers
             SetupManager.CheckRegenerateMissingImageJob(setupViewModel);
             SetupManager.CheckRegenerateRepositoryTreeJob(setupViewModel);
             SetupManager.CheckSynchronizeADUsersJob(setupViewModel);
+            SetupManager.CheckDatabaseMaintenanceJob(setupViewModel);
             SetupManager.CheckNotificationHourJob(setupViewModel);
             SetupManager.CheckNotificationDayJob(setupViewModel);
             SetupManager.CheckNotificationWeekJob(setupViewModel);

@@ -279,7 +279,7 @@ namespace EaInfoportT3.Services.Setup
                 model.SectionUrlsId, model.SectionOthersId, model.SectionSerilogId, model.SectionRepositoryDbId,
                 model.SectionPrefetchRepositoryCacheJobId, model.SectionCleanDcomJobId, model.SectionCleanDiskCacheJobId,
                 model.SectionRegenerateExistingImageJobId, model.SectionRegenerateMissingImageJobId,
-                model.SectionRegenerateRepositoryTreeJobId, model.SectionSynchronizeADUsersJobId,
+                model.SectionRegenerateRepositoryTreeJobId, model.SectionSynchronizeADUsersJobId, model.SectionDatabaseMaintenanceJobId,
                 model.SectionNotificationHourJobId, model.SectionNotificationDayJobId, model.SectionNotificationWeekJobId,
                 model.SectionMailServerId, model.SectionXFrameId,
             }.All(id => id == Successfully);
