@@ -84,6 +84,27 @@ public class AuditTests
         Directory.Delete("audit", true);
     }
 
+    /// <summary>
+    /// A package access change saved during a signed-in request is audited under that user's id.
+    /// </summary>
+    [Fact]
+    public async Task APackageAccessChangeIsAuditedUnderTheActingUser()
+    {
+        await using var fixture = new NotifyFixture();
+        using var scope = fixture.App.Services.CreateScope();
+        var services = scope.ServiceProvider;
+        services.GetRequiredService<IHttpContextAccessor>().HttpContext = new DefaultHttpContext
+        {
+            User = new ClaimsPrincipal(new ClaimsIdentity(new[] { new Claim(ClaimTypes.NameIdentifier, fixture.User.Id) }, "Identity.Application"))
+        };
+        var audits = new List<Calvovia.Models.Audit.Audit>();
+        await services.GetRequiredService<ModelManager>().CreatePackageAccessAsync(
+            new PackageAccess { RepositoryId = fixture.Repository.Id, Package = "{00000000-0000-0000-0000-000000000003}", DefaultReadAllowed = true },
+            audits.Add);
+
+        Assert.Equal(fixture.User.Id, Assert.Single(audits).UserId);
+    }
+
     [Fact]
     public async Task AFileOutsideTheAuditFolderIsNotServed()
     {

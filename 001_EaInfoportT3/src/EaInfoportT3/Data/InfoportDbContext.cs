@@ -1,11 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.Security.Claims;
 using System.Threading;
 using System.Threading.Tasks;
+using Microsoft.AspNetCore.Http;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Diagnostics;
+using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Metadata;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using Microsoft.Extensions.DependencyInjection;
 using Microting.EntityFrameworkCore.MySql.Infrastructure;
 using Calvovia.AspNetCore.AD;
 using Calvovia.AspNetCore.Identity;
@@ -448,8 +452,11 @@ namespace EaInfoportT3.Data
         /// </summary>
         public virtual Task<int> SaveChangesWithAuditAsync(Action<Audit> logAudit, CancellationToken cancellationToken = default(CancellationToken))
         {
-            // The user id passed to the audit builder is the literal "1".
-            OnBeforeSaveChanges("1", logAudit);
+            // The acting user is the signed-in user of the current request, read through the
+            // application's HTTP context accessor; outside a request the user id is null.
+            var user = this.GetService<IDbContextOptions>().FindExtension<CoreOptionsExtension>()?.ApplicationServiceProvider
+                ?.GetService<IHttpContextAccessor>()?.HttpContext?.User;
+            OnBeforeSaveChanges(user?.FindFirst(ClaimTypes.NameIdentifier)?.Value, logAudit);
             return base.SaveChangesAsync(cancellationToken);
         }
 
