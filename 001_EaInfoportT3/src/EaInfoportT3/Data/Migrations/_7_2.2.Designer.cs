@@ -1975,7 +1975,7 @@ namespace EaInfoportT3.Data.Migrations
                     b.Property<string>("Type")
                         .HasMaxLength(255);
 
-                    b.HasKey("OperationID");
+                    b.HasKey("OperationID", "Name");
 
                     b.ToTable("t_operationparams");
                 });
