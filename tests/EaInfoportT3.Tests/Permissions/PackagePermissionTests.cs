@@ -65,6 +65,14 @@ namespace EaInfoportT3.Tests.Permissions
             Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(page, "<tr><td>(Model|Data)</td>").Count);
         }
 
+        [Fact]
+        public void PackageMissingFromTheCachedListGetsOnlyItsOwnClaims()
+        {
+            // A package made after the repository's package list was cached, or one of another repository.
+            var models = _f.Services.CreateScope().ServiceProvider.GetRequiredService<ModelManager>();
+            Assert.Equal(ModelClaimFlag.None, models.SolveClaims(_f.Repository.Id, _f.Reader, "{00000000-0000-0000-0000-000000000999}", "New"));
+        }
+
         /// <summary>
         /// The page the action's view renders.
         /// </summary>

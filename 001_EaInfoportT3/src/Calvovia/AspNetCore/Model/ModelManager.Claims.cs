@@ -338,9 +338,10 @@ namespace Calvovia.AspNetCore.Model
             var package = part1.Result
                 .Where(x => x.PackageGuid == packageGuid)
                 .FirstOrDefault();
-            // A package whose parent id is 0 is a root: it has nothing to inherit, so its default
-            // read claims are the whole default result.
-            if (package.ParentId == 0)
+            // A package whose parent id is 0 is a root, and one the cached list lacks (made after
+            // it was cached, or of another repository) has no known parent: neither has anything
+            // to inherit, so its default read claims are the whole default result.
+            if (package == null || package.ParentId == 0)
             {
                 return defaultRead;
             }
