@@ -79,4 +79,13 @@ public class DcomRepositoryTests : IClassFixture<ModelRepositoryFixture>
         Assert.Equal(("Invoice", "Class", 3, "1.0"), (element.Name, element.Type, element.PackageID, element.Version));
         Assert.True(await context.TAuthors.AnyAsync(a => a.AuthorName == element.Author));
     }
+
+    [Fact]
+    public async Task IssueCreatedOnAnElementIsAnIssue()
+    {
+        await _fixture.DcomRepository.CreateArtefact(1, Customer, DetailKind.Element, DetailKind.Issue, "Slow login", "Issue", new ApplicationUser { Id = "u1" });
+
+        using var context = _fixture.NewRepositoryContext();
+        Assert.True(await context.TObjectProblems.AnyAsync(p => p.ObjectID == 3 && p.Problem == "Slow login" && p.ProblemType == "Issue"));
+    }
 }

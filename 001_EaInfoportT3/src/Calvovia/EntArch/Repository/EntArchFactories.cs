@@ -169,6 +169,13 @@ namespace Calvovia.EntArch.Repository.Factories
             return Task.FromResult(new EntArchMetric(element.Context, row));
         }
 
+        public static Task<EntArchIssue> InsertIssueAsync(EntArchElement element, string name, string type, string notes)
+        {
+            var row = new TObjectProblems { ObjectID = element.Id, Problem = name, ProblemType = type, ProblemNotes = notes };
+            EntArchRow.Insert(element.Context, row);
+            return Task.FromResult(new EntArchIssue(element.Context, row));
+        }
+
         public static Task<EntArchFile> InsertFileAsync(EntArchElement element, string name, FileType type, string notes)
         {
             var row = new TObjectFiles { ObjectID = element.Id, FileName = name, Type = type.Name, Note = notes };

@@ -244,8 +244,7 @@ public partial class DcomRepository
                             properties.Add(ModelEntityMetric.Metric, metric.Name);
                             break;
                         case DetailKind.Issue:
-                            var issue = EntArchFactoryElementLeafs.InsertMetricAsync(parentElement, name,
-                                Calvovia.EntArch.Repository.Entity._Extensions.MetricTypeConvertor.FromName(type), 1, "").Result;
+                            var issue = EntArchFactoryElementLeafs.InsertIssueAsync(parentElement, name, type, "").Result;
                             _auditService.WriteAudit(createKind, issue, AuditType.Create, createdUser.Id, repo, parentElement.Id.ToString());
                             properties.Add(ModelEntityIssue.Object_ID, parentElement.Id.ToString());
                             properties.Add(ModelEntityIssue.Problem, issue.Name);
