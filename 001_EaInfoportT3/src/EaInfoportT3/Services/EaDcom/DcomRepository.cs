@@ -64,7 +64,7 @@ public partial class DcomRepository
 					foreach (var connectorit in connectorsToUpdate)
 					{
 						connectorit.Name = properties.GetValueOrDefaultInfoport(ModelEntityConnector.Name, connectorit.Name);
-						connectorit.Type = properties.GetValueOrDefaultInfoport(ModelEntityConnector.Stereotype, connectorit.Stereotype);
+						connectorit.Type = properties.GetValueOrDefaultInfoport(ModelEntityConnector.Type, connectorit.Type);
 						connectorit.Alias = properties.GetValueOrDefaultInfoport(ModelEntityConnector.Alias, connectorit.Alias);
 						connectorit.Stereotype = properties.GetValueOrDefaultInfoport(ModelEntityConnector.Stereotype, connectorit.Stereotype);
 						connectorit.Notes = properties.GetValueOrDefaultInfoport(ModelEntityConnector.Notes, connectorit.Notes);
