@@ -14,10 +14,10 @@ public partial class DcomRepository
 {
 	/// <summary>
 	/// Updates the detail records of one kind on the element with the given guid, then writes one
-	/// audit entry per updated record. Records are selected by Name, using the value under the
-	/// kind's key in keys, and their fields are read from properties. Kinds without a case here
-	/// return without changes or audit entries. The work runs inside Task.Run and blocks on the
-	/// repository's async calls with Result and Wait.
+	/// audit entry per updated record. Records are selected by Name (connectors by their id), using
+	/// the value under the kind's key in keys, and their fields are read from properties. Kinds
+	/// without a case here return without changes or audit entries. The work runs inside Task.Run
+	/// and blocks on the repository's async calls with Result and Wait.
 	/// </summary>
 	public async Task UpdateArtefact(int repo, string guid, IDictionary<string, string> keys, IDictionary<string, object> properties, DetailKind kind, ControllerContext controllerContext)
 	{
@@ -60,7 +60,7 @@ public partial class DcomRepository
 				case DetailKind.Connector:
 					keys.TryGetValue(ModelEntityConnector.Connector_ID, out string keyConnector);
 					var elementForConnectorUpdate = entArchRepo.GetElementAsync(guid).Result;
-					var connectorsToUpdate = elementForConnectorUpdate.GetConnectorsAsync(false).Result.Where(x => x.Name == keyConnector);
+					var connectorsToUpdate = elementForConnectorUpdate.GetConnectorsAsync(false).Result.Where(x => x.Id.ToString() == keyConnector);
 					foreach (var connectorit in connectorsToUpdate)
 					{
 						connectorit.Name = properties.GetValueOrDefaultInfoport(ModelEntityConnector.Name, connectorit.Name);
