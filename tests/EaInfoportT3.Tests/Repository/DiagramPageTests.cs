@@ -103,6 +103,21 @@ public class DiagramPageTests : IClassFixture<BrowsingHost>
     }
 
     [Fact]
+    public async Task The_access_list_post_leaves_a_key_of_another_repository()
+    {
+        var browser = await _host.AdminAsync();
+        using var scope = _host.Host.Services.CreateScope();
+        var key = await scope.ServiceProvider.GetRequiredService<IDiagramDetailManager>().GetDiagramDetailKey(1, Diagram);
+        var id = scope.ServiceProvider.GetRequiredService<IDiagramDetailStore>().GetDiagramAcessList(1).Single(k => k.Key == key).ID;
+
+        var form = Form.Fields(await browser.GetStringAsync("/Diagram/GetDiagramAccessList")).Where(f => f.Key != "ids").Append(new("ids", id.ToString()));
+        await browser.PostAsync("/Diagram/GetDiagramAccessList", new FormUrlEncodedContent(form));
+
+        using var after = _host.Host.Services.CreateScope();
+        Assert.Contains(after.ServiceProvider.GetRequiredService<IDiagramDetailStore>().GetDiagramAcessList(1), k => k.ID == id);
+    }
+
+    [Fact]
     public async Task GetDiagram_shares_the_image_of_a_diagram_that_has_several_keys()
     {
         var browser = await _host.AdminAsync();

@@ -182,7 +182,7 @@ namespace EaInfoportT3.Controllers
         }
 
         /// <summary>
-        /// Deletes a dignram the user has an authorized url by number from the list
+        /// Deletes a dignram the user has an authorized url by number from the list; ids of keys of another repository are left
         /// </summary>
         [HttpPost]
         [ValidateAntiForgeryToken]
@@ -200,7 +200,8 @@ namespace EaInfoportT3.Controllers
             {
                 return Unauthorized();
             }
-            await _diagramDetailManager.DeleteDiagramAccess(ids);
+            var repositoryKeyIds = _diagramDetailManager.GetDiagramAcessList(user.RepositoryId).Select(k => k.ID).ToList();
+            await _diagramDetailManager.DeleteDiagramAccess(ids.Where(repositoryKeyIds.Contains).ToArray());
 
             return RedirectToAction("GetDiagramAccessList", new { message = "SuccessRemove" });
         }
