@@ -1,4 +1,5 @@
 using System.Security.Claims;
+using Calvovia.AspNetCore.Identity;
 using Calvovia.AspNetCore.Model;
 using EaInfoportT3.Controllers;
 using EaInfoportT3.Data;
@@ -28,13 +29,13 @@ public class RepositoryScreenTests : IClassFixture<PermissionsFixture>
 
     public RepositoryScreenTests(PermissionsFixture fixture) => _f = fixture;
 
-    private RepositoryController Controller()
+    private RepositoryController Controller(ApplicationUser user = null)
     {
         var sp = _f.Services.CreateScope().ServiceProvider;
         var http = new DefaultHttpContext
         {
             RequestServices = sp,
-            User = new ClaimsPrincipal(new ClaimsIdentity(new[] { new Claim(ClaimTypes.NameIdentifier, _f.Admin.Id) }, "test"))
+            User = new ClaimsPrincipal(new ClaimsIdentity(new[] { new Claim(ClaimTypes.NameIdentifier, (user ?? _f.Admin).Id) }, "test"))
         };
         var controller = ActivatorUtilities.CreateInstance<RepositoryController>(sp);
         controller.ControllerContext = new ControllerContext(new ActionContext(http, new RouteData(), new ControllerActionDescriptor()));
@@ -97,6 +98,19 @@ public class RepositoryScreenTests : IClassFixture<PermissionsFixture>
         var place = (await _f.Services.CreateScope().ServiceProvider.GetRequiredService<ModelManager>()
             .GetDiagramPositionsAsync(_f.Repository.Id, Diagram)).Single(p => p.ObjectGUID == Order).Rectangle;
         Assert.Equal((0, 100, -20, -80), (place.Left, place.Right, place.Top, place.Bottom));
+    }
+
+    /// <summary>A user without edit rights in the diagram's package moves nothing.</summary>
+    [Fact]
+    public async Task MoveByAUserWhoMayNotEditTheDiagramIsRefused()
+    {
+        Assert.IsType<UnauthorizedResult>(Controller(_f.Stranger).UpdateDiagramPosition(Diagram, new Dictionary<int, Dictionary<string, string>>
+        {
+            [4] = new() { ["Left"] = "500", ["Right"] = "600", ["Top"] = "-20", ["Bottom"] = "-80" }
+        }));
+
+        Assert.NotEqual(500, (await _f.Services.CreateScope().ServiceProvider.GetRequiredService<ModelManager>()
+            .GetDiagramPositionsAsync(_f.Repository.Id, Diagram)).Single(p => p.ObjectGUID == Order).Rectangle.Left);
     }
 
     /// <summary>The diagram's connector list posts the link's id, the box and the diagram, no connector id.</summary>

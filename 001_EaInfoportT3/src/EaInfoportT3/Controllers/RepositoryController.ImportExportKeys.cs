@@ -99,6 +99,8 @@ namespace EaInfoportT3.Controllers
             return RedirectToAction("Index", new { guid, message = "Success Export" });
         }
         
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public IActionResult UpdateDiagramPosition(string guid, Dictionary<int, Dictionary<string, string>> positions, int view = 0)
         {
             positions.Remove(0);
@@ -128,6 +130,11 @@ namespace EaInfoportT3.Controllers
                 keyValuePair.Value["Bottom"] = (int.Parse(keyValuePair.Value["Bottom"]) - valueMax).ToString();
             }
             var user = _userManager.GetUserAsync(User).Result;
+            if (!_treeManager.IsArtefactEditable(user, guid).Result)
+            {
+                _auditServiceHTTPStatusCode.LogUnauthorized(user.UserName, HttpContext.Connection.RemoteIpAddress?.ToString() ?? HttpContext.Connection.LocalIpAddress?.ToString(), HttpContext.Request.Path);
+                return Unauthorized();
+            }
             _treeManager.UpdateDiagramPosition(user.RepositoryId, guid, positions, user.Id);
             var pack = (RepoTreeBranch)_treeManager.GetDetail(user.RepositoryId, guid);
             _treeManager.RefreshArtefactChilds(user.RepositoryId, pack);
@@ -137,6 +144,11 @@ namespace EaInfoportT3.Controllers
         public IActionResult DeleteElementFromDiagram(string guid, string element, int view = 0)
         {
             var user = _userManager.GetUserAsync(User).Result;
+            if (!_treeManager.IsArtefactEditable(user, guid).Result)
+            {
+                _auditServiceHTTPStatusCode.LogUnauthorized(user.UserName, HttpContext.Connection.RemoteIpAddress?.ToString() ?? HttpContext.Connection.LocalIpAddress?.ToString(), HttpContext.Request.Path);
+                return Unauthorized();
+            }
             _treeManager.DeleteElementFromDiagram(user.RepositoryId, guid, element, user.Id);
             var pack = (RepoTreeBranch) _treeManager.GetDetail(user.RepositoryId, guid);
             _treeManager.RefreshArtefactChilds(user.RepositoryId, pack);
