@@ -88,4 +88,13 @@ public class NotificationTests
         Assert.IsType<ForbidResult>(await reader.ChangeNotificationTypeForDiagram(subscription, null));
         Assert.IsType<NotFoundResult>(await reader.ChangeNotificationTypeForDiagram(subscription + 1, null));
     }
+
+    [Fact]
+    public async Task ThePortalOverviewOfAllSubscriptionsIsRefusedToAUserWhoIsNoPortalAdmin()
+    {
+        await using var fixture = new NotifyFixture();
+        using var scope = fixture.App.Services.CreateScope();
+
+        Assert.IsType<ForbidResult>(await Controller(scope.ServiceProvider, fixture.User).PortalOverview(new CshtmlTableSetupData()));
+    }
 }

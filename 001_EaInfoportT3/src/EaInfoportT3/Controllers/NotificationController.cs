@@ -108,6 +108,7 @@ namespace EaInfoportT3.Controllers
         public async Task<IActionResult> PortalOverview(CshtmlTableSetupData TableSetupData, CshtmlMessages Message = CshtmlMessages.None)
         {
             ApplicationUser user = await UserManager.GetUserAsync(User); if (user is null) return Unauthorized();
+            if (!await UserManager.IsInRoleAsync(user, "AdminPortal")) return Forbid();
             IList<NotificationSubscribe> subscribes = await NotificationManager.GetAllSubscribesAsync();
 
             (CshtmlTableSetup tableSetup, IList<NotificationSubscribe> subscribesFilteredAndSorted) = CshtmlTable("NotificationOverview", subscribes, TableSetupData,
