@@ -140,6 +140,21 @@ namespace EaInfoportT3.Tests.Publication
         });
 
         [Fact]
+        public Task ASectionMovesDownByItsPostedFormAndNotByAGet() => WithPublishedEnvelope(async (browser, section, envelope) =>
+        {
+            foreach (var name in new[] { "Alpha", "Beta" })
+                await browser.PostAsync($"/Publication/SectionCreate/{section}", Form.Fields(await browser.GetStringAsync($"/Publication/SectionCreate/{section}"))
+                    .With("Name", name).With("DefaultReadAllowed", "true").With("ApproveRequired", "false"));
+            var down = Regex.Match(await browser.GetStringAsync($"/Publication/Section/{section}"), "<(a|form)[^>]* (?:href|action)=\"(/Publication/SectionOrder[^\"]*true)\".*?</\\1>", RegexOptions.Singleline);
+
+            Assert.Equal(HttpStatusCode.MethodNotAllowed, (await browser.GetAsync(WebUtility.HtmlDecode(down.Groups[2].Value))).StatusCode);
+            Assert.Equal(HttpStatusCode.MethodNotAllowed, (await browser.GetAsync($"/Publication/PublicationOrder?actualSectionId={section}&publicationID={envelope}&shuffleRight=true")).StatusCode);
+            await browser.PostAsync(WebUtility.HtmlDecode(down.Groups[2].Value), Form.Fields(down.Value));
+            var moved = await browser.GetStringAsync($"/Publication/Section/{section}");
+            Assert.True(moved.IndexOf("Beta") < moved.IndexOf("Alpha"));
+        });
+
+        [Fact]
         public Task AStatusChangeEndsOnTheEnvelopePage() => WithPublishedEnvelope(async (browser, section, envelope) =>
         {
             var form = Form.Fields(await browser.GetStringAsync($"/Publication/EnvelopeStatus/{envelope}"))

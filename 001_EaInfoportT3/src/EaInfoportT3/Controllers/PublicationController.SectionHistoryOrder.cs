@@ -139,6 +139,9 @@ namespace EaInfoportT3.Controllers
             }
         }
 
+        // Posted to its own address, as the plain POST of SectionOrder is the list one above.
+        [HttpPost("[controller]/[action]/{actualSectionId}")]
+        [ValidateAntiForgeryToken]
         public async Task<IActionResult> SectionOrder(int actualSectionId, int sectionId, bool shuffleRight)
         {
             var user = await this._userManager.GetUserAsync(this.User);
@@ -189,6 +192,8 @@ namespace EaInfoportT3.Controllers
             return result;
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public async Task<IActionResult> PublicationOrder(int actualSectionId, int publicationID, bool shuffleRight)
         {
             var user = await this._userManager.GetUserAsync(this.User);
