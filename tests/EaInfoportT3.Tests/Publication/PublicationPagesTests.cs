@@ -107,12 +107,16 @@ namespace EaInfoportT3.Tests.Publication
                 Assert.Contains("Domain model", await browser.GetStringAsync($"/Publication/{page}/{envelope}"));
         });
 
+        private static List<KeyValuePair<string, string>> FormOf(string page, string action) =>
+            Form.Fields(Regex.Match(page, $"<form [^>]*/Publication/{action}\".*?</form>", RegexOptions.Singleline).Value);
+
         [Fact]
-        public Task ThePublishedEnvelopeShowsItsImageAndDiscussion() => WithPublishedEnvelope(async (browser, section, envelope) =>
+        public Task ThePublishedEnvelopeShowsItsImageAndDiscussionWhosePostIsDeletedByItsPostedForm() => WithPublishedEnvelope(async (browser, section, envelope) =>
         {
-            // The discussion tab's calls: a topic on the envelope, then a post under it.
-            var topic = await browser.GetStringAsync($"/Publication/DiscussionCreate?elementGuid={envelope}&context=Gross%3F");
-            Assert.Equal(HttpStatusCode.OK, (await browser.GetAsync($"/Publication/DiscussionPostCreate?discussionGuid={topic}&context=Yes")).StatusCode);
+            // The discussion tab's form: a topic on the envelope, then a post under it from the topic's posts.
+            var topic = await (await browser.PostAsync("/Publication/DiscussionCreate", FormOf(await browser.GetStringAsync($"/Publication/Envelope/{envelope}"), "DiscussionCreate").With("context", "Gross?"))).Content.ReadAsStringAsync();
+            var posts = $"/Publication/DiscussionPostList?discussionGuid={topic}";
+            Assert.Equal(HttpStatusCode.OK, (await browser.PostAsync("/Publication/DiscussionPostCreate", FormOf(await browser.GetStringAsync(posts), "DiscussionPostCreate").With("context", "Yes"))).StatusCode);
 
             var page = await browser.GetStringAsync($"/Publication/Envelope/{envelope}");
 
@@ -122,7 +126,12 @@ namespace EaInfoportT3.Tests.Publication
             Assert.Equal("image/png", image.Content.Headers.ContentType?.MediaType);
             // The topic's pages: its detail with the count of its posts, and the posts.
             Assert.Contains($"DiscussionPostList?discussionGuid={topic}\">1</a>", await browser.GetStringAsync($"/Publication/DiscussionDetailFull?discussionGuid={topic}"));
-            Assert.Contains("<td>Yes</td>", await browser.GetStringAsync($"/Publication/DiscussionPostList?discussionGuid={topic}"));
+            Assert.Contains("<td>Yes</td>", await browser.GetStringAsync(posts));
+            // The post goes by its delete form, not by a GET of its address.
+            var delete = FormOf(await browser.GetStringAsync(posts), "DiscussionDelete");
+            Assert.Equal(HttpStatusCode.MethodNotAllowed, (await browser.GetAsync("/Publication/DiscussionDelete?discussionGuid=" + delete[0].Value)).StatusCode);
+            Assert.Equal(HttpStatusCode.OK, (await browser.PostAsync("/Publication/DiscussionDelete", delete)).StatusCode);
+            Assert.DoesNotContain("<td>Yes</td>", await browser.GetStringAsync(posts));
         });
 
         [Fact]

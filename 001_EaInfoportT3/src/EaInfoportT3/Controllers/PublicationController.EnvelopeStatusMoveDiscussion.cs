@@ -441,6 +441,8 @@ namespace EaInfoportT3.Controllers
             return View(_discussionManager.GetDiscussionByIdAsync(int.Parse(discussionGuid), user, await _repoManager.FindByIdAsync(user.RepositoryId)).Result);
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public IActionResult DiscussionCreate(string elementGuid, string context)
         {
             Discussion discussion = new Discussion
@@ -459,6 +461,8 @@ namespace EaInfoportT3.Controllers
             return Ok(discussion.ID);
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public async Task<IActionResult> DiscussionEdit(string discussionGuid, string discussionType, string priority, string status, string context)
         {
             ApplicationUser user = await _userManager.GetUserAsync(User);
@@ -494,6 +498,8 @@ namespace EaInfoportT3.Controllers
         });
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public async Task<IActionResult> DiscussionPostCreate(string discussionGuid, string context)
         {
             ApplicationUser user = await _userManager.GetUserAsync(User);
@@ -515,6 +521,8 @@ namespace EaInfoportT3.Controllers
             return Ok();
         }
         
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public async Task<IActionResult> DiscussionDelete(string discussionGuid)
         {
             ApplicationUser user = await _userManager.GetUserAsync(User);
