@@ -56,6 +56,23 @@ namespace EaInfoportT3.Tests.Permissions
             Assert.False(InTree(_f.Reader, Data));
         }
 
+        [Fact]
+        public async Task PermissionDetailShowsARowForEachPackageOfThePath()
+        {
+            var (admin, _) = Controller(_f.Admin);
+            var page = await Render(admin, nameof(RepositoryController.x_PackagePermissionsDetail),
+                await admin.x_PackagePermissionsDetail(Data, "", _f.Reader.Id, ModelClaimFlag.Read, ModelClaimFlag.None));
+            Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(page, "<tr><td>(Model|Data)</td>").Count);
+        }
+
+        [Fact]
+        public void PackageMissingFromTheCachedListGetsOnlyItsOwnClaims()
+        {
+            // A package made after the repository's package list was cached, or one of another repository.
+            var models = _f.Services.CreateScope().ServiceProvider.GetRequiredService<ModelManager>();
+            Assert.Equal(ModelClaimFlag.None, models.SolveClaims(_f.Repository.Id, _f.Reader, "{00000000-0000-0000-0000-000000000999}", "New"));
+        }
+
         /// <summary>
         /// The page the action's view renders.
         /// </summary>

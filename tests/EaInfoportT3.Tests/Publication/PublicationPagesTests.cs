@@ -107,12 +107,16 @@ namespace EaInfoportT3.Tests.Publication
                 Assert.Contains("Domain model", await browser.GetStringAsync($"/Publication/{page}/{envelope}"));
         });
 
+        private static List<KeyValuePair<string, string>> FormOf(string page, string action) =>
+            Form.Fields(Regex.Match(page, $"<form [^>]*/Publication/{action}\".*?</form>", RegexOptions.Singleline).Value);
+
         [Fact]
-        public Task ThePublishedEnvelopeShowsItsImageAndDiscussion() => WithPublishedEnvelope(async (browser, section, envelope) =>
+        public Task ThePublishedEnvelopeShowsItsImageAndDiscussionWhosePostIsDeletedByItsPostedForm() => WithPublishedEnvelope(async (browser, section, envelope) =>
         {
-            // The discussion tab's calls: a topic on the envelope, then a post under it.
-            var topic = await browser.GetStringAsync($"/Publication/DiscussionCreate?elementGuid={envelope}&context=Gross%3F");
-            Assert.Equal(HttpStatusCode.OK, (await browser.GetAsync($"/Publication/DiscussionPostCreate?discussionGuid={topic}&context=Yes")).StatusCode);
+            // The discussion tab's form: a topic on the envelope, then a post under it from the topic's posts.
+            var topic = await (await browser.PostAsync("/Publication/DiscussionCreate", FormOf(await browser.GetStringAsync($"/Publication/Envelope/{envelope}"), "DiscussionCreate").With("context", "Gross?"))).Content.ReadAsStringAsync();
+            var posts = $"/Publication/DiscussionPostList?discussionGuid={topic}";
+            Assert.Equal(HttpStatusCode.OK, (await browser.PostAsync("/Publication/DiscussionPostCreate", FormOf(await browser.GetStringAsync(posts), "DiscussionPostCreate").With("context", "Yes"))).StatusCode);
 
             var page = await browser.GetStringAsync($"/Publication/Envelope/{envelope}");
 
@@ -122,7 +126,12 @@ namespace EaInfoportT3.Tests.Publication
             Assert.Equal("image/png", image.Content.Headers.ContentType?.MediaType);
             // The topic's pages: its detail with the count of its posts, and the posts.
             Assert.Contains($"DiscussionPostList?discussionGuid={topic}\">1</a>", await browser.GetStringAsync($"/Publication/DiscussionDetailFull?discussionGuid={topic}"));
-            Assert.Contains("<td>Yes</td>", await browser.GetStringAsync($"/Publication/DiscussionPostList?discussionGuid={topic}"));
+            Assert.Contains("<td>Yes</td>", await browser.GetStringAsync(posts));
+            // The post goes by its delete form, not by a GET of its address.
+            var delete = FormOf(await browser.GetStringAsync(posts), "DiscussionDelete");
+            Assert.Equal(HttpStatusCode.MethodNotAllowed, (await browser.GetAsync("/Publication/DiscussionDelete?discussionGuid=" + delete[0].Value)).StatusCode);
+            Assert.Equal(HttpStatusCode.OK, (await browser.PostAsync("/Publication/DiscussionDelete", delete)).StatusCode);
+            Assert.DoesNotContain("<td>Yes</td>", await browser.GetStringAsync(posts));
         });
 
         [Fact]
@@ -137,6 +146,21 @@ namespace EaInfoportT3.Tests.Publication
 
             Assert.StartsWith($"/Publication/Envelope/{envelope}", moved.Headers.Location?.OriginalString);
             Assert.Contains(">Archive</a> <span>/</span>", await browser.GetStringAsync(moved.Headers.Location.OriginalString));
+        });
+
+        [Fact]
+        public Task ASectionMovesDownByItsPostedFormAndNotByAGet() => WithPublishedEnvelope(async (browser, section, envelope) =>
+        {
+            foreach (var name in new[] { "Alpha", "Beta" })
+                await browser.PostAsync($"/Publication/SectionCreate/{section}", Form.Fields(await browser.GetStringAsync($"/Publication/SectionCreate/{section}"))
+                    .With("Name", name).With("DefaultReadAllowed", "true").With("ApproveRequired", "false"));
+            var down = Regex.Match(await browser.GetStringAsync($"/Publication/Section/{section}"), "<(a|form)[^>]* (?:href|action)=\"(/Publication/SectionOrder[^\"]*true)\".*?</\\1>", RegexOptions.Singleline);
+
+            Assert.Equal(HttpStatusCode.MethodNotAllowed, (await browser.GetAsync(WebUtility.HtmlDecode(down.Groups[2].Value))).StatusCode);
+            Assert.Equal(HttpStatusCode.MethodNotAllowed, (await browser.GetAsync($"/Publication/PublicationOrder?actualSectionId={section}&publicationID={envelope}&shuffleRight=true")).StatusCode);
+            await browser.PostAsync(WebUtility.HtmlDecode(down.Groups[2].Value), Form.Fields(down.Value));
+            var moved = await browser.GetStringAsync($"/Publication/Section/{section}");
+            Assert.True(moved.IndexOf("Beta") < moved.IndexOf("Alpha"));
         });
 
         [Fact]

@@ -1215,8 +1215,9 @@ public class ManageADController : CalvoviaController
           return SharedNotFoundView();
         }
 
+        // The store answers null for a link that is no longer there, e.g. when the form is sent again.
         var deleteIdentityResult = await _activeDirectory.RemoveIdentityDirectoryGroupAsync(activeDirectoryGroup, group);
-        if (!deleteIdentityResult.Succeeded)
+        if (deleteIdentityResult is { Succeeded: false })
         {
           AddErrorsOld(deleteIdentityResult, "ManageADMV");
           continue;
@@ -1746,7 +1747,11 @@ public class ManageADController : CalvoviaController
           return SharedNotFoundView();
         }
 
-        var identityResult = await _activeDirectory.DeleteActiveDirectoryGroupAsync(adGroup);
+        // The directory group itself is deleted only when this application group is its last
+        // link; while other application groups are linked to it, only this link is removed below.
+        var identityResult = _activeDirectory.GetApplicationGroupIdsInADGroup(adGroup).All(appGroupId => appGroupId == ApplicationGroupId)
+          ? await _activeDirectory.DeleteActiveDirectoryGroupAsync(adGroup)
+          : Microsoft.AspNetCore.Identity.IdentityResult.Success;
         if (!identityResult.Succeeded)
         {
           AddErrorsOld(identityResult, "ManageADMV");
@@ -1760,7 +1765,7 @@ public class ManageADController : CalvoviaController
             return SharedNotFoundView();
           }
 
-          // The deleted directory group took its link along: the store answers null for a link
+          // A deleted directory group took its link along: the store answers null for a link
           // that is no longer there.
           identityResult = await _activeDirectory.RemoveIdentityDirectoryGroupAsync(adGroup, appGroup);
           if (identityResult is { Succeeded: false })
