@@ -41,6 +41,20 @@ public class DcomRepositoryTests : IClassFixture<ModelRepositoryFixture>
     }
 
     [Fact]
+    public async Task TestEditedWithItsTypeKeepsItsInputAndAcceptanceCriteria()
+    {
+        // As the test tab's edit form posts the row: its type and stored input and criteria with it.
+        await _fixture.DcomRepository.UpdateArtefact(1, Customer,
+            new Dictionary<string, string> { { "Test", "Create customer" }, { "TestClass", "1" } },
+            new Dictionary<string, object> { { "TestType", "Standard" }, { "InputData", "Name and e-mail" }, { "AcceptanceCriteria", "Customer is listed" }, { "Status", "Fail" } },
+            DetailKind.Test, ModelRepositoryFixture.Request());
+
+        using var context = _fixture.NewRepositoryContext();
+        var test = await context.TObjectTests.SingleAsync(t => t.ObjectID == 3);
+        Assert.Equal(("Standard", "Name and e-mail", "Customer is listed", "Fail"), (test.TestType, test.InputData, test.AcceptanceCriteria, test.Status));
+    }
+
+    [Fact]
     public async Task DeletedRiskIsGone()
     {
         await _fixture.DcomRepository.DeleteArtefact(1, Customer, new Dictionary<string, string> { { "Risk", "Data leak" } },

@@ -216,11 +216,8 @@ namespace EaInfoportT3.Services.EaDcom
                             test.Class = int.TryParse(properties.GetValueOrDefaultInfoport(ModelEntityTest.TestClass, test.Class.ToString()), out int xT) ? xT : 1;
                             test.Type = properties.GetValueOrDefaultInfoport(ModelEntityTest.TestType, test.Type);
                             test.Notes = properties.GetValueOrDefaultInfoport(ModelEntityTest.Notes, test.Notes);
-                            // Input and AcceptanceCriteria are both taken from the test type
-                            // property. When it is present, Type, Input and AcceptanceCriteria all
-                            // receive the same value.
-                            test.Input = properties.GetValueOrDefaultInfoport(ModelEntityTest.TestType, test.Input);
-                            test.AcceptanceCriteria = properties.GetValueOrDefaultInfoport(ModelEntityTest.TestType, test.AcceptanceCriteria);
+                            test.Input = properties.GetValueOrDefaultInfoport("InputData", test.Input);
+                            test.AcceptanceCriteria = properties.GetValueOrDefaultInfoport("AcceptanceCriteria", test.AcceptanceCriteria);
                             test.Status = properties.GetValueOrDefaultInfoport(ModelEntityTest.Status, test.Status);
                             test.DateRun = properties.GetValueOrDefaultInfoport(ModelEntityTest.DateRun, test.DateRun);
                             test.TestResults = properties.GetValueOrDefaultInfoport(ModelEntityTest.Results, test.TestResults);

@@ -200,8 +200,8 @@ public partial class DcomRepository
 						test.Class = int.TryParse(properties.GetValueOrDefaultInfoport(ModelEntityTest.TestClass, test.Class.ToString()), out int tempTestClass) ? tempTestClass : 1;
 						test.Type = properties.GetValueOrDefaultInfoport(ModelEntityTest.TestType, test.Type);
 						test.Notes = properties.GetValueOrDefaultInfoport(ModelEntityTest.Notes, test.Notes);
-						test.Input = properties.GetValueOrDefaultInfoport(ModelEntityTest.TestType, test.Input);
-						test.AcceptanceCriteria = properties.GetValueOrDefaultInfoport(ModelEntityTest.TestType, test.AcceptanceCriteria);
+						test.Input = properties.GetValueOrDefaultInfoport("InputData", test.Input);
+						test.AcceptanceCriteria = properties.GetValueOrDefaultInfoport("AcceptanceCriteria", test.AcceptanceCriteria);
 						test.Status = properties.GetValueOrDefaultInfoport(ModelEntityTest.Status, test.Status);
 						test.DateRun = properties.GetValueOrDefaultInfoport(ModelEntityTest.DateRun, test.DateRun);
 						test.TestResults = properties.GetValueOrDefaultInfoport(ModelEntityTest.Results, test.TestResults);
