@@ -55,6 +55,25 @@ public class DcomRepositoryTests : IClassFixture<ModelRepositoryFixture>
     }
 
     [Fact]
+    public async Task ResourceEditedInOneRoleLeavesTheSameResourceInAnother()
+    {
+        using (var seed = _fixture.NewRepositoryContext())
+        {
+            seed.TObjectResource.Add(new EaInfoportT3.Models.Repository.TObjectResource { ObjectID = 3, Resource = "admin", Role = "Reviewer", Notes = "" });
+            seed.SaveChanges();
+        }
+
+        await _fixture.DcomRepository.UpdateArtefact(1, Customer,
+            new Dictionary<string, string> { { "Resource", "admin" }, { "Role", "Reviewer" } },
+            new Dictionary<string, object> { { "Notes", "Reviews the model" } },
+            DetailKind.Resource, ModelRepositoryFixture.Request());
+
+        using var context = _fixture.NewRepositoryContext();
+        var notes = await context.TObjectResource.Where(r => r.ObjectID == 3).OrderBy(r => r.Role).Select(r => r.Notes).ToListAsync();
+        Assert.Equal(new[] { "", "Reviews the model" }, notes);
+    }
+
+    [Fact]
     public async Task DeletedRiskIsGone()
     {
         await _fixture.DcomRepository.DeleteArtefact(1, Customer, new Dictionary<string, string> { { "Risk", "Data leak" } },

@@ -150,11 +150,9 @@ namespace EaInfoportT3.Services.EaDcom
                     case Calvovia.Models.Infoport.DetailKind.Resource:
                     {
                         keys.TryGetValue(ModelEntityResource.Resource, out var keyResource);
-                        // The role key is read but only the resource name selects rows. All
-                        // resources with that name are updated, whatever their role.
                         keys.TryGetValue(ModelEntityResource.Role, out var keyRole);
                         var artefact = db.GetElementAsync(guid).Result;
-                        foreach (var resource in artefact.GetResourcesAsync().Result.Where(s => s.Name == keyResource))
+                        foreach (var resource in artefact.GetResourcesAsync().Result.Where(s => s.Name == keyResource && s.Role == keyRole))
                         {
                             resource.Name = properties.GetValueOrDefaultInfoport(ModelEntityResource.Resource, resource.Name);
                             resource.Role = properties.GetValueOrDefaultInfoport(ModelEntityResource.Role, resource.Role);

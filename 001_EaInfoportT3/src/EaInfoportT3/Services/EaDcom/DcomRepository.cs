@@ -140,7 +140,7 @@ public partial class DcomRepository
 					keys.TryGetValue(ModelEntityResource.Resource, out var keyResource);
 					keys.TryGetValue(ModelEntityResource.Role, out var keyRole);
 					var elementForResourceUpdate = entArchRepo.GetElementAsync(guid).Result;
-					var resourcesToUpdate = elementForResourceUpdate.GetResourcesAsync(false).Result.Where(x => x.Name == keyResource);
+					var resourcesToUpdate = elementForResourceUpdate.GetResourcesAsync(false).Result.Where(x => x.Name == keyResource && x.Role == keyRole);
 					foreach (var resource in resourcesToUpdate)
 					{
 						resource.Name = properties.GetValueOrDefaultInfoport(ModelEntityResource.Resource, resource.Name);
