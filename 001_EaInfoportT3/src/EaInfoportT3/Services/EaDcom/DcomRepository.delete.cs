@@ -223,10 +223,8 @@ namespace EaInfoportT3.Services.EaDcom
                     case DetailKind.Scenario:
 						keys.TryGetValue(ModelEntityScenario.Scenario, out var scenarioName);
 						var scenarioElement = eaDbContext.GetElementAsync(guid).Result;
-						// Scenarios are read through the constraint list and told apart by the
-						// constraint type "Scenario" plus the name.
-						var scenario = scenarioElement.GetConstraintsAsync()
-							.Result.Where(x => x.ConstraintType == "Scenario" && x.Name == scenarioName).Single();
+						var scenario = scenarioElement.GetScenariosAsync()
+							.Result.Where(x => x.Name == scenarioName).Single();
 						var scenarioDeleteTask = scenario.DeleteAsync();
 						scenarioDeleteTask.Wait();
                         _auditService.WriteAudit(kind, scenario, AuditType.Delete, user, repo, scenarioElement.Id.ToString());
