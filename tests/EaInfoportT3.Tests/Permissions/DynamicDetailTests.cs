@@ -78,6 +78,21 @@ namespace EaInfoportT3.Tests.Permissions
         }
 
         [Fact]
+        public void WithNoLayoutForAnElementItsDetailHasNoRows()
+        {
+            var cara = _db.AddUser("cara");
+            // The default layout of elements is taken away, so no level has a page for an element.
+            _db.Context.Regid_DetailPages.RemoveRange(_db.Context.Regid_DetailPages.Where(r => r.DetailPage!.DetailKind == DetailKind.Element));
+            _db.Context.SaveChanges();
+
+            using var context = _db.NewContext();
+            var cache = new MemoryCache(new MemoryCacheOptions());
+            var infoport = new InfoportManager(new DbmsInfoport(context, NullLogger<DbmsInfoport>.Instance, cache, null, new ConfigurationBuilder().Build(), null, null, null), null, null, null, cache);
+            Assert.Empty(infoport.GetDetailBundlesWithItemsByUser(cara, DetailKind.Element, "Attribute", ""));
+            Assert.Empty(infoport.GetDetailBundlesWithItemsByUserWithoutHeader(cara, DetailKind.Element, "Class", null));
+        }
+
+        [Fact]
         public async Task AfterAGroupsTabLayoutIsDeletedItsMemberSeesTheTabsOfTheNextLevelAgain()
         {
             var ben = _db.AddUser("ben");

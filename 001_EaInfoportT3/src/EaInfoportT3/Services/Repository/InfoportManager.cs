@@ -561,10 +561,9 @@ namespace EaInfoportT3.Services.Repository
             string type = null,
             string stereotype = null)
         {
-            // This takes only the first matching page. With no page at all, FirstOrDefault is null
-            // and reading ID throws.
+            // This takes only the first matching page. With no page at all there are no rows.
             var detailBundles = GetDetailPages(user, null, null, null, true, kind, type, stereotype).Result.FirstOrDefault();
-            return GetDetailBundlesWithItemsByPageIdCached(detailBundles.ID).Result;
+            return detailBundles == null ? new List<List<string>>() : GetDetailBundlesWithItemsByPageIdCached(detailBundles.ID).Result;
         }
 
         public List<List<DynamicItemDetails>> GetDetailBundlesWithItemsByUserWithoutHeader(ApplicationUser user = null,
@@ -573,7 +572,7 @@ namespace EaInfoportT3.Services.Repository
             string stereotype = null)
         {
             var detailBundles = GetDetailPages(user, null, null, null, true, kind, type, stereotype).Result.FirstOrDefault();
-            return GetDetailBundlesNotHeaderWithItemsByPageIdCached(detailBundles.ID).Result;
+            return detailBundles == null ? new List<List<DynamicItemDetails>>() : GetDetailBundlesNotHeaderWithItemsByPageIdCached(detailBundles.ID).Result;
         }
 
         public List<List<DynamicItemDetails>> GetDetailBundlesWithItemsWithoutHeaderDefault(
@@ -594,7 +593,7 @@ namespace EaInfoportT3.Services.Repository
             string stereotype = null)
         {
             var detailBundles = GetDetailPages(user, null, null, null, true, kind, type, stereotype).Result.FirstOrDefault();
-            return GetDetailBundlesHeaderWithItemsByPageIdCached(detailBundles.ID).Result;
+            return detailBundles == null ? new List<List<string>>() : GetDetailBundlesHeaderWithItemsByPageIdCached(detailBundles.ID).Result;
         }
 
         /// <summary>
