@@ -59,7 +59,7 @@ namespace EaInfoportT3.Controllers
         public DiscussionItemViewModel(TDocument tdocument)
         {
             DocId = tdocument.DocId;
-            DocName = tdocument.DocType;
+            DocName = tdocument.DocName;
             Notes = tdocument.Notes;
             Style = tdocument.Style;
             ElementId = tdocument.ElementId;
