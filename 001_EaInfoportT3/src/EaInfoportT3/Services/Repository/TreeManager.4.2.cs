@@ -61,13 +61,15 @@ namespace EaInfoportT3.Services.Repository
                 return;
             }
         
-            if (force || node.Properties == null)
+            bool load = force || node.Properties == null;
+            if (load)
                 node.Properties = _eaStoreFactory.Resolve(repo).LoadElementPropAsync(key).Result;
         
             if (node.Properties["Notes"] != null && (force || node.Properties["Notes"] == null) && !edit)
                 node.Properties["Notes"] = ModelManager.AnalysisNotesByGlossaries(repo, node.Properties["Notes"].ToString());
             
-            if (node.Properties["ClassifierGuid"] != null)
+            // The classifier is appended on a load only: a cached name already holds it.
+            if (load && node.Properties["ClassifierGuid"] != null)
             {
                 RepoTreeBranchElement element =
                     _eaStoreFactory.Resolve(repo).LoadElementItemAsync((string)node.Properties["ClassifierGuid"]).Result;
