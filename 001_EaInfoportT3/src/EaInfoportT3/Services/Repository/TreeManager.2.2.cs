@@ -367,7 +367,8 @@ namespace EaInfoportT3.Services.Repository
 
                 string imageHash = GetDiagramWithPropertiesHash(repositoryId, diagramGUID);
 
-                hashtags[diagramGUID] = Tuple.Create(imageHash, DateTime.Now);
+                lock (hashtags)
+                    hashtags[diagramGUID] = Tuple.Create(imageHash, DateTime.Now);
             }
             catch (Exception)
             {
