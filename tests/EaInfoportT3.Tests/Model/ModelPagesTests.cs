@@ -42,7 +42,8 @@ public class ModelPagesTests
     /// saved unchanged: the form shows the rows' values, the rows stay as they were, the detail
     /// names the instance with its classifier once. The Data package's notes, and AddLine's notes
     /// and return type, changed on their forms are saved, the rest of their rows (AddLine's
-    /// behaviour of two lines too) and AddLine's parameter kept.
+    /// behaviour of two lines too) and AddLine's parameter kept. Total's form shows its bounds as its
+    /// multiplicity, and its stereotype changed there is saved to its stereotype, the bounds kept.
     /// </summary>
     [Fact]
     public Task ArtefactsSavedOnTheirFormsKeepTheRestOfTheirRows() => TreeServicesHost.SignedInAsync(async (browser, repository) =>
@@ -53,7 +54,8 @@ public class ModelPagesTests
         new NpgsqlCommand("""
             UPDATE t_object SET classifier = 3, classifier_guid = '{00000000-0000-0000-0000-000000000103}', note = E'Serves each Customer\r\nat the desk' WHERE object_id = 7;
             UPDATE t_object SET abstract = CASE object_id WHEN 4 THEN '1' ELSE '0' END WHERE object_id IN (3, 4, 7);
-            UPDATE t_operation SET behaviour = E'sum of the lines\r\nthen round' WHERE operationid = 2
+            UPDATE t_operation SET behaviour = E'sum of the lines\r\nthen round' WHERE operationid = 2;
+            UPDATE t_attribute SET stereotype = 'money', lowerbound = '0', upperbound = '*' WHERE id = 3
             """, connection).ExecuteNonQuery();
         List<string> Rows(string select)
         {
@@ -96,6 +98,10 @@ public class ModelPagesTests
         Assert.Equal(othersBefore, Rows(unchanged));
         Assert.Equal(["Tables of the shop", "Adds a line of goods", "bool", "sum of the lines\r\nthen round"],
             Rows("SELECT notes FROM t_package WHERE package_id = 3 UNION ALL SELECT notes FROM t_operation WHERE operationid = 2 UNION ALL SELECT type FROM t_operation WHERE operationid = 2 UNION ALL SELECT behaviour FROM t_operation WHERE operationid = 2"));
+        var attribute = Form.Fields(await browser.GetStringAsync("/Model/Edit?Guid=%7B00000000-0000-0000-0000-000000000203%7D"));
+        Assert.Contains(new KeyValuePair<string, string>("OutputData[Multiplicity]", "0..*"), attribute);
+        Assert.Equal(HttpStatusCode.Redirect, (await browser.PostAsync("/Model/EditData", attribute.With("OutputData[Stereotype]", "entity"))).StatusCode);
+        Assert.Equal(["entity 0 *"], Rows("SELECT concat_ws(' ', stereotype, lowerbound, upperbound) FROM t_attribute WHERE id = 3"));
     });
 
     [Fact]
