@@ -177,7 +177,11 @@ public class RegenerateExistingImageService
                                         }
                                         if (isGenerated && _options.CheckHashMatching)
                                         {
-                                            if (hashMap.TryGetValue(diagram.guid, out var tuple))
+                                            Tuple<string, DateTime> tuple;
+                                            // Renders write this dictionary under its lock.
+                                            lock (hashMap)
+                                                hashMap.TryGetValue(diagram.guid, out tuple);
+                                            if (tuple != null)
                                             {
                                                 var dbHash = treeManager.GetDiagramWithPropertiesHash(repo.Key, diagram.guid);
                                                 if (tuple.Item1 != dbHash)
