@@ -150,11 +150,9 @@ namespace EaInfoportT3.Services.EaDcom
                     case Calvovia.Models.Infoport.DetailKind.Resource:
                     {
                         keys.TryGetValue(ModelEntityResource.Resource, out var keyResource);
-                        // The role key is read but only the resource name selects rows. All
-                        // resources with that name are updated, whatever their role.
                         keys.TryGetValue(ModelEntityResource.Role, out var keyRole);
                         var artefact = db.GetElementAsync(guid).Result;
-                        foreach (var resource in artefact.GetResourcesAsync().Result.Where(s => s.Name == keyResource))
+                        foreach (var resource in artefact.GetResourcesAsync().Result.Where(s => s.Name == keyResource && s.Role == keyRole))
                         {
                             resource.Name = properties.GetValueOrDefaultInfoport(ModelEntityResource.Resource, resource.Name);
                             resource.Role = properties.GetValueOrDefaultInfoport(ModelEntityResource.Role, resource.Role);
@@ -216,11 +214,8 @@ namespace EaInfoportT3.Services.EaDcom
                             test.Class = int.TryParse(properties.GetValueOrDefaultInfoport(ModelEntityTest.TestClass, test.Class.ToString()), out int xT) ? xT : 1;
                             test.Type = properties.GetValueOrDefaultInfoport(ModelEntityTest.TestType, test.Type);
                             test.Notes = properties.GetValueOrDefaultInfoport(ModelEntityTest.Notes, test.Notes);
-                            // Input and AcceptanceCriteria are both taken from the test type
-                            // property. When it is present, Type, Input and AcceptanceCriteria all
-                            // receive the same value.
-                            test.Input = properties.GetValueOrDefaultInfoport(ModelEntityTest.TestType, test.Input);
-                            test.AcceptanceCriteria = properties.GetValueOrDefaultInfoport(ModelEntityTest.TestType, test.AcceptanceCriteria);
+                            test.Input = properties.GetValueOrDefaultInfoport("InputData", test.Input);
+                            test.AcceptanceCriteria = properties.GetValueOrDefaultInfoport("AcceptanceCriteria", test.AcceptanceCriteria);
                             test.Status = properties.GetValueOrDefaultInfoport(ModelEntityTest.Status, test.Status);
                             test.DateRun = properties.GetValueOrDefaultInfoport(ModelEntityTest.DateRun, test.DateRun);
                             test.TestResults = properties.GetValueOrDefaultInfoport(ModelEntityTest.Results, test.TestResults);
